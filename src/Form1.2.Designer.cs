@@ -61,11 +61,11 @@ namespace LoRa
 		private void save_ini_nst()
 		{
 			myini.INI iNI = null;
-			if (!this.PrjData.PrjName.Equals(".\\") && !this.PrjData.PrjName.Equals("NONE") && !this.PrjData.DutName.Equals("NONE") && !(this.CB_DUT_LIST.Text.Length == 0))
+			if (!PrjData.PrjName.Equals(".\\") && !PrjData.PrjName.Equals("NONE") && !PrjData.DutName.Equals("NONE") && !(this.CB_DUT_LIST.Text.Length == 0))
 			{
 				try
 				{
-					iNI = new myini.INI(this.PrjData.DutPath + "\\" + this.TB_DUT_NAME.Text + "Param.ini");
+					iNI = new myini.INI(PrjData.DutPath + "\\" + this.TB_DUT_NAME.Text + "Param.ini");
 				}
 				catch (Exception)
 				{
@@ -144,11 +144,11 @@ namespace LoRa
 		private void open_ini_nst()
 		{
 			myini.INI iNI = null;
-			if (!this.PrjData.PrjName.Equals(".\\") && !this.PrjData.PrjName.Equals("NONE") && !this.PrjData.DutName.Equals("NONE") && !(this.CB_DUT_LIST.Text.Length == 0))
+			if (!PrjData.PrjName.Equals(".\\") && !PrjData.PrjName.Equals("NONE") && !PrjData.DutName.Equals("NONE") && !(this.CB_DUT_LIST.Text.Length == 0))
 			{
 				try
 				{
-					iNI = new myini.INI(this.PrjData.DutPath + "\\" + this.TB_DUT_NAME.Text + "Param.ini");
+					iNI = new myini.INI(PrjData.DutPath + "\\" + this.TB_DUT_NAME.Text + "Param.ini");
 				}
 				catch (Exception)
 				{

@@ -106,7 +106,7 @@ namespace LoRa {
             PN_PERF_TEST_CONFIG.Location = my_point;
         }
 
-        private void
+        private unsafe void
         click_test_config_bt()
         {
             string LA_test_status = null;

@@ -764,7 +764,7 @@ namespace LoRa
                 PN_REPORT_LIST_BOX.Visible = false;
 
                 PN_DUT_PORT_CFG.Visible = false;
-                PN_DORRIBEX5020A_CONTROL.Visible = false;
+                PN_RWC5020A_CONTROL.Visible = false;
 
                 set_config_win_invisible();
                 PN_DUT_CMD.BringToFront();

@@ -6,7 +6,6 @@ using Microsoft.Office.Interop.Word;
 using System.Diagnostics;
 using System.Threading;
 using Microsoft.Win32.SafeHandles;
-using Microsoft.Vbe.Interop;
 using System.Windows.Forms.VisualStyles;
 using System.Timers;
 using System.Security.Cryptography;
@@ -15,6 +14,7 @@ using System.Security.Policy;
 using OpenTK;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
+using KeyPressEventArgs = System.Windows.Forms.KeyPressEventArgs;
 
 
 
@@ -41,7 +41,7 @@ namespace LoRa
 
             if (Module1.gDisp_thread_flag == 1)      // Is the running test still running after pressing stop button
             {
-                LoRa.Form1.popup_wait_win();
+                popup_wait_win();
             }
             else
             {

@@ -54,6 +54,10 @@ namespace LoRa
 
                 // -------------------------------
                 BT_RUN_FUOTA_CERTI_TEST.Visible = false;
+                initialize_myform();
+                thr_resize = new Thread(do_resize);
+                thr_resize.IsBackground = true;
+                thr_resize.Start();
                 completed = true;
             } // try
             finally

@@ -21,23 +21,11 @@ using Microsoft.Win32;
 
 //-------------------------------------------------------------------------------------------
 
-using air_nc_DLL_Cs_CERTI_COMMON;
-using air_nc_DLL_Cs_CERTI_TEST_EU;
-using air_nc_DLL_Cs_CERTI_TEST_US;
-using air_nc_DLL_Cs_CERTI_TEST_PVT_CERTI;
 
 
 //-------------------------------------------------------------------------------------------
 
 
-using air_nc_DLL_Cs_e9500_e4401b;
-using air_nc_DLL_Cs_MSO_8_2_LA;
-using air_nc_DLL_Cs_MSO_6010;
-using air_nc_DLL_Cs_SPECTRUM_ANALYZER;
-using air_nc_DLL_Cs_Peak_to_Average_Ratio;
-using air_nc_DLL_Cs_PER_TRX_v1_1;
-using air_nc_DLL_Cs_ZigBee_OTA_UPGRADE_0923;
-using air_nc_DLL_Cs_WIFI_OTA_UPGRADE;
 
 
 
@@ -52,9 +40,10 @@ using System.Collections.Concurrent;
 partial class Module1
 {
 	//['Sleep  ms
-	[DllImport("kernel32.dll", SetLastError = true)]
-	[System.Security.SuppressUnmanagedCodeSecurity()]
-	public static extern void Sleep(uint p0);
+	public static void Sleep(uint p0)
+	{
+		System.Threading.Thread.Sleep((int)p0);
+	}
 
 	internal static int get_tested_item_index_all_certi_test(string item)
 	{

@@ -9,13 +9,7 @@ using System.Timers;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using System.Xml.Serialization;
-using LoRa.Properties;
-using LoRaDLLx64;
-using LoRaDLLx86;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Vbe.Interop;
-using LoRa_Const_Table;
-using LoRa_TestItem_Table;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -8,8 +8,6 @@ using System.Data.OleDb;
 using System.Security.Cryptography;
 using System.Text.RegularExpressions;
 using Microsoft.Win32;
-using Microsoft.Vbe.Interop;
-using Microsoft.Office.Core;
 using Microsoft.Office.Interop.Word;
 using Microsoft.Office.Interop;
 using OpenTK;
@@ -20,9 +18,6 @@ using System.Linq;
 
 partial class Module1
 {
-    [DllImport("MSVCR90.dll", SetLastError = true, CallingConvention = CallingConvention.Cdecl)]
-    [SuppressUnmanagedCodeSecurity]
-    public static extern double pow(double p0, double p1);
 
     /* Text color init */
     internal static void set_sk_cert_item_black(TreeView TREE_CERTI)

@@ -454,7 +454,7 @@ namespace LoRa
             }
         }
 
-        void copy_rtf_to_rtf(RichTextBox myRtb_a, RichTextBox myRtb_b)
+        static void copy_rtf_to_rtf(RichTextBox myRtb_a, RichTextBox myRtb_b)
         {
             // to for cpy summary Rtb to RTB_TMP in order to buld formated txt doc.
             try

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.ComponentModel;
-using System.Windows;
 using System.Timers;
 using System.Drawing.Printing;
 using System.Windows.Forms;

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using Newtonsoft.Json;
 using Microsoft.Office.Interop;
-using DORRIBEX_RD_UTIL;
 
 namespace LoRa
 {
@@ -232,7 +231,7 @@ namespace LoRa
 
             myini.INI iniFile = null;
 
-            if(this.PrjData.PrjName.Equals(@".\") || this.PrjData.PrjName.Equals("NONE")) return;
+            if(PrjData.PrjName.Equals(@".\") || PrjData.PrjName.Equals("NONE")) return;
 
             int tmp = 0;
             double tmpR = 0.0;

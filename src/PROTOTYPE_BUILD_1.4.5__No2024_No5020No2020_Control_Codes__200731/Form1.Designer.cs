@@ -10,7 +10,7 @@ namespace LoRa
 {
     public partial class Form1 : Form
     {
-        private void BT_RUN_LBT_Click(object sender, EventArgs e)
+        private unsafe void BT_RUN_LBT_Click(object sender, EventArgs e)
         {
             string idn = null;
             string band;

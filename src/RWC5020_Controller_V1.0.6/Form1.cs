@@ -518,7 +518,7 @@ namespace LoRa
                         del_cert_file_name = PrjData.PrjPath + "\\" + TB_NEW_DUT_NAME.Text + ".ini";
 
                         bret = false;
-                        bret = Module1.del_myfile_by_fname(del_cert_file_name);
+                        Module1.del_myfile_by_fname(del_cert_file_name);
                         System.IO.Directory.Delete(old_name, true);
 
                         if (System.IO.Directory.Exists(old_name))

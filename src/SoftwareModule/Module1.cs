@@ -1,5 +1,3 @@
-namespace SolreFen
-{
 	internal partial class Module1
 	{
 		public static int gAsCerti_NodeIndex;
@@ -236,4 +234,3 @@ namespace SolreFen
 		public static int gGwRssiTestingPkt = 0;
 		public static int gGwPERTestingPkt = 0;
 	}
-}

@@ -1,4 +1,3 @@
-using SelsaLorLoraUILib;
 using System;
 using System.Linq;
 using System.Threading;

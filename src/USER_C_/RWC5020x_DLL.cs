@@ -15,6 +15,7 @@ using OpenTK;
 using OpenTK.Graphics.OpenGL; // 1.0 (rip) in order to get the basic gl* methods without vertex arrays, shader
 using OpenTK.Graphics;
 using System.IO.Ports;
+using KeyPressEventArgs = System.Windows.Forms.KeyPressEventArgs;
 using System.IO;
 using Microsoft.Win32.SafeHandles;
 using Microsoft.Office.Interop.Word;

@@ -22,12 +22,9 @@ namespace LoRa
         byte[] sendBuffer;
         byte[] receiveBuffer;
 
-        IPHostEntry ipHostInfo;
         IPAddress localAddress;
         IPEndPoint LocalIpEndPoint;
 
-        UnicastIPAddressInformation  gHostIpProp;
-        NetworkInterface gHostAdapt;
 
         IPAddress destAddress;
         IPEndPoint RemoteIpEndPoint;
@@ -58,8 +55,6 @@ namespace LoRa
         private string gUSED_EQUIP;
         private string gUSED_EQUIP_SN;
         private string gTestedDevEUI;
-        private string gHostNIC_NAME;
-        private string gHostNIC_IP;
 
         private System.Windows.Forms.Timer timer_mac_cmd_stat;
         private System.Windows.Forms.Label label25;
@@ -140,14 +135,11 @@ namespace LoRa
         private System.Windows.Forms.Label LB_MFG_PL_POS;
         private System.Windows.Forms.Panel panel57;
         private System.Windows.Forms.Panel PN_SIGNALING_PARM_SUB;
-        private System.Windows.Forms.Panel PN_CH_PARM_EXT;
-        private System.Windows.Forms.Panel PN_ADV_CH;
         private System.Windows.Forms.GroupBox GR_RF_CH_INFO;
         private System.Windows.Forms.Panel PN_RF_CH_LIST;
         private System.Windows.Forms.Panel PN_UL_CH_LIST_ITEMS;
         private System.Windows.Forms.RichTextBox RTB_UL_CH_LISTUP;
         private System.Windows.Forms.RichTextBox RTB_DL_CH_LISTUP;
-        private System.Windows.Forms.NumericUpDown NUM_CH_VERI_FREQ;
         private System.Windows.Forms.Panel PN_RF_RX2_INFO;
         private System.Windows.Forms.Label label428;
         private System.Windows.Forms.Label LB_RF_CH_INFO_RX2_DR;
@@ -172,9 +164,6 @@ namespace LoRa
         private System.Windows.Forms.Label label436;
         private System.Windows.Forms.Label label434;
         private System.Windows.Forms.Label label432;
-        private System.Windows.Forms.VScrollBar VSCR_ADV_CH_INFO;
-        private System.Windows.Forms.Panel PN_ADV_PARM_EXT;
-        private System.Windows.Forms.Panel PN_ADV_PARM;
         private System.Windows.Forms.GroupBox GR_CONFIG_KEYS;
         private System.Windows.Forms.Panel PN_OTAA;
         private System.Windows.Forms.Panel PN_JOIN_EUI;
@@ -295,7 +284,6 @@ namespace LoRa
         private System.Windows.Forms.NumericUpDown NUM_PROT_MAC_RSP_BAT;
         private System.Windows.Forms.Label label416;
         private System.Windows.Forms.Label label425;
-        private System.Windows.Forms.VScrollBar VSCR_ADV_PARM;
         private System.Windows.Forms.NumericUpDown NUM_MFG_POW_DCRI;
         private System.Windows.Forms.Label label370;
         private System.Windows.Forms.NumericUpDown NUM_MFG_PER_CRI;
@@ -890,7 +878,6 @@ namespace LoRa
         private System.Windows.Forms.ComboBox MAC_3_LINKADR_CB_DR;
         private System.Windows.Forms.ComboBox MAC_2_LINKADR_CB_DR;
         private System.Windows.Forms.ComboBox CB_AS_CH_MODE;
-        private System.Windows.Forms.Label LB_RWC5020x;
         private System.Windows.Forms.Panel PN_SYSCLK_OFS;
         private System.Windows.Forms.Label label514;
         private System.Windows.Forms.Label label513;
@@ -1089,7 +1076,6 @@ namespace LoRa
         private System.Windows.Forms.Label label392;
         private System.Windows.Forms.Label label391;
         private System.Windows.Forms.Panel panel1;
-        private System.Windows.Forms.CheckBox CK_SHOW_LOCAL_IP_ON_APP;
         private System.Windows.Forms.Panel panel53;
         private System.Windows.Forms.ProgressBar PROG_FUOTA;
         private System.Windows.Forms.NumericUpDown NUM_GRH_XLEFT;
@@ -1161,7 +1147,6 @@ namespace LoRa
         private System.Windows.Forms.Label LB_GWT_MAC_DEV_MD_INDI_3;
         private System.Windows.Forms.GroupBox GRB_GWT_RESET_INDI_3;
         private System.Windows.Forms.Label LB_GWT_MAC_RESET_INDI_3;
-        private System.Windows.Forms.Label LB_CFG_REGION;
         private System.Windows.Forms.Label LB_CFG_DUT_TYPE;
         private System.Windows.Forms.Panel PN_TEXT_ZOOM;
         private System.Windows.Forms.NumericUpDown NUM_TEXT_ZOOM;
@@ -1254,7 +1239,6 @@ namespace LoRa
         private System.Windows.Forms.Label label482;
         private System.Windows.Forms.Label label527;
         private System.Windows.Forms.CheckBox CK_GW_AUTO_SHOW_RESULT_SF8_500;
-        private System.Windows.Forms.Label LB_SERVER_IP;
         private System.Windows.Forms.Label label345;
         private System.Windows.Forms.SplitContainer SPT_MFG;
         private System.Windows.Forms.SplitContainer splitContainer2;
@@ -1294,7 +1278,6 @@ namespace LoRa
         private System.Windows.Forms.Label LB_CFG_CLASS;
         private System.Windows.Forms.Label LB_CFG_LORA_VER;
         private System.Windows.Forms.Label label106;
-        private System.Windows.Forms.Label LB_CFG_LORA_OP;
         private System.Windows.Forms.CheckBox CK_AUTO_DUT_NAMING;
         private System.Windows.Forms.Panel PN_CN_AS_CH;
         private System.Windows.Forms.Label label166;
@@ -1356,7 +1339,6 @@ namespace LoRa
         private System.Windows.Forms.Label label506;
         private System.Windows.Forms.Button button8;
         private System.Windows.Forms.CheckBox CK_SHOW_DW_RESULT_TEXT;
-        private System.Windows.Forms.ComboBox CB_SERVER_IP;
         private System.Windows.Forms.CheckBox CK_PERF_PARAM_SYNC;
         private System.Windows.Forms.ComboBox CB_RX_AGC;
         private System.Windows.Forms.Label label510;
@@ -1602,7 +1584,6 @@ namespace LoRa
         private Panel PN_FACE_IMG;
         private Timer timer_face_show;
         private Label LB_FACE_VERSION;
-        private Label LB_VERSION;
         private Panel PN_FACE_IMG_INSIDE;
         private Panel panel37;
         private ToolStripMenuItem aboutApplicationToolStripMenuItem;

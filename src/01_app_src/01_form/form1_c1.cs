@@ -355,9 +355,9 @@ namespace LoRa
         // 241005 ------------------------------------------------------
         private void BT_SHOW_DORRIBEX_RMT_TEMPLATE_Click(object sender, EventArgs e)
         {
-            CB_DORRIBEX5020A_USAGE_TEMPLATE.Visible = (BT_SHOW_DORRIBEX_RMT_TEMPLATE.Text.Equals("+")) ? true : false;
+            CB_RWC5020A_USAGE_TEMPLATE.Visible = (BT_SHOW_RWC_RMT_TEMPLATE.Text.Equals("+")) ? true : false;
 
-            BT_SHOW_DORRIBEX_RMT_TEMPLATE.Text = (BT_SHOW_DORRIBEX_RMT_TEMPLATE.Text.Equals("+")) ? "-" : "+";
+            BT_SHOW_RWC_RMT_TEMPLATE.Text = (BT_SHOW_RWC_RMT_TEMPLATE.Text.Equals("+")) ? "-" : "+";
         }
 
         private void sel_num_all_text(NumericUpDown myNum)

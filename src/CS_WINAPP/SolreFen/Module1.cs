@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Runtime.Serialization.Json;
-using System.Windows;
 
 // 설정 저장하고 , 가져오기 관련해서 추가
 using System.Drawing;
@@ -28,8 +27,6 @@ using System.Data.OleDb;
 using Microsoft.Office.Interop;
 using System.Xml.Linq;
 
-namespace SolreFen
-{
     static partial class Module1
     {
         /*
@@ -600,5 +597,3 @@ namespace SolreFen
         }
 
     }
-
-}

@@ -32,7 +32,7 @@ namespace LoRa
             {
                 if (RTB_MY.Visible)
                 {
-                    SetText(RTB_MY, "getting MFG from mem\n");
+                    SetText(1105, "getting MFG from mem\n");
                 }
                 NUM_MFG_TX_POW.Value = (decimal)Module1.gMfg_tx_pow;
                 NUM_MFG_FREQ.Value = (decimal)Module1.gMfg_freq;
@@ -67,7 +67,7 @@ namespace LoRa
             {
                 if (RTB_MY.Visible)
                 {
-                    SetText(RTB_MY, "getting SG from mem\n");
+                    SetText(1105, "getting SG from mem\n");
                 }
                 NUM_MFG_TX_POW.Value = (decimal)Module1.gNst_Sg_tx_pow;
                 NUM_MFG_FREQ.Value = (decimal)Module1.gNst_Sg_freq;
@@ -96,7 +96,7 @@ namespace LoRa
             {
                 if (RTB_MY.Visible)
                 {
-                    SetText(RTB_MY, "getting SA from mem\n");
+                    SetText(1105, "getting SA from mem\n");
                 }
                 NUM_MFG_TX_POW.Value = (decimal)Module1.gNst_Sa_tx_pow;
                 NUM_MFG_FREQ.Value = (decimal)Module1.gNst_Sa_freq;

@@ -6,15 +6,10 @@ using System.Security;
 using System.Linq;
 using System.Windows.Forms;
 using Microsoft.VisualC;
-using Microsoft.Vbe.Interop;
 
 using Word = Microsoft.Office.Interop.Word;
 
-using myct = CALNELOR.CustomTabControl;
-using myGrid = CALNELOR.ZedGraph_Grid_Lib;
-using myGrid_log = CALNELOR.ZedGraph_Grid_Lib_Log;
 
-using myini = CALNELOR.INI;
 
 internal partial class Module1
 {

@@ -7,7 +7,6 @@ using System.Runtime.InteropServices;
 using System.Runtime.InteropServices.ComTypes;
 using System.Threading;
 using System.Windows.Forms;
-using Microsoft.Vbe.Interop;
 using Newtonsoft.Json.Linq;
 using Point = System.Drawing.Point;
 using Word = Microsoft.Office.Interop.Word;

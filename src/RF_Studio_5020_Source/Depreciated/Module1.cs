@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace SolreFen
-{
     internal partial class Module1
     {
         
@@ -1267,4 +1265,3 @@ namespace SolreFen
             return outputSTR;
         }
     }
-}

@@ -12,51 +12,6 @@ namespace LoRa
 {
 	public partial class Form1 : System.Windows.Forms.Form
 	{
-		string NST_SG_FSK_SWORD;
-		string NST_SG_PL;
-		private ComboBox CB_NEW_DUT_TYPE;
-		private ComboBox CB_NEW_DUT_REGION;
-		private TextBox TB_GW_HOST_PORT;
-		private NumericUpDown NUM_GW_NRT_ADJ_INF_FREQ1;
-		private NumericUpDown NUM_GW_NRT_ADJ_INF_FREQ2;
-		private CheckBox CK_SHOW_GW_PKTS;
-		private ComboBox CB_RX_INIT_GAIN;
-		private TabPage TAB_UTIL_NST;
-		private ComboBox CB_NST_INIT_RX_G;
-		private NumericUpDown NUM_GRH_XLEFT;
-		private NumericUpDown NUM_GRH_XRIGHT;
-		private CheckBox CK_MALF_MIC_ERR;
-		private TextBox TB_MALF_MHDR;
-		private CheckBox CK_MALF_FHDR;
-		private CheckBox CK_MALF_MHDR;
-		private TextBox TB_MALF_FHDR;
-		private System.Windows.Forms.Label LB_MALF_IND;
-		private Button BT_CFG_MALF;
-		private Panel PN_MALF_OPT;
-		private NumericUpDown NUM_GW_NRT_ADJ_POW_NUMS;
-		private NumericUpDown NUM_GW_NRT_ADJ_POW_START;
-		private NumericUpDown NUM_GW_NRT_ADJ_POW_STEP;
-		private RichTextBox RTB_GW_TESTING_LOG;
-		private Panel PN_RX_GAIN_WARNIG_BODY;
-		private System.Windows.Forms.Label LB_RX_AGC_STAT;
-		private TextBox TB_AGC_STAT;
-		private NumericUpDown NUM_NST_RX_GAIN_WARN_TO;
-		private NumericUpDown NUM_RX_GAIN_WARN_TO;
-		private TreeView TREE_CERTI_EU_TC;
-		private NumericUpDown NUM_NEW_AS_FREQ_OFS;
-		private ComboBox CB_NEW_CN_CH_PLAN;
-		private ComboBox CB_NEW_LORAWAN_VER;
-		private ComboBox CB_NEW_OPERATOR;
-		private ComboBox CB_NEW_CLASS;
-		private CheckBox CK_AUTO_DUT_NAMING;
-		private Panel PN_JSON_MON;
-		private CheckBox CK_EU_CERT_V16;
-		private System.Windows.Forms.Label LB_SERIAL;
-		private TabControl TAB_UTIL_SUB;
-		private TextBox TB_NEW_DUT_NAME;
-		private ComboBox CB_DUT_LIST;
-		private TextBox TB_DUT_NAME;
-		private ComboBox CB_NST_TRX;
 
 		private void BT_RESET_FUOTA_RWC_Click(System.Object sender, System.EventArgs e)
 		{

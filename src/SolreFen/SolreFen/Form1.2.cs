@@ -12,7 +12,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Microsoft.Office.Interop.Word;
 using System.Drawing.Drawing2D;
-using Cluster;
 
 namespace LoRa
 {
@@ -885,7 +884,7 @@ namespace LoRa
             if (CB_LAN.Checked == bLbtAccessKey)
             {
                 Module1.gAtest_flag = 1;
-                Module1.gRunStat = Module1._run_mode_t.RUN_LBT;
+                Module1.gRunStat = _run_mode_t.RUN_LBT;
                 do_perf_lbt_test_auto_win(3000);
                 PRG_CREATING_DOC.Visible = false;
 

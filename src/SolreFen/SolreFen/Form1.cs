@@ -1,7 +1,7 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using static LoRa.Module1;
+using static Module1;
 
 
 namespace LoRa
@@ -95,7 +95,7 @@ namespace LoRa
                 PN_MFG_FLOW_IMG_TRANSP.Invalidate();
         }
 
-        private void BT_RUN_UTIL_MFG_Click(object sender, EventArgs e)
+        private unsafe void BT_RUN_UTIL_MFG_Click(object sender, EventArgs e)
         {
             if(gDisp_thread_flag == 1)
             {
@@ -148,7 +148,7 @@ namespace LoRa
                 }
 
                 popup_wait_win();
-                txdata = query_idn("*IDN?", TimeoutValue);
+                txdata = query_idn("*IDN?", (ushort)TimeoutValue);
 
 
                 if (txdata.Length == 0)

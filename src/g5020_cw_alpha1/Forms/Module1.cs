@@ -7,11 +7,8 @@ using System.Xml.Serialization;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-using Microsoft.Vbe;
-using Vbe = Microsoft.Vbe.Interop;
 using MsWord = Microsoft.Office.Interop.Word;
 using Microsoft.Office.Interop.Word;
-using Microsoft.Office.Core;
 
 
 
@@ -427,8 +424,6 @@ internal partial class Module1
         Module1.Sleep(100);
     }
 
-    [DllImport("KERNEL32.dll", EntryPoint = "Sleep", SetLastError = true), SuppressUnmanagedCodeSecurity]
-    public static extern void Sleep(uint dwMilliseconds);
 
     internal static void myDebugTracer(RichTextBox RTB, String debugStr)
     {        

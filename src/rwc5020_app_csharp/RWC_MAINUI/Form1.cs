@@ -9,7 +9,7 @@ namespace LoRa
 
   using Newtonsoft.Json.Linq;
   using System.Runtime.CompilerServices;
-  using static LoRa.Module1;
+  using static Module1;
   using System.Drawing.Printing;
   using Font = System.Drawing.Font;
   using OpenTK.Graphics.OpenGL;

@@ -7,7 +7,6 @@ using System.Threading;
 using System.Security.Cryptography;
 
 using LoRa;
-using MessageForm;
 
 using System.Security.Permissions;
 using OpenTK;
@@ -20,7 +19,6 @@ using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Dynamic;
-using LoRA_Wellavio;
 
 namespace LoRa
 {

@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using Microsoft.Office.Interop.Word;
 using myini;
 using Word = Microsoft.Office.Interop.Word ;
-using Microsoft.Vbe;
 using static myini.INI;
 
 namespace LoRa

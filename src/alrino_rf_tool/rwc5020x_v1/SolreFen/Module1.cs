@@ -644,11 +644,11 @@ internal partial class Module1
     }
     internal static void Init_gTotalEstTime()
     {
-        gTotalEstTime = 0.0f;
+        gTotalEstTime = 0;
     }
     internal static void Init_gTotalElpsTime()
     {
-        gTotalElpsTime = 0.0f;
+        gTotalElpsTime = 0;
     }
     internal static void Init_gCurrItemEstTime()
     {

@@ -281,7 +281,7 @@ namespace LoRa
                 else if (util_sub_menu.Equals("UTIL_FUOTA_CERT"))
                     TAB_UTIL_SUB.SelectedTab = TAB_UTIL_FUOTA_CERT;
                 else if (util_sub_menu.Equals("UTIL_FUOTA_DORRIBEX"))
-                    TAB_UTIL_SUB.SelectedTab = TAB_UTIL_FUOTA_DORRIBEX;
+                    TAB_UTIL_SUB.SelectedTab = TAB_UTIL_FUOTA_RWC;
 
                 if (perf_sub_menu.Equals("PERF_PER_TEST"))
                     TAB_PERF_SUB.SelectedTab = TAB_PERF_PER;
@@ -408,7 +408,7 @@ namespace LoRa
                     util_sub_menu = "UTIL_MFG";
                 else if (TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_CERT)
                     util_sub_menu = "UTIL_FUOTA_CERT";
-                else if (TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_DORRIBEX)
+                else if (TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_RWC)
                     util_sub_menu = "UTIL_FUOTA_DORRIBEX";
 
                 if (TAB_PERF_SUB.SelectedTab == TAB_PERF_PER)
@@ -711,7 +711,7 @@ namespace LoRa
                 BT_UTIL_MFG_CFG.Enabled = false;
 
                 BT_UTIL_FUOTA_CFG.Enabled = false;       //2020.08.11
-                BT_UTIL_FUOTA_DORRIBEX_CFG.Enabled = false;  // 2020.09.02
+                BT_UTIL_FUOTA_RWC_CFG.Enabled = false;  // 2020.09.02
 
                 dUTControlToolStripMenuItem.Enabled = false;
                 delCurrentDUTToolStripMenuItem1.Enabled = false;
@@ -734,7 +734,7 @@ namespace LoRa
                 BT_UTIL_MFG_CFG.Enabled = true;
 
                 BT_UTIL_FUOTA_CFG.Enabled = true;       // 2020.08.11
-                BT_UTIL_FUOTA_DORRIBEX_CFG.Enabled = true;  // 2020.09.02
+                BT_UTIL_FUOTA_RWC_CFG.Enabled = true;  // 2020.09.02
 
                 dUTControlToolStripMenuItem.Enabled = true;
                 delCurrentDUTToolStripMenuItem1.Enabled = true;

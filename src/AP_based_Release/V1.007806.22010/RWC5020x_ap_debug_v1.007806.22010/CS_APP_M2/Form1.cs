@@ -8,15 +8,6 @@ using System.Runtime.Remoting;
 using System.Threading;
 using System.Windows.Forms;
 using myini;
-using LoRa.CRpt;
-using static LoRa.RcUtil;
-using static LoRa.Util;
-using static LoRa.AsmTest;
-using static LoRa.DataStore;
-using static LoRa.InitCmp;
-using static LoRa.GwPerfTest;
-using static LoRa.LoraPerf;
-using LoRa.Nrt_Module;
 
 // Project LoRa_win_csharp_app
 
@@ -24,7 +15,7 @@ namespace LoRa
 {
     public partial class Form1 : Form
     {
-        void do_perf_gw_adj_test(short to)
+        unsafe void do_perf_gw_adj_test(short to)
         {
             int gw_sf_num;
             string pl_data = null, str;
@@ -122,7 +113,7 @@ namespace LoRa
             save_ini_dut(PrjData.DutIniName);
             stop_timer_Curr_item_test_time();
         }
-        void do_perf_gw_cw_inf_test(short to)
+        unsafe void do_perf_gw_cw_inf_test(short to)
         {
             int gw_sf_num;
             string pl_data = null, str;

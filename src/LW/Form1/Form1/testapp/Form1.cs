@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.IO.Ports;
 
-using static LoRa.Module1;
+using static Module1;
 
 using Microsoft.Office.Interop.Word;
 

@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 using Word = Microsoft.Office.Interop.Word;
 using System.Xml;
 using System.Text.RegularExpressions;
-using Microsoft.Vbe.Interop;
 using System.Drawing;
 
 #region common module
