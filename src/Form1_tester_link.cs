@@ -1,4 +1,6 @@
 using System;
+using System.Net;
+using System.Text;
 using System.Windows.Forms;
 
 namespace LoRa
@@ -17,9 +19,33 @@ namespace LoRa
             system_con_rwc_idn();
         }
 
+        // LAN: one command datagram to the tester, its one answer datagram back within to ms
         private string get_rsp_string_remote_cmd(string cmd, ushort to)
         {
-            throw new NotImplementedException("issue C");
+            string rsp = "";
+            EndPoint from = new IPEndPoint(IPAddress.Any, 0);
+
+            try
+            {
+                if (mySocket.LocalEndPoint == null)
+                {
+                    mySocket.Bind(LocalIpEndPoint);
+                }
+                receiveBuffer = new byte[65536];
+                while (mySocket.Available > 0)
+                {
+                    mySocket.ReceiveFrom(receiveBuffer, ref from);  // late answers of earlier commands
+                }
+                sendBuffer = Encoding.ASCII.GetBytes(cmd + "\n");
+                mySocket.SendTo(sendBuffer, RemoteIpEndPoint);
+                mySocket.ReceiveTimeout = to;
+                rsp = Encoding.ASCII.GetString(receiveBuffer, 0, mySocket.ReceiveFrom(receiveBuffer, ref from));
+            }
+            catch (Exception)
+            {
+            }
+            set_show_hide_spy_text(cmd, rsp);
+            return rsp;
         }
 
         private void system_con_rwc_idn()

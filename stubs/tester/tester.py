@@ -290,7 +290,21 @@ class Tester:
         return "NAK"
 
 
+def load_families():
+    # each tester_<area>.py beside this file adds the command families of one area: its fam_<family>(s, verb, key, val)
+    # functions become Tester methods (they reach this file's helpers through `import __main__`)
+    import glob, importlib.util, os
+    for f in sorted(glob.glob(os.path.join(os.path.dirname(os.path.abspath(__file__)), "tester_*.py"))):
+        spec = importlib.util.spec_from_file_location(os.path.basename(f)[:-3], f)
+        m = importlib.util.module_from_spec(spec)
+        spec.loader.exec_module(m)
+        for k, v in vars(m).items():
+            if k.startswith("fam_") and callable(v):
+                setattr(Tester, k, v)
+
+
 def main():
+    load_families()
     ap = argparse.ArgumentParser(description="RWC5020A/RWC5020x tester stand-in (UDP on 127.0.0.1)")
     ap.add_argument("--port", type=int, default=5001, help="UDP port (Module1.RwcPortNumber)")
     ap.add_argument("--model", default="RWC5020A")
