@@ -950,7 +950,7 @@ namespace LoRa
             if (myCB.Items.Count > 0)
             {
                 int mvalue;
-                if (value < myCB.Items.Count) mvalue = value;
+                if (value >= 0 && value < myCB.Items.Count) mvalue = value;
                 else mvalue = 0;
 
                 myCB.SelectedIndex = mvalue;

@@ -35,7 +35,7 @@ internal partial class Module1
     internal static readonly unsafe sbyte* lora_read_link_msg = (sbyte*)Marshal.StringToHGlobalAnsi("READ:LINK:MSG?");
     internal static readonly unsafe sbyte* lora_read_link_status = (sbyte*)Marshal.StringToHGlobalAnsi("READ:LINK:STATUS?");
     internal static readonly unsafe sbyte* lora_read_nst_link_msg = (sbyte*)Marshal.StringToHGlobalAnsi("READ:NST:LINK_MSG?");
-    internal static readonly unsafe sbyte* lora_conf_nst_tx_t_intv = (sbyte*)Marshal.StringToHGlobalAnsi("CONF:NST:TX:INTERVAL");
+    internal static readonly unsafe sbyte* lora_conf_nst_tx_t_intv = (sbyte*)Marshal.StringToHGlobalAnsi("CONF:NST:TX:PACKET_INTERVAL");
     internal static readonly unsafe sbyte* lora_conf_nst_mfg_run = (sbyte*)Marshal.StringToHGlobalAnsi("EXEC:NST:MFG:RUN");
     internal static readonly unsafe sbyte* lora_read_nst_mfg_stop = (sbyte*)Marshal.StringToHGlobalAnsi("EXEC:NST:MFG:STOP");
     internal static readonly unsafe sbyte* lora_exec_sens_run = (sbyte*)Marshal.StringToHGlobalAnsi("EXEC:SENSITIVITY:RUN");

@@ -44,6 +44,7 @@ namespace myJsonCtrl
                 public string datr;
                 public string codr;
                 public int rssi;
+                public int rssis;
                 public double lsnr;
                 public int size;
                 public string data;

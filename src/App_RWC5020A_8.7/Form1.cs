@@ -161,7 +161,7 @@ namespace LoRa
         {
             if (!PrjData.DutName.Equals("NONE"))
             {
-                save_ini_dut(PrjData.DutName);
+                save_ini_dut(PrjData.DutIniName);
             }
         }
 
@@ -923,7 +923,7 @@ namespace LoRa
                         else if (nRet == (int)Module1.MY_CMD_TYPE_E.ATCOM_CMD_TYPE_UNKNOWN)
                         { sResult = "UNKOWN"; }
                         else sResult = "";
-
+                        SetText(1012, "Line " + (nn + 1) + ": " + sResult + "\n");
                     }
                 }
                 if (myRTB == RTB_DUT_CMD_WIN) Module1.ctrl_cmd_indexing_showing(myRTB, NUM_DUT_CTRL_CMD, TB_DUT_CTRL_CMD);//190104 For Scrollbar Cmd num

@@ -459,11 +459,7 @@ namespace LoRa
             // to for cpy summary Rtb to RTB_TMP in order to buld formated txt doc.
             try
             {
-                myRtb_a.SelectAll();
-                myRtb_a.Copy();
-                System.Threading.Thread.Sleep(80);
-                myRtb_b.Paste();
-                System.Threading.Thread.Sleep(20);
+                myRtb_b.SelectedRtf = myRtb_a.Rtf;
                 try { myRtb_a.Clear(); } catch { }
             }
             catch (Exception)

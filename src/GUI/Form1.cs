@@ -455,12 +455,12 @@ namespace LoRa
             if (TEST_NAME.Contains("PERF_LBT"))
             {
                 PrjData.PerfLbtFinishDate = this.LB_FINISH_TIME.Text;
-                PrjData.PerfLbtElasedTime = Module1.change_sec2str(Module1.gPerfNonRegElapsedTime);
+                PrjData.PerfLbtElasedTime = Module1.change_sec2str(Module1.gPerfLbtElapsedTime);
             }
             if (TEST_NAME.Contains("PERF_NREG"))
             {
                 PrjData.PerfNonRegFinishDate = this.LB_FINISH_TIME.Text;
-                PrjData.PerfNonRegElasedTime = Module1.change_sec2str(Module1.gPerfLbtElapsedTime);
+                PrjData.PerfNonRegElasedTime = Module1.change_sec2str(Module1.gPerfNonRegElapsedTime);
             }
             if (TEST_NAME.Contains("UTIL_FUOTA_CERT"))
             {

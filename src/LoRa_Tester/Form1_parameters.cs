@@ -372,7 +372,7 @@ namespace LoRa
                 tmpVal = this.NUM_CH_VERI_FREQ.Value; 
                 NUM_CH_VERI_FREQ.Value = (decimal)iniFile.readINI("PROT_PARAMS", "RF_VARY_FREQ", (double)tmpVal );
 
-                tmp = (int)iniFile.readINI("PROT_PARAMS", "LINK_CFG_RX2_DR", (double)this.CB_CFG_RX2_DR.SelectedIndex);
+                tmp = (int)iniFile.readINI("PROT_PARAMS", "RX2_DR", (double)this.CB_CFG_RX2_DR.SelectedIndex);
                 set_cb_idx(CB_CFG_RX2_DR, tmp);
                 save_rx2_dr_to_mem_in_linktab();
 

@@ -258,7 +258,7 @@ namespace LoRa
             {
                 if ((this.CK_MAC_CMD_1_SET.Checked || this.CK_MAC_CMD_2_SET.Checked) || this.CK_MAC_CMD_3_SET.Checked)
                 {
-                    pos = 0;
+                    pos = -1;                   // Insert(++pos) appends: Mono does not clamp the index
                     if (this.CK_MAC_CMD_1_SET.Checked)
                     {
                         if (this.CK_USER_DEFINED_MAC.Checked)

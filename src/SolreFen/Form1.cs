@@ -79,7 +79,7 @@ namespace LoRa
             {
                 CK_EU_CERTI_04_1ei =_checked;
             }
-            else if (item.Contains("LORA_CERTI_EU_04_01_E\u001f_2"))
+            else if (item.Contains("LORA_CERTI_EU_04_01_E_2"))
             {
                 CK_EU_CERTI_04_1eii = _checked;
             }

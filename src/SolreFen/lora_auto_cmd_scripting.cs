@@ -537,7 +537,7 @@ namespace LoRa
                 lora_mac_script_auto(3000);
                 PRG_CREATING_DOC.Visible = false;
                 Module1.gAtest_flag = 0;
-                timer_stop_mon.Start();
+                BeginInvoke(new MyInvokeDelegate(timer_stop_mon.Start));     // on the UI thread: Mono runs a timer on the thread that starts it
 
             }
             else if (serialPort1.IsOpen == success)

@@ -231,11 +231,11 @@ namespace LoRa
             }
             else if (TAB_CERTI_SUB.SelectedTab == TAB_CERTI_SKT)
             {
-                create_report_ato_cert(_Certi_t.CERT_PARAM_SKT, PrjData.KrElapsedTime, "KR_920", "");
+                create_report_ato_cert(_Certi_t.CERT_PARAM_SKT, PrjData.SkElapsedTime, "KR_920", "");
             }
             else if (TAB_CERTI_SUB.SelectedTab == TAB_CERTI_KR)
             {
-                create_report_ato_cert(_Certi_t.CERT_PARAM_KR, PrjData.SkElapsedTime, "KR_920", "");
+                create_report_ato_cert(_Certi_t.CERT_PARAM_KR, PrjData.KrElapsedTime, "KR_920", "");
             }
             else if (TAB_CERTI_SUB.SelectedTab == TAB_CERTI_AS)
             {

@@ -4,6 +4,1482 @@ namespace LoRa
     {
         private void InitializeComponent()
         {
+            System.Windows.Forms.TreeNode treeNode1 = new System.Windows.Forms.TreeNode("1.1 Test Mode");
+            treeNode1.Name = "LORA_CERTI_EU_01_01";
+            treeNode1.Text = "1.1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode2 = new System.Windows.Forms.TreeNode("1.2 Test Mode");
+            treeNode2.Name = "LORA_CERTI_EU_01_02";
+            treeNode2.Text = "1.2 Test Mode";
+            System.Windows.Forms.TreeNode treeNode3 = new System.Windows.Forms.TreeNode("1 Test Mode", new System.Windows.Forms.TreeNode[] { treeNode1, treeNode2 });
+            treeNode3.Name = "CERTI_EU_01_TITLE";
+            treeNode3.Text = "1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode4 = new System.Windows.Forms.TreeNode("2.1 Activation");
+            treeNode4.Name = "LORA_CERTI_EU_02_01";
+            treeNode4.Text = "2.1 Activation";
+            System.Windows.Forms.TreeNode treeNode5 = new System.Windows.Forms.TreeNode("2.2 Activation");
+            treeNode5.Name = "LORA_CERTI_EU_02_02";
+            treeNode5.Text = "2.2 Activation";
+            System.Windows.Forms.TreeNode treeNode6 = new System.Windows.Forms.TreeNode("2.3 Activation");
+            treeNode6.Name = "LORA_CERTI_EU_02_03";
+            treeNode6.Text = "2.3 Activation";
+            System.Windows.Forms.TreeNode treeNode7 = new System.Windows.Forms.TreeNode("2.4 Activation");
+            treeNode7.Name = "LORA_CERTI_EU_02_04";
+            treeNode7.Text = "2.4 Activation";
+            System.Windows.Forms.TreeNode treeNode8 = new System.Windows.Forms.TreeNode("2.5 Activation");
+            treeNode8.Name = "LORA_CERTI_EU_02_05";
+            treeNode8.Text = "2.5 Activation";
+            System.Windows.Forms.TreeNode treeNode9 = new System.Windows.Forms.TreeNode("2 Activation", new System.Windows.Forms.TreeNode[] { treeNode4, treeNode5, treeNode6, treeNode7, treeNode8 });
+            treeNode9.Name = "CERTI_EU_02_TITLE";
+            treeNode9.Text = "2 Activation";
+            System.Windows.Forms.TreeNode treeNode10 = new System.Windows.Forms.TreeNode("3.1 Cryptography");
+            treeNode10.Name = "LORA_CERTI_EU_03_01";
+            treeNode10.Text = "3.1 Cryptography";
+            System.Windows.Forms.TreeNode treeNode11 = new System.Windows.Forms.TreeNode("3 Cryptography", new System.Windows.Forms.TreeNode[] { treeNode10 });
+            treeNode11.Name = "CERTI_EU_03_TITLE";
+            treeNode11.Text = "3 Cryptography";
+            System.Windows.Forms.TreeNode treeNode12 = new System.Windows.Forms.TreeNode("4.1.a PHY");
+            treeNode12.Name = "LORA_CERTI_EU_04_01_A";
+            treeNode12.Text = "4.1.a PHY";
+            System.Windows.Forms.TreeNode treeNode13 = new System.Windows.Forms.TreeNode("4.1.b.i PHY");
+            treeNode13.Name = "LORA_CERTI_EU_04_01_B_1";
+            treeNode13.Text = "4.1.b.i PHY";
+            System.Windows.Forms.TreeNode treeNode14 = new System.Windows.Forms.TreeNode("4.1.b.ii PHY");
+            treeNode14.Name = "LORA_CERTI_EU_04_01_B_2";
+            treeNode14.Text = "4.1.b.ii PHY";
+            System.Windows.Forms.TreeNode treeNode15 = new System.Windows.Forms.TreeNode("4.1.b PHY", new System.Windows.Forms.TreeNode[] { treeNode13, treeNode14 });
+            treeNode15.Name = "CERTI_EU_04_01_B_TITLE";
+            treeNode15.Text = "4.1.b PHY";
+            System.Windows.Forms.TreeNode treeNode16 = new System.Windows.Forms.TreeNode("4.1.c PHY");
+            treeNode16.Name = "LORA_CERTI_EU_04_01_C";
+            treeNode16.Text = "4.1.c PHY";
+            System.Windows.Forms.TreeNode treeNode17 = new System.Windows.Forms.TreeNode("4.1.d PHY");
+            treeNode17.Name = "LORA_CERTI_EU_04_01_D";
+            treeNode17.Text = "4.1.d PHY";
+            System.Windows.Forms.TreeNode treeNode18 = new System.Windows.Forms.TreeNode("4.1.e.i PHY");
+            treeNode18.Name = "LORA_CERTI_EU_04_01_E_1";
+            treeNode18.Text = "4.1.e.i PHY";
+            System.Windows.Forms.TreeNode treeNode19 = new System.Windows.Forms.TreeNode("4.1.e.ii PHY");
+            treeNode19.Name = "LORA_CERTI_EU_04_01_E_2";
+            treeNode19.Text = "4.1.e.ii PHY";
+            System.Windows.Forms.TreeNode treeNode20 = new System.Windows.Forms.TreeNode("4.1.e.iii PHY");
+            treeNode20.Name = "LORA_CERTI_EU_04_01_E_3";
+            treeNode20.Text = "4.1.e.iii PHY";
+            System.Windows.Forms.TreeNode treeNode21 = new System.Windows.Forms.TreeNode("4.1.e PHY", new System.Windows.Forms.TreeNode[] { treeNode18, treeNode19, treeNode20 });
+            treeNode21.Name = "CERTI_EU_04_01_E_TITLE";
+            treeNode21.Text = "4.1.e PHY";
+            System.Windows.Forms.TreeNode treeNode22 = new System.Windows.Forms.TreeNode("4.1 PHY", new System.Windows.Forms.TreeNode[] { treeNode12, treeNode15, treeNode16, treeNode17, treeNode21 });
+            treeNode22.Name = "CERTI_EU_04_01_TITLE";
+            treeNode22.Text = "4.1 PHY";
+            System.Windows.Forms.TreeNode treeNode23 = new System.Windows.Forms.TreeNode("4.2.a PHY");
+            treeNode23.Name = "LORA_CERTI_EU_04_02_A";
+            treeNode23.Text = "4.2.a PHY";
+            System.Windows.Forms.TreeNode treeNode24 = new System.Windows.Forms.TreeNode("4.2.b PHY");
+            treeNode24.Name = "LORA_CERTI_EU_04_02_B";
+            treeNode24.Text = "4.2.b PHY";
+            System.Windows.Forms.TreeNode treeNode25 = new System.Windows.Forms.TreeNode("4.2.c PHY");
+            treeNode25.Name = "LORA_CERTI_EU_04_02_C";
+            treeNode25.Text = "4.2.c PHY";
+            System.Windows.Forms.TreeNode treeNode26 = new System.Windows.Forms.TreeNode("4.2.d PHY");
+            treeNode26.Name = "LORA_CERTI_EU_04_02_D";
+            treeNode26.Text = "4.2.d PHY";
+            System.Windows.Forms.TreeNode treeNode27 = new System.Windows.Forms.TreeNode("4.2 PHY", new System.Windows.Forms.TreeNode[] { treeNode23, treeNode24, treeNode25, treeNode26 });
+            treeNode27.Name = "CERTI_EU_04_02_TITLE";
+            treeNode27.Text = "4.2 PHY";
+            System.Windows.Forms.TreeNode treeNode28 = new System.Windows.Forms.TreeNode("4 PHY", new System.Windows.Forms.TreeNode[] { treeNode22, treeNode27 });
+            treeNode28.Name = "CERTI_EU_04_TITLE";
+            treeNode28.Text = "4 PHY";
+            System.Windows.Forms.TreeNode treeNode29 = new System.Windows.Forms.TreeNode("5.1 MAC");
+            treeNode29.Name = "LORA_CERTI_EU_05_01";
+            treeNode29.Text = "5.1 MAC";
+            System.Windows.Forms.TreeNode treeNode30 = new System.Windows.Forms.TreeNode("5.2 MAC");
+            treeNode30.Name = "LORA_CERTI_EU_05_02";
+            treeNode30.Text = "5.2 MAC";
+            System.Windows.Forms.TreeNode treeNode31 = new System.Windows.Forms.TreeNode("5.3 MAC");
+            treeNode31.Name = "LORA_CERTI_EU_05_03";
+            treeNode31.Text = "5.3 MAC";
+            System.Windows.Forms.TreeNode treeNode32 = new System.Windows.Forms.TreeNode("5.4 MAC");
+            treeNode32.Name = "LORA_CERTI_EU_05_04";
+            treeNode32.Text = "5.4 MAC";
+            System.Windows.Forms.TreeNode treeNode33 = new System.Windows.Forms.TreeNode("5.5 MAC");
+            treeNode33.Name = "LORA_CERTI_EU_05_05";
+            treeNode33.Text = "5.5 MAC";
+            System.Windows.Forms.TreeNode treeNode34 = new System.Windows.Forms.TreeNode("5.6 MAC");
+            treeNode34.Name = "LORA_CERTI_EU_05_06";
+            treeNode34.Text = "5.6 MAC";
+            System.Windows.Forms.TreeNode treeNode35 = new System.Windows.Forms.TreeNode("5.7 MAC");
+            treeNode35.Name = "LORA_CERTI_EU_05_07";
+            treeNode35.Text = "5.7 MAC";
+            System.Windows.Forms.TreeNode treeNode36 = new System.Windows.Forms.TreeNode("5.8.a MAC");
+            treeNode36.Name = "LORA_CERTI_EU_05_08_A";
+            treeNode36.Text = "5.8.a MAC";
+            System.Windows.Forms.TreeNode treeNode37 = new System.Windows.Forms.TreeNode("5.8.b MAC");
+            treeNode37.Name = "LORA_CERTI_EU_05_08_B";
+            treeNode37.Text = "5.8.b MAC";
+            System.Windows.Forms.TreeNode treeNode38 = new System.Windows.Forms.TreeNode("5.8.c.i MAC");
+            treeNode38.Name = "LORA_CERTI_EU_05_08_C_1";
+            treeNode38.Text = "5.8.c.i MAC";
+            System.Windows.Forms.TreeNode treeNode39 = new System.Windows.Forms.TreeNode("5.8.c.ii MAC");
+            treeNode39.Name = "LORA_CERTI_EU_05_08_C_2";
+            treeNode39.Text = "5.8.c.ii MAC";
+            System.Windows.Forms.TreeNode treeNode40 = new System.Windows.Forms.TreeNode("5.8.c.iii MAC");
+            treeNode40.Name = "LORA_CERTI_EU_05_08_C_3";
+            treeNode40.Text = "5.8.c.iii MAC";
+            System.Windows.Forms.TreeNode treeNode41 = new System.Windows.Forms.TreeNode("5.8.c.iv MAC");
+            treeNode41.Name = "LORA_CERTI_EU_05_08_C_4";
+            treeNode41.Text = "5.8.c.iv MAC";
+            System.Windows.Forms.TreeNode treeNode42 = new System.Windows.Forms.TreeNode("5.8.c MAC", new System.Windows.Forms.TreeNode[] { treeNode38, treeNode39, treeNode40, treeNode41 });
+            treeNode42.Name = "CERTI_EU_05_08_C_TITLE";
+            treeNode42.Text = "5.8.c MAC";
+            System.Windows.Forms.TreeNode treeNode43 = new System.Windows.Forms.TreeNode("5.8.d MAC");
+            treeNode43.Name = "LORA_CERTI_EU_05_08_D";
+            treeNode43.Text = "5.8.d MAC";
+            System.Windows.Forms.TreeNode treeNode44 = new System.Windows.Forms.TreeNode("5.8.e MAC");
+            treeNode44.Name = "LORA_CERTI_EU_05_08_E";
+            treeNode44.Text = "5.8.e MAC";
+            System.Windows.Forms.TreeNode treeNode45 = new System.Windows.Forms.TreeNode("5.8.f.i MAC");
+            treeNode45.Name = "LORA_CERTI_EU_05_08_F_1";
+            treeNode45.Text = "5.8.f.i MAC";
+            System.Windows.Forms.TreeNode treeNode46 = new System.Windows.Forms.TreeNode("5.8.f.ii MAC");
+            treeNode46.Name = "LORA_CERTI_EU_05_08_F_2";
+            treeNode46.Text = "5.8.f.ii MAC";
+            System.Windows.Forms.TreeNode treeNode47 = new System.Windows.Forms.TreeNode("5.8.f MAC", new System.Windows.Forms.TreeNode[] { treeNode45, treeNode46 });
+            treeNode47.Name = "CERTI_EU_05_08_F_TITLE";
+            treeNode47.Text = "5.8.f MAC";
+            System.Windows.Forms.TreeNode treeNode48 = new System.Windows.Forms.TreeNode("5.8 MAC", new System.Windows.Forms.TreeNode[] { treeNode36, treeNode37, treeNode42, treeNode43, treeNode44, treeNode47 });
+            treeNode48.Name = "CERTI_EU_05_08_TITLE";
+            treeNode48.Text = "5.8 MAC";
+            System.Windows.Forms.TreeNode treeNode49 = new System.Windows.Forms.TreeNode("5.9.a MAC");
+            treeNode49.Name = "LORA_CERTI_EU_05_09_A";
+            treeNode49.Text = "5.9.a MAC";
+            System.Windows.Forms.TreeNode treeNode50 = new System.Windows.Forms.TreeNode("5.9.b MAC");
+            treeNode50.Name = "LORA_CERTI_EU_05_09_B";
+            treeNode50.Text = "5.9.b MAC";
+            System.Windows.Forms.TreeNode treeNode51 = new System.Windows.Forms.TreeNode("5.9.c MAC");
+            treeNode51.Name = "LORA_CERTI_EU_05_09_C";
+            treeNode51.Text = "5.9.c MAC";
+            System.Windows.Forms.TreeNode treeNode52 = new System.Windows.Forms.TreeNode("5.9.d MAC");
+            treeNode52.Name = "LORA_CERTI_EU_05_09_D";
+            treeNode52.Text = "5.9.d MAC";
+            System.Windows.Forms.TreeNode treeNode53 = new System.Windows.Forms.TreeNode("5.9.e.i MAC");
+            treeNode53.Name = "LORA_CERTI_EU_05_09_E_1";
+            treeNode53.Text = "5.9.e.i MAC";
+            System.Windows.Forms.TreeNode treeNode54 = new System.Windows.Forms.TreeNode("5.9.e.ii MAC");
+            treeNode54.Name = "LORA_CERTI_EU_05_09_E_2";
+            treeNode54.Text = "5.9.e.ii MAC";
+            System.Windows.Forms.TreeNode treeNode55 = new System.Windows.Forms.TreeNode("5.9.e MAC", new System.Windows.Forms.TreeNode[] { treeNode53, treeNode54 });
+            treeNode55.Name = "CERTI_EU_05_09_E_TITLE";
+            treeNode55.Text = "5.9.e MAC";
+            System.Windows.Forms.TreeNode treeNode56 = new System.Windows.Forms.TreeNode("5.9 MAC", new System.Windows.Forms.TreeNode[] { treeNode49, treeNode50, treeNode51, treeNode52, treeNode55 });
+            treeNode56.Name = "CERTI_EU_05_09_TITLE";
+            treeNode56.Text = "5.9 MAC";
+            System.Windows.Forms.TreeNode treeNode57 = new System.Windows.Forms.TreeNode("5.10.a MAC");
+            treeNode57.Name = "LORA_CERTI_EU_05_10_A";
+            treeNode57.Text = "5.10.a MAC";
+            System.Windows.Forms.TreeNode treeNode58 = new System.Windows.Forms.TreeNode("5.10.b MAC");
+            treeNode58.Name = "LORA_CERTI_EU_05_10_B";
+            treeNode58.Text = "5.10.b MAC";
+            System.Windows.Forms.TreeNode treeNode59 = new System.Windows.Forms.TreeNode("5.10.c MAC");
+            treeNode59.Name = "LORA_CERTI_EU_05_10_C";
+            treeNode59.Text = "5.10.c MAC";
+            System.Windows.Forms.TreeNode treeNode60 = new System.Windows.Forms.TreeNode("5.10 MAC", new System.Windows.Forms.TreeNode[] { treeNode57, treeNode58, treeNode59 });
+            treeNode60.Name = "CERTI_EU_05_10_TITLE";
+            treeNode60.Text = "5.10 MAC";
+            System.Windows.Forms.TreeNode treeNode61 = new System.Windows.Forms.TreeNode("5.11 MAC");
+            treeNode61.Name = "LORA_CERTI_EU_05_11";
+            treeNode61.Text = "5.11 MAC";
+            System.Windows.Forms.TreeNode treeNode62 = new System.Windows.Forms.TreeNode("5 MAC", new System.Windows.Forms.TreeNode[] { treeNode29, treeNode30, treeNode31, treeNode32, treeNode33, treeNode34, treeNode35, treeNode48, treeNode56, treeNode60, treeNode61 });
+            treeNode62.Name = "CERTI_EU_05_TITLE";
+            treeNode62.Text = "5 MAC";
+            System.Windows.Forms.TreeNode treeNode63 = new System.Windows.Forms.TreeNode("EU868", new System.Windows.Forms.TreeNode[] { treeNode3, treeNode9, treeNode11, treeNode28, treeNode62 });
+            treeNode63.Name = "CERTI_EU";
+            treeNode63.Text = "EU868";
+            System.Windows.Forms.TreeNode treeNode64 = new System.Windows.Forms.TreeNode("1.1 Test Mode");
+            treeNode64.Name = "LORA_CERTI_ALL_01_01 ";
+            treeNode64.Text = "1.1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode65 = new System.Windows.Forms.TreeNode("1 Test Mode", new System.Windows.Forms.TreeNode[] { treeNode64 });
+            treeNode65.Name = "CERTI_ALL_01_TITLE";
+            treeNode65.Text = "1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode66 = new System.Windows.Forms.TreeNode("2.1.a Activation");
+            treeNode66.Name = "LORA_CERTI_ALL_02_01_A ";
+            treeNode66.Text = "2.1.a Activation";
+            System.Windows.Forms.TreeNode treeNode67 = new System.Windows.Forms.TreeNode("2.1.b Activation");
+            treeNode67.Name = "LORA_CERTI_ALL_02_01_B ";
+            treeNode67.Text = "2.1.b Activation";
+            System.Windows.Forms.TreeNode treeNode68 = new System.Windows.Forms.TreeNode("2.1 Activation", new System.Windows.Forms.TreeNode[] { treeNode66, treeNode67 });
+            treeNode68.Name = "CERTI_ALL_02_01_TITLE";
+            treeNode68.Text = "2.1 Activation";
+            System.Windows.Forms.TreeNode treeNode69 = new System.Windows.Forms.TreeNode("2.2 Activation");
+            treeNode69.Name = "LORA_CERTI_ALL_02_02 ";
+            treeNode69.Text = "2.2 Activation";
+            System.Windows.Forms.TreeNode treeNode70 = new System.Windows.Forms.TreeNode("2.3 Activation");
+            treeNode70.Name = "LORA_CERTI_ALL_02_03 ";
+            treeNode70.Text = "2.3 Activation";
+            System.Windows.Forms.TreeNode treeNode71 = new System.Windows.Forms.TreeNode("2.4.a Activation");
+            treeNode71.Name = "LORA_CERTI_ALL_02_04_A ";
+            treeNode71.Text = "2.4.a Activation";
+            System.Windows.Forms.TreeNode treeNode72 = new System.Windows.Forms.TreeNode("2.4.b Activation");
+            treeNode72.Name = "LORA_CERTI_ALL_02_04_B ";
+            treeNode72.Text = "2.4.b Activation";
+            System.Windows.Forms.TreeNode treeNode73 = new System.Windows.Forms.TreeNode("2.4 Activation", new System.Windows.Forms.TreeNode[] { treeNode71, treeNode72 });
+            treeNode73.Name = "CERTI_ALL_02_04_TITLE";
+            treeNode73.Text = "2.4 Activation";
+            System.Windows.Forms.TreeNode treeNode74 = new System.Windows.Forms.TreeNode("2 Activation", new System.Windows.Forms.TreeNode[] { treeNode68, treeNode69, treeNode70, treeNode73 });
+            treeNode74.Name = "CERTI_ALL_02_TITLE";
+            treeNode74.Text = "2 Activation";
+            System.Windows.Forms.TreeNode treeNode75 = new System.Windows.Forms.TreeNode("3.1.a Frame Counter");
+            treeNode75.Name = "LORA_CERTI_ALL_03_01_A ";
+            treeNode75.Text = "3.1.a Frame Counter";
+            System.Windows.Forms.TreeNode treeNode76 = new System.Windows.Forms.TreeNode("3.1.b Frame Counter");
+            treeNode76.Name = "LORA_CERTI_ALL_03_01_B ";
+            treeNode76.Text = "3.1.b Frame Counter";
+            System.Windows.Forms.TreeNode treeNode77 = new System.Windows.Forms.TreeNode("3.1 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode75, treeNode76 });
+            treeNode77.Name = "CERTI_ALL_03_01_TITLE";
+            treeNode77.Text = "3.1 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode78 = new System.Windows.Forms.TreeNode("3.2.a Frame Counter");
+            treeNode78.Name = "LORA_CERTI_ALL_03_02_A ";
+            treeNode78.Text = "3.2.a Frame Counter";
+            System.Windows.Forms.TreeNode treeNode79 = new System.Windows.Forms.TreeNode("3.2.b Frame Counter");
+            treeNode79.Name = "LORA_CERTI_ALL_03_02_B ";
+            treeNode79.Text = "3.2.b Frame Counter";
+            System.Windows.Forms.TreeNode treeNode80 = new System.Windows.Forms.TreeNode("3.2 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode78, treeNode79 });
+            treeNode80.Name = "CERTI_ALL_03_02_TITLE";
+            treeNode80.Text = "3.2 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode81 = new System.Windows.Forms.TreeNode("3 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode77, treeNode80 });
+            treeNode81.Name = "CERTI_ALL_03_TITLE";
+            treeNode81.Text = "3 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode82 = new System.Windows.Forms.TreeNode("4.1.a.i PHY");
+            treeNode82.Name = "LORA_CERTI_ALL_04_01_A_I ";
+            treeNode82.Text = "4.1.a.i PHY";
+            System.Windows.Forms.TreeNode treeNode83 = new System.Windows.Forms.TreeNode("4.1.a.ii PHY");
+            treeNode83.Name = "LORA_CERTI_ALL_04_01_A_II ";
+            treeNode83.Text = "4.1.a.ii PHY";
+            System.Windows.Forms.TreeNode treeNode84 = new System.Windows.Forms.TreeNode("4.1.a PHY", new System.Windows.Forms.TreeNode[] { treeNode82, treeNode83 });
+            treeNode84.Name = "CERTI_ALL_04_01_A_TITLE";
+            treeNode84.Text = "4.1.a PHY";
+            System.Windows.Forms.TreeNode treeNode85 = new System.Windows.Forms.TreeNode("4.1.b PHY");
+            treeNode85.Name = "LORA_CERTI_ALL_04_01_B ";
+            treeNode85.Text = "4.1.b PHY";
+            System.Windows.Forms.TreeNode treeNode86 = new System.Windows.Forms.TreeNode("4.1 PHY", new System.Windows.Forms.TreeNode[] { treeNode84, treeNode85 });
+            treeNode86.Name = "CERTI_ALL_04_01_TITLE";
+            treeNode86.Text = "4.1 PHY";
+            System.Windows.Forms.TreeNode treeNode87 = new System.Windows.Forms.TreeNode("4.2.a PHY");
+            treeNode87.Name = "LORA_CERTI_ALL_04_02_A ";
+            treeNode87.Text = "4.2.a PHY";
+            System.Windows.Forms.TreeNode treeNode88 = new System.Windows.Forms.TreeNode("4.2.b PHY");
+            treeNode88.Name = "LORA_CERTI_ALL_04_02_B ";
+            treeNode88.Text = "4.2.b PHY";
+            System.Windows.Forms.TreeNode treeNode89 = new System.Windows.Forms.TreeNode("4.2 PHY", new System.Windows.Forms.TreeNode[] { treeNode87, treeNode88 });
+            treeNode89.Name = "CERTI_ALL_04_02_TITLE";
+            treeNode89.Text = "4.2 PHY";
+            System.Windows.Forms.TreeNode treeNode90 = new System.Windows.Forms.TreeNode("4 PHY", new System.Windows.Forms.TreeNode[] { treeNode86, treeNode89 });
+            treeNode90.Name = "CERTI_ALL_04_TITLE";
+            treeNode90.Text = "4 PHY";
+            System.Windows.Forms.TreeNode treeNode91 = new System.Windows.Forms.TreeNode("5.1 MAC");
+            treeNode91.Name = "LORA_CERTI_ALL_05_01 ";
+            treeNode91.Text = "5.1 MAC";
+            System.Windows.Forms.TreeNode treeNode92 = new System.Windows.Forms.TreeNode("5.2.a MAC");
+            treeNode92.Name = "LORA_CERTI_ALL_05_02_A ";
+            treeNode92.Text = "5.2.a MAC";
+            System.Windows.Forms.TreeNode treeNode93 = new System.Windows.Forms.TreeNode("5.2.b MAC");
+            treeNode93.Name = "LORA_CERTI_ALL_05_02_B ";
+            treeNode93.Text = "5.2.b MAC";
+            System.Windows.Forms.TreeNode treeNode94 = new System.Windows.Forms.TreeNode("5.2 MAC", new System.Windows.Forms.TreeNode[] { treeNode92, treeNode93 });
+            treeNode94.Name = "CERTI_ALL_05_02_TITLE";
+            treeNode94.Text = "5.2 MAC";
+            System.Windows.Forms.TreeNode treeNode95 = new System.Windows.Forms.TreeNode("5.3.a MAC");
+            treeNode95.Name = "LORA_CERTI_ALL_05_03_A ";
+            treeNode95.Text = "5.3.a MAC";
+            System.Windows.Forms.TreeNode treeNode96 = new System.Windows.Forms.TreeNode("5.3.b MAC");
+            treeNode96.Name = "LORA_CERTI_ALL_05_03_B ";
+            treeNode96.Text = "5.3.b MAC";
+            System.Windows.Forms.TreeNode treeNode97 = new System.Windows.Forms.TreeNode("5.3 MAC", new System.Windows.Forms.TreeNode[] { treeNode95, treeNode96 });
+            treeNode97.Name = "CERTI_ALL_05_03_TITLE";
+            treeNode97.Text = "5.3 MAC";
+            System.Windows.Forms.TreeNode treeNode98 = new System.Windows.Forms.TreeNode("5.4 MAC");
+            treeNode98.Name = "LORA_CERTI_ALL_05_04 ";
+            treeNode98.Text = "5.4 MAC";
+            System.Windows.Forms.TreeNode treeNode99 = new System.Windows.Forms.TreeNode("5.5 MAC");
+            treeNode99.Name = "LORA_CERTI_ALL_05_05 ";
+            treeNode99.Text = "5.5 MAC";
+            System.Windows.Forms.TreeNode treeNode100 = new System.Windows.Forms.TreeNode("5.6.a MAC");
+            treeNode100.Name = "LORA_CERTI_ALL_05_06_A ";
+            treeNode100.Text = "5.6.a MAC";
+            System.Windows.Forms.TreeNode treeNode101 = new System.Windows.Forms.TreeNode("5.6.b MAC");
+            treeNode101.Name = "LORA_CERTI_ALL_05_06_B ";
+            treeNode101.Text = "5.6.b MAC";
+            System.Windows.Forms.TreeNode treeNode102 = new System.Windows.Forms.TreeNode("5.6 MAC", new System.Windows.Forms.TreeNode[] { treeNode100, treeNode101 });
+            treeNode102.Name = "CERTI_ALL_05_06_TITLE";
+            treeNode102.Text = "5.6 MAC";
+            System.Windows.Forms.TreeNode treeNode103 = new System.Windows.Forms.TreeNode("5.7 MAC");
+            treeNode103.Name = "LORA_CERTI_ALL_05_07 ";
+            treeNode103.Text = "5.7 MAC";
+            System.Windows.Forms.TreeNode treeNode104 = new System.Windows.Forms.TreeNode("5.8.a MAC");
+            treeNode104.Name = "LORA_CERTI_ALL_05_08_A ";
+            treeNode104.Text = "5.8.a MAC";
+            System.Windows.Forms.TreeNode treeNode105 = new System.Windows.Forms.TreeNode("5.8.b.i.1 MAC");
+            treeNode105.Name = "LORA_CERTI_ALL_05_08_B_I_1 ";
+            treeNode105.Text = "5.8.b.i.1 MAC";
+            System.Windows.Forms.TreeNode treeNode106 = new System.Windows.Forms.TreeNode("5.8.b.i.2 MAC");
+            treeNode106.Name = "LORA_CERTI_ALL_05_08_B_I_2 ";
+            treeNode106.Text = "5.8.b.i.2 MAC";
+            System.Windows.Forms.TreeNode treeNode107 = new System.Windows.Forms.TreeNode("5.8.b.i MAC", new System.Windows.Forms.TreeNode[] { treeNode105, treeNode106 });
+            treeNode107.Name = "CERTI_ALL_05_08_B_I_TITLE";
+            treeNode107.Text = "5.8.b.i MAC";
+            System.Windows.Forms.TreeNode treeNode108 = new System.Windows.Forms.TreeNode("5.8.b.ii.1.1 MAC");
+            treeNode108.Name = "LORA_CERTI_ALL_05_08_B_II_1_1 ";
+            treeNode108.Text = "5.8.b.ii.1.1 MAC";
+            System.Windows.Forms.TreeNode treeNode109 = new System.Windows.Forms.TreeNode("5.8.b.ii.1.2 MAC");
+            treeNode109.Name = "LORA_CERTI_ALL_05_08_B_II_1_2 ";
+            treeNode109.Text = "5.8.b.ii.1.2 MAC";
+            System.Windows.Forms.TreeNode treeNode110 = new System.Windows.Forms.TreeNode("5.8.b.ii.1.3 MAC");
+            treeNode110.Name = "LORA_CERTI_ALL_05_08_B_II_1_3 ";
+            treeNode110.Text = "5.8.b.ii.1.3 MAC";
+            System.Windows.Forms.TreeNode treeNode111 = new System.Windows.Forms.TreeNode("5.8.b.ii.1 MAC", new System.Windows.Forms.TreeNode[] { treeNode108, treeNode109, treeNode110 });
+            treeNode111.Name = "CERTI_ALL_05_08_B_II_1_TITLE";
+            treeNode111.Text = "5.8.b.ii.1 MAC";
+            System.Windows.Forms.TreeNode treeNode112 = new System.Windows.Forms.TreeNode("5.8.b.ii.2.1 MAC");
+            treeNode112.Name = "LORA_CERTI_ALL_05_08_B_II_2_1 ";
+            treeNode112.Text = "5.8.b.ii.2.1 MAC";
+            System.Windows.Forms.TreeNode treeNode113 = new System.Windows.Forms.TreeNode("5.8.b.ii.2.2 MAC");
+            treeNode113.Name = "LORA_CERTI_ALL_05_08_B_II_2_2 ";
+            treeNode113.Text = "5.8.b.ii.2.2 MAC";
+            System.Windows.Forms.TreeNode treeNode114 = new System.Windows.Forms.TreeNode("5.8.b.ii.2 MAC", new System.Windows.Forms.TreeNode[] { treeNode112, treeNode113 });
+            treeNode114.Name = "CERTI_ALL_05_08_B_II_2_TITLE";
+            treeNode114.Text = "5.8.b.ii.2 MAC";
+            System.Windows.Forms.TreeNode treeNode115 = new System.Windows.Forms.TreeNode("5.8.b.ii.3 MAC");
+            treeNode115.Name = "LORA_CERTI_ALL_05_08_B_II_3 ";
+            treeNode115.Text = "5.8.b.ii.3 MAC";
+            System.Windows.Forms.TreeNode treeNode116 = new System.Windows.Forms.TreeNode("5.8.b.ii MAC", new System.Windows.Forms.TreeNode[] { treeNode111, treeNode114, treeNode115 });
+            treeNode116.Name = "CERTI_ALL_05_08_B_II_TITLE";
+            treeNode116.Text = "5.8.b.ii MAC";
+            System.Windows.Forms.TreeNode treeNode117 = new System.Windows.Forms.TreeNode("5.8.b MAC", new System.Windows.Forms.TreeNode[] { treeNode107, treeNode116 });
+            treeNode117.Name = "CERTI_ALL_05_08_B_TITLE";
+            treeNode117.Text = "5.8.b MAC";
+            System.Windows.Forms.TreeNode treeNode118 = new System.Windows.Forms.TreeNode("5.8.c MAC");
+            treeNode118.Name = "LORA_CERTI_ALL_05_08_C ";
+            treeNode118.Text = "5.8.c MAC";
+            System.Windows.Forms.TreeNode treeNode119 = new System.Windows.Forms.TreeNode("5.8.d.i MAC");
+            treeNode119.Name = "LORA_CERTI_ALL_05_08_D_I ";
+            treeNode119.Text = "5.8.d.i MAC";
+            System.Windows.Forms.TreeNode treeNode120 = new System.Windows.Forms.TreeNode("5.8.d.ii MAC");
+            treeNode120.Name = "LORA_CERTI_ALL_05_08_D_II ";
+            treeNode120.Text = "5.8.d.ii MAC";
+            System.Windows.Forms.TreeNode treeNode121 = new System.Windows.Forms.TreeNode("5.8.d MAC", new System.Windows.Forms.TreeNode[] { treeNode119, treeNode120 });
+            treeNode121.Name = "CERTI_ALL_05_08_D_TITLE";
+            treeNode121.Text = "5.8.d MAC";
+            System.Windows.Forms.TreeNode treeNode122 = new System.Windows.Forms.TreeNode("5.8.e.i.1 MAC");
+            treeNode122.Name = "LORA_CERTI_ALL_05_08_E_I_1 ";
+            treeNode122.Text = "5.8.e.i.1 MAC";
+            System.Windows.Forms.TreeNode treeNode123 = new System.Windows.Forms.TreeNode("5.8.e.i.2 MAC");
+            treeNode123.Name = "LORA_CERTI_ALL_05_08_E_I_2 ";
+            treeNode123.Text = "5.8.e.i.2 MAC";
+            System.Windows.Forms.TreeNode treeNode124 = new System.Windows.Forms.TreeNode("5.8.e.i MAC", new System.Windows.Forms.TreeNode[] { treeNode122, treeNode123 });
+            treeNode124.Name = "CERTI_ALL_05_08_E_I_TITLE";
+            treeNode124.Text = "5.8.e.i MAC";
+            System.Windows.Forms.TreeNode treeNode125 = new System.Windows.Forms.TreeNode("5.8.e.ii.1 MAC");
+            treeNode125.Name = "LORA_CERTI_ALL_05_08_E_II_1 ";
+            treeNode125.Text = "5.8.e.ii.1 MAC";
+            System.Windows.Forms.TreeNode treeNode126 = new System.Windows.Forms.TreeNode("5.8.e.ii MAC", new System.Windows.Forms.TreeNode[] { treeNode125 });
+            treeNode126.Name = "CERTI_ALL_05_08_E_II_TITLE";
+            treeNode126.Text = "5.8.e.ii MAC";
+            System.Windows.Forms.TreeNode treeNode127 = new System.Windows.Forms.TreeNode("5.8.e MAC", new System.Windows.Forms.TreeNode[] { treeNode124, treeNode126 });
+            treeNode127.Name = "CERTI_ALL_05_08_E_TITLE";
+            treeNode127.Text = "5.8.e MAC";
+            System.Windows.Forms.TreeNode treeNode128 = new System.Windows.Forms.TreeNode("5.8 MAC", new System.Windows.Forms.TreeNode[] { treeNode104, treeNode117, treeNode118, treeNode121, treeNode127 });
+            treeNode128.Name = "CERTI_ALL_05_08_TITLE";
+            treeNode128.Text = "5.8 MAC";
+            System.Windows.Forms.TreeNode treeNode129 = new System.Windows.Forms.TreeNode("5.9 MAC");
+            treeNode129.Name = "LORA_CERTI_ALL_05_09 ";
+            treeNode129.Text = "5.9 MAC";
+            System.Windows.Forms.TreeNode treeNode130 = new System.Windows.Forms.TreeNode("5.10 MAC");
+            treeNode130.Name = "LORA_CERTI_ALL_05_10 ";
+            treeNode130.Text = "5.10 MAC";
+            System.Windows.Forms.TreeNode treeNode131 = new System.Windows.Forms.TreeNode("5.11.a MAC");
+            treeNode131.Name = "LORA_CERTI_ALL_05_11_A ";
+            treeNode131.Text = "5.11.a MAC";
+            System.Windows.Forms.TreeNode treeNode132 = new System.Windows.Forms.TreeNode("5.11.b MAC");
+            treeNode132.Name = "LORA_CERTI_ALL_05_11_B ";
+            treeNode132.Text = "5.11.b MAC";
+            System.Windows.Forms.TreeNode treeNode133 = new System.Windows.Forms.TreeNode("5.11.c MAC");
+            treeNode133.Name = "LORA_CERTI_ALL_05_11_C ";
+            treeNode133.Text = "5.11.c MAC";
+            System.Windows.Forms.TreeNode treeNode134 = new System.Windows.Forms.TreeNode("5.11.d MAC");
+            treeNode134.Name = "LORA_CERTI_ALL_05_11_D ";
+            treeNode134.Text = "5.11.d MAC";
+            System.Windows.Forms.TreeNode treeNode135 = new System.Windows.Forms.TreeNode("5.11.e.i MAC");
+            treeNode135.Name = "LORA_CERTI_ALL_05_11_E_I ";
+            treeNode135.Text = "5.11.e.i MAC";
+            System.Windows.Forms.TreeNode treeNode136 = new System.Windows.Forms.TreeNode("5.11.e.ii MAC");
+            treeNode136.Name = "LORA_CERTI_ALL_05_11_E_II ";
+            treeNode136.Text = "5.11.e.ii MAC";
+            System.Windows.Forms.TreeNode treeNode137 = new System.Windows.Forms.TreeNode("5.11.e MAC", new System.Windows.Forms.TreeNode[] { treeNode135, treeNode136 });
+            treeNode137.Name = "CERTI_ALL_05_11_E_TITLE";
+            treeNode137.Text = "5.11.e MAC";
+            System.Windows.Forms.TreeNode treeNode138 = new System.Windows.Forms.TreeNode("5.11 MAC", new System.Windows.Forms.TreeNode[] { treeNode131, treeNode132, treeNode133, treeNode134, treeNode137 });
+            treeNode138.Name = "CERTI_ALL_05_11_TITLE";
+            treeNode138.Text = "5.11 MAC";
+            System.Windows.Forms.TreeNode treeNode139 = new System.Windows.Forms.TreeNode("5.12.a MAC");
+            treeNode139.Name = "LORA_CERTI_ALL_05_12_A ";
+            treeNode139.Text = "5.12.a MAC";
+            System.Windows.Forms.TreeNode treeNode140 = new System.Windows.Forms.TreeNode("5.12.b MAC");
+            treeNode140.Name = "LORA_CERTI_ALL_05_12_B ";
+            treeNode140.Text = "5.12.b MAC";
+            System.Windows.Forms.TreeNode treeNode141 = new System.Windows.Forms.TreeNode("5.12.c MAC");
+            treeNode141.Name = "LORA_CERTI_ALL_05_12_C ";
+            treeNode141.Text = "5.12.c MAC";
+            System.Windows.Forms.TreeNode treeNode142 = new System.Windows.Forms.TreeNode("5.12 MAC", new System.Windows.Forms.TreeNode[] { treeNode139, treeNode140, treeNode141 });
+            treeNode142.Name = "CERTI_ALL_05_12_TITLE";
+            treeNode142.Text = "5.12 MAC";
+            System.Windows.Forms.TreeNode treeNode143 = new System.Windows.Forms.TreeNode("5.13 MAC");
+            treeNode143.Name = "LORA_CERTI_ALL_05_13 ";
+            treeNode143.Text = "5.13 MAC";
+            System.Windows.Forms.TreeNode treeNode144 = new System.Windows.Forms.TreeNode("5.14 MAC");
+            treeNode144.Name = "LORA_CERTI_ALL_05_14 ";
+            treeNode144.Text = "5.14 MAC";
+            System.Windows.Forms.TreeNode treeNode145 = new System.Windows.Forms.TreeNode("5 MAC", new System.Windows.Forms.TreeNode[] { treeNode91, treeNode94, treeNode97, treeNode98, treeNode99, treeNode102, treeNode103, treeNode128, treeNode129, treeNode130, treeNode138, treeNode142, treeNode143, treeNode144 });
+            treeNode145.Name = "CERTI_ALL_05_TITLE";
+            treeNode145.Text = "5 MAC";
+            System.Windows.Forms.TreeNode treeNode146 = new System.Windows.Forms.TreeNode("LoRaWAN 1.0.4", new System.Windows.Forms.TreeNode[] { treeNode65, treeNode74, treeNode81, treeNode90, treeNode145 });
+            treeNode146.Name = "CERTI_ALL";
+            treeNode146.Text = "LoRaWAN 1.0.4";
+            System.Windows.Forms.TreeNode treeNode147 = new System.Windows.Forms.TreeNode("1.1 Test Mode");
+            treeNode147.Name = "CERTI_US_01_01";
+            treeNode147.Text = "1.1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode148 = new System.Windows.Forms.TreeNode("1 Test Mode", new System.Windows.Forms.TreeNode[] { treeNode147 });
+            treeNode148.Name = "CERTI_US_01_TITLE";
+            treeNode148.Text = "1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode149 = new System.Windows.Forms.TreeNode("2.1 Activation");
+            treeNode149.Name = "CERTI_US_02_01";
+            treeNode149.Text = "2.1 Activation";
+            System.Windows.Forms.TreeNode treeNode150 = new System.Windows.Forms.TreeNode("2.2 Activation");
+            treeNode150.Name = "CERTI_US_02_02";
+            treeNode150.Text = "2.2 Activation";
+            System.Windows.Forms.TreeNode treeNode151 = new System.Windows.Forms.TreeNode("2.3 Activation");
+            treeNode151.Name = "CERTI_US_02_03";
+            treeNode151.Text = "2.3 Activation";
+            System.Windows.Forms.TreeNode treeNode152 = new System.Windows.Forms.TreeNode("2.4 Activation");
+            treeNode152.Name = "CERTI_US_02_04";
+            treeNode152.Text = "2.4 Activation";
+            System.Windows.Forms.TreeNode treeNode153 = new System.Windows.Forms.TreeNode("2.5 Activation");
+            treeNode153.Name = "CERTI_US_02_05";
+            treeNode153.Text = "2.5 Activation";
+            System.Windows.Forms.TreeNode treeNode154 = new System.Windows.Forms.TreeNode("2 Activation", new System.Windows.Forms.TreeNode[] { treeNode149, treeNode150, treeNode151, treeNode152, treeNode153 });
+            treeNode154.Name = "CERTI_US_02_TITLE";
+            treeNode154.Text = "2 Activation";
+            System.Windows.Forms.TreeNode treeNode155 = new System.Windows.Forms.TreeNode("3.1 Downlink");
+            treeNode155.Name = "CERTI_US_03_01";
+            treeNode155.Text = "3.1 Downlink";
+            System.Windows.Forms.TreeNode treeNode156 = new System.Windows.Forms.TreeNode("3.2 Downlink");
+            treeNode156.Name = "CERTI_US_03_02";
+            treeNode156.Text = "3.2 Downlink";
+            System.Windows.Forms.TreeNode treeNode157 = new System.Windows.Forms.TreeNode("3.3 Downlink");
+            treeNode157.Name = "CERTI_US_03_03";
+            treeNode157.Text = "3.3 Downlink";
+            System.Windows.Forms.TreeNode treeNode158 = new System.Windows.Forms.TreeNode("3.4 Downlink");
+            treeNode158.Name = "CERTI_US_03_04";
+            treeNode158.Text = "3.4 Downlink";
+            System.Windows.Forms.TreeNode treeNode159 = new System.Windows.Forms.TreeNode("3.5 Downlink");
+            treeNode159.Name = "CERTI_US_03_05";
+            treeNode159.Text = "3.5 Downlink";
+            System.Windows.Forms.TreeNode treeNode160 = new System.Windows.Forms.TreeNode("3.6 Downlink");
+            treeNode160.Name = "CERTI_US_03_06";
+            treeNode160.Text = "3.6 Downlink";
+            System.Windows.Forms.TreeNode treeNode161 = new System.Windows.Forms.TreeNode("3.7 Downlink");
+            treeNode161.Name = "CERTI_US_03_07";
+            treeNode161.Text = "3.7 Downlink";
+            System.Windows.Forms.TreeNode treeNode162 = new System.Windows.Forms.TreeNode("3.8 Downlink");
+            treeNode162.Name = "CERTI_US_03_08";
+            treeNode162.Text = "3.8 Downlink";
+            System.Windows.Forms.TreeNode treeNode163 = new System.Windows.Forms.TreeNode("3 Downlink", new System.Windows.Forms.TreeNode[] { treeNode155, treeNode156, treeNode157, treeNode158, treeNode159, treeNode160, treeNode161, treeNode162 });
+            treeNode163.Name = "CERTI_US_03_TITLE";
+            treeNode163.Text = "3 Downlink";
+            System.Windows.Forms.TreeNode treeNode164 = new System.Windows.Forms.TreeNode("4.1 Frame Counter");
+            treeNode164.Name = "CERTI_US_04_01";
+            treeNode164.Text = "4.1 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode165 = new System.Windows.Forms.TreeNode("4.2 Frame Counter");
+            treeNode165.Name = "CERTI_US_04_02";
+            treeNode165.Text = "4.2 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode166 = new System.Windows.Forms.TreeNode("4.3 Frame Counter");
+            treeNode166.Name = "CERTI_US_04_03";
+            treeNode166.Text = "4.3 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode167 = new System.Windows.Forms.TreeNode("4.4 Frame Counter");
+            treeNode167.Name = "CERTI_US_04_04";
+            treeNode167.Text = "4.4 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode168 = new System.Windows.Forms.TreeNode("4 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode164, treeNode165, treeNode166, treeNode167 });
+            treeNode168.Name = "CERTI_US_04_TITLE";
+            treeNode168.Text = "4 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode169 = new System.Windows.Forms.TreeNode("5.1 LinkCheckReq");
+            treeNode169.Name = "CERTI_US_05_01";
+            treeNode169.Text = "5.1 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode170 = new System.Windows.Forms.TreeNode("5 LinkCheckReq", new System.Windows.Forms.TreeNode[] { treeNode169 });
+            treeNode170.Name = "CERTI_US_05_TITLE";
+            treeNode170.Text = "5 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode171 = new System.Windows.Forms.TreeNode("6.1 DevStatusReq");
+            treeNode171.Name = "CERTI_US_06_01";
+            treeNode171.Text = "6.1 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode172 = new System.Windows.Forms.TreeNode("6 DevStatusReq", new System.Windows.Forms.TreeNode[] { treeNode171 });
+            treeNode172.Name = "CERTI_US_06_TITLE";
+            treeNode172.Text = "6 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode173 = new System.Windows.Forms.TreeNode("7.1 RXParamSetupReq");
+            treeNode173.Name = "CERTI_US_07_01";
+            treeNode173.Text = "7.1 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode174 = new System.Windows.Forms.TreeNode("7 RXParamSetupReq", new System.Windows.Forms.TreeNode[] { treeNode173 });
+            treeNode174.Name = "CERTI_US_07_TITLE";
+            treeNode174.Text = "7 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode175 = new System.Windows.Forms.TreeNode("8.1 RXTimingSetupReq");
+            treeNode175.Name = "CERTI_US_08_01";
+            treeNode175.Text = "8.1 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode176 = new System.Windows.Forms.TreeNode("8 RXTimingSetupReq", new System.Windows.Forms.TreeNode[] { treeNode175 });
+            treeNode176.Name = "CERTI_US_08_TITLE";
+            treeNode176.Text = "8 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode177 = new System.Windows.Forms.TreeNode("9.1 LinkADRReq");
+            treeNode177.Name = "CERTI_US_09_01";
+            treeNode177.Text = "9.1 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode178 = new System.Windows.Forms.TreeNode("9.2 LinkADRReq");
+            treeNode178.Name = "CERTI_US_09_02";
+            treeNode178.Text = "9.2 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode179 = new System.Windows.Forms.TreeNode("9.3 LinkADRReq");
+            treeNode179.Name = "CERTI_US_09_03";
+            treeNode179.Text = "9.3 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode180 = new System.Windows.Forms.TreeNode("9.4 LinkADRReq");
+            treeNode180.Name = "CERTI_US_09_04";
+            treeNode180.Text = "9.4 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode181 = new System.Windows.Forms.TreeNode("9.5 LinkADRReq");
+            treeNode181.Name = "CERTI_US_09_05";
+            treeNode181.Text = "9.5 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode182 = new System.Windows.Forms.TreeNode("9.6 LinkADRReq");
+            treeNode182.Name = "CERTI_US_09_06";
+            treeNode182.Text = "9.6 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode183 = new System.Windows.Forms.TreeNode("9.7 LinkADRReq");
+            treeNode183.Name = "CERTI_US_09_07";
+            treeNode183.Text = "9.7 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode184 = new System.Windows.Forms.TreeNode("9.8 LinkADRReq");
+            treeNode184.Name = "CERTI_US_09_08";
+            treeNode184.Text = "9.8 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode185 = new System.Windows.Forms.TreeNode("9.9 LinkADRReq");
+            treeNode185.Name = "CERTI_US_09_09";
+            treeNode185.Text = "9.9 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode186 = new System.Windows.Forms.TreeNode("9.10 LinkADRReq");
+            treeNode186.Name = "CERTI_US_09_10";
+            treeNode186.Text = "9.10 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode187 = new System.Windows.Forms.TreeNode("9 LinkADRReq", new System.Windows.Forms.TreeNode[] { treeNode177, treeNode178, treeNode179, treeNode180, treeNode181, treeNode182, treeNode183, treeNode184, treeNode185, treeNode186 });
+            treeNode187.Name = "CERTI_US_09_TITLE";
+            treeNode187.Text = "9 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode188 = new System.Windows.Forms.TreeNode("10.1 RX1 PER");
+            treeNode188.Name = "CERTI_US_10_01";
+            treeNode188.Text = "10.1 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode189 = new System.Windows.Forms.TreeNode("10 RX1 PER", new System.Windows.Forms.TreeNode[] { treeNode188 });
+            treeNode189.Name = "CERTI_US_10_TITLE";
+            treeNode189.Text = "10 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode190 = new System.Windows.Forms.TreeNode("11.1 RX2 PER");
+            treeNode190.Name = "CERTI_US_11_01";
+            treeNode190.Text = "11.1 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode191 = new System.Windows.Forms.TreeNode("11 RX2 PER", new System.Windows.Forms.TreeNode[] { treeNode190 });
+            treeNode191.Name = "CERTI_US_11_TITLE";
+            treeNode191.Text = "11 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode192 = new System.Windows.Forms.TreeNode("12.1 Retransmission");
+            treeNode192.Name = "CERTI_US_12_01";
+            treeNode192.Text = "12.1 Retransmission";
+            System.Windows.Forms.TreeNode treeNode193 = new System.Windows.Forms.TreeNode("12.2 Retransmission");
+            treeNode193.Name = "CERTI_US_12_02";
+            treeNode193.Text = "12.2 Retransmission";
+            System.Windows.Forms.TreeNode treeNode194 = new System.Windows.Forms.TreeNode("12.3 Retransmission");
+            treeNode194.Name = "CERTI_US_12_03";
+            treeNode194.Text = "12.3 Retransmission";
+            System.Windows.Forms.TreeNode treeNode195 = new System.Windows.Forms.TreeNode("12 Retransmission", new System.Windows.Forms.TreeNode[] { treeNode192, treeNode193, treeNode194 });
+            treeNode195.Name = "CERTI_US_12_TITLE";
+            treeNode195.Text = "12 Retransmission";
+            System.Windows.Forms.TreeNode treeNode196 = new System.Windows.Forms.TreeNode("13.1 Cryptography");
+            treeNode196.Name = "CERTI_US_13_01";
+            treeNode196.Text = "13.1 Cryptography";
+            System.Windows.Forms.TreeNode treeNode197 = new System.Windows.Forms.TreeNode("13 Cryptography", new System.Windows.Forms.TreeNode[] { treeNode196 });
+            treeNode197.Name = "CERTI_US_13_TITLE";
+            treeNode197.Text = "13 Cryptography";
+            System.Windows.Forms.TreeNode treeNode198 = new System.Windows.Forms.TreeNode("US915", new System.Windows.Forms.TreeNode[] { treeNode148, treeNode154, treeNode163, treeNode168, treeNode170, treeNode172, treeNode174, treeNode176, treeNode187, treeNode189, treeNode191, treeNode195, treeNode197 });
+            treeNode198.Name = "CERTI_US";
+            treeNode198.Text = "US915";
+            System.Windows.Forms.TreeNode treeNode199 = new System.Windows.Forms.TreeNode("1.1 Test Mode");
+            treeNode199.Name = "CERTI_AS_01_01";
+            treeNode199.Text = "1.1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode200 = new System.Windows.Forms.TreeNode("1 Test Mode", new System.Windows.Forms.TreeNode[] { treeNode199 });
+            treeNode200.Name = "CERTI_AS_01_TITLE";
+            treeNode200.Text = "1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode201 = new System.Windows.Forms.TreeNode("2.1 Activation");
+            treeNode201.Name = "CERTI_AS_02_01";
+            treeNode201.Text = "2.1 Activation";
+            System.Windows.Forms.TreeNode treeNode202 = new System.Windows.Forms.TreeNode("2.2 Activation");
+            treeNode202.Name = "CERTI_AS_02_02";
+            treeNode202.Text = "2.2 Activation";
+            System.Windows.Forms.TreeNode treeNode203 = new System.Windows.Forms.TreeNode("2 Activation", new System.Windows.Forms.TreeNode[] { treeNode201, treeNode202 });
+            treeNode203.Name = "CERTI_AS_02_TITLE";
+            treeNode203.Text = "2 Activation";
+            System.Windows.Forms.TreeNode treeNode204 = new System.Windows.Forms.TreeNode("3.1 Test Application");
+            treeNode204.Name = "CERTI_AS_03_01";
+            treeNode204.Text = "3.1 Test Application";
+            System.Windows.Forms.TreeNode treeNode205 = new System.Windows.Forms.TreeNode("3 Test Application", new System.Windows.Forms.TreeNode[] { treeNode204 });
+            treeNode205.Name = "CERTI_AS_03_TITLE";
+            treeNode205.Text = "3 Test Application";
+            System.Windows.Forms.TreeNode treeNode206 = new System.Windows.Forms.TreeNode("4.1 RX Windows PER");
+            treeNode206.Name = "CERTI_AS_04_01";
+            treeNode206.Text = "4.1 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode207 = new System.Windows.Forms.TreeNode("4.2 RX Windows PER");
+            treeNode207.Name = "CERTI_AS_04_02";
+            treeNode207.Text = "4.2 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode208 = new System.Windows.Forms.TreeNode("4 RX Windows PER", new System.Windows.Forms.TreeNode[] { treeNode206, treeNode207 });
+            treeNode208.Name = "CERTI_AS_04_TITLE";
+            treeNode208.Text = "4 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode209 = new System.Windows.Forms.TreeNode("5.1 Frame Counter");
+            treeNode209.Name = "CERTI_AS_05_01";
+            treeNode209.Text = "5.1 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode210 = new System.Windows.Forms.TreeNode("5.2 Frame Counter");
+            treeNode210.Name = "CERTI_AS_05_02";
+            treeNode210.Text = "5.2 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode211 = new System.Windows.Forms.TreeNode("5 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode209, treeNode210 });
+            treeNode211.Name = "CERTI_AS_05_TITLE";
+            treeNode211.Text = "5 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode212 = new System.Windows.Forms.TreeNode("6.1 Confirmed Frames");
+            treeNode212.Name = "CERTI_AS_06_01";
+            treeNode212.Text = "6.1 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode213 = new System.Windows.Forms.TreeNode("6.2 Confirmed Frames");
+            treeNode213.Name = "CERTI_AS_06_02";
+            treeNode213.Text = "6.2 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode214 = new System.Windows.Forms.TreeNode("6.3 Confirmed Frames");
+            treeNode214.Name = "CERTI_AS_06_03";
+            treeNode214.Text = "6.3 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode215 = new System.Windows.Forms.TreeNode("6.4 Confirmed Frames");
+            treeNode215.Name = "CERTI_AS_06_04";
+            treeNode215.Text = "6.4 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode216 = new System.Windows.Forms.TreeNode("6 Confirmed Frames", new System.Windows.Forms.TreeNode[] { treeNode212, treeNode213, treeNode214, treeNode215 });
+            treeNode216.Name = "CERTI_AS_06_TITLE";
+            treeNode216.Text = "6 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode217 = new System.Windows.Forms.TreeNode("7.1 Retransmission");
+            treeNode217.Name = "CERTI_AS_07_01";
+            treeNode217.Text = "7.1 Retransmission";
+            System.Windows.Forms.TreeNode treeNode218 = new System.Windows.Forms.TreeNode("7.2 Retransmission");
+            treeNode218.Name = "CERTI_AS_07_02";
+            treeNode218.Text = "7.2 Retransmission";
+            System.Windows.Forms.TreeNode treeNode219 = new System.Windows.Forms.TreeNode("7 Retransmission", new System.Windows.Forms.TreeNode[] { treeNode217, treeNode218 });
+            treeNode219.Name = "CERTI_AS_07_TITLE";
+            treeNode219.Text = "7 Retransmission";
+            System.Windows.Forms.TreeNode treeNode220 = new System.Windows.Forms.TreeNode("8.1 LinkCheckReq");
+            treeNode220.Name = "CERTI_AS_08_01";
+            treeNode220.Text = "8.1 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode221 = new System.Windows.Forms.TreeNode("8 LinkCheckReq", new System.Windows.Forms.TreeNode[] { treeNode220 });
+            treeNode221.Name = "CERTI_AS_08_TITLE";
+            treeNode221.Text = "8 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode222 = new System.Windows.Forms.TreeNode("9.1 DevStatusReq");
+            treeNode222.Name = "CERTI_AS_09_01";
+            treeNode222.Text = "9.1 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode223 = new System.Windows.Forms.TreeNode("9 DevStatusReq", new System.Windows.Forms.TreeNode[] { treeNode222 });
+            treeNode223.Name = "CERTI_AS_09_TITLE";
+            treeNode223.Text = "9 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode224 = new System.Windows.Forms.TreeNode("10.1 RXParamSetupReq");
+            treeNode224.Name = "CERTI_AS_10_01";
+            treeNode224.Text = "10.1 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode225 = new System.Windows.Forms.TreeNode("10.2 RXParamSetupReq");
+            treeNode225.Name = "CERTI_AS_10_02";
+            treeNode225.Text = "10.2 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode226 = new System.Windows.Forms.TreeNode("10.3 RXParamSetupReq");
+            treeNode226.Name = "CERTI_AS_10_03";
+            treeNode226.Text = "10.3 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode227 = new System.Windows.Forms.TreeNode("10.4 RXParamSetupReq");
+            treeNode227.Name = "CERTI_AS_10_04";
+            treeNode227.Text = "10.4 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode228 = new System.Windows.Forms.TreeNode("10.5 RXParamSetupReq");
+            treeNode228.Name = "CERTI_AS_10_05";
+            treeNode228.Text = "10.5 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode229 = new System.Windows.Forms.TreeNode("10 RXParamSetupReq", new System.Windows.Forms.TreeNode[] { treeNode224, treeNode225, treeNode226, treeNode227, treeNode228 });
+            treeNode229.Name = "CERTI_AS_10_TITLE";
+            treeNode229.Text = "10 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode230 = new System.Windows.Forms.TreeNode("11.1 RXTimingSetupReq");
+            treeNode230.Name = "CERTI_AS_11_01";
+            treeNode230.Text = "11.1 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode231 = new System.Windows.Forms.TreeNode("11.2 RXTimingSetupReq");
+            treeNode231.Name = "CERTI_AS_11_02";
+            treeNode231.Text = "11.2 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode232 = new System.Windows.Forms.TreeNode("11 RXTimingSetupReq", new System.Windows.Forms.TreeNode[] { treeNode230, treeNode231 });
+            treeNode232.Name = "CERTI_AS_11_TITLE";
+            treeNode232.Text = "11 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode233 = new System.Windows.Forms.TreeNode("12.1 NewChannelReq");
+            treeNode233.Name = "CERTI_AS_12_01";
+            treeNode233.Text = "12.1 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode234 = new System.Windows.Forms.TreeNode("12.2 NewChannelReq");
+            treeNode234.Name = "CERTI_AS_12_02";
+            treeNode234.Text = "12.2 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode235 = new System.Windows.Forms.TreeNode("12.3 NewChannelReq");
+            treeNode235.Name = "CERTI_AS_12_03";
+            treeNode235.Text = "12.3 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode236 = new System.Windows.Forms.TreeNode("12.4 NewChannelReq");
+            treeNode236.Name = "CERTI_AS_12_04";
+            treeNode236.Text = "12.4 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode237 = new System.Windows.Forms.TreeNode("12.5 NewChannelReq");
+            treeNode237.Name = "CERTI_AS_12_05";
+            treeNode237.Text = "12.5 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode238 = new System.Windows.Forms.TreeNode("12 NewChannelReq", new System.Windows.Forms.TreeNode[] { treeNode233, treeNode234, treeNode235, treeNode236, treeNode237 });
+            treeNode238.Name = "CERTI_AS_12_TITLE";
+            treeNode238.Text = "12 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode239 = new System.Windows.Forms.TreeNode("13.1 DlChannelReq");
+            treeNode239.Name = "CERTI_AS_13_01";
+            treeNode239.Text = "13.1 DlChannelReq";
+            System.Windows.Forms.TreeNode treeNode240 = new System.Windows.Forms.TreeNode("13 DlChannelReq", new System.Windows.Forms.TreeNode[] { treeNode239 });
+            treeNode240.Name = "CERTI_AS_13_TITLE";
+            treeNode240.Text = "13 DlChannelReq";
+            System.Windows.Forms.TreeNode treeNode241 = new System.Windows.Forms.TreeNode("14.1 TxParamSetupReq");
+            treeNode241.Name = "CERTI_AS_14_01";
+            treeNode241.Text = "14.1 TxParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode242 = new System.Windows.Forms.TreeNode("14 TxParamSetupReq", new System.Windows.Forms.TreeNode[] { treeNode241 });
+            treeNode242.Name = "CERTI_AS_14_TITLE";
+            treeNode242.Text = "14 TxParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode243 = new System.Windows.Forms.TreeNode("15.1 LinkADRReq");
+            treeNode243.Name = "CERTI_AS_15_01";
+            treeNode243.Text = "15.1 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode244 = new System.Windows.Forms.TreeNode("15.2 LinkADRReq");
+            treeNode244.Name = "CERTI_AS_15_02";
+            treeNode244.Text = "15.2 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode245 = new System.Windows.Forms.TreeNode("15.3 LinkADRReq");
+            treeNode245.Name = "CERTI_AS_15_03";
+            treeNode245.Text = "15.3 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode246 = new System.Windows.Forms.TreeNode("15.4 LinkADRReq");
+            treeNode246.Name = "CERTI_AS_15_04";
+            treeNode246.Text = "15.4 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode247 = new System.Windows.Forms.TreeNode("15.5 LinkADRReq");
+            treeNode247.Name = "CERTI_AS_15_05";
+            treeNode247.Text = "15.5 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode248 = new System.Windows.Forms.TreeNode("15.6 LinkADRReq");
+            treeNode248.Name = "CERTI_AS_15_06";
+            treeNode248.Text = "15.6 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode249 = new System.Windows.Forms.TreeNode("15.7 LinkADRReq");
+            treeNode249.Name = "CERTI_AS_15_07";
+            treeNode249.Text = "15.7 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode250 = new System.Windows.Forms.TreeNode("15.8 LinkADRReq");
+            treeNode250.Name = "CERTI_AS_15_08";
+            treeNode250.Text = "15.8 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode251 = new System.Windows.Forms.TreeNode("15.9 LinkADRReq");
+            treeNode251.Name = "CERTI_AS_15_09";
+            treeNode251.Text = "15.9 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode252 = new System.Windows.Forms.TreeNode("15.10 LinkADRReq");
+            treeNode252.Name = "CERTI_AS_15_10";
+            treeNode252.Text = "15.10 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode253 = new System.Windows.Forms.TreeNode("15.11 LinkADRReq");
+            treeNode253.Name = "CERTI_AS_15_11";
+            treeNode253.Text = "15.11 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode254 = new System.Windows.Forms.TreeNode("15.12 LinkADRReq");
+            treeNode254.Name = "CERTI_AS_15_12";
+            treeNode254.Text = "15.12 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode255 = new System.Windows.Forms.TreeNode("15.13 LinkADRReq");
+            treeNode255.Name = "CERTI_AS_15_13";
+            treeNode255.Text = "15.13 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode256 = new System.Windows.Forms.TreeNode("15.14 LinkADRReq");
+            treeNode256.Name = "CERTI_AS_15_14";
+            treeNode256.Text = "15.14 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode257 = new System.Windows.Forms.TreeNode("15.15 LinkADRReq");
+            treeNode257.Name = "CERTI_AS_15_15";
+            treeNode257.Text = "15.15 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode258 = new System.Windows.Forms.TreeNode("15 LinkADRReq", new System.Windows.Forms.TreeNode[] { treeNode243, treeNode244, treeNode245, treeNode246, treeNode247, treeNode248, treeNode249, treeNode250, treeNode251, treeNode252, treeNode253, treeNode254, treeNode255, treeNode256, treeNode257 });
+            treeNode258.Name = "CERTI_AS_15_TITLE";
+            treeNode258.Text = "15 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode259 = new System.Windows.Forms.TreeNode("16.1 RX1 PER");
+            treeNode259.Name = "CERTI_AS_16_01";
+            treeNode259.Text = "16.1 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode260 = new System.Windows.Forms.TreeNode("16.2 RX1 PER");
+            treeNode260.Name = "CERTI_AS_16_02";
+            treeNode260.Text = "16.2 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode261 = new System.Windows.Forms.TreeNode("16.3 RX1 PER");
+            treeNode261.Name = "CERTI_AS_16_03";
+            treeNode261.Text = "16.3 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode262 = new System.Windows.Forms.TreeNode("16.4 RX1 PER");
+            treeNode262.Name = "CERTI_AS_16_04";
+            treeNode262.Text = "16.4 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode263 = new System.Windows.Forms.TreeNode("16.5 RX1 PER");
+            treeNode263.Name = "CERTI_AS_16_05";
+            treeNode263.Text = "16.5 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode264 = new System.Windows.Forms.TreeNode("16 RX1 PER", new System.Windows.Forms.TreeNode[] { treeNode259, treeNode260, treeNode261, treeNode262, treeNode263 });
+            treeNode264.Name = "CERTI_AS_16_TITLE";
+            treeNode264.Text = "16 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode265 = new System.Windows.Forms.TreeNode("17.1 RX2 PER");
+            treeNode265.Name = "CERTI_AS_17_01";
+            treeNode265.Text = "17.1 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode266 = new System.Windows.Forms.TreeNode("17.2 RX2 PER");
+            treeNode266.Name = "CERTI_AS_17_02";
+            treeNode266.Text = "17.2 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode267 = new System.Windows.Forms.TreeNode("17.3 RX2 PER");
+            treeNode267.Name = "CERTI_AS_17_03";
+            treeNode267.Text = "17.3 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode268 = new System.Windows.Forms.TreeNode("17.4 RX2 PER");
+            treeNode268.Name = "CERTI_AS_17_04";
+            treeNode268.Text = "17.4 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode269 = new System.Windows.Forms.TreeNode("17.5 RX2 PER");
+            treeNode269.Name = "CERTI_AS_17_05";
+            treeNode269.Text = "17.5 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode270 = new System.Windows.Forms.TreeNode("17.6 RX2 PER");
+            treeNode270.Name = "CERTI_AS_17_06";
+            treeNode270.Text = "17.6 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode271 = new System.Windows.Forms.TreeNode("17.7 RX2 PER");
+            treeNode271.Name = "CERTI_AS_17_07";
+            treeNode271.Text = "17.7 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode272 = new System.Windows.Forms.TreeNode("17 RX2 PER", new System.Windows.Forms.TreeNode[] { treeNode265, treeNode266, treeNode267, treeNode268, treeNode269, treeNode270, treeNode271 });
+            treeNode272.Name = "CERTI_AS_17_TITLE";
+            treeNode272.Text = "17 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode273 = new System.Windows.Forms.TreeNode("18.1 Cryptography");
+            treeNode273.Name = "CERTI_AS_18_01";
+            treeNode273.Text = "18.1 Cryptography";
+            System.Windows.Forms.TreeNode treeNode274 = new System.Windows.Forms.TreeNode("18.2 Cryptography");
+            treeNode274.Name = "CERTI_AS_18_02";
+            treeNode274.Text = "18.2 Cryptography";
+            System.Windows.Forms.TreeNode treeNode275 = new System.Windows.Forms.TreeNode("18.3 Cryptography");
+            treeNode275.Name = "CERTI_AS_18_03";
+            treeNode275.Text = "18.3 Cryptography";
+            System.Windows.Forms.TreeNode treeNode276 = new System.Windows.Forms.TreeNode("18.4 Cryptography");
+            treeNode276.Name = "CERTI_AS_18_04";
+            treeNode276.Text = "18.4 Cryptography";
+            System.Windows.Forms.TreeNode treeNode277 = new System.Windows.Forms.TreeNode("18 Cryptography", new System.Windows.Forms.TreeNode[] { treeNode273, treeNode274, treeNode275, treeNode276 });
+            treeNode277.Name = "CERTI_AS_18_TITLE";
+            treeNode277.Text = "18 Cryptography";
+            System.Windows.Forms.TreeNode treeNode278 = new System.Windows.Forms.TreeNode("AS923", new System.Windows.Forms.TreeNode[] { treeNode200, treeNode203, treeNode205, treeNode208, treeNode211, treeNode216, treeNode219, treeNode221, treeNode223, treeNode229, treeNode232, treeNode238, treeNode240, treeNode242, treeNode258, treeNode264, treeNode272, treeNode277 });
+            treeNode278.Name = "CERTI_AS";
+            treeNode278.Text = "AS923";
+            System.Windows.Forms.TreeNode treeNode279 = new System.Windows.Forms.TreeNode("1.1 Test Mode");
+            treeNode279.Name = "CERTI_KR_01_01";
+            treeNode279.Text = "1.1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode280 = new System.Windows.Forms.TreeNode("1 Test Mode", new System.Windows.Forms.TreeNode[] { treeNode279 });
+            treeNode280.Name = "CERTI_KR_01_TITLE";
+            treeNode280.Text = "1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode281 = new System.Windows.Forms.TreeNode("2.1 Activation");
+            treeNode281.Name = "CERTI_KR_02_01";
+            treeNode281.Text = "2.1 Activation";
+            System.Windows.Forms.TreeNode treeNode282 = new System.Windows.Forms.TreeNode("2 Activation", new System.Windows.Forms.TreeNode[] { treeNode281 });
+            treeNode282.Name = "CERTI_KR_02_TITLE";
+            treeNode282.Text = "2 Activation";
+            System.Windows.Forms.TreeNode treeNode283 = new System.Windows.Forms.TreeNode("3.1 Test Application");
+            treeNode283.Name = "CERTI_KR_03_01";
+            treeNode283.Text = "3.1 Test Application";
+            System.Windows.Forms.TreeNode treeNode284 = new System.Windows.Forms.TreeNode("3.2 Test Application");
+            treeNode284.Name = "CERTI_KR_03_02";
+            treeNode284.Text = "3.2 Test Application";
+            System.Windows.Forms.TreeNode treeNode285 = new System.Windows.Forms.TreeNode("3 Test Application", new System.Windows.Forms.TreeNode[] { treeNode283, treeNode284 });
+            treeNode285.Name = "CERTI_KR_03_TITLE";
+            treeNode285.Text = "3 Test Application";
+            System.Windows.Forms.TreeNode treeNode286 = new System.Windows.Forms.TreeNode("4.1 Frame Counter");
+            treeNode286.Name = "CERTI_KR_04_01";
+            treeNode286.Text = "4.1 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode287 = new System.Windows.Forms.TreeNode("4.2 Frame Counter");
+            treeNode287.Name = "CERTI_KR_04_02";
+            treeNode287.Text = "4.2 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode288 = new System.Windows.Forms.TreeNode("4 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode286, treeNode287 });
+            treeNode288.Name = "CERTI_KR_04_TITLE";
+            treeNode288.Text = "4 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode289 = new System.Windows.Forms.TreeNode("5.1 RX Windows PER");
+            treeNode289.Name = "CERTI_KR_05_01";
+            treeNode289.Text = "5.1 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode290 = new System.Windows.Forms.TreeNode("5.2 RX Windows PER");
+            treeNode290.Name = "CERTI_KR_05_02";
+            treeNode290.Text = "5.2 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode291 = new System.Windows.Forms.TreeNode("5 RX Windows PER", new System.Windows.Forms.TreeNode[] { treeNode289, treeNode290 });
+            treeNode291.Name = "CERTI_KR_05_TITLE";
+            treeNode291.Text = "5 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode292 = new System.Windows.Forms.TreeNode("6.1 Confirmed Frames");
+            treeNode292.Name = "CERTI_KR_06_01";
+            treeNode292.Text = "6.1 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode293 = new System.Windows.Forms.TreeNode("6.2 Confirmed Frames");
+            treeNode293.Name = "CERTI_KR_06_02";
+            treeNode293.Text = "6.2 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode294 = new System.Windows.Forms.TreeNode("6.3 Confirmed Frames");
+            treeNode294.Name = "CERTI_KR_06_03";
+            treeNode294.Text = "6.3 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode295 = new System.Windows.Forms.TreeNode("6.4 Confirmed Frames");
+            treeNode295.Name = "CERTI_KR_06_04";
+            treeNode295.Text = "6.4 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode296 = new System.Windows.Forms.TreeNode("6 Confirmed Frames", new System.Windows.Forms.TreeNode[] { treeNode292, treeNode293, treeNode294, treeNode295 });
+            treeNode296.Name = "CERTI_KR_06_TITLE";
+            treeNode296.Text = "6 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode297 = new System.Windows.Forms.TreeNode("7.1 Retransmission");
+            treeNode297.Name = "CERTI_KR_07_01";
+            treeNode297.Text = "7.1 Retransmission";
+            System.Windows.Forms.TreeNode treeNode298 = new System.Windows.Forms.TreeNode("7.2 Retransmission");
+            treeNode298.Name = "CERTI_KR_07_02";
+            treeNode298.Text = "7.2 Retransmission";
+            System.Windows.Forms.TreeNode treeNode299 = new System.Windows.Forms.TreeNode("7 Retransmission", new System.Windows.Forms.TreeNode[] { treeNode297, treeNode298 });
+            treeNode299.Name = "CERTI_KR_07_TITLE";
+            treeNode299.Text = "7 Retransmission";
+            System.Windows.Forms.TreeNode treeNode300 = new System.Windows.Forms.TreeNode("8.1 LinkCheckReq");
+            treeNode300.Name = "CERTI_KR_08_01";
+            treeNode300.Text = "8.1 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode301 = new System.Windows.Forms.TreeNode("8 LinkCheckReq", new System.Windows.Forms.TreeNode[] { treeNode300 });
+            treeNode301.Name = "CERTI_KR_08_TITLE";
+            treeNode301.Text = "8 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode302 = new System.Windows.Forms.TreeNode("9.1 DevStatusReq");
+            treeNode302.Name = "CERTI_KR_09_01";
+            treeNode302.Text = "9.1 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode303 = new System.Windows.Forms.TreeNode("9 DevStatusReq", new System.Windows.Forms.TreeNode[] { treeNode302 });
+            treeNode303.Name = "CERTI_KR_09_TITLE";
+            treeNode303.Text = "9 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode304 = new System.Windows.Forms.TreeNode("10.1 RXParamSetupReq");
+            treeNode304.Name = "CERTI_KR_10_01";
+            treeNode304.Text = "10.1 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode305 = new System.Windows.Forms.TreeNode("10.2 RXParamSetupReq");
+            treeNode305.Name = "CERTI_KR_10_02";
+            treeNode305.Text = "10.2 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode306 = new System.Windows.Forms.TreeNode("10.3 RXParamSetupReq");
+            treeNode306.Name = "CERTI_KR_10_03";
+            treeNode306.Text = "10.3 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode307 = new System.Windows.Forms.TreeNode("10.4 RXParamSetupReq");
+            treeNode307.Name = "CERTI_KR_10_04";
+            treeNode307.Text = "10.4 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode308 = new System.Windows.Forms.TreeNode("10.5 RXParamSetupReq");
+            treeNode308.Name = "CERTI_KR_10_05";
+            treeNode308.Text = "10.5 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode309 = new System.Windows.Forms.TreeNode("10 RXParamSetupReq", new System.Windows.Forms.TreeNode[] { treeNode304, treeNode305, treeNode306, treeNode307, treeNode308 });
+            treeNode309.Name = "CERTI_KR_10_TITLE";
+            treeNode309.Text = "10 RXParamSetupReq";
+            System.Windows.Forms.TreeNode treeNode310 = new System.Windows.Forms.TreeNode("11.1 RXTimingSetupReq");
+            treeNode310.Name = "CERTI_KR_11_01";
+            treeNode310.Text = "11.1 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode311 = new System.Windows.Forms.TreeNode("11.2 RXTimingSetupReq");
+            treeNode311.Name = "CERTI_KR_11_02";
+            treeNode311.Text = "11.2 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode312 = new System.Windows.Forms.TreeNode("11 RXTimingSetupReq", new System.Windows.Forms.TreeNode[] { treeNode310, treeNode311 });
+            treeNode312.Name = "CERTI_KR_11_TITLE";
+            treeNode312.Text = "11 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode313 = new System.Windows.Forms.TreeNode("12.1 NewChannelReq");
+            treeNode313.Name = "CERTI_KR_12_01";
+            treeNode313.Text = "12.1 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode314 = new System.Windows.Forms.TreeNode("12.2 NewChannelReq");
+            treeNode314.Name = "CERTI_KR_12_02";
+            treeNode314.Text = "12.2 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode315 = new System.Windows.Forms.TreeNode("12.3 NewChannelReq");
+            treeNode315.Name = "CERTI_KR_12_03";
+            treeNode315.Text = "12.3 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode316 = new System.Windows.Forms.TreeNode("12.4 NewChannelReq");
+            treeNode316.Name = "CERTI_KR_12_04";
+            treeNode316.Text = "12.4 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode317 = new System.Windows.Forms.TreeNode("12.5 NewChannelReq");
+            treeNode317.Name = "CERTI_KR_12_05";
+            treeNode317.Text = "12.5 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode318 = new System.Windows.Forms.TreeNode("12 NewChannelReq", new System.Windows.Forms.TreeNode[] { treeNode313, treeNode314, treeNode315, treeNode316, treeNode317 });
+            treeNode318.Name = "CERTI_KR_12_TITLE";
+            treeNode318.Text = "12 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode319 = new System.Windows.Forms.TreeNode("13.1 DlChannelReq");
+            treeNode319.Name = "CERTI_KR_13_01";
+            treeNode319.Text = "13.1 DlChannelReq";
+            System.Windows.Forms.TreeNode treeNode320 = new System.Windows.Forms.TreeNode("13 DlChannelReq", new System.Windows.Forms.TreeNode[] { treeNode319 });
+            treeNode320.Name = "CERTI_KR_13_TITLE";
+            treeNode320.Text = "13 DlChannelReq";
+            System.Windows.Forms.TreeNode treeNode321 = new System.Windows.Forms.TreeNode("14.1 RX1 PER");
+            treeNode321.Name = "CERTI_KR_14_01";
+            treeNode321.Text = "14.1 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode322 = new System.Windows.Forms.TreeNode("14.2 RX1 PER");
+            treeNode322.Name = "CERTI_KR_14_02";
+            treeNode322.Text = "14.2 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode323 = new System.Windows.Forms.TreeNode("14.3 RX1 PER");
+            treeNode323.Name = "CERTI_KR_14_03";
+            treeNode323.Text = "14.3 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode324 = new System.Windows.Forms.TreeNode("14.4 RX1 PER");
+            treeNode324.Name = "CERTI_KR_14_04";
+            treeNode324.Text = "14.4 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode325 = new System.Windows.Forms.TreeNode("14.5 RX1 PER");
+            treeNode325.Name = "CERTI_KR_14_05";
+            treeNode325.Text = "14.5 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode326 = new System.Windows.Forms.TreeNode("14.6 RX1 PER");
+            treeNode326.Name = "CERTI_KR_14_06";
+            treeNode326.Text = "14.6 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode327 = new System.Windows.Forms.TreeNode("14 RX1 PER", new System.Windows.Forms.TreeNode[] { treeNode321, treeNode322, treeNode323, treeNode324, treeNode325, treeNode326 });
+            treeNode327.Name = "CERTI_KR_14_TITLE";
+            treeNode327.Text = "14 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode328 = new System.Windows.Forms.TreeNode("15.1 RX2 PER");
+            treeNode328.Name = "CERTI_KR_15_01";
+            treeNode328.Text = "15.1 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode329 = new System.Windows.Forms.TreeNode("15.2 RX2 PER");
+            treeNode329.Name = "CERTI_KR_15_02";
+            treeNode329.Text = "15.2 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode330 = new System.Windows.Forms.TreeNode("15.3 RX2 PER");
+            treeNode330.Name = "CERTI_KR_15_03";
+            treeNode330.Text = "15.3 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode331 = new System.Windows.Forms.TreeNode("15.4 RX2 PER");
+            treeNode331.Name = "CERTI_KR_15_04";
+            treeNode331.Text = "15.4 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode332 = new System.Windows.Forms.TreeNode("15.5 RX2 PER");
+            treeNode332.Name = "CERTI_KR_15_05";
+            treeNode332.Text = "15.5 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode333 = new System.Windows.Forms.TreeNode("15 RX2 PER", new System.Windows.Forms.TreeNode[] { treeNode328, treeNode329, treeNode330, treeNode331, treeNode332 });
+            treeNode333.Name = "CERTI_KR_15_TITLE";
+            treeNode333.Text = "15 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode334 = new System.Windows.Forms.TreeNode("16.1 Cryptography");
+            treeNode334.Name = "CERTI_KR_16_01";
+            treeNode334.Text = "16.1 Cryptography";
+            System.Windows.Forms.TreeNode treeNode335 = new System.Windows.Forms.TreeNode("16 Cryptography", new System.Windows.Forms.TreeNode[] { treeNode334 });
+            treeNode335.Name = "CERTI_KR_16_TITLE";
+            treeNode335.Text = "16 Cryptography";
+            System.Windows.Forms.TreeNode treeNode336 = new System.Windows.Forms.TreeNode("17.1 LinkADRReq");
+            treeNode336.Name = "CERTI_KR_17_01";
+            treeNode336.Text = "17.1 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode337 = new System.Windows.Forms.TreeNode("17.2 LinkADRReq");
+            treeNode337.Name = "CERTI_KR_17_02";
+            treeNode337.Text = "17.2 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode338 = new System.Windows.Forms.TreeNode("17.3 LinkADRReq");
+            treeNode338.Name = "CERTI_KR_17_03";
+            treeNode338.Text = "17.3 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode339 = new System.Windows.Forms.TreeNode("17.4 LinkADRReq");
+            treeNode339.Name = "CERTI_KR_17_04";
+            treeNode339.Text = "17.4 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode340 = new System.Windows.Forms.TreeNode("17.5 LinkADRReq");
+            treeNode340.Name = "CERTI_KR_17_05";
+            treeNode340.Text = "17.5 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode341 = new System.Windows.Forms.TreeNode("17.6 LinkADRReq");
+            treeNode341.Name = "CERTI_KR_17_06";
+            treeNode341.Text = "17.6 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode342 = new System.Windows.Forms.TreeNode("17.7 LinkADRReq");
+            treeNode342.Name = "CERTI_KR_17_07";
+            treeNode342.Text = "17.7 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode343 = new System.Windows.Forms.TreeNode("17.8 LinkADRReq");
+            treeNode343.Name = "CERTI_KR_17_08";
+            treeNode343.Text = "17.8 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode344 = new System.Windows.Forms.TreeNode("17.11 LinkADRReq");
+            treeNode344.Name = "CERTI_KR_17_11";
+            treeNode344.Text = "17.11 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode345 = new System.Windows.Forms.TreeNode("17.12 LinkADRReq");
+            treeNode345.Name = "CERTI_KR_17_12";
+            treeNode345.Text = "17.12 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode346 = new System.Windows.Forms.TreeNode("17.13 LinkADRReq");
+            treeNode346.Name = "CERTI_KR_17_13";
+            treeNode346.Text = "17.13 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode347 = new System.Windows.Forms.TreeNode("17.14 LinkADRReq");
+            treeNode347.Name = "CERTI_KR_17_14";
+            treeNode347.Text = "17.14 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode348 = new System.Windows.Forms.TreeNode("17.15 LinkADRReq");
+            treeNode348.Name = "CERTI_KR_17_15";
+            treeNode348.Text = "17.15 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode349 = new System.Windows.Forms.TreeNode("17 LinkADRReq", new System.Windows.Forms.TreeNode[] { treeNode336, treeNode337, treeNode338, treeNode339, treeNode340, treeNode341, treeNode342, treeNode343, treeNode344, treeNode345, treeNode346, treeNode347, treeNode348 });
+            treeNode349.Name = "CERTI_KR_17_TITLE";
+            treeNode349.Text = "17 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode350 = new System.Windows.Forms.TreeNode("KR920", new System.Windows.Forms.TreeNode[] { treeNode280, treeNode282, treeNode285, treeNode288, treeNode291, treeNode296, treeNode299, treeNode301, treeNode303, treeNode309, treeNode312, treeNode318, treeNode320, treeNode327, treeNode333, treeNode335, treeNode349 });
+            treeNode350.Name = "CERTI_KR";
+            treeNode350.Text = "KR920";
+            System.Windows.Forms.TreeNode treeNode351 = new System.Windows.Forms.TreeNode("3.1 Test Mode");
+            treeNode351.Name = "CERTI_IN_03_01";
+            treeNode351.Text = "3.1 Test Mode";
+            System.Windows.Forms.TreeNode treeNode352 = new System.Windows.Forms.TreeNode("3 Test Mode", new System.Windows.Forms.TreeNode[] { treeNode351 });
+            treeNode352.Name = "CERTI_IN_03_TITLE";
+            treeNode352.Text = "3 Test Mode";
+            System.Windows.Forms.TreeNode treeNode353 = new System.Windows.Forms.TreeNode("4.1 Activation");
+            treeNode353.Name = "CERTI_IN_04_01";
+            treeNode353.Text = "4.1 Activation";
+            System.Windows.Forms.TreeNode treeNode354 = new System.Windows.Forms.TreeNode("4 Activation", new System.Windows.Forms.TreeNode[] { treeNode353 });
+            treeNode354.Name = "CERTI_IN_04_TITLE";
+            treeNode354.Text = "4 Activation";
+            System.Windows.Forms.TreeNode treeNode355 = new System.Windows.Forms.TreeNode("5.1 RX Windows PER");
+            treeNode355.Name = "CERTI_IN_05_01";
+            treeNode355.Text = "5.1 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode356 = new System.Windows.Forms.TreeNode("5.2 RX Windows PER");
+            treeNode356.Name = "CERTI_IN_05_02";
+            treeNode356.Text = "5.2 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode357 = new System.Windows.Forms.TreeNode("5.3 RX Windows PER");
+            treeNode357.Name = "CERTI_IN_05_03";
+            treeNode357.Text = "5.3 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode358 = new System.Windows.Forms.TreeNode("5.4 RX Windows PER");
+            treeNode358.Name = "CERTI_IN_05_04";
+            treeNode358.Text = "5.4 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode359 = new System.Windows.Forms.TreeNode("5.5 RX Windows PER");
+            treeNode359.Name = "CERTI_IN_05_05";
+            treeNode359.Text = "5.5 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode360 = new System.Windows.Forms.TreeNode("5.6 RX Windows PER");
+            treeNode360.Name = "CERTI_IN_05_06";
+            treeNode360.Text = "5.6 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode361 = new System.Windows.Forms.TreeNode("5.7 RX Windows PER");
+            treeNode361.Name = "CERTI_IN_05_07";
+            treeNode361.Text = "5.7 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode362 = new System.Windows.Forms.TreeNode("5.8 RX Windows PER");
+            treeNode362.Name = "CERTI_IN_05_08";
+            treeNode362.Text = "5.8 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode363 = new System.Windows.Forms.TreeNode("5 RX Windows PER", new System.Windows.Forms.TreeNode[] { treeNode355, treeNode356, treeNode357, treeNode358, treeNode359, treeNode360, treeNode361, treeNode362 });
+            treeNode363.Name = "CERTI_IN_05_TITLE";
+            treeNode363.Text = "5 RX Windows PER";
+            System.Windows.Forms.TreeNode treeNode364 = new System.Windows.Forms.TreeNode("6.1 Frame Counter");
+            treeNode364.Name = "CERTI_IN_06_01";
+            treeNode364.Text = "6.1 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode365 = new System.Windows.Forms.TreeNode("6.2 Frame Counter");
+            treeNode365.Name = "CERTI_IN_06_02";
+            treeNode365.Text = "6.2 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode366 = new System.Windows.Forms.TreeNode("6.3 Frame Counter");
+            treeNode366.Name = "CERTI_IN_06_03";
+            treeNode366.Text = "6.3 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode367 = new System.Windows.Forms.TreeNode("6.4 Frame Counter");
+            treeNode367.Name = "CERTI_IN_06_04";
+            treeNode367.Text = "6.4 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode368 = new System.Windows.Forms.TreeNode("6 Frame Counter", new System.Windows.Forms.TreeNode[] { treeNode364, treeNode365, treeNode366, treeNode367 });
+            treeNode368.Name = "CERTI_IN_06_TITLE";
+            treeNode368.Text = "6 Frame Counter";
+            System.Windows.Forms.TreeNode treeNode369 = new System.Windows.Forms.TreeNode("7.1 LinkCheckReq");
+            treeNode369.Name = "CERTI_IN_07_01";
+            treeNode369.Text = "7.1 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode370 = new System.Windows.Forms.TreeNode("7 LinkCheckReq", new System.Windows.Forms.TreeNode[] { treeNode369 });
+            treeNode370.Name = "CERTI_IN_07_TITLE";
+            treeNode370.Text = "7 LinkCheckReq";
+            System.Windows.Forms.TreeNode treeNode371 = new System.Windows.Forms.TreeNode("8.1 Confirmed Frames");
+            treeNode371.Name = "CERTI_IN_08_01";
+            treeNode371.Text = "8.1 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode372 = new System.Windows.Forms.TreeNode("8.2 Confirmed Frames");
+            treeNode372.Name = "CERTI_IN_08_02";
+            treeNode372.Text = "8.2 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode373 = new System.Windows.Forms.TreeNode("8.3 Confirmed Frames");
+            treeNode373.Name = "CERTI_IN_08_03";
+            treeNode373.Text = "8.3 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode374 = new System.Windows.Forms.TreeNode("8.4 Confirmed Frames");
+            treeNode374.Name = "CERTI_IN_08_04";
+            treeNode374.Text = "8.4 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode375 = new System.Windows.Forms.TreeNode("8.5 Confirmed Frames");
+            treeNode375.Name = "CERTI_IN_08_05";
+            treeNode375.Text = "8.5 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode376 = new System.Windows.Forms.TreeNode("8.6 Confirmed Frames");
+            treeNode376.Name = "CERTI_IN_08_06";
+            treeNode376.Text = "8.6 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode377 = new System.Windows.Forms.TreeNode("8 Confirmed Frames", new System.Windows.Forms.TreeNode[] { treeNode371, treeNode372, treeNode373, treeNode374, treeNode375, treeNode376 });
+            treeNode377.Name = "CERTI_IN_08_TITLE";
+            treeNode377.Text = "8 Confirmed Frames";
+            System.Windows.Forms.TreeNode treeNode378 = new System.Windows.Forms.TreeNode("9.1 Retransmission");
+            treeNode378.Name = "CERTI_IN_09_01";
+            treeNode378.Text = "9.1 Retransmission";
+            System.Windows.Forms.TreeNode treeNode379 = new System.Windows.Forms.TreeNode("9.2 Retransmission");
+            treeNode379.Name = "CERTI_IN_09_02";
+            treeNode379.Text = "9.2 Retransmission";
+            System.Windows.Forms.TreeNode treeNode380 = new System.Windows.Forms.TreeNode("9 Retransmission", new System.Windows.Forms.TreeNode[] { treeNode378, treeNode379 });
+            treeNode380.Name = "CERTI_IN_09_TITLE";
+            treeNode380.Text = "9 Retransmission";
+            System.Windows.Forms.TreeNode treeNode381 = new System.Windows.Forms.TreeNode("10.1 DevStatusReq");
+            treeNode381.Name = "CERTI_IN_10_01";
+            treeNode381.Text = "10.1 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode382 = new System.Windows.Forms.TreeNode("10 DevStatusReq", new System.Windows.Forms.TreeNode[] { treeNode381 });
+            treeNode382.Name = "CERTI_IN_10_TITLE";
+            treeNode382.Text = "10 DevStatusReq";
+            System.Windows.Forms.TreeNode treeNode383 = new System.Windows.Forms.TreeNode("11.1 RXTimingSetupReq");
+            treeNode383.Name = "CERTI_IN_11_01";
+            treeNode383.Text = "11.1 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode384 = new System.Windows.Forms.TreeNode("11 RXTimingSetupReq", new System.Windows.Forms.TreeNode[] { treeNode383 });
+            treeNode384.Name = "CERTI_IN_11_TITLE";
+            treeNode384.Text = "11 RXTimingSetupReq";
+            System.Windows.Forms.TreeNode treeNode385 = new System.Windows.Forms.TreeNode("12.1 LinkADRReq");
+            treeNode385.Name = "CERTI_IN_12_01";
+            treeNode385.Text = "12.1 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode386 = new System.Windows.Forms.TreeNode("12.2 LinkADRReq");
+            treeNode386.Name = "CERTI_IN_12_02";
+            treeNode386.Text = "12.2 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode387 = new System.Windows.Forms.TreeNode("12.3 LinkADRReq");
+            treeNode387.Name = "CERTI_IN_12_03";
+            treeNode387.Text = "12.3 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode388 = new System.Windows.Forms.TreeNode("12.4 LinkADRReq");
+            treeNode388.Name = "CERTI_IN_12_04";
+            treeNode388.Text = "12.4 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode389 = new System.Windows.Forms.TreeNode("12.5 LinkADRReq");
+            treeNode389.Name = "CERTI_IN_12_05";
+            treeNode389.Text = "12.5 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode390 = new System.Windows.Forms.TreeNode("12.6 LinkADRReq");
+            treeNode390.Name = "CERTI_IN_12_06";
+            treeNode390.Text = "12.6 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode391 = new System.Windows.Forms.TreeNode("12.7 LinkADRReq");
+            treeNode391.Name = "CERTI_IN_12_07";
+            treeNode391.Text = "12.7 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode392 = new System.Windows.Forms.TreeNode("12.8 LinkADRReq");
+            treeNode392.Name = "CERTI_IN_12_08";
+            treeNode392.Text = "12.8 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode393 = new System.Windows.Forms.TreeNode("12.9 LinkADRReq");
+            treeNode393.Name = "CERTI_IN_12_09";
+            treeNode393.Text = "12.9 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode394 = new System.Windows.Forms.TreeNode("12.10 LinkADRReq");
+            treeNode394.Name = "CERTI_IN_12_10";
+            treeNode394.Text = "12.10 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode395 = new System.Windows.Forms.TreeNode("12 LinkADRReq", new System.Windows.Forms.TreeNode[] { treeNode385, treeNode386, treeNode387, treeNode388, treeNode389, treeNode390, treeNode391, treeNode392, treeNode393, treeNode394 });
+            treeNode395.Name = "CERTI_IN_12_TITLE";
+            treeNode395.Text = "12 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode396 = new System.Windows.Forms.TreeNode("13.1 RX1 PER");
+            treeNode396.Name = "CERTI_IN_13_01";
+            treeNode396.Text = "13.1 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode397 = new System.Windows.Forms.TreeNode("13 RX1 PER", new System.Windows.Forms.TreeNode[] { treeNode396 });
+            treeNode397.Name = "CERTI_IN_13_TITLE";
+            treeNode397.Text = "13 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode398 = new System.Windows.Forms.TreeNode("14.1 RX2 PER");
+            treeNode398.Name = "CERTI_IN_14_01";
+            treeNode398.Text = "14.1 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode399 = new System.Windows.Forms.TreeNode("14 RX2 PER", new System.Windows.Forms.TreeNode[] { treeNode398 });
+            treeNode399.Name = "CERTI_IN_14_TITLE";
+            treeNode399.Text = "14 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode400 = new System.Windows.Forms.TreeNode("15.1 NewChannelReq");
+            treeNode400.Name = "CERTI_IN_15_01";
+            treeNode400.Text = "15.1 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode401 = new System.Windows.Forms.TreeNode("15.2 NewChannelReq");
+            treeNode401.Name = "CERTI_IN_15_02";
+            treeNode401.Text = "15.2 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode402 = new System.Windows.Forms.TreeNode("15.3 NewChannelReq");
+            treeNode402.Name = "CERTI_IN_15_03";
+            treeNode402.Text = "15.3 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode403 = new System.Windows.Forms.TreeNode("15 NewChannelReq", new System.Windows.Forms.TreeNode[] { treeNode400, treeNode401, treeNode402 });
+            treeNode403.Name = "CERTI_IN_15_TITLE";
+            treeNode403.Text = "15 NewChannelReq";
+            System.Windows.Forms.TreeNode treeNode404 = new System.Windows.Forms.TreeNode("16.1 Cryptography");
+            treeNode404.Name = "CERTI_IN_16_01";
+            treeNode404.Text = "16.1 Cryptography";
+            System.Windows.Forms.TreeNode treeNode405 = new System.Windows.Forms.TreeNode("16 Cryptography", new System.Windows.Forms.TreeNode[] { treeNode404 });
+            treeNode405.Name = "CERTI_IN_16_TITLE";
+            treeNode405.Text = "16 Cryptography";
+            System.Windows.Forms.TreeNode treeNode406 = new System.Windows.Forms.TreeNode("IN865", new System.Windows.Forms.TreeNode[] { treeNode352, treeNode354, treeNode363, treeNode368, treeNode370, treeNode377, treeNode380, treeNode382, treeNode384, treeNode395, treeNode397, treeNode399, treeNode403, treeNode405 });
+            treeNode406.Name = "CERTI_IN";
+            treeNode406.Text = "IN865";
+            System.Windows.Forms.TreeNode treeNode407 = new System.Windows.Forms.TreeNode("1.1 SKT Test");
+            treeNode407.Name = "SKT_CERTI_01_1";
+            treeNode407.Text = "1.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode408 = new System.Windows.Forms.TreeNode("1 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode407 });
+            treeNode408.Name = "SKT_CERTI_01_TITLE";
+            treeNode408.Text = "1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode409 = new System.Windows.Forms.TreeNode("2.1 SKT Test");
+            treeNode409.Name = "SKT_CERTI_02_1";
+            treeNode409.Text = "2.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode410 = new System.Windows.Forms.TreeNode("2 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode409 });
+            treeNode410.Name = "SKT_CERTI_02_TITLE";
+            treeNode410.Text = "2 SKT Test";
+            System.Windows.Forms.TreeNode treeNode411 = new System.Windows.Forms.TreeNode("3.1 SKT Test");
+            treeNode411.Name = "SKT_CERTI_03_1";
+            treeNode411.Text = "3.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode412 = new System.Windows.Forms.TreeNode("3 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode411 });
+            treeNode412.Name = "SKT_CERTI_03_TITLE";
+            treeNode412.Text = "3 SKT Test";
+            System.Windows.Forms.TreeNode treeNode413 = new System.Windows.Forms.TreeNode("4.1 SKT Test");
+            treeNode413.Name = "SKT_CERTI_04_1";
+            treeNode413.Text = "4.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode414 = new System.Windows.Forms.TreeNode("4 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode413 });
+            treeNode414.Name = "SKT_CERTI_04_TITLE";
+            treeNode414.Text = "4 SKT Test";
+            System.Windows.Forms.TreeNode treeNode415 = new System.Windows.Forms.TreeNode("5.1 SKT Test");
+            treeNode415.Name = "SKT_CERTI_05_1";
+            treeNode415.Text = "5.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode416 = new System.Windows.Forms.TreeNode("5 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode415 });
+            treeNode416.Name = "SKT_CERTI_05_TITLE";
+            treeNode416.Text = "5 SKT Test";
+            System.Windows.Forms.TreeNode treeNode417 = new System.Windows.Forms.TreeNode("6.1 SKT Test");
+            treeNode417.Name = "SKT_CERTI_06_1";
+            treeNode417.Text = "6.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode418 = new System.Windows.Forms.TreeNode("6 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode417 });
+            treeNode418.Name = "SKT_CERTI_06_TITLE";
+            treeNode418.Text = "6 SKT Test";
+            System.Windows.Forms.TreeNode treeNode419 = new System.Windows.Forms.TreeNode("7.1 SKT Test");
+            treeNode419.Name = "SKT_CERTI_07_1";
+            treeNode419.Text = "7.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode420 = new System.Windows.Forms.TreeNode("7 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode419 });
+            treeNode420.Name = "SKT_CERTI_07_TITLE";
+            treeNode420.Text = "7 SKT Test";
+            System.Windows.Forms.TreeNode treeNode421 = new System.Windows.Forms.TreeNode("8.1 SKT Test");
+            treeNode421.Name = "SKT_CERTI_08_1";
+            treeNode421.Text = "8.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode422 = new System.Windows.Forms.TreeNode("8 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode421 });
+            treeNode422.Name = "SKT_CERTI_08_TITLE";
+            treeNode422.Text = "8 SKT Test";
+            System.Windows.Forms.TreeNode treeNode423 = new System.Windows.Forms.TreeNode("9.1 SKT Test");
+            treeNode423.Name = "SKT_CERTI_09_1";
+            treeNode423.Text = "9.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode424 = new System.Windows.Forms.TreeNode("9 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode423 });
+            treeNode424.Name = "SKT_CERTI_09_TITLE";
+            treeNode424.Text = "9 SKT Test";
+            System.Windows.Forms.TreeNode treeNode425 = new System.Windows.Forms.TreeNode("10.1 LinkADRReq");
+            treeNode425.Name = "SKT_CERTI_10_1";
+            treeNode425.Text = "10.1 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode426 = new System.Windows.Forms.TreeNode("10 LinkADRReq", new System.Windows.Forms.TreeNode[] { treeNode425 });
+            treeNode426.Name = "SKT_CERTI_10_TITLE";
+            treeNode426.Text = "10 LinkADRReq";
+            System.Windows.Forms.TreeNode treeNode427 = new System.Windows.Forms.TreeNode("11.1 SKT Test");
+            treeNode427.Name = "SKT_CERTI_11_1";
+            treeNode427.Text = "11.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode428 = new System.Windows.Forms.TreeNode("11 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode427 });
+            treeNode428.Name = "SKT_CERTI_11_TITLE";
+            treeNode428.Text = "11 SKT Test";
+            System.Windows.Forms.TreeNode treeNode429 = new System.Windows.Forms.TreeNode("12.1 SKT Test");
+            treeNode429.Name = "SKT_CERTI_12_1";
+            treeNode429.Text = "12.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode430 = new System.Windows.Forms.TreeNode("12 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode429 });
+            treeNode430.Name = "SKT_CERTI_12_TITLE";
+            treeNode430.Text = "12 SKT Test";
+            System.Windows.Forms.TreeNode treeNode431 = new System.Windows.Forms.TreeNode("13.1 SKT Test");
+            treeNode431.Name = "SKT_CERTI_13_1";
+            treeNode431.Text = "13.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode432 = new System.Windows.Forms.TreeNode("13 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode431 });
+            treeNode432.Name = "SKT_CERTI_13_TITLE";
+            treeNode432.Text = "13 SKT Test";
+            System.Windows.Forms.TreeNode treeNode433 = new System.Windows.Forms.TreeNode("14.1 SKT Test");
+            treeNode433.Name = "SKT_CERTI_14_1";
+            treeNode433.Text = "14.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode434 = new System.Windows.Forms.TreeNode("14 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode433 });
+            treeNode434.Name = "SKT_CERTI_14_TITLE";
+            treeNode434.Text = "14 SKT Test";
+            System.Windows.Forms.TreeNode treeNode435 = new System.Windows.Forms.TreeNode("15.1 SKT Test");
+            treeNode435.Name = "SKT_CERTI_15_1";
+            treeNode435.Text = "15.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode436 = new System.Windows.Forms.TreeNode("15 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode435 });
+            treeNode436.Name = "SKT_CERTI_15_TITLE";
+            treeNode436.Text = "15 SKT Test";
+            System.Windows.Forms.TreeNode treeNode437 = new System.Windows.Forms.TreeNode("16.1 SKT Test");
+            treeNode437.Name = "SKT_CERTI_16_1";
+            treeNode437.Text = "16.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode438 = new System.Windows.Forms.TreeNode("16 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode437 });
+            treeNode438.Name = "SKT_CERTI_16_TITLE";
+            treeNode438.Text = "16 SKT Test";
+            System.Windows.Forms.TreeNode treeNode439 = new System.Windows.Forms.TreeNode("17.1 SKT Test");
+            treeNode439.Name = "SKT_CERTI_17_1";
+            treeNode439.Text = "17.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode440 = new System.Windows.Forms.TreeNode("17 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode439 });
+            treeNode440.Name = "SKT_CERTI_17_TITLE";
+            treeNode440.Text = "17 SKT Test";
+            System.Windows.Forms.TreeNode treeNode441 = new System.Windows.Forms.TreeNode("18.1 RX1 PER DR0");
+            treeNode441.Name = "SKT_CERTI_18_1";
+            treeNode441.Text = "18.1 RX1 PER DR0";
+            System.Windows.Forms.TreeNode treeNode442 = new System.Windows.Forms.TreeNode("18.2 RX1 PER DR1");
+            treeNode442.Name = "SKT_CERTI_18_2";
+            treeNode442.Text = "18.2 RX1 PER DR1";
+            System.Windows.Forms.TreeNode treeNode443 = new System.Windows.Forms.TreeNode("18.3 RX1 PER DR2");
+            treeNode443.Name = "SKT_CERTI_18_3";
+            treeNode443.Text = "18.3 RX1 PER DR2";
+            System.Windows.Forms.TreeNode treeNode444 = new System.Windows.Forms.TreeNode("18.4 RX1 PER DR3");
+            treeNode444.Name = "SKT_CERTI_18_4";
+            treeNode444.Text = "18.4 RX1 PER DR3";
+            System.Windows.Forms.TreeNode treeNode445 = new System.Windows.Forms.TreeNode("18.5 RX1 PER DR4");
+            treeNode445.Name = "SKT_CERTI_18_5";
+            treeNode445.Text = "18.5 RX1 PER DR4";
+            System.Windows.Forms.TreeNode treeNode446 = new System.Windows.Forms.TreeNode("18.6 RX1 PER DR5");
+            treeNode446.Name = "SKT_CERTI_18_6";
+            treeNode446.Text = "18.6 RX1 PER DR5";
+            System.Windows.Forms.TreeNode treeNode447 = new System.Windows.Forms.TreeNode("18 RX1 PER", new System.Windows.Forms.TreeNode[] { treeNode441, treeNode442, treeNode443, treeNode444, treeNode445, treeNode446 });
+            treeNode447.Name = "SKT_CERTI_18_TITLE";
+            treeNode447.Text = "18 RX1 PER";
+            System.Windows.Forms.TreeNode treeNode448 = new System.Windows.Forms.TreeNode("19.1 RX2 PER DR0");
+            treeNode448.Name = "SKT_CERTI_19_1";
+            treeNode448.Text = "19.1 RX2 PER DR0";
+            System.Windows.Forms.TreeNode treeNode449 = new System.Windows.Forms.TreeNode("19.2 RX2 PER DR1");
+            treeNode449.Name = "SKT_CERTI_19_2";
+            treeNode449.Text = "19.2 RX2 PER DR1";
+            System.Windows.Forms.TreeNode treeNode450 = new System.Windows.Forms.TreeNode("19.3 RX2 PER DR2");
+            treeNode450.Name = "SKT_CERTI_19_3";
+            treeNode450.Text = "19.3 RX2 PER DR2";
+            System.Windows.Forms.TreeNode treeNode451 = new System.Windows.Forms.TreeNode("19.4 RX2 PER DR3");
+            treeNode451.Name = "SKT_CERTI_19_4";
+            treeNode451.Text = "19.4 RX2 PER DR3";
+            System.Windows.Forms.TreeNode treeNode452 = new System.Windows.Forms.TreeNode("19.5 RX2 PER DR4");
+            treeNode452.Name = "SKT_CERTI_19_5";
+            treeNode452.Text = "19.5 RX2 PER DR4";
+            System.Windows.Forms.TreeNode treeNode453 = new System.Windows.Forms.TreeNode("19.6 RX2 PER DR5");
+            treeNode453.Name = "SKT_CERTI_19_6";
+            treeNode453.Text = "19.6 RX2 PER DR5";
+            System.Windows.Forms.TreeNode treeNode454 = new System.Windows.Forms.TreeNode("19 RX2 PER", new System.Windows.Forms.TreeNode[] { treeNode448, treeNode449, treeNode450, treeNode451, treeNode452, treeNode453 });
+            treeNode454.Name = "SKT_CERTI_19_TITLE";
+            treeNode454.Text = "19 RX2 PER";
+            System.Windows.Forms.TreeNode treeNode455 = new System.Windows.Forms.TreeNode("20.1 RX PER DR0");
+            treeNode455.Name = "SKT_CERTI_20_1";
+            treeNode455.Text = "20.1 RX PER DR0";
+            System.Windows.Forms.TreeNode treeNode456 = new System.Windows.Forms.TreeNode("20.2 RX PER DR1");
+            treeNode456.Name = "SKT_CERTI_20_2";
+            treeNode456.Text = "20.2 RX PER DR1";
+            System.Windows.Forms.TreeNode treeNode457 = new System.Windows.Forms.TreeNode("20.3 RX PER DR2");
+            treeNode457.Name = "SKT_CERTI_20_3";
+            treeNode457.Text = "20.3 RX PER DR2";
+            System.Windows.Forms.TreeNode treeNode458 = new System.Windows.Forms.TreeNode("20.4 RX PER DR3");
+            treeNode458.Name = "SKT_CERTI_20_4";
+            treeNode458.Text = "20.4 RX PER DR3";
+            System.Windows.Forms.TreeNode treeNode459 = new System.Windows.Forms.TreeNode("20.5 RX PER DR4");
+            treeNode459.Name = "SKT_CERTI_20_5";
+            treeNode459.Text = "20.5 RX PER DR4";
+            System.Windows.Forms.TreeNode treeNode460 = new System.Windows.Forms.TreeNode("20.6 RX PER DR5");
+            treeNode460.Name = "SKT_CERTI_20_6";
+            treeNode460.Text = "20.6 RX PER DR5";
+            System.Windows.Forms.TreeNode treeNode461 = new System.Windows.Forms.TreeNode("20.7 RX PER DR6");
+            treeNode461.Name = "SKT_CERTI_20_7";
+            treeNode461.Text = "20.7 RX PER DR6";
+            System.Windows.Forms.TreeNode treeNode462 = new System.Windows.Forms.TreeNode("20 RX PER", new System.Windows.Forms.TreeNode[] { treeNode455, treeNode456, treeNode457, treeNode458, treeNode459, treeNode460, treeNode461 });
+            treeNode462.Name = "SKT_CERTI_20_TITLE";
+            treeNode462.Text = "20 RX PER";
+            System.Windows.Forms.TreeNode treeNode463 = new System.Windows.Forms.TreeNode("21.1 SKT Test");
+            treeNode463.Name = "SKT_CERTI_21_1";
+            treeNode463.Text = "21.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode464 = new System.Windows.Forms.TreeNode("21 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode463 });
+            treeNode464.Name = "SKT_CERTI_21_TITLE";
+            treeNode464.Text = "21 SKT Test";
+            System.Windows.Forms.TreeNode treeNode465 = new System.Windows.Forms.TreeNode("22.1 SKT Test");
+            treeNode465.Name = "SKT_CERTI_22_1";
+            treeNode465.Text = "22.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode466 = new System.Windows.Forms.TreeNode("22 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode465 });
+            treeNode466.Name = "SKT_CERTI_22_TITLE";
+            treeNode466.Text = "22 SKT Test";
+            System.Windows.Forms.TreeNode treeNode467 = new System.Windows.Forms.TreeNode("23.1 SKT Test");
+            treeNode467.Name = "SKT_CERTI_23_1";
+            treeNode467.Text = "23.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode468 = new System.Windows.Forms.TreeNode("23 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode467 });
+            treeNode468.Name = "SKT_CERTI_23_TITLE";
+            treeNode468.Text = "23 SKT Test";
+            System.Windows.Forms.TreeNode treeNode469 = new System.Windows.Forms.TreeNode("24.1 SKT Test");
+            treeNode469.Name = "SKT_CERTI_24_1";
+            treeNode469.Text = "24.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode470 = new System.Windows.Forms.TreeNode("24 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode469 });
+            treeNode470.Name = "SKT_CERTI_24_TITLE";
+            treeNode470.Text = "24 SKT Test";
+            System.Windows.Forms.TreeNode treeNode471 = new System.Windows.Forms.TreeNode("25.1 SKT Test");
+            treeNode471.Name = "SKT_CERTI_25_1";
+            treeNode471.Text = "25.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode472 = new System.Windows.Forms.TreeNode("25 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode471 });
+            treeNode472.Name = "SKT_CERTI_25_TITLE";
+            treeNode472.Text = "25 SKT Test";
+            System.Windows.Forms.TreeNode treeNode473 = new System.Windows.Forms.TreeNode("26.1 SKT Test");
+            treeNode473.Name = "SKT_CERTI_26_1";
+            treeNode473.Text = "26.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode474 = new System.Windows.Forms.TreeNode("26 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode473 });
+            treeNode474.Name = "SKT_CERTI_26_TITLE";
+            treeNode474.Text = "26 SKT Test";
+            System.Windows.Forms.TreeNode treeNode475 = new System.Windows.Forms.TreeNode("27.1 SKT Test");
+            treeNode475.Name = "SKT_CERTI_27_1";
+            treeNode475.Text = "27.1 SKT Test";
+            System.Windows.Forms.TreeNode treeNode476 = new System.Windows.Forms.TreeNode("27 SKT Test", new System.Windows.Forms.TreeNode[] { treeNode475 });
+            treeNode476.Name = "SKT_CERTI_27_TITLE";
+            treeNode476.Text = "27 SKT Test";
+            System.Windows.Forms.TreeNode treeNode477 = new System.Windows.Forms.TreeNode("SKT KR920", new System.Windows.Forms.TreeNode[] { treeNode408, treeNode410, treeNode412, treeNode414, treeNode416, treeNode418, treeNode420, treeNode422, treeNode424, treeNode426, treeNode428, treeNode430, treeNode432, treeNode434, treeNode436, treeNode438, treeNode440, treeNode447, treeNode454, treeNode462, treeNode464, treeNode466, treeNode468, treeNode470, treeNode472, treeNode474, treeNode476 });
+            treeNode477.Name = "SKT_CERTI";
+            treeNode477.Text = "SKT KR920";
+            System.Windows.Forms.TreeNode treeNode478 = new System.Windows.Forms.TreeNode("1.1 FotRemoteControl");
+            treeNode478.Name = "CERTI_FUOTA_01_01";
+            treeNode478.Text = "1.1 FotRemoteControl";
+            System.Windows.Forms.TreeNode treeNode479 = new System.Windows.Forms.TreeNode("1.2 PushAppStatus");
+            treeNode479.Name = "CERTI_FUOTA_01_02";
+            treeNode479.Text = "1.2 PushAppStatus";
+            System.Windows.Forms.TreeNode treeNode480 = new System.Windows.Forms.TreeNode("1 Remote Control", new System.Windows.Forms.TreeNode[] { treeNode478, treeNode479 });
+            treeNode480.Name = "CERTI_FUOTA_01_TITLE";
+            treeNode480.Text = "1 Remote Control";
+            System.Windows.Forms.TreeNode treeNode481 = new System.Windows.Forms.TreeNode("2.1 PushPid");
+            treeNode481.Name = "CERTI_FUOTA_02_01";
+            treeNode481.Text = "2.1 PushPid";
+            System.Windows.Forms.TreeNode treeNode482 = new System.Windows.Forms.TreeNode("2.2 PushUptimeReset");
+            treeNode482.Name = "CERTI_FUOTA_02_02";
+            treeNode482.Text = "2.2 PushUptimeReset";
+            System.Windows.Forms.TreeNode treeNode483 = new System.Windows.Forms.TreeNode("2.3 PushVersion");
+            treeNode483.Name = "CERTI_FUOTA_02_03";
+            treeNode483.Text = "2.3 PushVersion";
+            System.Windows.Forms.TreeNode treeNode484 = new System.Windows.Forms.TreeNode("2 Firmware Management", new System.Windows.Forms.TreeNode[] { treeNode481, treeNode482, treeNode483 });
+            treeNode484.Name = "CERTI_FUOTA_02_TITLE";
+            treeNode484.Text = "2 Firmware Management";
+            System.Windows.Forms.TreeNode treeNode485 = new System.Windows.Forms.TreeNode("3.1 FragControllerOption");
+            treeNode485.Name = "CERTI_FUOTA_03_01";
+            treeNode485.Text = "3.1 FragControllerOption";
+            System.Windows.Forms.TreeNode treeNode486 = new System.Windows.Forms.TreeNode("3.2 FragControllerForced");
+            treeNode486.Name = "CERTI_FUOTA_03_02";
+            treeNode486.Text = "3.2 FragControllerForced";
+            System.Windows.Forms.TreeNode treeNode487 = new System.Windows.Forms.TreeNode("3 Fragmentation", new System.Windows.Forms.TreeNode[] { treeNode485, treeNode486 });
+            treeNode487.Name = "CERTI_FUOTA_03_TITLE";
+            treeNode487.Text = "3 Fragmentation";
+            System.Windows.Forms.TreeNode treeNode488 = new System.Windows.Forms.TreeNode("4.1 FragForceRe");
+            treeNode488.Name = "CERTI_FUOTA_04_01";
+            treeNode488.Text = "4.1 FragForceRe";
+            System.Windows.Forms.TreeNode treeNode489 = new System.Windows.Forms.TreeNode("4 Fragment Forced", new System.Windows.Forms.TreeNode[] { treeNode488 });
+            treeNode489.Name = "CERTI_FUOTA_04_TITLE";
+            treeNode489.Text = "4 Fragment Forced";
+            System.Windows.Forms.TreeNode treeNode490 = new System.Windows.Forms.TreeNode("5.1 BinaryLoading");
+            treeNode490.Name = "CERTI_FUOTA_05_01";
+            treeNode490.Text = "5.1 BinaryLoading";
+            System.Windows.Forms.TreeNode treeNode491 = new System.Windows.Forms.TreeNode("5 Binary Loading", new System.Windows.Forms.TreeNode[] { treeNode490 });
+            treeNode491.Name = "CERTI_FUOTA_05_TITLE";
+            treeNode491.Text = "5 Binary Loading";
+            System.Windows.Forms.TreeNode treeNode492 = new System.Windows.Forms.TreeNode("LoRaWAN FUOTA", new System.Windows.Forms.TreeNode[] { treeNode480, treeNode484, treeNode487, treeNode489, treeNode491 });
+            treeNode492.Name = "CERTI_FUOTA";
+            treeNode492.Text = "LoRaWAN FUOTA";
             this.components = new System.ComponentModel.Container();
             this.PN_CH_PARM_EXT = new System.Windows.Forms.Panel();
             this.PN_ADV_CH = new System.Windows.Forms.Panel();
@@ -3227,7 +4703,7 @@ namespace LoRa
             // 
             this.VSCR_ADV_CH_INFO.Location = new System.Drawing.Point(640, 3);
             this.VSCR_ADV_CH_INFO.Name = "VSCR_ADV_CH_INFO";
-            this.VSCR_ADV_CH_INFO.Size = new System.Drawing.Size(17, 2901);
+            this.VSCR_ADV_CH_INFO.Size = new System.Drawing.Size(17, 2445);
             this.VSCR_ADV_CH_INFO.TabIndex = 1;
             this.VSCR_ADV_CH_INFO.Scroll += new System.Windows.Forms.ScrollEventHandler(this.VSCR_ADV_CH_INFO_Scroll);
             // 
@@ -3365,7 +4841,7 @@ namespace LoRa
             // 
             this.VSCR_ADV_PARM.Location = new System.Drawing.Point(640, 3);
             this.VSCR_ADV_PARM.Name = "VSCR_ADV_PARM";
-            this.VSCR_ADV_PARM.Size = new System.Drawing.Size(17, 2901);
+            this.VSCR_ADV_PARM.Size = new System.Drawing.Size(17, 2445);
             this.VSCR_ADV_PARM.TabIndex = 3;
             this.VSCR_ADV_PARM.Scroll += new System.Windows.Forms.ScrollEventHandler(this.VSCR_ADV_PARM_Scroll);
             // 
@@ -3429,6 +4905,7 @@ namespace LoRa
             // 
             // timer_mac_cmd_stat
             // 
+            this.timer_mac_cmd_stat.Interval = 500;
             this.timer_mac_cmd_stat.Tick += new System.EventHandler(this.timer_mac_cmd_stat_Tick);
             // 
             // label25
@@ -3457,7 +4934,7 @@ namespace LoRa
             this.PN_CHAMBER_PORT_CFG.Location = new System.Drawing.Point(372, 110);
             this.PN_CHAMBER_PORT_CFG.Name = "PN_CHAMBER_PORT_CFG";
             this.PN_CHAMBER_PORT_CFG.Size = new System.Drawing.Size(656, 58);
-            this.PN_CHAMBER_PORT_CFG.TabIndex = 12;
+            this.PN_CHAMBER_PORT_CFG.TabIndex = 13;
             this.PN_CHAMBER_PORT_CFG.Visible = false;
             // 
             // panel8
@@ -3809,7 +5286,7 @@ namespace LoRa
             this.PN_REMOTE_PORT_CFG.Location = new System.Drawing.Point(388, 110);
             this.PN_REMOTE_PORT_CFG.Name = "PN_REMOTE_PORT_CFG";
             this.PN_REMOTE_PORT_CFG.Size = new System.Drawing.Size(623, 78);
-            this.PN_REMOTE_PORT_CFG.TabIndex = 11;
+            this.PN_REMOTE_PORT_CFG.TabIndex = 12;
             this.PN_REMOTE_PORT_CFG.Visible = false;
             // 
             // panel22
@@ -3959,10 +5436,9 @@ namespace LoRa
             // 
             this.PN_CONFIG_TITLE.Controls.Add(this.PN_CLOSE_PERF_TEST_CFG);
             this.PN_CONFIG_TITLE.Controls.Add(this.LB_CONFIG_TITLE);
-            this.PN_CONFIG_TITLE.Controls.Add(this.PN_CLOSEBOX_SET_FAVOR);
             this.PN_CONFIG_TITLE.Location = new System.Drawing.Point(23, 2097);
             this.PN_CONFIG_TITLE.Name = "PN_CONFIG_TITLE";
-            this.PN_CONFIG_TITLE.Size = new System.Drawing.Size(152, 32);
+            this.PN_CONFIG_TITLE.Size = new System.Drawing.Size(119, 26);
             this.PN_CONFIG_TITLE.TabIndex = 4;
             this.PN_CONFIG_TITLE.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PN_CONFIG_TITLE_MouseDown);
             this.PN_CONFIG_TITLE.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PN_CONFIG_TITLE_MouseMove);
@@ -3985,7 +5461,7 @@ namespace LoRa
             // 
             // BT_PARM_STYLE
             // 
-            this.BT_PARM_STYLE.Location = new System.Drawing.Point(178, 2097);
+            this.BT_PARM_STYLE.Location = new System.Drawing.Point(145, 2097);
             this.BT_PARM_STYLE.Name = "BT_PARM_STYLE";
             this.BT_PARM_STYLE.Size = new System.Drawing.Size(75, 23);
             this.BT_PARM_STYLE.TabIndex = 5;
@@ -3995,14 +5471,14 @@ namespace LoRa
             // 
             // panel35
             // 
-            this.panel35.Location = new System.Drawing.Point(256, 2097);
+            this.panel35.Location = new System.Drawing.Point(223, 2097);
             this.panel35.Name = "panel35";
             this.panel35.Size = new System.Drawing.Size(20, 20);
             this.panel35.TabIndex = 6;
             // 
             // BT_SYNC_TO_RWC5020A
             // 
-            this.BT_SYNC_TO_RWC5020A.Location = new System.Drawing.Point(279, 2097);
+            this.BT_SYNC_TO_RWC5020A.Location = new System.Drawing.Point(246, 2097);
             this.BT_SYNC_TO_RWC5020A.Name = "BT_SYNC_TO_RWC5020A";
             this.BT_SYNC_TO_RWC5020A.Size = new System.Drawing.Size(128, 23);
             this.BT_SYNC_TO_RWC5020A.TabIndex = 7;
@@ -4131,7 +5607,7 @@ namespace LoRa
             // 
             // BT_CANCEL_PARAM
             // 
-            this.BT_CANCEL_PARAM.Location = new System.Drawing.Point(410, 2097);
+            this.BT_CANCEL_PARAM.Location = new System.Drawing.Point(377, 2097);
             this.BT_CANCEL_PARAM.Name = "BT_CANCEL_PARAM";
             this.BT_CANCEL_PARAM.Size = new System.Drawing.Size(100, 23);
             this.BT_CANCEL_PARAM.TabIndex = 8;
@@ -4186,7 +5662,7 @@ namespace LoRa
             // 
             // PN_SIGNALING_PARM_SUB
             // 
-            this.PN_SIGNALING_PARM_SUB.Location = new System.Drawing.Point(513, 2097);
+            this.PN_SIGNALING_PARM_SUB.Location = new System.Drawing.Point(480, 2097);
             this.PN_SIGNALING_PARM_SUB.Name = "PN_SIGNALING_PARM_SUB";
             this.PN_SIGNALING_PARM_SUB.Size = new System.Drawing.Size(20, 20);
             this.PN_SIGNALING_PARM_SUB.TabIndex = 9;
@@ -8667,21 +10143,21 @@ namespace LoRa
             // PN_GW_IP_CFG
             // 
             this.PN_GW_IP_CFG.Controls.Add(this.TB_DUT_GW_IP);
+            this.PN_GW_IP_CFG.Controls.Add(this.BT_BIND_GW_IP);
             this.PN_GW_IP_CFG.Controls.Add(this.PN_GW_IP_CFG_TITLE);
-            this.PN_GW_IP_CFG.Controls.Add(this.BT_GW_IP_CONFIG);
             this.PN_GW_IP_CFG.Controls.Add(this.TB_GW_HOST_PORT);
-            this.PN_GW_IP_CFG.Location = new System.Drawing.Point(456, 110);
+            this.PN_GW_IP_CFG.Location = new System.Drawing.Point(463, 110);
             this.PN_GW_IP_CFG.Name = "PN_GW_IP_CFG";
-            this.PN_GW_IP_CFG.Size = new System.Drawing.Size(487, 32);
-            this.PN_GW_IP_CFG.TabIndex = 14;
+            this.PN_GW_IP_CFG.Size = new System.Drawing.Size(473, 32);
+            this.PN_GW_IP_CFG.TabIndex = 15;
             this.PN_GW_IP_CFG.Visible = false;
             // 
             // BT_BIND_GW_IP
             // 
-            this.BT_BIND_GW_IP.Location = new System.Drawing.Point(3, 3);
+            this.BT_BIND_GW_IP.Location = new System.Drawing.Point(126, 3);
             this.BT_BIND_GW_IP.Name = "BT_BIND_GW_IP";
             this.BT_BIND_GW_IP.Size = new System.Drawing.Size(86, 23);
-            this.BT_BIND_GW_IP.TabIndex = 0;
+            this.BT_BIND_GW_IP.TabIndex = 1;
             this.BT_BIND_GW_IP.Text = "BIND GW IP";
             this.BT_BIND_GW_IP.UseVisualStyleBackColor = true;
             this.BT_BIND_GW_IP.Click += new System.EventHandler(this.BT_BIND_GW_IP_Click);
@@ -8828,10 +10304,10 @@ namespace LoRa
             this.PN_GW_IP_CFG_TITLE.Controls.Add(this.label490);
             this.PN_GW_IP_CFG_TITLE.Controls.Add(this.LB_GW_CFG_TITLE);
             this.PN_GW_IP_CFG_TITLE.Controls.Add(this.PN_CLOSEBOX_GW_IP);
-            this.PN_GW_IP_CFG_TITLE.Location = new System.Drawing.Point(126, 3);
+            this.PN_GW_IP_CFG_TITLE.Location = new System.Drawing.Point(215, 3);
             this.PN_GW_IP_CFG_TITLE.Name = "PN_GW_IP_CFG_TITLE";
             this.PN_GW_IP_CFG_TITLE.Size = new System.Drawing.Size(132, 26);
-            this.PN_GW_IP_CFG_TITLE.TabIndex = 1;
+            this.PN_GW_IP_CFG_TITLE.TabIndex = 2;
             // 
             // label490
             // 
@@ -8861,6 +10337,7 @@ namespace LoRa
             this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.BT_RUN_GW_AUTO_TEST);
             this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.NUM_GW_WANT_PLOSS);
             this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.PN_UTIL_GW_NST_TITLE);
+            this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.BT_GW_IP_CONFIG);
             this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.BT_NST_GW_TEST_CFG);
             this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.CK_GW_CTRL);
             this.TAB_PERF_GW_AUTO_TEST.Controls.Add(this.CK_UTIL_GW_FREQ_TOL_TEST);
@@ -9010,20 +10487,20 @@ namespace LoRa
             // 
             // BT_GW_IP_CONFIG
             // 
-            this.BT_GW_IP_CONFIG.Location = new System.Drawing.Point(261, 3);
+            this.BT_GW_IP_CONFIG.Location = new System.Drawing.Point(177, 3);
             this.BT_GW_IP_CONFIG.Name = "BT_GW_IP_CONFIG";
             this.BT_GW_IP_CONFIG.Size = new System.Drawing.Size(100, 23);
-            this.BT_GW_IP_CONFIG.TabIndex = 2;
+            this.BT_GW_IP_CONFIG.TabIndex = 3;
             this.BT_GW_IP_CONFIG.Text = "GW IP CONFIG";
             this.BT_GW_IP_CONFIG.UseVisualStyleBackColor = true;
             this.BT_GW_IP_CONFIG.Click += new System.EventHandler(this.BT_UTIL_GWT_JSON_IP_CFG_Click);
             // 
             // BT_NST_GW_TEST_CFG
             // 
-            this.BT_NST_GW_TEST_CFG.Location = new System.Drawing.Point(177, 3);
+            this.BT_NST_GW_TEST_CFG.Location = new System.Drawing.Point(280, 3);
             this.BT_NST_GW_TEST_CFG.Name = "BT_NST_GW_TEST_CFG";
             this.BT_NST_GW_TEST_CFG.Size = new System.Drawing.Size(121, 23);
-            this.BT_NST_GW_TEST_CFG.TabIndex = 3;
+            this.BT_NST_GW_TEST_CFG.TabIndex = 4;
             this.BT_NST_GW_TEST_CFG.Text = "NST GW TEST CFG";
             this.BT_NST_GW_TEST_CFG.UseVisualStyleBackColor = true;
             this.BT_NST_GW_TEST_CFG.Click += new System.EventHandler(this.BT_NST_GW_TEST_CFG_Click);
@@ -9043,8 +10520,9 @@ namespace LoRa
             this.PN_CW_INF_RESULT.Controls.Add(this.panel79);
             this.PN_CW_INF_RESULT.Location = new System.Drawing.Point(3, 3);
             this.PN_CW_INF_RESULT.Name = "PN_CW_INF_RESULT";
-            this.PN_CW_INF_RESULT.Size = new System.Drawing.Size(30, 26);
+            this.PN_CW_INF_RESULT.Size = new System.Drawing.Size(640, 380);
             this.PN_CW_INF_RESULT.TabIndex = 0;
+            this.PN_CW_INF_RESULT.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_CW_INF_RESULT_Paint);
             // 
             // panel79
             // 
@@ -9067,10 +10545,10 @@ namespace LoRa
             // 
             // CK_GW_CTRL
             // 
-            this.CK_GW_CTRL.Location = new System.Drawing.Point(301, 3);
+            this.CK_GW_CTRL.Location = new System.Drawing.Point(404, 3);
             this.CK_GW_CTRL.Name = "CK_GW_CTRL";
             this.CK_GW_CTRL.Size = new System.Drawing.Size(73, 17);
-            this.CK_GW_CTRL.TabIndex = 4;
+            this.CK_GW_CTRL.TabIndex = 5;
             this.CK_GW_CTRL.Text = "GW CTRL";
             this.CK_GW_CTRL.UseVisualStyleBackColor = true;
             // 
@@ -9099,7 +10577,7 @@ namespace LoRa
             this.CK_UTIL_GW_FREQ_TOL_TEST.Location = new System.Drawing.Point(3, 29);
             this.CK_UTIL_GW_FREQ_TOL_TEST.Name = "CK_UTIL_GW_FREQ_TOL_TEST";
             this.CK_UTIL_GW_FREQ_TOL_TEST.Size = new System.Drawing.Size(171, 17);
-            this.CK_UTIL_GW_FREQ_TOL_TEST.TabIndex = 5;
+            this.CK_UTIL_GW_FREQ_TOL_TEST.TabIndex = 6;
             this.CK_UTIL_GW_FREQ_TOL_TEST.Text = "UTIL GW FREQ TOL TEST";
             this.CK_UTIL_GW_FREQ_TOL_TEST.UseVisualStyleBackColor = true;
             // 
@@ -9108,7 +10586,7 @@ namespace LoRa
             this.CK_UTIL_GW_SENS_TEST.Location = new System.Drawing.Point(177, 29);
             this.CK_UTIL_GW_SENS_TEST.Name = "CK_UTIL_GW_SENS_TEST";
             this.CK_UTIL_GW_SENS_TEST.Size = new System.Drawing.Size(143, 17);
-            this.CK_UTIL_GW_SENS_TEST.TabIndex = 6;
+            this.CK_UTIL_GW_SENS_TEST.TabIndex = 7;
             this.CK_UTIL_GW_SENS_TEST.Text = "UTIL GW SENS TEST";
             this.CK_UTIL_GW_SENS_TEST.UseVisualStyleBackColor = true;
             // 
@@ -9117,7 +10595,7 @@ namespace LoRa
             this.CK_UTIL_GW_TX_OUT_TEST.Location = new System.Drawing.Point(323, 29);
             this.CK_UTIL_GW_TX_OUT_TEST.Name = "CK_UTIL_GW_TX_OUT_TEST";
             this.CK_UTIL_GW_TX_OUT_TEST.Size = new System.Drawing.Size(157, 17);
-            this.CK_UTIL_GW_TX_OUT_TEST.TabIndex = 7;
+            this.CK_UTIL_GW_TX_OUT_TEST.TabIndex = 8;
             this.CK_UTIL_GW_TX_OUT_TEST.Text = "UTIL GW TX OUT TEST";
             this.CK_UTIL_GW_TX_OUT_TEST.UseVisualStyleBackColor = true;
             // 
@@ -9126,7 +10604,7 @@ namespace LoRa
             this.CK_UTIL_GW_CW_INF_TEST.Location = new System.Drawing.Point(3, 49);
             this.CK_UTIL_GW_CW_INF_TEST.Name = "CK_UTIL_GW_CW_INF_TEST";
             this.CK_UTIL_GW_CW_INF_TEST.Size = new System.Drawing.Size(157, 17);
-            this.CK_UTIL_GW_CW_INF_TEST.TabIndex = 8;
+            this.CK_UTIL_GW_CW_INF_TEST.TabIndex = 9;
             this.CK_UTIL_GW_CW_INF_TEST.Text = "UTIL GW CW INF TEST";
             this.CK_UTIL_GW_CW_INF_TEST.UseVisualStyleBackColor = true;
             // 
@@ -9154,49 +10632,55 @@ namespace LoRa
             this.PN_GW_CW_INF_TEST.Location = new System.Drawing.Point(3, 69);
             this.PN_GW_CW_INF_TEST.Name = "PN_GW_CW_INF_TEST";
             this.PN_GW_CW_INF_TEST.Size = new System.Drawing.Size(490, 59);
-            this.PN_GW_CW_INF_TEST.TabIndex = 9;
+            this.PN_GW_CW_INF_TEST.TabIndex = 10;
             // 
             // PN_PER_VS_FOFFSET
             // 
-            this.PN_PER_VS_FOFFSET.Location = new System.Drawing.Point(36, 3);
+            this.PN_PER_VS_FOFFSET.Location = new System.Drawing.Point(646, 3);
             this.PN_PER_VS_FOFFSET.Name = "PN_PER_VS_FOFFSET";
             this.PN_PER_VS_FOFFSET.Size = new System.Drawing.Size(20, 20);
             this.PN_PER_VS_FOFFSET.TabIndex = 1;
+            this.PN_PER_VS_FOFFSET.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_PER_VS_FOFFSET_Paint);
             // 
             // PN_SNR_VS_POW
             // 
-            this.PN_SNR_VS_POW.Location = new System.Drawing.Point(59, 3);
+            this.PN_SNR_VS_POW.Location = new System.Drawing.Point(3, 386);
             this.PN_SNR_VS_POW.Name = "PN_SNR_VS_POW";
             this.PN_SNR_VS_POW.Size = new System.Drawing.Size(20, 20);
             this.PN_SNR_VS_POW.TabIndex = 2;
+            this.PN_SNR_VS_POW.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_SNR_VS_POW_Paint);
             // 
             // PN_RSSI_CH_ERR_VS_POW
             // 
-            this.PN_RSSI_CH_ERR_VS_POW.Location = new System.Drawing.Point(82, 3);
+            this.PN_RSSI_CH_ERR_VS_POW.Location = new System.Drawing.Point(26, 386);
             this.PN_RSSI_CH_ERR_VS_POW.Name = "PN_RSSI_CH_ERR_VS_POW";
             this.PN_RSSI_CH_ERR_VS_POW.Size = new System.Drawing.Size(20, 20);
             this.PN_RSSI_CH_ERR_VS_POW.TabIndex = 3;
+            this.PN_RSSI_CH_ERR_VS_POW.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_RSSI_CH_ERR_VS_POW_Paint);
             // 
             // PN_PER_VS_POW
             // 
-            this.PN_PER_VS_POW.Location = new System.Drawing.Point(105, 3);
+            this.PN_PER_VS_POW.Location = new System.Drawing.Point(49, 386);
             this.PN_PER_VS_POW.Name = "PN_PER_VS_POW";
             this.PN_PER_VS_POW.Size = new System.Drawing.Size(20, 20);
             this.PN_PER_VS_POW.TabIndex = 4;
+            this.PN_PER_VS_POW.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_PER_VS_POW_Paint);
             // 
             // PN_RSSI_CH_MEAN_VS_POW
             // 
-            this.PN_RSSI_CH_MEAN_VS_POW.Location = new System.Drawing.Point(128, 3);
+            this.PN_RSSI_CH_MEAN_VS_POW.Location = new System.Drawing.Point(72, 386);
             this.PN_RSSI_CH_MEAN_VS_POW.Name = "PN_RSSI_CH_MEAN_VS_POW";
             this.PN_RSSI_CH_MEAN_VS_POW.Size = new System.Drawing.Size(20, 20);
             this.PN_RSSI_CH_MEAN_VS_POW.TabIndex = 5;
+            this.PN_RSSI_CH_MEAN_VS_POW.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_RSSI_CH_MEAN_VS_POW_Paint);
             // 
             // PN_SENS_VS_POW
             // 
-            this.PN_SENS_VS_POW.Location = new System.Drawing.Point(151, 3);
+            this.PN_SENS_VS_POW.Location = new System.Drawing.Point(95, 386);
             this.PN_SENS_VS_POW.Name = "PN_SENS_VS_POW";
             this.PN_SENS_VS_POW.Size = new System.Drawing.Size(20, 20);
             this.PN_SENS_VS_POW.TabIndex = 6;
+            this.PN_SENS_VS_POW.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_SENS_VS_POW_Paint);
             // 
             // PN_GW_NORM_TEST
             // 
@@ -9207,7 +10691,7 @@ namespace LoRa
             this.PN_GW_NORM_TEST.Location = new System.Drawing.Point(3, 131);
             this.PN_GW_NORM_TEST.Name = "PN_GW_NORM_TEST";
             this.PN_GW_NORM_TEST.Size = new System.Drawing.Size(502, 199);
-            this.PN_GW_NORM_TEST.TabIndex = 10;
+            this.PN_GW_NORM_TEST.TabIndex = 11;
             // 
             // GR_GW_RSSI_TEST
             // 
@@ -9492,7 +10976,7 @@ namespace LoRa
             this.PN_GW_AUTO_RESULT.Location = new System.Drawing.Point(686, 172);
             this.PN_GW_AUTO_RESULT.Name = "PN_GW_AUTO_RESULT";
             this.PN_GW_AUTO_RESULT.Size = new System.Drawing.Size(711, 661);
-            this.PN_GW_AUTO_RESULT.TabIndex = 28;
+            this.PN_GW_AUTO_RESULT.TabIndex = 29;
             // 
             // GR_GW_FREQ_TOL_TEST
             // 
@@ -9542,7 +11026,7 @@ namespace LoRa
             this.LB_GW_AUTO_CW_INF.Location = new System.Drawing.Point(3, 333);
             this.LB_GW_AUTO_CW_INF.Name = "LB_GW_AUTO_CW_INF";
             this.LB_GW_AUTO_CW_INF.Size = new System.Drawing.Size(104, 15);
-            this.LB_GW_AUTO_CW_INF.TabIndex = 11;
+            this.LB_GW_AUTO_CW_INF.TabIndex = 12;
             this.LB_GW_AUTO_CW_INF.Text = "GW AUTO CW INF";
             this.LB_GW_AUTO_CW_INF.Click += new System.EventHandler(this.LB_GW_AUTO_CW_INF_Click);
             // 
@@ -9551,7 +11035,7 @@ namespace LoRa
             this.LB_GW_AUTO_SENS.Location = new System.Drawing.Point(110, 333);
             this.LB_GW_AUTO_SENS.Name = "LB_GW_AUTO_SENS";
             this.LB_GW_AUTO_SENS.Size = new System.Drawing.Size(90, 15);
-            this.LB_GW_AUTO_SENS.TabIndex = 12;
+            this.LB_GW_AUTO_SENS.TabIndex = 13;
             this.LB_GW_AUTO_SENS.Text = "GW AUTO SENS";
             this.LB_GW_AUTO_SENS.Click += new System.EventHandler(this.LB_GW_AUTO_SENS_Click);
             // 
@@ -9560,7 +11044,7 @@ namespace LoRa
             this.LB_GW_AUTO_FOFS.Location = new System.Drawing.Point(203, 333);
             this.LB_GW_AUTO_FOFS.Name = "LB_GW_AUTO_FOFS";
             this.LB_GW_AUTO_FOFS.Size = new System.Drawing.Size(90, 15);
-            this.LB_GW_AUTO_FOFS.TabIndex = 13;
+            this.LB_GW_AUTO_FOFS.TabIndex = 14;
             this.LB_GW_AUTO_FOFS.Text = "GW AUTO FOFS";
             this.LB_GW_AUTO_FOFS.Click += new System.EventHandler(this.LB_GW_AUTO_FOFS_Click);
             // 
@@ -9701,7 +11185,7 @@ namespace LoRa
             this.PN_GW_AUTO_SF_SEL.Location = new System.Drawing.Point(3, 351);
             this.PN_GW_AUTO_SF_SEL.Name = "PN_GW_AUTO_SF_SEL";
             this.PN_GW_AUTO_SF_SEL.Size = new System.Drawing.Size(453, 63);
-            this.PN_GW_AUTO_SF_SEL.TabIndex = 14;
+            this.PN_GW_AUTO_SF_SEL.TabIndex = 15;
             // 
             // label565
             // 
@@ -9765,7 +11249,7 @@ namespace LoRa
             this.BT_SKIP_GW_AUTO_SENS.Location = new System.Drawing.Point(3, 417);
             this.BT_SKIP_GW_AUTO_SENS.Name = "BT_SKIP_GW_AUTO_SENS";
             this.BT_SKIP_GW_AUTO_SENS.Size = new System.Drawing.Size(135, 23);
-            this.BT_SKIP_GW_AUTO_SENS.TabIndex = 15;
+            this.BT_SKIP_GW_AUTO_SENS.TabIndex = 16;
             this.BT_SKIP_GW_AUTO_SENS.Text = "SKIP GW AUTO SENS";
             this.BT_SKIP_GW_AUTO_SENS.UseVisualStyleBackColor = true;
             this.BT_SKIP_GW_AUTO_SENS.Click += new System.EventHandler(this.BT_SKIP_GW_AUTO_SENS_Click);
@@ -9782,7 +11266,7 @@ namespace LoRa
             this.BT_SHOW_GW_TEST_SENS_LOG.Location = new System.Drawing.Point(141, 417);
             this.BT_SHOW_GW_TEST_SENS_LOG.Name = "BT_SHOW_GW_TEST_SENS_LOG";
             this.BT_SHOW_GW_TEST_SENS_LOG.Size = new System.Drawing.Size(75, 23);
-            this.BT_SHOW_GW_TEST_SENS_LOG.TabIndex = 16;
+            this.BT_SHOW_GW_TEST_SENS_LOG.TabIndex = 17;
             this.BT_SHOW_GW_TEST_SENS_LOG.Text = "+";
             this.BT_SHOW_GW_TEST_SENS_LOG.UseVisualStyleBackColor = true;
             this.BT_SHOW_GW_TEST_SENS_LOG.Click += new System.EventHandler(this.BT_SHOW_GW_TEST_SENS_LOG_Click);
@@ -9793,7 +11277,7 @@ namespace LoRa
             this.GRB_GWT_NRT_SF_BOX.Location = new System.Drawing.Point(219, 417);
             this.GRB_GWT_NRT_SF_BOX.Name = "GRB_GWT_NRT_SF_BOX";
             this.GRB_GWT_NRT_SF_BOX.Size = new System.Drawing.Size(30, 41);
-            this.GRB_GWT_NRT_SF_BOX.TabIndex = 17;
+            this.GRB_GWT_NRT_SF_BOX.TabIndex = 18;
             this.GRB_GWT_NRT_SF_BOX.Text = "GWT NRT SF BOX";
             // 
             // panel4
@@ -9873,7 +11357,7 @@ namespace LoRa
             // 
             // TB_GW_HOST_PORT
             // 
-            this.TB_GW_HOST_PORT.Location = new System.Drawing.Point(364, 3);
+            this.TB_GW_HOST_PORT.Location = new System.Drawing.Point(350, 3);
             this.TB_GW_HOST_PORT.Name = "TB_GW_HOST_PORT";
             this.TB_GW_HOST_PORT.Size = new System.Drawing.Size(120, 20);
             this.TB_GW_HOST_PORT.TabIndex = 3;
@@ -9923,7 +11407,7 @@ namespace LoRa
             this.LB_GW_AUTO_RSSI.Location = new System.Drawing.Point(252, 417);
             this.LB_GW_AUTO_RSSI.Name = "LB_GW_AUTO_RSSI";
             this.LB_GW_AUTO_RSSI.Size = new System.Drawing.Size(90, 15);
-            this.LB_GW_AUTO_RSSI.TabIndex = 18;
+            this.LB_GW_AUTO_RSSI.TabIndex = 19;
             this.LB_GW_AUTO_RSSI.Text = "GW AUTO RSSI";
             this.LB_GW_AUTO_RSSI.Click += new System.EventHandler(this.LB_GW_AUTO_RSSI_Click);
             // 
@@ -9932,13 +11416,13 @@ namespace LoRa
             this.CK_UTIL_GW_RSSI_TEST.Location = new System.Drawing.Point(345, 417);
             this.CK_UTIL_GW_RSSI_TEST.Name = "CK_UTIL_GW_RSSI_TEST";
             this.CK_UTIL_GW_RSSI_TEST.Size = new System.Drawing.Size(143, 17);
-            this.CK_UTIL_GW_RSSI_TEST.TabIndex = 19;
+            this.CK_UTIL_GW_RSSI_TEST.TabIndex = 20;
             this.CK_UTIL_GW_RSSI_TEST.Text = "UTIL GW RSSI TEST";
             this.CK_UTIL_GW_RSSI_TEST.UseVisualStyleBackColor = true;
             // 
             // BT_GW_SNR_PN_ENLARGE
             // 
-            this.BT_GW_SNR_PN_ENLARGE.Location = new System.Drawing.Point(174, 3);
+            this.BT_GW_SNR_PN_ENLARGE.Location = new System.Drawing.Point(118, 386);
             this.BT_GW_SNR_PN_ENLARGE.Name = "BT_GW_SNR_PN_ENLARGE";
             this.BT_GW_SNR_PN_ENLARGE.Size = new System.Drawing.Size(75, 23);
             this.BT_GW_SNR_PN_ENLARGE.TabIndex = 7;
@@ -9948,7 +11432,7 @@ namespace LoRa
             // 
             // BT_GW_PER_PN_ENLARGE
             // 
-            this.BT_GW_PER_PN_ENLARGE.Location = new System.Drawing.Point(252, 3);
+            this.BT_GW_PER_PN_ENLARGE.Location = new System.Drawing.Point(196, 386);
             this.BT_GW_PER_PN_ENLARGE.Name = "BT_GW_PER_PN_ENLARGE";
             this.BT_GW_PER_PN_ENLARGE.Size = new System.Drawing.Size(75, 23);
             this.BT_GW_PER_PN_ENLARGE.TabIndex = 8;
@@ -9958,7 +11442,7 @@ namespace LoRa
             // 
             // BT_GW_RSSICH_MEAN_PN_ENLARGE
             // 
-            this.BT_GW_RSSICH_MEAN_PN_ENLARGE.Location = new System.Drawing.Point(330, 3);
+            this.BT_GW_RSSICH_MEAN_PN_ENLARGE.Location = new System.Drawing.Point(274, 386);
             this.BT_GW_RSSICH_MEAN_PN_ENLARGE.Name = "BT_GW_RSSICH_MEAN_PN_ENLARGE";
             this.BT_GW_RSSICH_MEAN_PN_ENLARGE.Size = new System.Drawing.Size(75, 23);
             this.BT_GW_RSSICH_MEAN_PN_ENLARGE.TabIndex = 9;
@@ -9968,7 +11452,7 @@ namespace LoRa
             // 
             // BT_GW_RSSICH_ERR_PN_ENLARGE
             // 
-            this.BT_GW_RSSICH_ERR_PN_ENLARGE.Location = new System.Drawing.Point(408, 3);
+            this.BT_GW_RSSICH_ERR_PN_ENLARGE.Location = new System.Drawing.Point(352, 386);
             this.BT_GW_RSSICH_ERR_PN_ENLARGE.Name = "BT_GW_RSSICH_ERR_PN_ENLARGE";
             this.BT_GW_RSSICH_ERR_PN_ENLARGE.Size = new System.Drawing.Size(75, 23);
             this.BT_GW_RSSICH_ERR_PN_ENLARGE.TabIndex = 10;
@@ -10007,7 +11491,7 @@ namespace LoRa
             this.LB_GW_AUTO_ADJ.Location = new System.Drawing.Point(3, 461);
             this.LB_GW_AUTO_ADJ.Name = "LB_GW_AUTO_ADJ";
             this.LB_GW_AUTO_ADJ.Size = new System.Drawing.Size(83, 15);
-            this.LB_GW_AUTO_ADJ.TabIndex = 20;
+            this.LB_GW_AUTO_ADJ.TabIndex = 21;
             this.LB_GW_AUTO_ADJ.Text = "GW AUTO ADJ";
             this.LB_GW_AUTO_ADJ.Click += new System.EventHandler(this.LB_GW_AUTO_IMD_Click);
             // 
@@ -10016,7 +11500,7 @@ namespace LoRa
             this.CK_UTIL_GW_ADJ_TEST.Location = new System.Drawing.Point(89, 461);
             this.CK_UTIL_GW_ADJ_TEST.Name = "CK_UTIL_GW_ADJ_TEST";
             this.CK_UTIL_GW_ADJ_TEST.Size = new System.Drawing.Size(136, 17);
-            this.CK_UTIL_GW_ADJ_TEST.TabIndex = 21;
+            this.CK_UTIL_GW_ADJ_TEST.TabIndex = 22;
             this.CK_UTIL_GW_ADJ_TEST.Text = "UTIL GW ADJ TEST";
             this.CK_UTIL_GW_ADJ_TEST.UseVisualStyleBackColor = true;
             // 
@@ -10036,7 +11520,7 @@ namespace LoRa
             this.PN_GW_AUTO_GRAPH_AREA.Controls.Add(this.PN_GW_IMD_RESULT);
             this.PN_GW_AUTO_GRAPH_AREA.Location = new System.Drawing.Point(3, 23);
             this.PN_GW_AUTO_GRAPH_AREA.Name = "PN_GW_AUTO_GRAPH_AREA";
-            this.PN_GW_AUTO_GRAPH_AREA.Size = new System.Drawing.Size(509, 32);
+            this.PN_GW_AUTO_GRAPH_AREA.Size = new System.Drawing.Size(669, 412);
             this.PN_GW_AUTO_GRAPH_AREA.TabIndex = 4;
             // 
             // CK_GW_AUTO_SHOW_RESULT_SF12
@@ -10127,7 +11611,7 @@ namespace LoRa
             this.GR_GW_AUTO_INFO.Controls.Add(this.RTB_GW_AUTO_INFO);
             this.GR_GW_AUTO_INFO.Controls.Add(this.button2);
             this.GR_GW_AUTO_INFO.Controls.Add(this.button1);
-            this.GR_GW_AUTO_INFO.Location = new System.Drawing.Point(3, 58);
+            this.GR_GW_AUTO_INFO.Location = new System.Drawing.Point(3, 438);
             this.GR_GW_AUTO_INFO.Name = "GR_GW_AUTO_INFO";
             this.GR_GW_AUTO_INFO.Size = new System.Drawing.Size(646, 167);
             this.GR_GW_AUTO_INFO.TabIndex = 5;
@@ -10204,7 +11688,7 @@ namespace LoRa
             this.PN_PC_REMOTE_CMD_LIST.Location = new System.Drawing.Point(459, 110);
             this.PN_PC_REMOTE_CMD_LIST.Name = "PN_PC_REMOTE_CMD_LIST";
             this.PN_PC_REMOTE_CMD_LIST.Size = new System.Drawing.Size(482, 406);
-            this.PN_PC_REMOTE_CMD_LIST.TabIndex = 15;
+            this.PN_PC_REMOTE_CMD_LIST.TabIndex = 16;
             this.PN_PC_REMOTE_CMD_LIST.Visible = false;
             // 
             // RTB_RMT_CMD_LIST
@@ -10213,6 +11697,7 @@ namespace LoRa
             this.RTB_RMT_CMD_LIST.Name = "RTB_RMT_CMD_LIST";
             this.RTB_RMT_CMD_LIST.Size = new System.Drawing.Size(420, 400);
             this.RTB_RMT_CMD_LIST.TabIndex = 0;
+            this.RTB_RMT_CMD_LIST.Text = "SET_IP <a.b.c.d>   tester IP, then connect\nNEW_DUT <name>     create a DUT in the open project\nRUN_CERT <EU|US|AS|KR|IN|SK|ALL>   run the selected cert tests\nSTATUS             IDLE|RUNNING <project> <DUT>";
             // 
             // panel71
             // 
@@ -10304,6 +11789,7 @@ namespace LoRa
             this.TAB_PERF_PER.Controls.Add(this.GRB_PERF_TEST_PARAM);
             this.TAB_PERF_PER.Controls.Add(this.LB_PERF_SENS_AND_POW_TEST);
             this.TAB_PERF_PER.Controls.Add(this.PN_PERF_TITLE);
+            this.TAB_PERF_PER.Controls.Add(this.groupBox2);
             this.TAB_PERF_PER.Controls.Add(this.LB_PERF_DUT_VENDOR_NAME);
             this.TAB_PERF_PER.Controls.Add(this.BT_RUN_SENS);
             this.TAB_PERF_PER.Controls.Add(this.CB_ERR_CHK_METHOD);
@@ -10375,7 +11861,7 @@ namespace LoRa
             this.PN_PERF_CW_INF_FREQ_SET.Location = new System.Drawing.Point(445, 110);
             this.PN_PERF_CW_INF_FREQ_SET.Name = "PN_PERF_CW_INF_FREQ_SET";
             this.PN_PERF_CW_INF_FREQ_SET.Size = new System.Drawing.Size(509, 182);
-            this.PN_PERF_CW_INF_FREQ_SET.TabIndex = 7;
+            this.PN_PERF_CW_INF_FREQ_SET.TabIndex = 8;
             this.PN_PERF_CW_INF_FREQ_SET.Visible = false;
             // 
             // panel31
@@ -10606,7 +12092,7 @@ namespace LoRa
             this.CK_SKIP_GW_AUTO_CW_ITEM.Location = new System.Drawing.Point(228, 461);
             this.CK_SKIP_GW_AUTO_CW_ITEM.Name = "CK_SKIP_GW_AUTO_CW_ITEM";
             this.CK_SKIP_GW_AUTO_CW_ITEM.Size = new System.Drawing.Size(164, 17);
-            this.CK_SKIP_GW_AUTO_CW_ITEM.TabIndex = 22;
+            this.CK_SKIP_GW_AUTO_CW_ITEM.TabIndex = 23;
             this.CK_SKIP_GW_AUTO_CW_ITEM.Text = "SKIP GW AUTO CW ITEM";
             this.CK_SKIP_GW_AUTO_CW_ITEM.UseVisualStyleBackColor = true;
             // 
@@ -10707,7 +12193,7 @@ namespace LoRa
             this.GR_GW_AUTO_REPORT_OPT.Controls.Add(this.label188);
             this.GR_GW_AUTO_REPORT_OPT.Controls.Add(this.label187);
             this.GR_GW_AUTO_REPORT_OPT.Controls.Add(this.panel27);
-            this.GR_GW_AUTO_REPORT_OPT.Location = new System.Drawing.Point(3, 228);
+            this.GR_GW_AUTO_REPORT_OPT.Location = new System.Drawing.Point(3, 608);
             this.GR_GW_AUTO_REPORT_OPT.Name = "GR_GW_AUTO_REPORT_OPT";
             this.GR_GW_AUTO_REPORT_OPT.Size = new System.Drawing.Size(673, 127);
             this.GR_GW_AUTO_REPORT_OPT.TabIndex = 6;
@@ -10825,7 +12311,7 @@ namespace LoRa
             this.PN_GW_ATUO_TX_INTV.Location = new System.Drawing.Point(395, 461);
             this.PN_GW_ATUO_TX_INTV.Name = "PN_GW_ATUO_TX_INTV";
             this.PN_GW_ATUO_TX_INTV.Size = new System.Drawing.Size(102, 26);
-            this.PN_GW_ATUO_TX_INTV.TabIndex = 23;
+            this.PN_GW_ATUO_TX_INTV.TabIndex = 24;
             // 
             // PN_GW_TEST_COND_PIC
             // 
@@ -10835,7 +12321,7 @@ namespace LoRa
             this.PN_GW_TEST_COND_PIC.Location = new System.Drawing.Point(3, 490);
             this.PN_GW_TEST_COND_PIC.Name = "PN_GW_TEST_COND_PIC";
             this.PN_GW_TEST_COND_PIC.Size = new System.Drawing.Size(62, 26);
-            this.PN_GW_TEST_COND_PIC.TabIndex = 24;
+            this.PN_GW_TEST_COND_PIC.TabIndex = 25;
             // 
             // panel58
             // 
@@ -11031,10 +12517,11 @@ namespace LoRa
             // 
             // PN_GW_IMD_RESULT
             // 
-            this.PN_GW_IMD_RESULT.Location = new System.Drawing.Point(486, 3);
+            this.PN_GW_IMD_RESULT.Location = new System.Drawing.Point(430, 386);
             this.PN_GW_IMD_RESULT.Name = "PN_GW_IMD_RESULT";
             this.PN_GW_IMD_RESULT.Size = new System.Drawing.Size(20, 20);
             this.PN_GW_IMD_RESULT.TabIndex = 11;
+            this.PN_GW_IMD_RESULT.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_GW_IMD_RESULT_Paint);
             // 
             // LB_MAC_1_NEW_CH_FREQ
             // 
@@ -11119,7 +12606,7 @@ namespace LoRa
             this.PN_PERF_PER_TARGET_CH_INFO.Location = new System.Drawing.Point(400, 110);
             this.PN_PERF_PER_TARGET_CH_INFO.Name = "PN_PERF_PER_TARGET_CH_INFO";
             this.PN_PERF_PER_TARGET_CH_INFO.Size = new System.Drawing.Size(599, 156);
-            this.PN_PERF_PER_TARGET_CH_INFO.TabIndex = 8;
+            this.PN_PERF_PER_TARGET_CH_INFO.TabIndex = 9;
             this.PN_PERF_PER_TARGET_CH_INFO.Visible = false;
             // 
             // label162
@@ -11306,6 +12793,7 @@ namespace LoRa
             this.NUM_FUOTA_FRAG_SIZE.Size = new System.Drawing.Size(70, 20);
             this.NUM_FUOTA_FRAG_SIZE.TabIndex = 0;
             this.NUM_FUOTA_FRAG_SIZE.Value = new decimal(new int[] { 16, 0, 0, 0 });
+            this.NUM_FUOTA_FRAG_SIZE.ValueChanged += new System.EventHandler(this.NUM_FUOTA_FRAG_SIZE_ValueChanged);
             // 
             // label592
             // 
@@ -11366,14 +12854,15 @@ namespace LoRa
             // 
             this.BT_FUOTA_FILE_OPEN.Location = new System.Drawing.Point(3, 3);
             this.BT_FUOTA_FILE_OPEN.Name = "BT_FUOTA_FILE_OPEN";
-            this.BT_FUOTA_FILE_OPEN.Size = new System.Drawing.Size(121, 23);
+            this.BT_FUOTA_FILE_OPEN.Size = new System.Drawing.Size(114, 23);
             this.BT_FUOTA_FILE_OPEN.TabIndex = 0;
-            this.BT_FUOTA_FILE_OPEN.Text = "FUOTA FILE OPEN";
+            this.BT_FUOTA_FILE_OPEN.Text = "OPEN .bin FILE";
             this.BT_FUOTA_FILE_OPEN.UseVisualStyleBackColor = true;
+            this.BT_FUOTA_FILE_OPEN.Click += new System.EventHandler(this.BT_FUOTA_FILE_OPEN_Click);
             // 
             // LB_FUOTA_BIN_FNAME
             // 
-            this.LB_FUOTA_BIN_FNAME.Location = new System.Drawing.Point(127, 3);
+            this.LB_FUOTA_BIN_FNAME.Location = new System.Drawing.Point(120, 3);
             this.LB_FUOTA_BIN_FNAME.Name = "LB_FUOTA_BIN_FNAME";
             this.LB_FUOTA_BIN_FNAME.Size = new System.Drawing.Size(34, 15);
             this.LB_FUOTA_BIN_FNAME.TabIndex = 1;
@@ -11407,17 +12896,17 @@ namespace LoRa
             // 
             this.LB_FRAG_NB_FRAG_NUMS.Location = new System.Drawing.Point(3, 27);
             this.LB_FRAG_NB_FRAG_NUMS.Name = "LB_FRAG_NB_FRAG_NUMS";
-            this.LB_FRAG_NB_FRAG_NUMS.Size = new System.Drawing.Size(125, 15);
+            this.LB_FRAG_NB_FRAG_NUMS.Size = new System.Drawing.Size(111, 15);
             this.LB_FRAG_NB_FRAG_NUMS.TabIndex = 7;
-            this.LB_FRAG_NB_FRAG_NUMS.Text = "FRAG NB FRAG NUMS";
+            this.LB_FRAG_NB_FRAG_NUMS.Text = "NB OF FRAGMENTS";
             // 
             // LB_FUOTA_FSIZE
             // 
-            this.LB_FUOTA_FSIZE.Location = new System.Drawing.Point(164, 3);
+            this.LB_FUOTA_FSIZE.Location = new System.Drawing.Point(157, 3);
             this.LB_FUOTA_FSIZE.Name = "LB_FUOTA_FSIZE";
-            this.LB_FUOTA_FSIZE.Size = new System.Drawing.Size(83, 15);
+            this.LB_FUOTA_FSIZE.Size = new System.Drawing.Size(55, 15);
             this.LB_FUOTA_FSIZE.TabIndex = 2;
-            this.LB_FUOTA_FSIZE.Text = "FUOTA FSIZE";
+            this.LB_FUOTA_FSIZE.Text = "0 Bytes";
             // 
             // PN_GW_CH_LIST_ITEMS
             // 
@@ -11435,6 +12924,7 @@ namespace LoRa
             this.dataGridViewTextBoxColumn6});
             this.DGRID_GW_UL_CH_LIST.Location = new System.Drawing.Point(3, 3);
             this.DGRID_GW_UL_CH_LIST.Name = "DGRID_GW_UL_CH_LIST";
+            this.DGRID_GW_UL_CH_LIST.AllowUserToAddRows = false;
             this.DGRID_GW_UL_CH_LIST.Size = new System.Drawing.Size(400, 150);
             this.DGRID_GW_UL_CH_LIST.TabIndex = 0;
             // 
@@ -11445,6 +12935,7 @@ namespace LoRa
             this.dataGridViewTextBoxColumn8});
             this.DGRID_GW_DL_CH_LIST.Location = new System.Drawing.Point(3, 156);
             this.DGRID_GW_DL_CH_LIST.Name = "DGRID_GW_DL_CH_LIST";
+            this.DGRID_GW_DL_CH_LIST.AllowUserToAddRows = false;
             this.DGRID_GW_DL_CH_LIST.Size = new System.Drawing.Size(400, 150);
             this.DGRID_GW_DL_CH_LIST.TabIndex = 1;
             // 
@@ -11470,10 +12961,10 @@ namespace LoRa
             // 
             // CK_SYNC_PCTIME_AUTO
             // 
-            this.CK_SYNC_PCTIME_AUTO.Location = new System.Drawing.Point(92, 3);
+            this.CK_SYNC_PCTIME_AUTO.Location = new System.Drawing.Point(3, 3);
             this.CK_SYNC_PCTIME_AUTO.Name = "CK_SYNC_PCTIME_AUTO";
             this.CK_SYNC_PCTIME_AUTO.Size = new System.Drawing.Size(136, 17);
-            this.CK_SYNC_PCTIME_AUTO.TabIndex = 1;
+            this.CK_SYNC_PCTIME_AUTO.TabIndex = 0;
             this.CK_SYNC_PCTIME_AUTO.Text = "SYNC PCTIME AUTO";
             this.CK_SYNC_PCTIME_AUTO.UseVisualStyleBackColor = true;
             // 
@@ -12077,7 +13568,7 @@ namespace LoRa
             this.PN_UTIL_DUT_CTRL.Location = new System.Drawing.Point(384, 110);
             this.PN_UTIL_DUT_CTRL.Name = "PN_UTIL_DUT_CTRL";
             this.PN_UTIL_DUT_CTRL.Size = new System.Drawing.Size(632, 580);
-            this.PN_UTIL_DUT_CTRL.TabIndex = 16;
+            this.PN_UTIL_DUT_CTRL.TabIndex = 17;
             this.PN_UTIL_DUT_CTRL.Visible = false;
             // 
             // PN_UTIL_RWC_CTRL
@@ -12108,7 +13599,7 @@ namespace LoRa
             this.PN_UTIL_RWC_CTRL.Location = new System.Drawing.Point(373, 110);
             this.PN_UTIL_RWC_CTRL.Name = "PN_UTIL_RWC_CTRL";
             this.PN_UTIL_RWC_CTRL.Size = new System.Drawing.Size(653, 580);
-            this.PN_UTIL_RWC_CTRL.TabIndex = 17;
+            this.PN_UTIL_RWC_CTRL.TabIndex = 18;
             this.PN_UTIL_RWC_CTRL.Visible = false;
             // 
             // panel87
@@ -12169,10 +13660,10 @@ namespace LoRa
             this.PN_UTIL_SCR_CAPT.Controls.Add(this.label55);
             this.PN_UTIL_SCR_CAPT.Controls.Add(this.CK_PASTE_CAPTURED_IMG);
             this.PN_UTIL_SCR_CAPT.Controls.Add(this.PN_UTIL_SCR_TITLE_BAR);
-            this.PN_UTIL_SCR_CAPT.Location = new System.Drawing.Point(371, 110);
+            this.PN_UTIL_SCR_CAPT.Location = new System.Drawing.Point(385, 110);
             this.PN_UTIL_SCR_CAPT.Name = "PN_UTIL_SCR_CAPT";
-            this.PN_UTIL_SCR_CAPT.Size = new System.Drawing.Size(657, 341);
-            this.PN_UTIL_SCR_CAPT.TabIndex = 18;
+            this.PN_UTIL_SCR_CAPT.Size = new System.Drawing.Size(629, 124);
+            this.PN_UTIL_SCR_CAPT.TabIndex = 19;
             this.PN_UTIL_SCR_CAPT.Visible = false;
             // 
             // panel89
@@ -12493,6 +13984,7 @@ namespace LoRa
             // 
             // TREE_CERTI_FT_TC
             // 
+            this.TREE_CERTI_FT_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode492 });
             this.TREE_CERTI_FT_TC.CheckBoxes = true;
             this.TREE_CERTI_FT_TC.Location = new System.Drawing.Point(3, 326);
             this.TREE_CERTI_FT_TC.Name = "TREE_CERTI_FT_TC";
@@ -12517,7 +14009,7 @@ namespace LoRa
             this.LB_GW_AUTO_TX_TABLE.Location = new System.Drawing.Point(68, 490);
             this.LB_GW_AUTO_TX_TABLE.Name = "LB_GW_AUTO_TX_TABLE";
             this.LB_GW_AUTO_TX_TABLE.Size = new System.Drawing.Size(118, 15);
-            this.LB_GW_AUTO_TX_TABLE.TabIndex = 25;
+            this.LB_GW_AUTO_TX_TABLE.TabIndex = 26;
             this.LB_GW_AUTO_TX_TABLE.Text = "GW AUTO TX TABLE";
             this.LB_GW_AUTO_TX_TABLE.Click += new System.EventHandler(this.LB_GW_AUTO_TX_TABLE_Click);
             // 
@@ -12810,7 +14302,7 @@ namespace LoRa
             // 
             // NUM_FUOTA_NB_FRAG
             // 
-            this.NUM_FUOTA_NB_FRAG.Location = new System.Drawing.Point(131, 27);
+            this.NUM_FUOTA_NB_FRAG.Location = new System.Drawing.Point(117, 27);
             this.NUM_FUOTA_NB_FRAG.Maximum = new decimal(new int[] { 65535, 0, 0, 0 });
             this.NUM_FUOTA_NB_FRAG.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_FUOTA_NB_FRAG.Name = "NUM_FUOTA_NB_FRAG";
@@ -12827,12 +14319,12 @@ namespace LoRa
             this.PN_FUOTA_BIN_OPEN.Controls.Add(this.groupBox11);
             this.PN_FUOTA_BIN_OPEN.Location = new System.Drawing.Point(92, 3);
             this.PN_FUOTA_BIN_OPEN.Name = "PN_FUOTA_BIN_OPEN";
-            this.PN_FUOTA_BIN_OPEN.Size = new System.Drawing.Size(376, 36);
+            this.PN_FUOTA_BIN_OPEN.Size = new System.Drawing.Size(341, 36);
             this.PN_FUOTA_BIN_OPEN.TabIndex = 1;
             // 
             // groupBox10
             // 
-            this.groupBox10.Location = new System.Drawing.Point(250, 3);
+            this.groupBox10.Location = new System.Drawing.Point(215, 3);
             this.groupBox10.Name = "groupBox10";
             this.groupBox10.Size = new System.Drawing.Size(60, 30);
             this.groupBox10.TabIndex = 3;
@@ -12840,7 +14332,7 @@ namespace LoRa
             // 
             // groupBox11
             // 
-            this.groupBox11.Location = new System.Drawing.Point(313, 3);
+            this.groupBox11.Location = new System.Drawing.Point(278, 3);
             this.groupBox11.Name = "groupBox11";
             this.groupBox11.Size = new System.Drawing.Size(60, 30);
             this.groupBox11.TabIndex = 4;
@@ -12993,7 +14485,7 @@ namespace LoRa
             // 
             // PN_FUOTA_RWC_TITLE
             // 
-            this.PN_FUOTA_RWC_TITLE.Location = new System.Drawing.Point(471, 3);
+            this.PN_FUOTA_RWC_TITLE.Location = new System.Drawing.Point(436, 3);
             this.PN_FUOTA_RWC_TITLE.Name = "PN_FUOTA_RWC_TITLE";
             this.PN_FUOTA_RWC_TITLE.Size = new System.Drawing.Size(20, 20);
             this.PN_FUOTA_RWC_TITLE.TabIndex = 2;
@@ -13429,7 +14921,7 @@ namespace LoRa
             this.PN_DEBUG_WIN.Location = new System.Drawing.Point(395, 110);
             this.PN_DEBUG_WIN.Name = "PN_DEBUG_WIN";
             this.PN_DEBUG_WIN.Size = new System.Drawing.Size(609, 359);
-            this.PN_DEBUG_WIN.TabIndex = 20;
+            this.PN_DEBUG_WIN.TabIndex = 21;
             this.PN_DEBUG_WIN.Visible = false;
             // 
             // PN_DEBUG_WIN_TITLE
@@ -13926,7 +15418,7 @@ namespace LoRa
             this.BT_SEND_TEST_MSG_2_GW.Location = new System.Drawing.Point(189, 490);
             this.BT_SEND_TEST_MSG_2_GW.Name = "BT_SEND_TEST_MSG_2_GW";
             this.BT_SEND_TEST_MSG_2_GW.Size = new System.Drawing.Size(142, 23);
-            this.BT_SEND_TEST_MSG_2_GW.TabIndex = 26;
+            this.BT_SEND_TEST_MSG_2_GW.TabIndex = 27;
             this.BT_SEND_TEST_MSG_2_GW.Text = "SEND TEST MSG 2 GW";
             this.BT_SEND_TEST_MSG_2_GW.UseVisualStyleBackColor = true;
             this.BT_SEND_TEST_MSG_2_GW.Click += new System.EventHandler(this.BT_SEND_TEST_MSG_2_GW_Click);
@@ -13936,7 +15428,7 @@ namespace LoRa
             this.label39.Location = new System.Drawing.Point(334, 490);
             this.label39.Name = "label39";
             this.label39.Size = new System.Drawing.Size(10, 13);
-            this.label39.TabIndex = 27;
+            this.label39.TabIndex = 28;
             // 
             // PN_PROT_EDT_DL_DR
             // 
@@ -14088,7 +15580,7 @@ namespace LoRa
             this.PN_MALF_OPT.Location = new System.Drawing.Point(392, 110);
             this.PN_MALF_OPT.Name = "PN_MALF_OPT";
             this.PN_MALF_OPT.Size = new System.Drawing.Size(616, 59);
-            this.PN_MALF_OPT.TabIndex = 19;
+            this.PN_MALF_OPT.TabIndex = 20;
             this.PN_MALF_OPT.Visible = false;
             // 
             // NUM_AS_FREQ_OFS
@@ -14274,7 +15766,7 @@ namespace LoRa
             this.PN_GW_ADJ_TEST.Location = new System.Drawing.Point(3, 519);
             this.PN_GW_ADJ_TEST.Name = "PN_GW_ADJ_TEST";
             this.PN_GW_ADJ_TEST.Size = new System.Drawing.Size(493, 98);
-            this.PN_GW_ADJ_TEST.TabIndex = 28;
+            this.PN_GW_ADJ_TEST.TabIndex = 29;
             // 
             // groupBox13
             // 
@@ -14475,21 +15967,21 @@ namespace LoRa
             // 
             // RTB_GW_TESTING_LOG
             // 
-            this.RTB_GW_TESTING_LOG.Location = new System.Drawing.Point(3, 358);
+            this.RTB_GW_TESTING_LOG.Location = new System.Drawing.Point(3, 738);
             this.RTB_GW_TESTING_LOG.Name = "RTB_GW_TESTING_LOG";
             this.RTB_GW_TESTING_LOG.Size = new System.Drawing.Size(640, 120);
             this.RTB_GW_TESTING_LOG.TabIndex = 7;
             // 
             // label250
             // 
-            this.label250.Location = new System.Drawing.Point(646, 358);
+            this.label250.Location = new System.Drawing.Point(646, 738);
             this.label250.Name = "label250";
             this.label250.Size = new System.Drawing.Size(10, 13);
             this.label250.TabIndex = 8;
             // 
             // label342
             // 
-            this.label342.Location = new System.Drawing.Point(659, 358);
+            this.label342.Location = new System.Drawing.Point(659, 738);
             this.label342.Name = "label342";
             this.label342.Size = new System.Drawing.Size(10, 13);
             this.label342.TabIndex = 9;
@@ -14813,6 +16305,7 @@ namespace LoRa
             // 
             // TREE_CERTI_EU_TC
             // 
+            this.TREE_CERTI_EU_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode63 });
             this.TREE_CERTI_EU_TC.CheckBoxes = true;
             this.TREE_CERTI_EU_TC.Location = new System.Drawing.Point(3, 35);
             this.TREE_CERTI_EU_TC.Name = "TREE_CERTI_EU_TC";
@@ -15140,14 +16633,14 @@ namespace LoRa
             this.PN_GWT_NRT_FREQS.Location = new System.Drawing.Point(3, 620);
             this.PN_GWT_NRT_FREQS.Name = "PN_GWT_NRT_FREQS";
             this.PN_GWT_NRT_FREQS.Size = new System.Drawing.Size(20, 20);
-            this.PN_GWT_NRT_FREQS.TabIndex = 29;
+            this.PN_GWT_NRT_FREQS.TabIndex = 30;
             // 
             // PN_GWT_NRT_PLOSS
             // 
             this.PN_GWT_NRT_PLOSS.Location = new System.Drawing.Point(26, 620);
             this.PN_GWT_NRT_PLOSS.Name = "PN_GWT_NRT_PLOSS";
             this.PN_GWT_NRT_PLOSS.Size = new System.Drawing.Size(20, 20);
-            this.PN_GWT_NRT_PLOSS.TabIndex = 30;
+            this.PN_GWT_NRT_PLOSS.TabIndex = 31;
             // 
             // PN_GWT_NRT_RESULT_CK_BOX
             // 
@@ -15155,7 +16648,7 @@ namespace LoRa
             this.PN_GWT_NRT_RESULT_CK_BOX.Location = new System.Drawing.Point(49, 620);
             this.PN_GWT_NRT_RESULT_CK_BOX.Name = "PN_GWT_NRT_RESULT_CK_BOX";
             this.PN_GWT_NRT_RESULT_CK_BOX.Size = new System.Drawing.Size(30, 20);
-            this.PN_GWT_NRT_RESULT_CK_BOX.TabIndex = 31;
+            this.PN_GWT_NRT_RESULT_CK_BOX.TabIndex = 32;
             // 
             // label3
             // 
@@ -15269,7 +16762,7 @@ namespace LoRa
             this.PN_JSON_MON.Location = new System.Drawing.Point(629, 110);
             this.PN_JSON_MON.Name = "PN_JSON_MON";
             this.PN_JSON_MON.Size = new System.Drawing.Size(142, 27);
-            this.PN_JSON_MON.TabIndex = 21;
+            this.PN_JSON_MON.TabIndex = 22;
             this.PN_JSON_MON.Visible = false;
             // 
             // PN_JSON_MON_HEAD
@@ -15427,6 +16920,7 @@ namespace LoRa
             // 
             // TREE_CERTI_ALL_TC
             // 
+            this.TREE_CERTI_ALL_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode146 });
             this.TREE_CERTI_ALL_TC.CheckBoxes = true;
             this.TREE_CERTI_ALL_TC.Location = new System.Drawing.Point(3, 29);
             this.TREE_CERTI_ALL_TC.Name = "TREE_CERTI_ALL_TC";
@@ -15489,7 +16983,7 @@ namespace LoRa
             // 
             // CK_SHOW_DW_RESULT_TEXT
             // 
-            this.CK_SHOW_DW_RESULT_TEXT.Location = new System.Drawing.Point(3, 481);
+            this.CK_SHOW_DW_RESULT_TEXT.Location = new System.Drawing.Point(3, 861);
             this.CK_SHOW_DW_RESULT_TEXT.Name = "CK_SHOW_DW_RESULT_TEXT";
             this.CK_SHOW_DW_RESULT_TEXT.Size = new System.Drawing.Size(157, 17);
             this.CK_SHOW_DW_RESULT_TEXT.TabIndex = 10;
@@ -15535,7 +17029,7 @@ namespace LoRa
             this.menuStrip1.Location = new System.Drawing.Point(0, 0);
             this.menuStrip1.Name = "menuStrip1";
             this.menuStrip1.Size = new System.Drawing.Size(1400, 24);
-            this.menuStrip1.TabIndex = 22;
+            this.menuStrip1.TabIndex = 23;
             this.menuStrip1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.menuStrip1_MouseClick);
             // 
             // projectToolStripMenuItem
@@ -15593,56 +17087,56 @@ namespace LoRa
             // 
             // TB_IPADR
             // 
-            this.TB_IPADR.Location = new System.Drawing.Point(231, 3);
+            this.TB_IPADR.Location = new System.Drawing.Point(142, 3);
             this.TB_IPADR.Name = "TB_IPADR";
             this.TB_IPADR.Size = new System.Drawing.Size(120, 20);
-            this.TB_IPADR.TabIndex = 2;
+            this.TB_IPADR.TabIndex = 1;
             this.TB_IPADR.Text = "192.168.0.33";
             // 
             // NUM_IPA_4
             // 
-            this.NUM_IPA_4.Location = new System.Drawing.Point(354, 3);
+            this.NUM_IPA_4.Location = new System.Drawing.Point(265, 3);
             this.NUM_IPA_4.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_4.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_4.Name = "NUM_IPA_4";
             this.NUM_IPA_4.Size = new System.Drawing.Size(70, 20);
-            this.NUM_IPA_4.TabIndex = 3;
+            this.NUM_IPA_4.TabIndex = 2;
             this.NUM_IPA_4.Value = new decimal(new int[] { 33, 0, 0, 0 });
             this.NUM_IPA_4.Enter += new System.EventHandler(this.NUM_IPA_4_Enter);
             this.NUM_IPA_4.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.NUM_IPA_4_KeyPress);
             // 
             // NUM_IPA_3
             // 
-            this.NUM_IPA_3.Location = new System.Drawing.Point(427, 3);
+            this.NUM_IPA_3.Location = new System.Drawing.Point(338, 3);
             this.NUM_IPA_3.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_3.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_3.Name = "NUM_IPA_3";
             this.NUM_IPA_3.Size = new System.Drawing.Size(70, 20);
-            this.NUM_IPA_3.TabIndex = 4;
+            this.NUM_IPA_3.TabIndex = 3;
             this.NUM_IPA_3.Value = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_3.Enter += new System.EventHandler(this.NUM_IPA_3_Enter);
             this.NUM_IPA_3.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.NUM_IPA_3_KeyPress);
             // 
             // NUM_IPA_2
             // 
-            this.NUM_IPA_2.Location = new System.Drawing.Point(500, 3);
+            this.NUM_IPA_2.Location = new System.Drawing.Point(411, 3);
             this.NUM_IPA_2.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_2.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_2.Name = "NUM_IPA_2";
             this.NUM_IPA_2.Size = new System.Drawing.Size(70, 20);
-            this.NUM_IPA_2.TabIndex = 5;
+            this.NUM_IPA_2.TabIndex = 4;
             this.NUM_IPA_2.Value = new decimal(new int[] { 168, 0, 0, 0 });
             this.NUM_IPA_2.Enter += new System.EventHandler(this.NUM_IPA_2_Enter);
             this.NUM_IPA_2.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.NUM_IPA_2_KeyPress);
             // 
             // NUM_IPA_1
             // 
-            this.NUM_IPA_1.Location = new System.Drawing.Point(573, 3);
+            this.NUM_IPA_1.Location = new System.Drawing.Point(484, 3);
             this.NUM_IPA_1.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_1.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_1.Name = "NUM_IPA_1";
             this.NUM_IPA_1.Size = new System.Drawing.Size(70, 20);
-            this.NUM_IPA_1.TabIndex = 6;
+            this.NUM_IPA_1.TabIndex = 5;
             this.NUM_IPA_1.Value = new decimal(new int[] { 192, 0, 0, 0 });
             this.NUM_IPA_1.Enter += new System.EventHandler(this.NUM_IPA_1_Enter);
             this.NUM_IPA_1.KeyDown += new System.Windows.Forms.KeyEventHandler(this.NUM_IPA_1_KeyDown);
@@ -15659,7 +17153,8 @@ namespace LoRa
             this.TAB_MAIN_MENU.Location = new System.Drawing.Point(0, 172);
             this.TAB_MAIN_MENU.Name = "TAB_MAIN_MENU";
             this.TAB_MAIN_MENU.Size = new System.Drawing.Size(683, 661);
-            this.TAB_MAIN_MENU.TabIndex = 30;
+            this.TAB_MAIN_MENU.TabIndex = 31;
+            this.TAB_MAIN_MENU.SelectedIndexChanged += new System.EventHandler(this.TAB_MAIN_MENU_SelectedIndexChanged);
             // 
             // TAB_LINK_LOG
             // 
@@ -15667,6 +17162,7 @@ namespace LoRa
             this.TAB_LINK_LOG.Controls.Add(this.PN_LINK_MSG);
             this.TAB_LINK_LOG.Controls.Add(this.BT_RUN_LINK);
             this.TAB_LINK_LOG.Controls.Add(this.PN_LINK_MAC_TITLE);
+            this.TAB_LINK_LOG.Controls.Add(this.BT_LINK_ANA_CFG);
             this.TAB_LINK_LOG.AutoScroll = true;
             this.TAB_LINK_LOG.Location = new System.Drawing.Point(4, 22);
             this.TAB_LINK_LOG.Name = "TAB_LINK_LOG";
@@ -15731,7 +17227,7 @@ namespace LoRa
             this.PN_MAIN_MENU.Location = new System.Drawing.Point(3, 140);
             this.PN_MAIN_MENU.Name = "PN_MAIN_MENU";
             this.PN_MAIN_MENU.Size = new System.Drawing.Size(680, 29);
-            this.PN_MAIN_MENU.TabIndex = 25;
+            this.PN_MAIN_MENU.TabIndex = 26;
             // 
             // TAB_CERTI_SUB
             // 
@@ -15885,7 +17381,7 @@ namespace LoRa
             this.GB_PRJ_PATH.Location = new System.Drawing.Point(3, 27);
             this.GB_PRJ_PATH.Name = "GB_PRJ_PATH";
             this.GB_PRJ_PATH.Size = new System.Drawing.Size(680, 106);
-            this.GB_PRJ_PATH.TabIndex = 24;
+            this.GB_PRJ_PATH.TabIndex = 25;
             this.GB_PRJ_PATH.Text = "PRJ PATH";
             // 
             // RTB_SPY
@@ -15923,6 +17419,11 @@ namespace LoRa
             this.LST_CAPT_BMP.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LST_CAPT_BMP_KeyDown);
             this.LST_CAPT_BMP.MouseClick += new System.Windows.Forms.MouseEventHandler(this.LST_CAPT_BMP_MouseClick);
             this.LST_CAPT_BMP.SelectedIndexChanged += new System.EventHandler(this.LST_CAPT_BMP_SelectedIndexChanged);
+            // 
+            // timer_logging
+            // 
+            this.timer_logging.Interval = 500;
+            this.timer_logging.Tick += new System.EventHandler(this.timer_logging_Tick);
             // 
             // TB_LOGGING_FNAME
             // 
@@ -16052,35 +17553,36 @@ namespace LoRa
             this.BT_CREATE_REPORT.TabIndex = 1;
             this.BT_CREATE_REPORT.Text = "CREATE REPORT";
             this.BT_CREATE_REPORT.UseVisualStyleBackColor = true;
+            this.BT_CREATE_REPORT.Click += new System.EventHandler(this.BT_CREATE_REPORT_Click);
             this.BT_CREATE_REPORT.MouseLeave += new System.EventHandler(this.BT_CREATE_REPORT_MouseLeave);
             this.BT_CREATE_REPORT.MouseMove += new System.Windows.Forms.MouseEventHandler(this.BT_CREATE_REPORT_MouseMove);
             // 
             // CB_RS232
             // 
             this.CB_RS232.Checked = false;
-            this.CB_RS232.Location = new System.Drawing.Point(3, 29);
+            this.CB_RS232.Location = new System.Drawing.Point(557, 3);
             this.CB_RS232.Name = "CB_RS232";
             this.CB_RS232.Size = new System.Drawing.Size(59, 17);
-            this.CB_RS232.TabIndex = 7;
+            this.CB_RS232.TabIndex = 6;
             this.CB_RS232.Text = "RS232";
             this.CB_RS232.UseVisualStyleBackColor = true;
             // 
             // CB_LAN
             // 
             this.CB_LAN.Checked = true;
-            this.CB_LAN.Location = new System.Drawing.Point(65, 29);
+            this.CB_LAN.Location = new System.Drawing.Point(3, 26);
             this.CB_LAN.Name = "CB_LAN";
             this.CB_LAN.Size = new System.Drawing.Size(45, 17);
-            this.CB_LAN.TabIndex = 8;
+            this.CB_LAN.TabIndex = 7;
             this.CB_LAN.Text = "LAN";
             this.CB_LAN.UseVisualStyleBackColor = true;
             // 
             // CB_COMP
             // 
-            this.CB_COMP.Location = new System.Drawing.Point(113, 29);
+            this.CB_COMP.Location = new System.Drawing.Point(51, 26);
             this.CB_COMP.Name = "CB_COMP";
             this.CB_COMP.Size = new System.Drawing.Size(110, 21);
-            this.CB_COMP.TabIndex = 9;
+            this.CB_COMP.TabIndex = 8;
             // 
             // BT_UTIL_RMT_STEP_SEND
             // 
@@ -16301,7 +17803,7 @@ namespace LoRa
             this.PN_REPORT_WIN.Location = new System.Drawing.Point(686, 172);
             this.PN_REPORT_WIN.Name = "PN_REPORT_WIN";
             this.PN_REPORT_WIN.Size = new System.Drawing.Size(711, 661);
-            this.PN_REPORT_WIN.TabIndex = 29;
+            this.PN_REPORT_WIN.TabIndex = 30;
             // 
             // PN_CONNECT_SETUP
             // 
@@ -16322,7 +17824,7 @@ namespace LoRa
             this.PN_CONNECT_SETUP.Location = new System.Drawing.Point(1044, 27);
             this.PN_CONNECT_SETUP.Name = "PN_CONNECT_SETUP";
             this.PN_CONNECT_SETUP.Size = new System.Drawing.Size(353, 105);
-            this.PN_CONNECT_SETUP.TabIndex = 23;
+            this.PN_CONNECT_SETUP.TabIndex = 24;
             // 
             // BT_LAN_SETUP_DONE
             // 
@@ -16360,31 +17862,13 @@ namespace LoRa
             // 
             // PN_CONFIG
             // 
-            this.PN_CONFIG.Controls.Add(this.PN_CH_PARM_EXT);
-            this.PN_CONFIG.Controls.Add(this.VSCR_ADV_CH_INFO);
-            this.PN_CONFIG.Controls.Add(this.PN_ADV_PARM_EXT);
-            this.PN_CONFIG.Controls.Add(this.VSCR_ADV_PARM);
-            this.PN_CONFIG.Controls.Add(this.PN_CONFIG_TITLE);
-            this.PN_CONFIG.Controls.Add(this.BT_PARM_STYLE);
-            this.PN_CONFIG.Controls.Add(this.panel35);
-            this.PN_CONFIG.Controls.Add(this.BT_SYNC_TO_RWC5020A);
-            this.PN_CONFIG.Controls.Add(this.BT_CANCEL_PARAM);
-            this.PN_CONFIG.Controls.Add(this.PN_SIGNALING_PARM_SUB);
-            this.PN_CONFIG.Controls.Add(this.CK_TEST_MODE_WHEN_ACTIVATE);
-            this.PN_CONFIG.Controls.Add(this.GR_PERF_TEST_CONFIG);
-            this.PN_CONFIG.Controls.Add(this.BT_DEFAULT_PARAMS);
-            this.PN_CONFIG.Controls.Add(this.BT_CFG_MALF);
-            this.PN_CONFIG.Controls.Add(this.BT_PN_CINFIG_CLOSE);
-            this.PN_CONFIG.Controls.Add(this.BT_LINK_ANA_CFG);
-            this.PN_CONFIG.Controls.Add(this.PN_PERF_TEST_CONFIG);
-            this.PN_CONFIG.Controls.Add(this.BT_SETUP_CH_MASK);
+            this.PN_CONFIG.Controls.Add(this.PN_CLOSEBOX_SET_FAVOR);
             this.PN_CONFIG.Controls.Add(this.RB_GREEN);
             this.PN_CONFIG.Controls.Add(this.RB_GRAY);
             this.PN_CONFIG.Controls.Add(this.RB_BLUE);
-            this.PN_CONFIG.AutoScroll = true;
-            this.PN_CONFIG.Location = new System.Drawing.Point(370, 110);
+            this.PN_CONFIG.Location = new System.Drawing.Point(596, 110);
             this.PN_CONFIG.Name = "PN_CONFIG";
-            this.PN_CONFIG.Size = new System.Drawing.Size(660, 720);
+            this.PN_CONFIG.Size = new System.Drawing.Size(208, 32);
             this.PN_CONFIG.TabIndex = 4;
             this.PN_CONFIG.Visible = false;
             // 
@@ -16487,7 +17971,7 @@ namespace LoRa
             this.PN_REPORT_PATHBOX.Location = new System.Drawing.Point(686, 27);
             this.PN_REPORT_PATHBOX.Name = "PN_REPORT_PATHBOX";
             this.PN_REPORT_PATHBOX.Size = new System.Drawing.Size(355, 110);
-            this.PN_REPORT_PATHBOX.TabIndex = 26;
+            this.PN_REPORT_PATHBOX.TabIndex = 27;
             // 
             // TB_NEW_DUT_NAME
             // 
@@ -16512,7 +17996,7 @@ namespace LoRa
             this.PN_CREATING_DUT.Location = new System.Drawing.Point(389, 110);
             this.PN_CREATING_DUT.Name = "PN_CREATING_DUT";
             this.PN_CREATING_DUT.Size = new System.Drawing.Size(621, 83);
-            this.PN_CREATING_DUT.TabIndex = 5;
+            this.PN_CREATING_DUT.TabIndex = 6;
             this.PN_CREATING_DUT.Visible = false;
             // 
             // PN_NEW_CH_TITLE
@@ -16651,7 +18135,7 @@ namespace LoRa
             this.PN_STATUS_BOTTOM.Location = new System.Drawing.Point(0, 835);
             this.PN_STATUS_BOTTOM.Name = "PN_STATUS_BOTTOM";
             this.PN_STATUS_BOTTOM.Size = new System.Drawing.Size(1400, 25);
-            this.PN_STATUS_BOTTOM.TabIndex = 31;
+            this.PN_STATUS_BOTTOM.TabIndex = 32;
             // 
             // BT_SEL_PERF_TAB
             // 
@@ -16684,6 +18168,7 @@ namespace LoRa
             this.BT_RUN_PERF_TEST.TabIndex = 0;
             this.BT_RUN_PERF_TEST.Text = "START TEST";
             this.BT_RUN_PERF_TEST.UseVisualStyleBackColor = true;
+            this.BT_RUN_PERF_TEST.Click += new System.EventHandler(this.BT_RUN_PERF_TEST_Click);
             // 
             // CK_PERF_SENS_RX1
             // 
@@ -17029,10 +18514,10 @@ namespace LoRa
             // PN_CLOSEBOX_SET_FAVOR
             // 
             this.PN_CLOSEBOX_SET_FAVOR.Controls.Add(this.panel34);
-            this.PN_CLOSEBOX_SET_FAVOR.Location = new System.Drawing.Point(119, 3);
+            this.PN_CLOSEBOX_SET_FAVOR.Location = new System.Drawing.Point(3, 3);
             this.PN_CLOSEBOX_SET_FAVOR.Name = "PN_CLOSEBOX_SET_FAVOR";
             this.PN_CLOSEBOX_SET_FAVOR.Size = new System.Drawing.Size(30, 26);
-            this.PN_CLOSEBOX_SET_FAVOR.TabIndex = 2;
+            this.PN_CLOSEBOX_SET_FAVOR.TabIndex = 0;
             this.PN_CLOSEBOX_SET_FAVOR.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PN_CLOSEBOX_SET_FAVOR_MouseClick);
             // 
             // PN_REPORT_LIST_BOX
@@ -17045,7 +18530,7 @@ namespace LoRa
             this.PN_REPORT_LIST_BOX.Location = new System.Drawing.Point(408, 110);
             this.PN_REPORT_LIST_BOX.Name = "PN_REPORT_LIST_BOX";
             this.PN_REPORT_LIST_BOX.Size = new System.Drawing.Size(584, 101);
-            this.PN_REPORT_LIST_BOX.TabIndex = 6;
+            this.PN_REPORT_LIST_BOX.TabIndex = 7;
             this.PN_REPORT_LIST_BOX.Visible = false;
             // 
             // panel34
@@ -17455,7 +18940,7 @@ namespace LoRa
             this.PN_DUT_CMD.Location = new System.Drawing.Point(402, 110);
             this.PN_DUT_CMD.Name = "PN_DUT_CMD";
             this.PN_DUT_CMD.Size = new System.Drawing.Size(596, 308);
-            this.PN_DUT_CMD.TabIndex = 9;
+            this.PN_DUT_CMD.TabIndex = 10;
             this.PN_DUT_CMD.Visible = false;
             // 
             // BT_CLOSE_DUT_CMD
@@ -17620,6 +19105,7 @@ namespace LoRa
             // 
             // TREE_CERTI_US_TC
             // 
+            this.TREE_CERTI_US_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode198 });
             this.TREE_CERTI_US_TC.CheckBoxes = true;
             this.TREE_CERTI_US_TC.Location = new System.Drawing.Point(3, 35);
             this.TREE_CERTI_US_TC.Name = "TREE_CERTI_US_TC";
@@ -17674,6 +19160,7 @@ namespace LoRa
             // 
             // TREE_CERTI_SK_TC
             // 
+            this.TREE_CERTI_SK_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode477 });
             this.TREE_CERTI_SK_TC.CheckBoxes = true;
             this.TREE_CERTI_SK_TC.Location = new System.Drawing.Point(3, 35);
             this.TREE_CERTI_SK_TC.Name = "TREE_CERTI_SK_TC";
@@ -17738,7 +19225,7 @@ namespace LoRa
             this.PN_DUT_PORT_CFG.Location = new System.Drawing.Point(406, 110);
             this.PN_DUT_PORT_CFG.Name = "PN_DUT_PORT_CFG";
             this.PN_DUT_PORT_CFG.Size = new System.Drawing.Size(587, 110);
-            this.PN_DUT_PORT_CFG.TabIndex = 10;
+            this.PN_DUT_PORT_CFG.TabIndex = 11;
             this.PN_DUT_PORT_CFG.Visible = false;
             // 
             // PN_DUT_PORT_CFG_TITLE
@@ -17960,19 +19447,18 @@ namespace LoRa
             // 
             // PN_UTIL_SCR_TITLE_BAR
             // 
-            this.PN_UTIL_SCR_TITLE_BAR.Controls.Add(this.groupBox2);
-            this.PN_UTIL_SCR_TITLE_BAR.Location = new System.Drawing.Point(3, 124);
+            this.PN_UTIL_SCR_TITLE_BAR.Location = new System.Drawing.Point(606, 101);
             this.PN_UTIL_SCR_TITLE_BAR.Name = "PN_UTIL_SCR_TITLE_BAR";
-            this.PN_UTIL_SCR_TITLE_BAR.Size = new System.Drawing.Size(651, 214);
+            this.PN_UTIL_SCR_TITLE_BAR.Size = new System.Drawing.Size(20, 20);
             this.PN_UTIL_SCR_TITLE_BAR.TabIndex = 16;
             // 
             // groupBox2
             // 
             this.groupBox2.Controls.Add(this.PN_PERF_PER_RX);
-            this.groupBox2.Location = new System.Drawing.Point(3, 3);
+            this.groupBox2.Location = new System.Drawing.Point(3, 1505);
             this.groupBox2.Name = "groupBox2";
-            this.groupBox2.Size = new System.Drawing.Size(645, 208);
-            this.groupBox2.TabIndex = 0;
+            this.groupBox2.Size = new System.Drawing.Size(487, 268);
+            this.groupBox2.TabIndex = 12;
             this.groupBox2.Text = "groupBox2";
             // 
             // LB_CERT_SIDE_TITLE
@@ -18006,6 +19492,7 @@ namespace LoRa
             this.DUT_CMD_COMMENT});
             this.DGRID_DUT_CMD.Location = new System.Drawing.Point(3, 29);
             this.DGRID_DUT_CMD.Name = "DGRID_DUT_CMD";
+            this.DGRID_DUT_CMD.AllowUserToAddRows = false;
             this.DGRID_DUT_CMD.Size = new System.Drawing.Size(480, 250);
             this.DGRID_DUT_CMD.TabIndex = 5;
             // 
@@ -18155,10 +19642,10 @@ namespace LoRa
             // 
             // LB_PERF_DUT_VENDOR_NAME
             // 
-            this.LB_PERF_DUT_VENDOR_NAME.Location = new System.Drawing.Point(189, 1482);
+            this.LB_PERF_DUT_VENDOR_NAME.Location = new System.Drawing.Point(3, 1776);
             this.LB_PERF_DUT_VENDOR_NAME.Name = "LB_PERF_DUT_VENDOR_NAME";
             this.LB_PERF_DUT_VENDOR_NAME.Size = new System.Drawing.Size(146, 15);
-            this.LB_PERF_DUT_VENDOR_NAME.TabIndex = 12;
+            this.LB_PERF_DUT_VENDOR_NAME.TabIndex = 13;
             this.LB_PERF_DUT_VENDOR_NAME.Text = "PERF DUT VENDOR NAME";
             // 
             // BT_SAVE_SPY_TEXT
@@ -18303,10 +19790,10 @@ namespace LoRa
             // 
             // BT_RUN_SENS
             // 
-            this.BT_RUN_SENS.Location = new System.Drawing.Point(338, 1482);
+            this.BT_RUN_SENS.Location = new System.Drawing.Point(152, 1776);
             this.BT_RUN_SENS.Name = "BT_RUN_SENS";
             this.BT_RUN_SENS.Size = new System.Drawing.Size(75, 23);
-            this.BT_RUN_SENS.TabIndex = 13;
+            this.BT_RUN_SENS.TabIndex = 14;
             this.BT_RUN_SENS.Text = "RUN";
             this.BT_RUN_SENS.UseVisualStyleBackColor = true;
             this.BT_RUN_SENS.Click += new System.EventHandler(this.BT_RUN_SENS_Click);
@@ -18373,7 +19860,7 @@ namespace LoRa
             this.PN_MAC_COMMAND.Location = new System.Drawing.Point(686, 172);
             this.PN_MAC_COMMAND.Name = "PN_MAC_COMMAND";
             this.PN_MAC_COMMAND.Size = new System.Drawing.Size(711, 661);
-            this.PN_MAC_COMMAND.TabIndex = 27;
+            this.PN_MAC_COMMAND.TabIndex = 28;
             // 
             // CB_UTIL_EDT_MAC_CMD_1
             // 
@@ -18824,6 +20311,7 @@ namespace LoRa
             this.BT_MAC_SEND.TabIndex = 0;
             this.BT_MAC_SEND.Text = "SEND";
             this.BT_MAC_SEND.UseVisualStyleBackColor = true;
+            this.BT_MAC_SEND.Click += new System.EventHandler(this.BT_MAC_SEND_Click);
             // 
             // MAC_1_TXSET_CB_DL_TIME
             // 
@@ -18895,7 +20383,7 @@ namespace LoRa
             // 
             // CK_PERF_RX1_DR0
             // 
-            this.CK_PERF_RX1_DR0.Location = new System.Drawing.Point(411, 3);
+            this.CK_PERF_RX1_DR0.Location = new System.Drawing.Point(3, 23);
             this.CK_PERF_RX1_DR0.Name = "CK_PERF_RX1_DR0";
             this.CK_PERF_RX1_DR0.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX1_DR0.TabIndex = 4;
@@ -18905,7 +20393,7 @@ namespace LoRa
             // 
             // CK_PERF_RX2_DR5
             // 
-            this.CK_PERF_RX2_DR5.Location = new System.Drawing.Point(411, 3);
+            this.CK_PERF_RX2_DR5.Location = new System.Drawing.Point(3, 23);
             this.CK_PERF_RX2_DR5.Name = "CK_PERF_RX2_DR5";
             this.CK_PERF_RX2_DR5.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX2_DR5.TabIndex = 4;
@@ -18915,7 +20403,7 @@ namespace LoRa
             // 
             // CK_PERF_RX1_DR5
             // 
-            this.CK_PERF_RX1_DR5.Location = new System.Drawing.Point(522, 3);
+            this.CK_PERF_RX1_DR5.Location = new System.Drawing.Point(114, 23);
             this.CK_PERF_RX1_DR5.Name = "CK_PERF_RX1_DR5";
             this.CK_PERF_RX1_DR5.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX1_DR5.TabIndex = 5;
@@ -18925,7 +20413,7 @@ namespace LoRa
             // 
             // CK_PERF_RX2_DR4
             // 
-            this.CK_PERF_RX2_DR4.Location = new System.Drawing.Point(522, 3);
+            this.CK_PERF_RX2_DR4.Location = new System.Drawing.Point(114, 23);
             this.CK_PERF_RX2_DR4.Name = "CK_PERF_RX2_DR4";
             this.CK_PERF_RX2_DR4.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX2_DR4.TabIndex = 5;
@@ -18935,7 +20423,7 @@ namespace LoRa
             // 
             // CK_PERF_RX1_DR4
             // 
-            this.CK_PERF_RX1_DR4.Location = new System.Drawing.Point(3, 23);
+            this.CK_PERF_RX1_DR4.Location = new System.Drawing.Point(225, 23);
             this.CK_PERF_RX1_DR4.Name = "CK_PERF_RX1_DR4";
             this.CK_PERF_RX1_DR4.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX1_DR4.TabIndex = 6;
@@ -18945,7 +20433,7 @@ namespace LoRa
             // 
             // CK_PERF_RX2_DR3
             // 
-            this.CK_PERF_RX2_DR3.Location = new System.Drawing.Point(3, 23);
+            this.CK_PERF_RX2_DR3.Location = new System.Drawing.Point(225, 23);
             this.CK_PERF_RX2_DR3.Name = "CK_PERF_RX2_DR3";
             this.CK_PERF_RX2_DR3.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX2_DR3.TabIndex = 6;
@@ -18955,7 +20443,7 @@ namespace LoRa
             // 
             // CK_PERF_RX1_DR3
             // 
-            this.CK_PERF_RX1_DR3.Location = new System.Drawing.Point(114, 23);
+            this.CK_PERF_RX1_DR3.Location = new System.Drawing.Point(336, 23);
             this.CK_PERF_RX1_DR3.Name = "CK_PERF_RX1_DR3";
             this.CK_PERF_RX1_DR3.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX1_DR3.TabIndex = 7;
@@ -18965,7 +20453,7 @@ namespace LoRa
             // 
             // CK_PERF_RX2_DR2
             // 
-            this.CK_PERF_RX2_DR2.Location = new System.Drawing.Point(114, 23);
+            this.CK_PERF_RX2_DR2.Location = new System.Drawing.Point(336, 23);
             this.CK_PERF_RX2_DR2.Name = "CK_PERF_RX2_DR2";
             this.CK_PERF_RX2_DR2.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX2_DR2.TabIndex = 7;
@@ -18975,7 +20463,7 @@ namespace LoRa
             // 
             // CK_PERF_RX1_DR2
             // 
-            this.CK_PERF_RX1_DR2.Location = new System.Drawing.Point(225, 23);
+            this.CK_PERF_RX1_DR2.Location = new System.Drawing.Point(3, 43);
             this.CK_PERF_RX1_DR2.Name = "CK_PERF_RX1_DR2";
             this.CK_PERF_RX1_DR2.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX1_DR2.TabIndex = 8;
@@ -18985,7 +20473,7 @@ namespace LoRa
             // 
             // CK_PERF_RX2_DR1
             // 
-            this.CK_PERF_RX2_DR1.Location = new System.Drawing.Point(225, 23);
+            this.CK_PERF_RX2_DR1.Location = new System.Drawing.Point(3, 43);
             this.CK_PERF_RX2_DR1.Name = "CK_PERF_RX2_DR1";
             this.CK_PERF_RX2_DR1.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX2_DR1.TabIndex = 8;
@@ -18995,7 +20483,7 @@ namespace LoRa
             // 
             // CK_PERF_RX1_DR1
             // 
-            this.CK_PERF_RX1_DR1.Location = new System.Drawing.Point(336, 23);
+            this.CK_PERF_RX1_DR1.Location = new System.Drawing.Point(114, 43);
             this.CK_PERF_RX1_DR1.Name = "CK_PERF_RX1_DR1";
             this.CK_PERF_RX1_DR1.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX1_DR1.TabIndex = 9;
@@ -19005,7 +20493,7 @@ namespace LoRa
             // 
             // CK_PERF_RX2_DR0
             // 
-            this.CK_PERF_RX2_DR0.Location = new System.Drawing.Point(336, 23);
+            this.CK_PERF_RX2_DR0.Location = new System.Drawing.Point(114, 43);
             this.CK_PERF_RX2_DR0.Name = "CK_PERF_RX2_DR0";
             this.CK_PERF_RX2_DR0.Size = new System.Drawing.Size(108, 17);
             this.CK_PERF_RX2_DR0.TabIndex = 9;
@@ -19015,7 +20503,7 @@ namespace LoRa
             // 
             // LB_PERF_RX1_DR0
             // 
-            this.LB_PERF_RX1_DR0.Location = new System.Drawing.Point(447, 23);
+            this.LB_PERF_RX1_DR0.Location = new System.Drawing.Point(225, 43);
             this.LB_PERF_RX1_DR0.Name = "LB_PERF_RX1_DR0";
             this.LB_PERF_RX1_DR0.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX1_DR0.TabIndex = 10;
@@ -19024,7 +20512,7 @@ namespace LoRa
             // 
             // LB_PERF_RX2_DR5
             // 
-            this.LB_PERF_RX2_DR5.Location = new System.Drawing.Point(447, 23);
+            this.LB_PERF_RX2_DR5.Location = new System.Drawing.Point(225, 43);
             this.LB_PERF_RX2_DR5.Name = "LB_PERF_RX2_DR5";
             this.LB_PERF_RX2_DR5.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX2_DR5.TabIndex = 10;
@@ -19033,7 +20521,7 @@ namespace LoRa
             // 
             // LB_PERF_RX2_DR4
             // 
-            this.LB_PERF_RX2_DR4.Location = new System.Drawing.Point(540, 23);
+            this.LB_PERF_RX2_DR4.Location = new System.Drawing.Point(318, 43);
             this.LB_PERF_RX2_DR4.Name = "LB_PERF_RX2_DR4";
             this.LB_PERF_RX2_DR4.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX2_DR4.TabIndex = 11;
@@ -19042,7 +20530,7 @@ namespace LoRa
             // 
             // LB_PERF_RX2_DR3
             // 
-            this.LB_PERF_RX2_DR3.Location = new System.Drawing.Point(3, 43);
+            this.LB_PERF_RX2_DR3.Location = new System.Drawing.Point(3, 63);
             this.LB_PERF_RX2_DR3.Name = "LB_PERF_RX2_DR3";
             this.LB_PERF_RX2_DR3.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX2_DR3.TabIndex = 12;
@@ -19051,7 +20539,7 @@ namespace LoRa
             // 
             // LB_PERF_RX2_DR2
             // 
-            this.LB_PERF_RX2_DR2.Location = new System.Drawing.Point(96, 43);
+            this.LB_PERF_RX2_DR2.Location = new System.Drawing.Point(96, 63);
             this.LB_PERF_RX2_DR2.Name = "LB_PERF_RX2_DR2";
             this.LB_PERF_RX2_DR2.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX2_DR2.TabIndex = 13;
@@ -19060,7 +20548,7 @@ namespace LoRa
             // 
             // LB_PERF_RX2_DR1
             // 
-            this.LB_PERF_RX2_DR1.Location = new System.Drawing.Point(189, 43);
+            this.LB_PERF_RX2_DR1.Location = new System.Drawing.Point(189, 63);
             this.LB_PERF_RX2_DR1.Name = "LB_PERF_RX2_DR1";
             this.LB_PERF_RX2_DR1.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX2_DR1.TabIndex = 14;
@@ -19069,7 +20557,7 @@ namespace LoRa
             // 
             // LB_PERF_RX2_DR0
             // 
-            this.LB_PERF_RX2_DR0.Location = new System.Drawing.Point(282, 43);
+            this.LB_PERF_RX2_DR0.Location = new System.Drawing.Point(282, 63);
             this.LB_PERF_RX2_DR0.Name = "LB_PERF_RX2_DR0";
             this.LB_PERF_RX2_DR0.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX2_DR0.TabIndex = 15;
@@ -19078,7 +20566,7 @@ namespace LoRa
             // 
             // LB_PERF_RX1_DR5
             // 
-            this.LB_PERF_RX1_DR5.Location = new System.Drawing.Point(540, 23);
+            this.LB_PERF_RX1_DR5.Location = new System.Drawing.Point(318, 43);
             this.LB_PERF_RX1_DR5.Name = "LB_PERF_RX1_DR5";
             this.LB_PERF_RX1_DR5.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX1_DR5.TabIndex = 11;
@@ -19087,7 +20575,7 @@ namespace LoRa
             // 
             // LB_PERF_RX1_DR2
             // 
-            this.LB_PERF_RX1_DR2.Location = new System.Drawing.Point(3, 43);
+            this.LB_PERF_RX1_DR2.Location = new System.Drawing.Point(3, 63);
             this.LB_PERF_RX1_DR2.Name = "LB_PERF_RX1_DR2";
             this.LB_PERF_RX1_DR2.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX1_DR2.TabIndex = 12;
@@ -19096,7 +20584,7 @@ namespace LoRa
             // 
             // LB_PERF_RX1_DR4
             // 
-            this.LB_PERF_RX1_DR4.Location = new System.Drawing.Point(96, 43);
+            this.LB_PERF_RX1_DR4.Location = new System.Drawing.Point(96, 63);
             this.LB_PERF_RX1_DR4.Name = "LB_PERF_RX1_DR4";
             this.LB_PERF_RX1_DR4.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX1_DR4.TabIndex = 13;
@@ -19105,7 +20593,7 @@ namespace LoRa
             // 
             // LB_PERF_RX1_DR1
             // 
-            this.LB_PERF_RX1_DR1.Location = new System.Drawing.Point(189, 43);
+            this.LB_PERF_RX1_DR1.Location = new System.Drawing.Point(189, 63);
             this.LB_PERF_RX1_DR1.Name = "LB_PERF_RX1_DR1";
             this.LB_PERF_RX1_DR1.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX1_DR1.TabIndex = 14;
@@ -19114,7 +20602,7 @@ namespace LoRa
             // 
             // LB_PERF_RX1_DR3
             // 
-            this.LB_PERF_RX1_DR3.Location = new System.Drawing.Point(282, 43);
+            this.LB_PERF_RX1_DR3.Location = new System.Drawing.Point(282, 63);
             this.LB_PERF_RX1_DR3.Name = "LB_PERF_RX1_DR3";
             this.LB_PERF_RX1_DR3.Size = new System.Drawing.Size(90, 15);
             this.LB_PERF_RX1_DR3.TabIndex = 15;
@@ -19148,7 +20636,7 @@ namespace LoRa
             // 
             // LB_PERF_SENS_RX2
             // 
-            this.LB_PERF_SENS_RX2.Location = new System.Drawing.Point(375, 43);
+            this.LB_PERF_SENS_RX2.Location = new System.Drawing.Point(375, 63);
             this.LB_PERF_SENS_RX2.Name = "LB_PERF_SENS_RX2";
             this.LB_PERF_SENS_RX2.Size = new System.Drawing.Size(97, 15);
             this.LB_PERF_SENS_RX2.TabIndex = 16;
@@ -19157,7 +20645,7 @@ namespace LoRa
             // 
             // CK_PERF_SENS_RX2
             // 
-            this.CK_PERF_SENS_RX2.Location = new System.Drawing.Point(454, 3);
+            this.CK_PERF_SENS_RX2.Location = new System.Drawing.Point(3, 36);
             this.CK_PERF_SENS_RX2.Name = "CK_PERF_SENS_RX2";
             this.CK_PERF_SENS_RX2.Size = new System.Drawing.Size(115, 17);
             this.CK_PERF_SENS_RX2.TabIndex = 4;
@@ -19166,14 +20654,14 @@ namespace LoRa
             // 
             // label89
             // 
-            this.label89.Location = new System.Drawing.Point(572, 3);
+            this.label89.Location = new System.Drawing.Point(121, 36);
             this.label89.Name = "label89";
             this.label89.Size = new System.Drawing.Size(10, 13);
             this.label89.TabIndex = 5;
             // 
             // label98
             // 
-            this.label98.Location = new System.Drawing.Point(585, 3);
+            this.label98.Location = new System.Drawing.Point(134, 36);
             this.label98.Name = "label98";
             this.label98.Size = new System.Drawing.Size(10, 13);
             this.label98.TabIndex = 6;
@@ -19183,11 +20671,11 @@ namespace LoRa
             this.CB_ERR_CHK_METHOD.Items.AddRange(new object[] {
             "NORMAL_UL",
             "CERTI_ECHO"});
-            this.CB_ERR_CHK_METHOD.Location = new System.Drawing.Point(3, 1508);
+            this.CB_ERR_CHK_METHOD.Location = new System.Drawing.Point(230, 1776);
             this.CB_ERR_CHK_METHOD.Name = "CB_ERR_CHK_METHOD";
             this.CB_ERR_CHK_METHOD.SelectedIndex = 0;
             this.CB_ERR_CHK_METHOD.Size = new System.Drawing.Size(110, 21);
-            this.CB_ERR_CHK_METHOD.TabIndex = 14;
+            this.CB_ERR_CHK_METHOD.TabIndex = 15;
             this.CB_ERR_CHK_METHOD.SelectedIndexChanged += new System.EventHandler(this.CK_ERR_CHK_METHOD_SelectedIndexChanged);
             // 
             // loadUserCmdsToolStripMenuItem
@@ -19202,7 +20690,7 @@ namespace LoRa
             // 
             // LB_PERF_SENS_TITLE
             // 
-            this.LB_PERF_SENS_TITLE.Location = new System.Drawing.Point(3, 36);
+            this.LB_PERF_SENS_TITLE.Location = new System.Drawing.Point(147, 36);
             this.LB_PERF_SENS_TITLE.Name = "LB_PERF_SENS_TITLE";
             this.LB_PERF_SENS_TITLE.Size = new System.Drawing.Size(111, 15);
             this.LB_PERF_SENS_TITLE.TabIndex = 7;
@@ -19211,15 +20699,14 @@ namespace LoRa
             // 
             // LB_PERF_TESTING_CNT
             // 
-            this.LB_PERF_TESTING_CNT.Location = new System.Drawing.Point(116, 1508);
+            this.LB_PERF_TESTING_CNT.Location = new System.Drawing.Point(343, 1776);
             this.LB_PERF_TESTING_CNT.Name = "LB_PERF_TESTING_CNT";
             this.LB_PERF_TESTING_CNT.Size = new System.Drawing.Size(118, 15);
-            this.LB_PERF_TESTING_CNT.TabIndex = 15;
+            this.LB_PERF_TESTING_CNT.TabIndex = 16;
             this.LB_PERF_TESTING_CNT.Text = "PERF TESTING CNT";
             // 
             // PN_RWC5020A_CONTROL
             // 
-            this.PN_RWC5020A_CONTROL.Controls.Add(this.BT_BIND_GW_IP);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.CK_SYNC_PCTIME_AUTO);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.TB_IPADR);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.NUM_IPA_4);
@@ -19233,32 +20720,32 @@ namespace LoRa
             this.PN_RWC5020A_CONTROL.Controls.Add(this.PN_RWC5020_CON);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.CB_RWC5020A_USAGE_TEMPLATE);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.BT_HELP_CON_RWC5020);
-            this.PN_RWC5020A_CONTROL.Location = new System.Drawing.Point(377, 110);
+            this.PN_RWC5020A_CONTROL.Location = new System.Drawing.Point(390, 110);
             this.PN_RWC5020A_CONTROL.Name = "PN_RWC5020A_CONTROL";
-            this.PN_RWC5020A_CONTROL.Size = new System.Drawing.Size(646, 84);
-            this.PN_RWC5020A_CONTROL.TabIndex = 13;
+            this.PN_RWC5020A_CONTROL.Size = new System.Drawing.Size(619, 81);
+            this.PN_RWC5020A_CONTROL.TabIndex = 14;
             this.PN_RWC5020A_CONTROL.Visible = false;
             // 
             // panel73
             // 
-            this.panel73.Location = new System.Drawing.Point(237, 1508);
+            this.panel73.Location = new System.Drawing.Point(464, 1776);
             this.panel73.Name = "panel73";
             this.panel73.Size = new System.Drawing.Size(20, 20);
-            this.panel73.TabIndex = 16;
+            this.panel73.TabIndex = 17;
             // 
             // label123
             // 
-            this.label123.Location = new System.Drawing.Point(260, 1508);
+            this.label123.Location = new System.Drawing.Point(487, 1776);
             this.label123.Name = "label123";
             this.label123.Size = new System.Drawing.Size(10, 13);
-            this.label123.TabIndex = 17;
+            this.label123.TabIndex = 18;
             // 
             // BT_CLOSE_RWC5020_PN
             // 
-            this.BT_CLOSE_RWC5020_PN.Location = new System.Drawing.Point(226, 29);
+            this.BT_CLOSE_RWC5020_PN.Location = new System.Drawing.Point(164, 26);
             this.BT_CLOSE_RWC5020_PN.Name = "BT_CLOSE_RWC5020_PN";
             this.BT_CLOSE_RWC5020_PN.Size = new System.Drawing.Size(128, 23);
-            this.BT_CLOSE_RWC5020_PN.TabIndex = 10;
+            this.BT_CLOSE_RWC5020_PN.TabIndex = 9;
             this.BT_CLOSE_RWC5020_PN.Text = "CLOSE RWC5020 PN";
             this.BT_CLOSE_RWC5020_PN.UseVisualStyleBackColor = true;
             this.BT_CLOSE_RWC5020_PN.Click += new System.EventHandler(this.BT_CLOSE_RWC5020_PN_Click);
@@ -19268,10 +20755,10 @@ namespace LoRa
             this.PN_RWC5020_CON.Controls.Add(this.ICO_CLOSE_RWC5020A_CONCTROL);
             this.PN_RWC5020_CON.Controls.Add(this.LB_RWC5020_CON_TITLE);
             this.PN_RWC5020_CON.Controls.Add(this.label26);
-            this.PN_RWC5020_CON.Location = new System.Drawing.Point(357, 29);
+            this.PN_RWC5020_CON.Location = new System.Drawing.Point(295, 26);
             this.PN_RWC5020_CON.Name = "PN_RWC5020_CON";
             this.PN_RWC5020_CON.Size = new System.Drawing.Size(167, 26);
-            this.PN_RWC5020_CON.TabIndex = 11;
+            this.PN_RWC5020_CON.TabIndex = 10;
             // 
             // ICO_CLOSE_RWC5020A_CONCTROL
             // 
@@ -19399,11 +20886,11 @@ namespace LoRa
             "EXEC:LINK:STOP",
             "READ:LINK:MSG?",
             "READ:LINK:STATUS?"});
-            this.CB_RWC5020A_USAGE_TEMPLATE.Location = new System.Drawing.Point(527, 29);
+            this.CB_RWC5020A_USAGE_TEMPLATE.Location = new System.Drawing.Point(465, 26);
             this.CB_RWC5020A_USAGE_TEMPLATE.Name = "CB_RWC5020A_USAGE_TEMPLATE";
             this.CB_RWC5020A_USAGE_TEMPLATE.SelectedIndex = 0;
             this.CB_RWC5020A_USAGE_TEMPLATE.Size = new System.Drawing.Size(110, 21);
-            this.CB_RWC5020A_USAGE_TEMPLATE.TabIndex = 12;
+            this.CB_RWC5020A_USAGE_TEMPLATE.TabIndex = 11;
             // 
             // GRB_SKT_CERTI_PARAMS
             // 
@@ -19427,19 +20914,19 @@ namespace LoRa
             // 
             // BT_RESET_PERF_TEST_PARAMS
             // 
-            this.BT_RESET_PERF_TEST_PARAMS.Location = new System.Drawing.Point(273, 1508);
+            this.BT_RESET_PERF_TEST_PARAMS.Location = new System.Drawing.Point(3, 1802);
             this.BT_RESET_PERF_TEST_PARAMS.Name = "BT_RESET_PERF_TEST_PARAMS";
             this.BT_RESET_PERF_TEST_PARAMS.Size = new System.Drawing.Size(170, 23);
-            this.BT_RESET_PERF_TEST_PARAMS.TabIndex = 18;
+            this.BT_RESET_PERF_TEST_PARAMS.TabIndex = 19;
             this.BT_RESET_PERF_TEST_PARAMS.Text = "RESET PERF TEST PARAMS";
             this.BT_RESET_PERF_TEST_PARAMS.UseVisualStyleBackColor = true;
             // 
             // panel50
             // 
-            this.panel50.Location = new System.Drawing.Point(446, 1508);
+            this.panel50.Location = new System.Drawing.Point(176, 1802);
             this.panel50.Name = "panel50";
             this.panel50.Size = new System.Drawing.Size(20, 20);
-            this.panel50.TabIndex = 19;
+            this.panel50.TabIndex = 20;
             // 
             // LB_US_CERTI_SEL_NUM
             // 
@@ -19491,6 +20978,7 @@ namespace LoRa
             // 
             // TREE_CERTI_AS_TC
             // 
+            this.TREE_CERTI_AS_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode278 });
             this.TREE_CERTI_AS_TC.CheckBoxes = true;
             this.TREE_CERTI_AS_TC.Location = new System.Drawing.Point(3, 35);
             this.TREE_CERTI_AS_TC.Name = "TREE_CERTI_AS_TC";
@@ -20626,9 +22114,9 @@ namespace LoRa
             this.PN_PERF_RX2_TEST.Controls.Add(this.LB_PERF_RX2_DR1);
             this.PN_PERF_RX2_TEST.Controls.Add(this.LB_PERF_RX2_DR0);
             this.PN_PERF_RX2_TEST.Controls.Add(this.LB_PERF_SENS_RX2);
-            this.PN_PERF_RX2_TEST.Location = new System.Drawing.Point(3, 54);
+            this.PN_PERF_RX2_TEST.Location = new System.Drawing.Point(3, 56);
             this.PN_PERF_RX2_TEST.Name = "PN_PERF_RX2_TEST";
-            this.PN_PERF_RX2_TEST.Size = new System.Drawing.Size(633, 61);
+            this.PN_PERF_RX2_TEST.Size = new System.Drawing.Size(475, 81);
             this.PN_PERF_RX2_TEST.TabIndex = 8;
             // 
             // PN_PERF_RX1
@@ -20651,20 +22139,21 @@ namespace LoRa
             this.PN_PERF_RX1.Controls.Add(this.LB_PERF_RX1_DR3);
             this.PN_PERF_RX1.Controls.Add(this.panel78);
             this.PN_PERF_RX1.Controls.Add(this.LB_PERF_SENS_RX1);
-            this.PN_PERF_RX1.Location = new System.Drawing.Point(3, 118);
+            this.PN_PERF_RX1.Location = new System.Drawing.Point(3, 140);
             this.PN_PERF_RX1.Name = "PN_PERF_RX1";
-            this.PN_PERF_RX1.Size = new System.Drawing.Size(633, 66);
+            this.PN_PERF_RX1.Size = new System.Drawing.Size(447, 104);
             this.PN_PERF_RX1.TabIndex = 9;
             // 
             // panel78
             // 
-            this.panel78.Location = new System.Drawing.Point(375, 43);
+            this.panel78.Location = new System.Drawing.Point(375, 63);
             this.panel78.Name = "panel78";
             this.panel78.Size = new System.Drawing.Size(20, 20);
             this.panel78.TabIndex = 16;
             // 
             // TREE_CERTI_KR_TC
             // 
+            this.TREE_CERTI_KR_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode350 });
             this.TREE_CERTI_KR_TC.CheckBoxes = true;
             this.TREE_CERTI_KR_TC.Location = new System.Drawing.Point(3, 35);
             this.TREE_CERTI_KR_TC.Name = "TREE_CERTI_KR_TC";
@@ -21068,7 +22557,7 @@ namespace LoRa
             this.PN_PERF_PER_RX.Controls.Add(this.PN_PERF_RX1);
             this.PN_PERF_PER_RX.Location = new System.Drawing.Point(3, 18);
             this.PN_PERF_PER_RX.Name = "PN_PERF_PER_RX";
-            this.PN_PERF_PER_RX.Size = new System.Drawing.Size(639, 187);
+            this.PN_PERF_PER_RX.Size = new System.Drawing.Size(481, 247);
             this.PN_PERF_PER_RX.TabIndex = 0;
             // 
             // PN_TX_POW_1
@@ -22160,6 +23649,7 @@ namespace LoRa
             this.PN_DRAW_PER.Size = new System.Drawing.Size(616, 210);
             this.PN_DRAW_PER.TabIndex = 20;
             this.PN_DRAW_PER.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.PN_DRAW_PER_MouseWheel);
+            this.PN_DRAW_PER.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_DRAW_PER_Paint);
             // 
             // CK_SHOW_PER_WIN
             // 
@@ -22189,6 +23679,7 @@ namespace LoRa
             // 
             // CK_PER_GRAPH_RX2
             // 
+            this.CK_PER_GRAPH_RX2.Checked = true;
             this.CK_PER_GRAPH_RX2.Location = new System.Drawing.Point(16, 291);
             this.CK_PER_GRAPH_RX2.Name = "CK_PER_GRAPH_RX2";
             this.CK_PER_GRAPH_RX2.Size = new System.Drawing.Size(115, 17);
@@ -22199,6 +23690,7 @@ namespace LoRa
             // 
             // CK_PER_GRAPH_RX1
             // 
+            this.CK_PER_GRAPH_RX1.Checked = true;
             this.CK_PER_GRAPH_RX1.Location = new System.Drawing.Point(134, 291);
             this.CK_PER_GRAPH_RX1.Name = "CK_PER_GRAPH_RX1";
             this.CK_PER_GRAPH_RX1.Size = new System.Drawing.Size(115, 17);
@@ -22376,6 +23868,7 @@ namespace LoRa
             this.PN_DRAW_TPOW_PIDX.Name = "PN_DRAW_TPOW_PIDX";
             this.PN_DRAW_TPOW_PIDX.Size = new System.Drawing.Size(106, 23);
             this.PN_DRAW_TPOW_PIDX.TabIndex = 29;
+            this.PN_DRAW_TPOW_PIDX.Paint += new System.Windows.Forms.PaintEventHandler(this.PN_DRAW_TPOW_PIDX_Paint);
             // 
             // checkBox4
             // 
@@ -22395,20 +23888,38 @@ namespace LoRa
             // 
             // BT_LINK_ANA_CFG
             // 
-            this.BT_LINK_ANA_CFG.Location = new System.Drawing.Point(322, 2425);
+            this.BT_LINK_ANA_CFG.Location = new System.Drawing.Point(104, 2065);
             this.BT_LINK_ANA_CFG.Name = "BT_LINK_ANA_CFG";
             this.BT_LINK_ANA_CFG.Size = new System.Drawing.Size(100, 23);
-            this.BT_LINK_ANA_CFG.TabIndex = 15;
+            this.BT_LINK_ANA_CFG.TabIndex = 4;
             this.BT_LINK_ANA_CFG.Text = "LINK ANA CFG";
             this.BT_LINK_ANA_CFG.UseVisualStyleBackColor = true;
             this.BT_LINK_ANA_CFG.Click += new System.EventHandler(this.BT_LINK_ANA_CFG_Click);
             // 
             // PN_PERF_TEST_CONFIG
             // 
-            this.PN_PERF_TEST_CONFIG.Location = new System.Drawing.Point(3, 2451);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.PN_CH_PARM_EXT);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.VSCR_ADV_CH_INFO);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.PN_ADV_PARM_EXT);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.VSCR_ADV_PARM);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.PN_CONFIG_TITLE);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_PARM_STYLE);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.panel35);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_SYNC_TO_RWC5020A);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_CANCEL_PARAM);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.PN_SIGNALING_PARM_SUB);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.CK_TEST_MODE_WHEN_ACTIVATE);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.GR_PERF_TEST_CONFIG);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_DEFAULT_PARAMS);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_CFG_MALF);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_PN_CINFIG_CLOSE);
+            this.PN_PERF_TEST_CONFIG.Controls.Add(this.BT_SETUP_CH_MASK);
+            this.PN_PERF_TEST_CONFIG.AutoScroll = true;
+            this.PN_PERF_TEST_CONFIG.Location = new System.Drawing.Point(370, 110);
             this.PN_PERF_TEST_CONFIG.Name = "PN_PERF_TEST_CONFIG";
-            this.PN_PERF_TEST_CONFIG.Size = new System.Drawing.Size(654, 427);
-            this.PN_PERF_TEST_CONFIG.TabIndex = 16;
+            this.PN_PERF_TEST_CONFIG.Size = new System.Drawing.Size(660, 720);
+            this.PN_PERF_TEST_CONFIG.TabIndex = 5;
+            this.PN_PERF_TEST_CONFIG.Visible = true;
             // 
             // CK_MAC_CMD_2_SET
             // 
@@ -23378,10 +24889,10 @@ namespace LoRa
             // 
             // BT_HELP_CON_RWC5020
             // 
-            this.BT_HELP_CON_RWC5020.Location = new System.Drawing.Point(3, 58);
+            this.BT_HELP_CON_RWC5020.Location = new System.Drawing.Point(3, 55);
             this.BT_HELP_CON_RWC5020.Name = "BT_HELP_CON_RWC5020";
             this.BT_HELP_CON_RWC5020.Size = new System.Drawing.Size(128, 23);
-            this.BT_HELP_CON_RWC5020.TabIndex = 13;
+            this.BT_HELP_CON_RWC5020.TabIndex = 12;
             this.BT_HELP_CON_RWC5020.Text = "HELP CON RWC5020";
             this.BT_HELP_CON_RWC5020.UseVisualStyleBackColor = true;
             // 
@@ -24194,10 +25705,10 @@ namespace LoRa
             // 
             // BT_SETUP_CH_MASK
             // 
-            this.BT_SETUP_CH_MASK.Location = new System.Drawing.Point(3, 2881);
+            this.BT_SETUP_CH_MASK.Location = new System.Drawing.Point(322, 2425);
             this.BT_SETUP_CH_MASK.Name = "BT_SETUP_CH_MASK";
             this.BT_SETUP_CH_MASK.Size = new System.Drawing.Size(107, 23);
-            this.BT_SETUP_CH_MASK.TabIndex = 17;
+            this.BT_SETUP_CH_MASK.TabIndex = 15;
             this.BT_SETUP_CH_MASK.Text = "SETUP CH MASK";
             this.BT_SETUP_CH_MASK.UseVisualStyleBackColor = true;
             // 
@@ -24270,6 +25781,7 @@ namespace LoRa
             this.DGRID_MFG_VERDICT});
             this.DGRID_MFG.Location = new System.Drawing.Point(3, 3);
             this.DGRID_MFG.Name = "DGRID_MFG";
+            this.DGRID_MFG.AllowUserToAddRows = false;
             this.DGRID_MFG.Size = new System.Drawing.Size(330, 200);
             this.DGRID_MFG.TabIndex = 0;
             // 
@@ -24481,6 +25993,11 @@ namespace LoRa
             this.BT_SAVE_MFG_DATA.UseVisualStyleBackColor = true;
             this.BT_SAVE_MFG_DATA.Click += new System.EventHandler(this.BT_SAVE_MFG_DATA_Click);
             // 
+            // timer_mfg_logging
+            // 
+            this.timer_mfg_logging.Interval = 500;
+            this.timer_mfg_logging.Tick += new System.EventHandler(this.timer_mfg_logging_Tick);
+            // 
             // PRG_MFG_RUNNING
             // 
             this.PRG_MFG_RUNNING.Location = new System.Drawing.Point(113, 449);
@@ -24539,10 +26056,10 @@ namespace LoRa
             // RB_GREEN
             // 
             this.RB_GREEN.Checked = false;
-            this.RB_GREEN.Location = new System.Drawing.Point(113, 2881);
+            this.RB_GREEN.Location = new System.Drawing.Point(36, 3);
             this.RB_GREEN.Name = "RB_GREEN";
             this.RB_GREEN.Size = new System.Drawing.Size(59, 17);
-            this.RB_GREEN.TabIndex = 18;
+            this.RB_GREEN.TabIndex = 1;
             this.RB_GREEN.Text = "GREEN";
             this.RB_GREEN.UseVisualStyleBackColor = true;
             this.RB_GREEN.CheckedChanged += new System.EventHandler(this.RB_GREEN_CheckedChanged);
@@ -24550,10 +26067,10 @@ namespace LoRa
             // RB_GRAY
             // 
             this.RB_GRAY.Checked = false;
-            this.RB_GRAY.Location = new System.Drawing.Point(175, 2881);
+            this.RB_GRAY.Location = new System.Drawing.Point(98, 3);
             this.RB_GRAY.Name = "RB_GRAY";
             this.RB_GRAY.Size = new System.Drawing.Size(52, 17);
-            this.RB_GRAY.TabIndex = 19;
+            this.RB_GRAY.TabIndex = 2;
             this.RB_GRAY.Text = "GRAY";
             this.RB_GRAY.UseVisualStyleBackColor = true;
             this.RB_GRAY.CheckedChanged += new System.EventHandler(this.RB_GRAY_CheckedChanged);
@@ -24561,10 +26078,10 @@ namespace LoRa
             // RB_BLUE
             // 
             this.RB_BLUE.Checked = true;
-            this.RB_BLUE.Location = new System.Drawing.Point(230, 2881);
+            this.RB_BLUE.Location = new System.Drawing.Point(153, 3);
             this.RB_BLUE.Name = "RB_BLUE";
             this.RB_BLUE.Size = new System.Drawing.Size(52, 17);
-            this.RB_BLUE.TabIndex = 20;
+            this.RB_BLUE.TabIndex = 3;
             this.RB_BLUE.Text = "BLUE";
             this.RB_BLUE.UseVisualStyleBackColor = true;
             this.RB_BLUE.CheckedChanged += new System.EventHandler(this.RB_BLUE_CheckedChanged);
@@ -25086,6 +26603,7 @@ namespace LoRa
             // 
             // TREE_CERTI_IN_TC
             // 
+            this.TREE_CERTI_IN_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode406 });
             this.TREE_CERTI_IN_TC.CheckBoxes = true;
             this.TREE_CERTI_IN_TC.Location = new System.Drawing.Point(3, 111);
             this.TREE_CERTI_IN_TC.Name = "TREE_CERTI_IN_TC";
@@ -25122,7 +26640,7 @@ namespace LoRa
             this.BT_GWT_TEST_CMD.Location = new System.Drawing.Point(82, 620);
             this.BT_GWT_TEST_CMD.Name = "BT_GWT_TEST_CMD";
             this.BT_GWT_TEST_CMD.Size = new System.Drawing.Size(100, 23);
-            this.BT_GWT_TEST_CMD.TabIndex = 32;
+            this.BT_GWT_TEST_CMD.TabIndex = 33;
             this.BT_GWT_TEST_CMD.Text = "GWT TEST CMD";
             this.BT_GWT_TEST_CMD.UseVisualStyleBackColor = true;
             this.BT_GWT_TEST_CMD.Click += new System.EventHandler(this.BT_GWT_TEST_CMD_Click);
@@ -25203,17 +26721,17 @@ namespace LoRa
             // 
             // CK_RESULT_ON_ITEM_WIN
             // 
-            this.CK_RESULT_ON_ITEM_WIN.Location = new System.Drawing.Point(3, 1534);
+            this.CK_RESULT_ON_ITEM_WIN.Location = new System.Drawing.Point(199, 1802);
             this.CK_RESULT_ON_ITEM_WIN.Name = "CK_RESULT_ON_ITEM_WIN";
             this.CK_RESULT_ON_ITEM_WIN.Size = new System.Drawing.Size(150, 17);
-            this.CK_RESULT_ON_ITEM_WIN.TabIndex = 20;
+            this.CK_RESULT_ON_ITEM_WIN.TabIndex = 21;
             this.CK_RESULT_ON_ITEM_WIN.Text = "RESULT ON ITEM WIN";
             this.CK_RESULT_ON_ITEM_WIN.UseVisualStyleBackColor = true;
             this.CK_RESULT_ON_ITEM_WIN.CheckedChanged += new System.EventHandler(this.CK_RESULT_ON_ITEM_WIN_CheckedChanged);
             // 
             // LB_PERF_SENS_RX1
             // 
-            this.LB_PERF_SENS_RX1.Location = new System.Drawing.Point(398, 43);
+            this.LB_PERF_SENS_RX1.Location = new System.Drawing.Point(3, 86);
             this.LB_PERF_SENS_RX1.Name = "LB_PERF_SENS_RX1";
             this.LB_PERF_SENS_RX1.Size = new System.Drawing.Size(97, 15);
             this.LB_PERF_SENS_RX1.TabIndex = 17;
@@ -25234,6 +26752,7 @@ namespace LoRa
             this.Controls.Add(this.PN_VERSION_INFO);
             this.Controls.Add(this.PN_RX_GAIN_WARNIG_BODY);
             this.Controls.Add(this.PN_CONFIG);
+            this.Controls.Add(this.PN_PERF_TEST_CONFIG);
             this.Controls.Add(this.PN_CREATING_DUT);
             this.Controls.Add(this.PN_REPORT_LIST_BOX);
             this.Controls.Add(this.PN_PERF_CW_INF_FREQ_SET);

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Text;
 
 namespace Microsoft.Office.Interop.Word
@@ -68,7 +69,7 @@ namespace Microsoft.Office.Interop.Word
             else File.WriteAllText(fname, rtf, System.Text.Encoding.Default);
         }
 
-        // text of the RTF, 60 lines a page, Helvetica 9pt on A4, footer on each page
+        // text of the RTF, 60 lines a page (a form feed starts a new one), Helvetica 9pt on A4, footer on each page
         void write_pdf(string fname)
         {
             string text;
@@ -77,8 +78,13 @@ namespace Microsoft.Office.Interop.Word
                 rtb.Rtf = rtf;
                 text = rtb.Text;
             }
-            string[] lines = text.Replace("\r", "").Replace("\t", "    ").Split('\n');
-            int npage = Math.Max(1, (lines.Length + 59) / 60);
+            List<string[]> pages = new List<string[]>();
+            foreach (string part in text.Replace("\r", "").Replace("\t", "    ").Split('\f'))
+            {
+                string[] lines = part.Split('\n');
+                for (int i = 0; i < lines.Length; i += 60) pages.Add(lines.Skip(i).Take(60).ToArray());
+            }
+            int npage = pages.Count;
             string footer = ActiveWindow.Selection.typed.ToString();
 
             List<string> objs = new List<string>();
@@ -90,7 +96,7 @@ namespace Microsoft.Office.Interop.Word
             for (int p = 0; p < npage; p++)
             {
                 StringBuilder cs = new StringBuilder("BT /F1 9 Tf 12 TL 50 800 Td\n");
-                for (int i = p * 60; i < Math.Min(lines.Length, p * 60 + 60); i++) cs.Append("(" + pdf_str(lines[i]) + ") '\n");
+                foreach (string line in pages[p]) cs.Append("(" + pdf_str(line) + ") '\n");
                 cs.Append("ET\n");
                 if (footer.Length > 0)
                 {

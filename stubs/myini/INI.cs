@@ -1,5 +1,6 @@
 // Stand-in for the myini INI file library (not available here): reads and writes INI files,
 // keeps section/key order, maps the Windows '\' of the paths used by the code to this host's separator.
+// As the Windows profile API it stands in for, the first write creates the file; Dispose keeps unsaved writes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -11,6 +12,7 @@ namespace myini
     public class INI : IDisposable
     {
         string fname;
+        bool dirty;
         List<string> sections = new List<string>();
         Dictionary<string, List<KeyValuePair<string, string>>> keys = new Dictionary<string, List<KeyValuePair<string, string>>>(StringComparer.OrdinalIgnoreCase);
 
@@ -79,16 +81,18 @@ namespace myini
         public void writeINI(string section, string key, string value)
         {
             set_value(section, key, value);
+            dirty = true;
+            if (!File.Exists(fname)) saveINI();
         }
 
         public void writeINI(string section, string key, double value)
         {
-            set_value(section, key, value.ToString(CultureInfo.InvariantCulture));
+            writeINI(section, key, value.ToString(CultureInfo.InvariantCulture));
         }
 
         public void writeINI(string section, string key, int value)
         {
-            set_value(section, key, value.ToString(CultureInfo.InvariantCulture));
+            writeINI(section, key, value.ToString(CultureInfo.InvariantCulture));
         }
 
         public void saveINI()
@@ -103,11 +107,13 @@ namespace myini
                 }
                 sb.Append("\r\n");
             }
-            File.WriteAllText(fname, sb.ToString(), Encoding.Default);
+            File.WriteAllText(fname, sb.ToString());
+            dirty = false;
         }
 
         public void Dispose()
         {
+            if (dirty) saveINI();
         }
     }
 }

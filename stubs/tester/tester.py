@@ -14,7 +14,23 @@
 #   READ:NST:RX:POW_MIN|AVG|MAX? dBm "%.2f", POW_NUM? count; READ:RF:MEASURED_FREQ[_MIN|_AVG|_MAX]? MHz "%.6f"; "NA" before data
 #   READ:NST:TX:NUM? sent, RCV_NUM? received by the DUT; READ:NST:MFG:PER? % "%.1f", POW? dBm "%.2f", DUT_INFO? its DEV_EUI
 #   READ:RF:RX_GAIN?             HIGH | MEDIUM | LOW | LOWER;  READ:RF:RX_GAIN_WARNING?  ON | OFF
-#   READ:LINK:STATUS?            STOPPED;  READ:LINK:ACTIVATION_STATUS?  NO  (no signalling yet)
+#   EXEC:LINK:RUN|STOP           signalling with the DUT: it joins at its first uplink, then sends one each --dut-interval s;
+#                                link message lines "<colour>\tL\tCH\tDR\tSF\tBW\tPow\tTime\tDel\tFCnt\tAdr\tAck\tFP\tAAR\tB\tPort\tM
+#                                \tDwell\tCMD\tCONTENTS\t<raw hex>" (G join, K uplink, R MAC commands down, B the DUT's answer)
+#                                (CH: the uplink channel; with the RWC2020A on, the DUT listens before talk: tester_lbt.py)
+#   READ:RWC2020:CONNECTED?      YES | NO (--no-rwc2020); CONF:RWC2020:CH_POW <ch 0-7> <dBm>|OFF, PATH_LOSS, RF_OUT ON|OFF
+#   --gw-port <port>             the gateway under test: a packet forwarder sending the program there what it hears of the
+#                                NST TX packets, answering its downlinks (tester_gw.py, also the RWC2020A tones)
+#   READ:LINK:STATUS?            RUNNING | STOPPED;  READ:LINK:ACTIVATION_STATUS?  YES once joined, else NO
+#   EXEC:LINK:MAC_SEND           sends the CONF:LINK:MAC_CMD_<n> commands set since the last send (NAK: none, or link stopped)
+#                                with the next downlink; READ:LINK:MAC_SEND_STATUS?  BUSY until the DUT's answer, then IDLE
+#   CONF:FUOTA:BIN_SIZE <n>, then CONF:FUOTA:BIN_DATA <offset> <hex> in order: the firmware .bin (tester_fuota.py);
+#                                EXEC:FUOTA:RUN|STOP; READ:FUOTA:STATUS?  RUNNING | IDLE, PROGRESS? % sent, RESULT?  PASS | FAIL | NA
+#   EXEC:SENSITIVITY|POWER:RUN   downlink PER sweep / uplink TX power with the joined DUT (tester_perf.py): READ:SENSITIVITY:
+#                                STATUS? RUNNING | IDLE, PROGRESS? %, PER? "%.1f" % per finished level, comma separated, LEVEL? dBm
+#                                "%.1f" | NA; READ:POWER:ALL:AVG|MIN|MAX? dBm "%.2f" | NA, NUM? count
+#   EXEC:CERT:ITEM <name>        one certification item (tester_cert.py): READ:CERT:ITEM_RESULT?  TESTING | PASS | FAIL\t<reason>
+#                                | STOPPED (EXEC:CERT:ITEM_STOP) | IDLE; READ:CERT:DUT_CTRL?  the item's next DUT request | NONE
 #   READ:INFO:REMOTE_NUM?        number of logged commands; READ:INFO:REMOTE_CMD? <i> (i from 0): "YYYY-MM-DD HH:MM:SS\t<command>",
 #                                NA past the end; these two reads are not logged themselves. EXEC:INFO:REMOTE_CLEAR empties the log.
 #   INFO:SYS_TIME <Y M D h m s>  sets the tester clock (any separators); INFO:SYS_TIME[?] answers "YYYY-MM-DD HH:MM:SS"
@@ -131,6 +147,43 @@ class Act:
         return "%.2f" % (sum(s.p) / len(s.p)) if s.p else "NA"
 
 
+class Link:
+    # signalling with the DUT (EXEC:LINK:RUN); the MAC commands of a send go down after the next uplink, answered in the one after
+    kind = "LINK"
+
+    def __init__(s, t):
+        s.t, s.t0, s.t1, s.k, s.idle, s.mac, s.sent = t, time.monotonic(), None, 0, 0, [], False
+
+    def running(s):
+        return s.t1 is None
+
+    def line(s, colour, ul, cmd, text):
+        t = s.t
+        pow = t.args.dut_power - float(t.get("RF:PATH_LOSS")) if ul else float(t.get("RF:TX_POW"))
+        raw = "%02X01000001%02X%04X" % ((0x40, 0x60)[not ul], ul, s.k)
+        return "\t".join([colour, "UL" if ul else "DL", str(s.ch), "5", "7", "125", "%.1f" % pow,
+                          "%.3f" % (s.k * t.args.dut_interval), "1", str(s.k), "1", "0", "0", "0", "0", "1", "O", "0", cmd, text, raw])
+
+    def tick(s, out):
+        while s.running() and s.k + s.idle < int((time.monotonic() - s.t0) / s.t.args.dut_interval):
+            s.ch = s.t.ul_channel(s.k + 1)
+            if s.ch is None:        # no channel free: the DUT defers the uplink by an interval
+                s.idle += 1
+                continue
+            s.k += 1
+            if s.k == 1:
+                out += [s.line("G", 1, "JOIN_REQUEST", s.t.get("PROTOCOL:DEV_EUI")), s.line("G", 0, "JOIN_ACCEPT", "")]
+            elif s.sent:
+                ans = [re.sub("_REQ$", "", c) + "_ANS" for c in s.mac if c != "MAC_PAYLOAD"]
+                out.append(s.line("B", 1, (ans or [""])[0], " ".join(ans)))
+                s.mac, s.sent = [], False
+            else:
+                out.append(s.line("K", 1, "UNCONFIRMED_DATA_UP", ""))
+                if s.mac:
+                    out.append(s.line("R", 0, s.mac[0], " ".join(s.mac)))
+                    s.sent = True
+
+
 class Tester:
     def __init__(s, args):
         s.args, s.log, s.ofs = args, [], 0.0
@@ -141,6 +194,10 @@ class Tester:
 
     def get(s, key):
         return s.set.get(key, DEFAULTS.get(key))
+
+    def ul_channel(s, k):
+        # channel of the DUT's k-th uplink, None when it defers it (listen before talk: tester_lbt.py)
+        return k % 3
 
     def clock(s):
         return datetime.datetime.now() + datetime.timedelta(seconds=s.ofs)
@@ -262,13 +319,26 @@ class Tester:
         return fn() if fn else s.settings(verb, key, val)
 
     def fam_link(s, verb, key, val):
+        a = s.acts.get("LINK")
+        on = a is not None and a.running()
         if verb == "EXEC":
             if key == "LINK:MSG_RESET":
                 s.msgs.clear()
-            return "ACK" if key in ("LINK:MSG_RESET", "LINK:STOP") else "NAK"
+            elif key == "LINK:RUN":
+                s.acts["LINK"] = Link(s)
+            elif key == "LINK:STOP" and on:
+                a.t1, a.mac = time.monotonic(), []
+            elif key == "LINK:MAC_SEND":
+                cmds = sorted(k for k in s.set if re.fullmatch(r"LINK:MAC_CMD_\d+", k))
+                if not on or not cmds:
+                    return "NAK"
+                a.mac = [s.set.pop(k) for k in cmds]
+            return "ACK" if key in ("LINK:MSG_RESET", "LINK:STOP", "LINK:RUN", "LINK:MAC_SEND") else "NAK"
         if verb == "READ":
-            return {"LINK:MSG": lambda: s.msgs.popleft() if s.msgs else "NA", "LINK:STATUS": lambda: "STOPPED",
-                    "LINK:ACTIVATION_STATUS": lambda: "NO"}.get(key, lambda: s.settings(verb, key, val))()
+            return {"LINK:MSG": lambda: s.msgs.popleft() if s.msgs else "NA",
+                    "LINK:STATUS": lambda: "RUNNING" if on else "STOPPED",
+                    "LINK:ACTIVATION_STATUS": lambda: "YES" if a and a.k else "NO",
+                    "LINK:MAC_SEND_STATUS": lambda: "BUSY" if on and a.mac else "IDLE"}.get(key, lambda: s.settings(verb, key, val))()
         return s.settings(verb, key, val)
 
     def fam_info(s, verb, key, val):
@@ -292,20 +362,25 @@ class Tester:
 
 def load_families():
     # each tester_<area>.py beside this file adds the command families of one area: its fam_<family>(s, verb, key, val)
-    # functions become Tester methods (they reach this file's helpers through `import __main__`)
+    # functions become Tester methods (they reach this file's helpers through `import __main__`); its add_args(parser) and
+    # start(tester), when it has them, add its options and start what it runs beside the tester
     import glob, importlib.util, os
+    mods = []
     for f in sorted(glob.glob(os.path.join(os.path.dirname(os.path.abspath(__file__)), "tester_*.py"))):
         spec = importlib.util.spec_from_file_location(os.path.basename(f)[:-3], f)
         m = importlib.util.module_from_spec(spec)
         spec.loader.exec_module(m)
+        mods.append(m)
         for k, v in vars(m).items():
             if k.startswith("fam_") and callable(v):
                 setattr(Tester, k, v)
+    return mods
 
 
 def main():
-    load_families()
+    mods = load_families()
     ap = argparse.ArgumentParser(description="RWC5020A/RWC5020x tester stand-in (UDP on 127.0.0.1)")
+    ap.add_argument("--host", default="127.0.0.1", help="loopback address to serve on")
     ap.add_argument("--port", type=int, default=5001, help="UDP port (Module1.RwcPortNumber)")
     ap.add_argument("--model", default="RWC5020A")
     ap.add_argument("--version", default="2.01")
@@ -314,10 +389,14 @@ def main():
     ap.add_argument("--dut-power", type=float, default=10.0, help="TX power of the simulated device, dBm")
     ap.add_argument("--dut-interval", type=float, default=1.0, help="uplink interval of the simulated device, s")
     ap.add_argument("--verbose", action="store_true", help="log commands and answers to stderr")
+    for m in mods:
+        getattr(m, "add_args", lambda ap: None)(ap)
     args = ap.parse_args()
     t = Tester(args)
+    for m in mods:
+        getattr(m, "start", lambda t: None)(t)
     sock = socket.socket(socket.AF_INET, socket.SOCK_DGRAM)
-    sock.bind(("127.0.0.1", args.port))
+    sock.bind((args.host, args.port))
     signal.signal(signal.SIGTERM, lambda *_: sys.exit(0))
     try:
         while True:

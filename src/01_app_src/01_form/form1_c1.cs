@@ -465,7 +465,7 @@ namespace LoRa
             i = 0;
             while (i < total_files.Length)
             {
-                if (total_files[i].ToString().Equals(@".\DEMO\" + current_prj_file_name))
+                if (total_files[i].ToString().Equals(Path.Combine(@".\DEMO", current_prj_file_name)))
                 {
                     is_found = 1;
                     break;

@@ -572,7 +572,7 @@ namespace LoRa
 				myLst.Items.Add(item);
 				return;
 			}
-			if (item.Contains("LORA_CERTI_EU_04_01_E\u001f_2"))
+			if (item.Contains("LORA_CERTI_EU_04_01_E_2"))
 			{
 				myLst.Items.Add(item);
 				return;

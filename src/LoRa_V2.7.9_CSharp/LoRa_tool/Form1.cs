@@ -275,25 +275,25 @@ namespace LoRa
         private void make_linefont_impact(RichTextBox RB)
         {
             RB.SelectionBackColor = System.Drawing.Color.LightBlue;
-            RTB_UL_CH_LISTUP.SelectionColor = System.Drawing.Color.Black;
+            RB.SelectionColor = System.Drawing.Color.Black;
         }
 
         private void make_linefont_impactblue(RichTextBox RB)
         {
             RB.SelectionBackColor = System.Drawing.Color.LightBlue;
-            RTB_UL_CH_LISTUP.SelectionColor = System.Drawing.Color.RoyalBlue;
+            RB.SelectionColor = System.Drawing.Color.RoyalBlue;
         }
 
         private void make_linefont_blue(RichTextBox RB)
         {
             RB.SelectionBackColor = RB.BackColor;
-            RTB_UL_CH_LISTUP.SelectionColor = System.Drawing.Color.RoyalBlue;
+            RB.SelectionColor = System.Drawing.Color.RoyalBlue;
         }
 
         private void make_linefont_unimpact(RichTextBox RB)
         {
             RB.SelectionBackColor = RB.BackColor;
-            RTB_UL_CH_LISTUP.SelectionColor = System.Drawing.Color.Black;
+            RB.SelectionColor = System.Drawing.Color.Black;
         }
 
 

@@ -1085,7 +1085,7 @@ internal partial class Module1
 		string[] array = null;
 		string text = null;
 		string[] array2 = null;
-		array = @string.Split(myStr2CharArr("\\"));
+		array = @string.Split(myStr2CharArr("\\/"));
 		text = array[array.Length - 1];
 		array2 = text.Split(myStr2CharArr("."));
 		string result;
@@ -1113,7 +1113,7 @@ internal partial class Module1
 		string[] array = null;
 		string text = null;
 		string[] array2 = null;
-		array = @string.Split(myStr2CharArr("\\"));
+		array = @string.Split(myStr2CharArr("\\/"));
 		text = array[array.Length - 1];
 		array2 = text.Split(myStr2CharArr("."));
 		string result = array2[array2.Length - 1];
@@ -1126,7 +1126,7 @@ internal partial class Module1
 		string text = null;
 		string[] array2 = null;
 		string text2 = null;
-		array = full_path_file_name.Split(myStr2CharArr("\\"));
+		array = full_path_file_name.Split(myStr2CharArr("\\/"));
 		text = array[array.Length - 1];
 		array2 = text.Split(myStr2CharArr("."));
 		int num = 0;
@@ -1173,7 +1173,7 @@ internal partial class Module1
 		array = null;
 		text = "";
 		array2 = null;
-		array = full_path_file_name.Split(myStr2CharArr("\\"));
+		array = full_path_file_name.Split(myStr2CharArr("\\/"));
 		checked
 		{
 			int num = array.Length - 2;
@@ -1212,7 +1212,7 @@ internal partial class Module1
 		string[] array = null;
 		text = "";
 		int num = 0;
-		array = full_path_prj_ini.Split(myStr2CharArr("\\"));
+		array = full_path_prj_ini.Split(myStr2CharArr("\\/"));
 		if (array.Length > 1)
 		{
 			checked

@@ -63,10 +63,7 @@ namespace LoRa
 
         private void cpy_rtb_2_rtb(RichTextBox RTB_A, RichTextBox RTB_B)
         {
-            RTB_A.SelectAll();
-            RTB_A.Copy();
-            Module1.Sleep(50);
-            RTB_B.Paste();
+            RTB_B.SelectedRtf = RTB_A.Rtf;
             RTB_B.SelectionStart = RTB_B.Text.Length;
             RTB_B.ScrollToCaret();
             Module1.Sleep(200);
@@ -103,7 +100,7 @@ namespace LoRa
             file_succss = 0;
             try
             {
-                RTB_SUMMARY.SaveFile(saveFileDialog1.FileName, RichTextBoxStreamType.RichText);
+                RTB_SUMMARY.SaveFile(saveFileDialog1.FileName + ".rtf", RichTextBoxStreamType.RichText);
             }
             catch (Exception)
             {
@@ -116,7 +113,7 @@ namespace LoRa
 
             try
             {
-                Process.Start(saveFileDialog1.FileName);
+                Process.Start(saveFileDialog1.FileName + ".doc");
             }
             catch (Exception)
             {

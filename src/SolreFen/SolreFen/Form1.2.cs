@@ -686,11 +686,11 @@ namespace LoRa
 
                 if(Module1.gSkCerti_Title_idx == (int)Module1.SKT_TITLE_X._SK17)
                 {
-                    Module1.SK_CERTI_17_TARGET_PER = (int)NUM_SKT_18_PARAM_PER_DR0.Value;
+                    Module1.SK_CERTI_17_TARGET_PER = (double)NUM_SKT_18_PARAM_PER_DR0.Value;
                 }
                 if (Module1.gSkCerti_Title_idx == (int)Module1.SKT_TITLE_X._SK18_2)
                 {
-                    Module1.SK_CERTI_18_TARGET_PER = (int)NUM_SKT_18_PARAM_PER_DR0.Value;
+                    Module1.SK_CERTI_18_TARGET_PER = (double)NUM_SKT_18_PARAM_PER_DR0.Value;
                 }
 
                 Module1.gSkParamChanging_Flag = 0;
@@ -890,7 +890,7 @@ namespace LoRa
 
                 Module1.gAtest_flag = 0;
 
-                timer_stop_mon.Start();                
+                BeginInvoke(new Action(timer_stop_mon.Start));                
             }
         }
     }

@@ -82,6 +82,14 @@ namespace LoRa
 
 
             }
+            else if (TAB_MAIN_MENU.SelectedTab == TAB_UTIL && TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_CERT)
+            {
+                TB_REPORT_FNAME.Text = PrjData.DutName + "_CERTIFICATION_FUOTA_TEST_RESULT.doc";
+            }
+            else if (TAB_MAIN_MENU.SelectedTab == TAB_UTIL && TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_RWC)
+            {
+                TB_REPORT_FNAME.Text = PrjData.DutName + "_FUOTA_RWC_TEST_RESULT.doc";
+            }
             else
             {
                 TB_REPORT_FNAME.Text = "";

@@ -44,7 +44,8 @@ namespace LoRa
             {
                 adapter = all_adapters[i];
                 if (adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType == NetworkInterfaceType.Ethernet
-                 || adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)
+                 || adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType == NetworkInterfaceType.Wireless80211
+                 || adapter.NetworkInterfaceType == NetworkInterfaceType.Loopback)
                 {
                     ipinfo_list = adapter.GetIPProperties().UnicastAddresses;
                     foreach (UnicastIPAddressInformation i_ipinfo in ipinfo_list)
@@ -84,7 +85,8 @@ namespace LoRa
                 ipprop = adapter.GetIPProperties();
 
                 if (adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType == NetworkInterfaceType.Ethernet
-                 || adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType == NetworkInterfaceType.Wireless80211)
+                 || adapter.OperationalStatus == OperationalStatus.Up && adapter.NetworkInterfaceType == NetworkInterfaceType.Wireless80211
+                 || adapter.NetworkInterfaceType == NetworkInterfaceType.Loopback)
                 {
                     ipinfo_list = adapter.GetIPProperties().UnicastAddresses;
 

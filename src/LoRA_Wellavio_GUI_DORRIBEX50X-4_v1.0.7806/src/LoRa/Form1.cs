@@ -476,7 +476,7 @@ namespace LoRa
 
                 try
                 {
-                    save_ini_util("dorribex5020.ini");
+                    save_ini_util("rwc5020.ini");
                 }
                 catch (Exception)
                 {
@@ -645,12 +645,12 @@ namespace LoRa
             {
                 popup_wait_win();
 
-                if(PrjData.PrjName.Equals(".\\")==false ||
+                if(PrjData.PrjName.Equals(".\\")==false &&
                     PrjData.PrjName.Equals("NONE")==false)
                 {
                     try
                     {
-                        save_ini_util("dorribex5020.ini");
+                        save_ini_util("rwc5020.ini");
                         save_ini_prj(PrjData.PrjIniName);
                         Thread.Sleep(300);
                     }
@@ -662,11 +662,11 @@ namespace LoRa
                 PrjData.PrjIniName = myOpenPrj.FileName;
                 open_prj(PrjData.PrjIniName);
 
-                if (PrjData.PrjName.Equals(".\\") == false ||
+                if (PrjData.PrjName.Equals(".\\") == false &&
                     PrjData.PrjName.Equals("NONE") == false)
                 {
-                    save_ini_util("dorribex5020.ini");
-                    update_last_prj_list("dorribex5020.ini");
+                    save_ini_util("rwc5020.ini");
+                    update_last_prj_list("rwc5020.ini");
                 }
 
                 this.Enabled = true;

@@ -62,6 +62,7 @@ internal partial class Module1
                     case 5: pen = Pens.DarkBlue; break;
                     case 6: pen = Pens.DimGray; break;
                 }
+                prevX = 10000f;
                 for (int k = 0; k < 41; k++)
                 {
                     byte* entry = (byte*)SENS_TEST_RESULT + f * 3444 + j * 492 + k * 12;
@@ -228,6 +229,7 @@ internal partial class Module1
                     case 5: pen = Pens.DarkBlue; break;
                     case 6: pen = Pens.DimGray; break;
                 }
+                prevX = 10000f;
                 for (int k = 0; k < adjCount; k++)
                 {
                     byte* entry = (byte*)RESULT + f * 4200 + j * 600 + k * 12;
