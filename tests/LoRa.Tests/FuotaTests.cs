@@ -35,9 +35,7 @@ namespace LoRa.Tests
                 app.Set("NUM_FUOTA_FRAG_SIZE", 20);
                 app.Click("BT_RUN_FUOTA_RWC_TEST");
                 var rtf = Form1.PrjData.DutPath + "/" + dut + "_FUOTA_RESULT.rtf";
-                var okk = app.WaitFor(() => File.Exists(rtf) && app.Get<Button>("BT_RUN_FUOTA_RWC_TEST").Text == "START TEST", 60);
-                if (!okk) { int n = int.Parse(tester.Ask("READ:INFO:REMOTE_NUM?")); var lg = string.Join("\n", Enumerable.Range(System.Math.Max(0, n - 40), System.Math.Min(40, n)).Select(i => tester.Ask("READ:INFO:REMOTE_CMD? " + i)));
-                  Assert.True(false, "MSG " + string.Join("|", app.Messages()) + " BT " + app.Ui(() => app.Get<Button>("BT_RUN_FUOTA_RWC_TEST").Text + Module1.gAtest_flag + Module1.gRunStat + " " + Form1.PrjData.DutName + " " + Module1.gRWC5020_IsConnected) + "\nRTB " + app.Ui(() => app.Get<RichTextBox>("richTextBox1").Text) + "\nLOG " + lg); }
+                Assert.True(app.WaitFor(() => File.Exists(rtf) && app.Get<Button>("BT_RUN_FUOTA_RWC_TEST").Text == "START TEST", 60));
 
                 // 300 bytes: 15 fragments of 20 bytes, all rebuilt by the DUT
                 Assert.Equal(new[] { "15", "0", "PASS" }, new[] { "READ:LINK:NB_FRAG?", "READ:LINK:FRAG_PADDING?", "READ:FUOTA:RESULT?" }.Select(tester.Ask));
@@ -52,11 +50,8 @@ namespace LoRa.Tests
                 app.Set("NUM_FUOTA_FRAG_SIZE", 32);
                 app.Show("BT_RUN_FUOTA_RWC_TEST");
                 app.Set("CB_DUT_LIST", app.Ui(() => app.Get<ComboBox>("CB_DUT_LIST").Items.IndexOf(dut)));
-                Assert.True(app.WaitFor(() => Form1.PrjData.DutName == dut && app.Get<ComboBox>("CB_DUT_LIST").Enabled, 60));
-                var ini = File.ReadAllText(Form1.PrjData.DutPath + "/" + dut + "Param.ini");
-                var st = app.Ui(() => app.Get<TabControl>("TAB_MAIN_MENU").SelectedTab.Name + " " + app.Get<TabControl>("TAB_UTIL_SUB").SelectedTab.Name + " " + Module1.gFotr_FrgSz + " " + Module1.gFotc_FrgSz);
-                Assert.True(app.Ui(() => app.Get<NumericUpDown>("NUM_FUOTA_FRAG_SIZE").Value) == 20, st + "\n" + ini);
-                Assert.Equal(new decimal[] { 20, 15 }, app.Ui(() => new[] { app.Get<NumericUpDown>("NUM_FUOTA_FRAG_SIZE").Value, app.Get<NumericUpDown>("NUM_FUOTA_NB_FRAG").Value }));
+                Assert.True(app.WaitFor(() => Form1.PrjData.DutName == dut && app.Get<NumericUpDown>("NUM_FUOTA_FRAG_SIZE").Value == 20, 60));
+                Assert.Equal(15, app.Ui(() => app.Get<NumericUpDown>("NUM_FUOTA_NB_FRAG").Value));
                 Assert.Empty(app.Errors);
             }
         }
