@@ -105,6 +105,9 @@ namespace LoRa
                     {
                         try
                         {
+                            // the controls are the UI thread's: resized there
+                            Invoke(new Action(() =>
+                            {
                             do
                             {
                                 if (Module1.gTrasmitting_cmd == 1 || Module1.gGetting_link_msg == 1 || Module1.gLinkMsgRead_Busy_Flag == 1)
@@ -262,7 +265,7 @@ namespace LoRa
                                 }
                                 set_monitor_windows_disp();
                             } while (false);
-
+                            }));
                         }
                         catch (Exception)
                         {

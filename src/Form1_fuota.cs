@@ -19,6 +19,8 @@ namespace LoRa
                 return;
             }
 
+            query_remote_cmd("EXEC:LINK:MSG_RESET", (ushort)to);
+            // the window only from the UI thread: Mono's controls hang when laid out or formatted from another one
             Invoke(new MethodInvoker(() =>
             {
                 richTextBox1.Clear();
@@ -29,13 +31,12 @@ namespace LoRa
                 set_fuota_nb_frag_ato_bin();
                 save_fuota_params_to_mem();
                 save_fuota_params_ini();
+                lora_certi_face_title(gUSED_EQUIP_SN);
+                setup_cert_fuota_params(9, to);
+                link_msg_header_title(1);
+                BT_RUN_FUOTA_RWC_TEST.Enabled = true;
             }));
-            lora_certi_face_title(gUSED_EQUIP_SN);
-            query_remote_cmd("EXEC:LINK:MSG_RESET", (ushort)to);
-            setup_cert_fuota_params(9, to);
-            link_msg_header_title(1);
             query_remote_cmd("EXEC:FUOTA:RUN", (ushort)to);
-            BT_RUN_FUOTA_RWC_TEST.Enabled = true;
 
             while (running)
             {
@@ -46,15 +47,16 @@ namespace LoRa
                 running = query_remote_cmd("READ:FUOTA:STATUS?", (ushort)to).Equals("RUNNING");
                 show_cert_link_msgs(to);
                 int.TryParse(query_remote_cmd("READ:FUOTA:PROGRESS?", (ushort)to), out progress);
-                PROG_FUOTA.Value = progress;
+                Invoke(new MethodInvoker(() => PROG_FUOTA.Value = progress));
                 Module1.Sleep(200);
             }
 
-            write_certi_test_verdic_table(query_remote_cmd("READ:FUOTA:RESULT?", (ushort)to), "NONE");
             stop_timer_total_test_time();
             Module1.gFuotaRWCElapsedTime = Module1.gTotalElpsTime;
+            string result = query_remote_cmd("READ:FUOTA:RESULT?", (ushort)to);
             Invoke(new MethodInvoker(() =>
             {
+                write_certi_test_verdic_table(result, "NONE");
                 set_test_finish_time("UTIL_FUOTA_RWC");
                 richTextBox1.SaveFile(PrjData.DutPath + "\\" + PrjData.DutName + "_FUOTA_RESULT.rtf", RichTextBoxStreamType.RichText);
             }));

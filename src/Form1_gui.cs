@@ -93,6 +93,60 @@ namespace LoRa
             set_menu_button_color(BT_UTIL_FUOTA_RWC, TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_RWC);
         }
 
+        // the menu buttons select their tab as its header does
+        private void BT_SEL_CERTI_TAB_Click(object sender, EventArgs e)
+        {
+            TAB_MAIN_MENU.SelectedTab = TAB_LORA_CERTI;
+        }
+
+        private void BT_SEL_PERF_TAB_Click(object sender, EventArgs e)
+        {
+            TAB_MAIN_MENU.SelectedTab = TAB_PERF;
+        }
+
+        private void BT_SEL_UTIL_TAB_Click(object sender, EventArgs e)
+        {
+            TAB_MAIN_MENU.SelectedTab = TAB_UTIL;
+        }
+
+        private void BT_SEL_LINK_LOG_TAB_Click(object sender, EventArgs e)
+        {
+            TAB_MAIN_MENU.SelectedTab = TAB_LINK_LOG;
+        }
+
+        private void sel_util_sub_tab(TabPage page)
+        {
+            TAB_UTIL_SUB.SelectedTab = page;
+            set_util_sel_sub_color();
+        }
+
+        private void BT_UTIL_NST_SG_Click(object sender, EventArgs e)
+        {
+            CB_NST_TRX.SelectedIndex = 0;
+            sel_util_sub_tab(TAB_UTIL_NST);
+        }
+
+        private void BT_UTIL_NST_SA_Click(object sender, EventArgs e)
+        {
+            CB_NST_TRX.SelectedIndex = 1;
+            sel_util_sub_tab(TAB_UTIL_NST);
+        }
+
+        private void BT_UTIL_MFG_Click(object sender, EventArgs e)
+        {
+            sel_util_sub_tab(TAB_UTIL_MFG);
+        }
+
+        private void BT_UTIL_FUOTA_CERT_Click(object sender, EventArgs e)
+        {
+            sel_util_sub_tab(TAB_UTIL_FUOTA_CERT);
+        }
+
+        private void BT_UTIL_FUOTA_RWC_Click(object sender, EventArgs e)
+        {
+            sel_util_sub_tab(TAB_UTIL_FUOTA_RWC);
+        }
+
         // the selected main tab: menu colours, then the report area of the tab and its sub tab
         private void main_menu_tab_sel()
         {

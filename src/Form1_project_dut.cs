@@ -11,6 +11,11 @@ namespace LoRa
 {
     public partial class Form1 : Form
     {
+        // Mono's collector (SGen, arm64) misses the last 512-byte card of a large object when it looks in old
+        // objects for references to new ones: the window's last fields (its worker threads) then point to moved
+        // objects. Plain bytes at the end keep every reference out of that card.
+        internal gc_tail_t gc_tail;
+
         // files of the DUT folder with the given extensions into a list, and their number
         private void list_dut_files(ListBox LST, Label LB_NUM, string dut_path, params string[] exts)
         {
@@ -31,9 +36,10 @@ namespace LoRa
             list_dut_files(LST_CAPT_BMP, LB_CAPT_BMP_NUM, dut_path, ".bmp");
         }
 
+        // the reports (*.doc, *.pdf made from the *.rtf summary) of the DUT folder
         private void update_report_list(string dut_path)
         {
-            list_dut_files(LST_REPORT, LB_LST_REPORT_NUM, dut_path, ".doc", ".docx", ".pdf", ".rtf");
+            list_dut_files(LST_REPORT, LB_LST_REPORT_NUM, dut_path, ".doc", ".pdf");
         }
 
         private void Clear_dut_perf_test_time()
@@ -49,9 +55,11 @@ namespace LoRa
             PrjData.PerfNonRegElasedTime = Module1.change_sec2str(0);
         }
 
+        // no perf results for a new or newly opened DUT: the tested memory holds the current parameters only
         private void init_perf_per_test_mem()
         {
             Module1.gPerfTestingImemCnt = 0;
+            Module1.gPerfTested = (perf_item[])Module1.gPerfTesting.Clone();
         }
 
         // the values of controls in one INI section, by control name
@@ -571,6 +579,11 @@ namespace LoRa
             LB_RF_CH_INFO_RX2_FREQ.Text = NUM_CFG_RX2_FREQ.Value.ToString("F3", CultureInfo.InvariantCulture);
         }
     }
+}
+
+internal unsafe struct gc_tail_t
+{
+    fixed byte b[512];
 }
 
 internal partial class Module1

@@ -701,7 +701,7 @@ namespace LoRa
                 sync_param_btw_pc_2_rwc5020();
                 do_util_fuota_rwc_auto_win(3000);
                 Module1.gAtest_flag = 0;
-                timer_stop_mon.Start();
+                BeginInvoke(new MyInvokeDelegate(timer_stop_mon.Start));     // on the UI thread: Mono runs a timer on the thread that starts it
             }
             else
             {

@@ -13529,6 +13529,7 @@ namespace LoRa
             this.BT_UTIL_NST_SG.TabIndex = 0;
             this.BT_UTIL_NST_SG.Text = "UTIL NST SG";
             this.BT_UTIL_NST_SG.UseVisualStyleBackColor = true;
+            this.BT_UTIL_NST_SG.Click += new System.EventHandler(this.BT_UTIL_NST_SG_Click);
             // 
             // BT_UTIL_NST_SA
             // 
@@ -13538,6 +13539,7 @@ namespace LoRa
             this.BT_UTIL_NST_SA.TabIndex = 1;
             this.BT_UTIL_NST_SA.Text = "UTIL NST SA";
             this.BT_UTIL_NST_SA.UseVisualStyleBackColor = true;
+            this.BT_UTIL_NST_SA.Click += new System.EventHandler(this.BT_UTIL_NST_SA_Click);
             // 
             // PN_UTIL_DUT_CTRL
             // 
@@ -14003,6 +14005,7 @@ namespace LoRa
             this.BT_UTIL_FUOTA_CERT.TabIndex = 4;
             this.BT_UTIL_FUOTA_CERT.Text = "UTIL FUOTA CERT";
             this.BT_UTIL_FUOTA_CERT.UseVisualStyleBackColor = true;
+            this.BT_UTIL_FUOTA_CERT.Click += new System.EventHandler(this.BT_UTIL_FUOTA_CERT_Click);
             // 
             // LB_GW_AUTO_TX_TABLE
             // 
@@ -14482,6 +14485,7 @@ namespace LoRa
             this.BT_UTIL_FUOTA_RWC.TabIndex = 5;
             this.BT_UTIL_FUOTA_RWC.Text = "UTIL FUOTA RWC";
             this.BT_UTIL_FUOTA_RWC.UseVisualStyleBackColor = true;
+            this.BT_UTIL_FUOTA_RWC.Click += new System.EventHandler(this.BT_UTIL_FUOTA_RWC_Click);
             // 
             // PN_FUOTA_RWC_TITLE
             // 
@@ -17764,6 +17768,7 @@ namespace LoRa
             this.BT_SEL_CERTI_TAB.TabIndex = 0;
             this.BT_SEL_CERTI_TAB.Text = "SEL CERTI TAB";
             this.BT_SEL_CERTI_TAB.UseVisualStyleBackColor = true;
+            this.BT_SEL_CERTI_TAB.Click += new System.EventHandler(this.BT_SEL_CERTI_TAB_Click);
             // 
             // BT_SEL_UTIL_TAB
             // 
@@ -17773,6 +17778,7 @@ namespace LoRa
             this.BT_SEL_UTIL_TAB.TabIndex = 1;
             this.BT_SEL_UTIL_TAB.Text = "SEL UTIL TAB";
             this.BT_SEL_UTIL_TAB.UseVisualStyleBackColor = true;
+            this.BT_SEL_UTIL_TAB.Click += new System.EventHandler(this.BT_SEL_UTIL_TAB_Click);
             // 
             // BT_SEL_LINK_LOG_TAB
             // 
@@ -17782,6 +17788,7 @@ namespace LoRa
             this.BT_SEL_LINK_LOG_TAB.TabIndex = 2;
             this.BT_SEL_LINK_LOG_TAB.Text = "SEL LINK LOG TAB";
             this.BT_SEL_LINK_LOG_TAB.UseVisualStyleBackColor = true;
+            this.BT_SEL_LINK_LOG_TAB.Click += new System.EventHandler(this.BT_SEL_LINK_LOG_TAB_Click);
             // 
             // PN_REPORT_WIN
             // 
@@ -18145,6 +18152,7 @@ namespace LoRa
             this.BT_SEL_PERF_TAB.TabIndex = 3;
             this.BT_SEL_PERF_TAB.Text = "SEL PERF TAB";
             this.BT_SEL_PERF_TAB.UseVisualStyleBackColor = true;
+            this.BT_SEL_PERF_TAB.Click += new System.EventHandler(this.BT_SEL_PERF_TAB_Click);
             // 
             // TAB_PERF
             // 
@@ -25800,6 +25808,7 @@ namespace LoRa
             this.BT_UTIL_MFG.TabIndex = 7;
             this.BT_UTIL_MFG.Text = "UTIL MFG";
             this.BT_UTIL_MFG.UseVisualStyleBackColor = true;
+            this.BT_UTIL_MFG.Click += new System.EventHandler(this.BT_UTIL_MFG_Click);
             // 
             // PN_MFG_WINDOW
             // 

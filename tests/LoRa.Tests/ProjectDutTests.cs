@@ -208,9 +208,12 @@ namespace LoRa.Tests
                 Assert.Equal("2", Text(app, "LB_CAPT_BMP_NUM"));
                 Assert.NotNull(app.Ui(() => app.Get<PictureBox>("pictureBox2").Image));
 
-                File.WriteAllText(Path.Combine(dut_dir, "REPORT.pdf"), "");
+                foreach (var ext in new[] { ".rtf", ".doc", ".pdf" })
+                {
+                    File.WriteAllText(Path.Combine(dut_dir, "REPORT" + ext), "");
+                }
                 app.Click("BT_OPEN_REPORT");
-                Assert.Equal(new[] { "REPORT.pdf" }, app.Ui(() => app.Get<ListBox>("LST_REPORT").Items.Cast<string>().ToArray()));
+                Assert.Equal(new[] { "REPORT.doc", "REPORT.pdf" }, app.Ui(() => app.Get<ListBox>("LST_REPORT").Items.Cast<string>().ToArray()));
 
                 app.Set("NUM_PERF_SENS_POW_STEP", 2);
                 app.Click("saveDUTDataToolStripMenuItem");
@@ -244,7 +247,7 @@ namespace LoRa.Tests
         [Fact]
         public void Demo_project_and_manuals_open_from_the_menus()
         {
-            using (var app = new App(dir => CopyDir(Path.Combine(Tester.Root, "stubs", "files"), dir)))
+            using (var app = new App(dir => CopyDir(Path.Combine(Tester.Root, "data"), dir)))
             {
                 app.Click("openDemoProjectToolStripMenuItem");
                 Assert.True(app.WaitFor(() => Form1.PrjData.PrjName == "DEMO_V2000" && Form1.PrjData.DutName == "EDT_EU868_DEMO"));

@@ -19,6 +19,11 @@ namespace LoRa.Tests
                 Assert.True(app.Ui(() => app.Form.MainMenuStrip.Items.Count) > 0);
                 app.Show("BT_RUN_EU_CERTI_TEST");
                 Assert.True(app.Ui(() => app.Get<Button>("BT_RUN_EU_CERTI_TEST").Visible));
+                // the menu buttons select their tabs
+                app.Click("BT_SEL_PERF_TAB");
+                Assert.Equal("TAB_PERF", app.Ui(() => tabs.SelectedTab.Name));
+                app.Click("BT_UTIL_NST_SA");
+                Assert.Equal(new[] { "TAB_UTIL_NST", "SA" }, app.Ui(() => new[] { app.Get<TabControl>("TAB_UTIL_SUB").SelectedTab.Name, app.Get<ComboBox>("CB_NST_TRX").Text }));
                 Assert.Empty(app.Errors);
             }
         }
