@@ -31,7 +31,7 @@ namespace LoRa
                     query_remote_cmd(new string(Module1.lora_conf_remote_lock), 3000);
                 }
 
-                richTextBox1.Clear();
+                Invoke(new MyInvokeDelegate(richTextBox1.Clear));     // on the UI thread: Mono's X11 calls hang from two threads
                 Module1.gAtest_flag = 1;
                 Module1.gRunStat = _run_mode_t.RUN_TX_LORAWAN_CERT;
                 send_remote_cmd(Module1.lora_conf_move_scr_link, 30000);
