@@ -4847,17 +4847,17 @@ namespace LoRa
             // 
             // LB_RWC5020x
             // 
-            this.LB_RWC5020x.Location = new System.Drawing.Point(81, 3);
+            this.LB_RWC5020x.Location = new System.Drawing.Point(261, 7);
             this.LB_RWC5020x.Name = "LB_RWC5020x";
-            this.LB_RWC5020x.Size = new System.Drawing.Size(62, 15);
+            this.LB_RWC5020x.Size = new System.Drawing.Size(60, 15);
             this.LB_RWC5020x.TabIndex = 1;
             this.LB_RWC5020x.Text = "RWC5020x";
             // 
             // CK_SHOW_LOCAL_IP_ON_APP
             // 
-            this.CK_SHOW_LOCAL_IP_ON_APP.Location = new System.Drawing.Point(146, 3);
+            this.CK_SHOW_LOCAL_IP_ON_APP.Location = new System.Drawing.Point(213, 30);
             this.CK_SHOW_LOCAL_IP_ON_APP.Name = "CK_SHOW_LOCAL_IP_ON_APP";
-            this.CK_SHOW_LOCAL_IP_ON_APP.Size = new System.Drawing.Size(164, 17);
+            this.CK_SHOW_LOCAL_IP_ON_APP.Size = new System.Drawing.Size(135, 17);
             this.CK_SHOW_LOCAL_IP_ON_APP.TabIndex = 2;
             this.CK_SHOW_LOCAL_IP_ON_APP.Text = "SHOW LOCAL IP ON APP";
             this.CK_SHOW_LOCAL_IP_ON_APP.UseVisualStyleBackColor = true;
@@ -4865,31 +4865,31 @@ namespace LoRa
             // 
             // LB_CFG_REGION
             // 
-            this.LB_CFG_REGION.Location = new System.Drawing.Point(3, 3);
+            this.LB_CFG_REGION.Location = new System.Drawing.Point(3, 5);
             this.LB_CFG_REGION.Name = "LB_CFG_REGION";
-            this.LB_CFG_REGION.Size = new System.Drawing.Size(76, 15);
+            this.LB_CFG_REGION.Size = new System.Drawing.Size(50, 15);
             this.LB_CFG_REGION.TabIndex = 0;
             this.LB_CFG_REGION.Text = "CFG REGION";
             // 
             // LB_SERVER_IP
             // 
-            this.LB_SERVER_IP.Location = new System.Drawing.Point(3, 29);
+            this.LB_SERVER_IP.Location = new System.Drawing.Point(2, 55);
             this.LB_SERVER_IP.Name = "LB_SERVER_IP";
-            this.LB_SERVER_IP.Size = new System.Drawing.Size(69, 15);
+            this.LB_SERVER_IP.Size = new System.Drawing.Size(120, 15);
             this.LB_SERVER_IP.TabIndex = 3;
             this.LB_SERVER_IP.Text = "SERVER IP";
             // 
             // LB_CFG_LORA_OP
             // 
-            this.LB_CFG_LORA_OP.Location = new System.Drawing.Point(82, 3);
+            this.LB_CFG_LORA_OP.Location = new System.Drawing.Point(56, 5);
             this.LB_CFG_LORA_OP.Name = "LB_CFG_LORA_OP";
-            this.LB_CFG_LORA_OP.Size = new System.Drawing.Size(83, 15);
+            this.LB_CFG_LORA_OP.Size = new System.Drawing.Size(55, 15);
             this.LB_CFG_LORA_OP.TabIndex = 1;
             this.LB_CFG_LORA_OP.Text = "CFG LORA OP";
             // 
             // CB_SERVER_IP
             // 
-            this.CB_SERVER_IP.Location = new System.Drawing.Point(75, 29);
+            this.CB_SERVER_IP.Location = new System.Drawing.Point(50, 3);
             this.CB_SERVER_IP.Name = "CB_SERVER_IP";
             this.CB_SERVER_IP.Size = new System.Drawing.Size(110, 21);
             this.CB_SERVER_IP.TabIndex = 4;
@@ -4897,9 +4897,9 @@ namespace LoRa
             // 
             // LB_VERSION
             // 
-            this.LB_VERSION.Location = new System.Drawing.Point(188, 29);
+            this.LB_VERSION.Location = new System.Drawing.Point(324, 7);
             this.LB_VERSION.Name = "LB_VERSION";
-            this.LB_VERSION.Size = new System.Drawing.Size(55, 15);
+            this.LB_VERSION.Size = new System.Drawing.Size(28, 15);
             this.LB_VERSION.TabIndex = 5;
             this.LB_VERSION.Text = "VERSION";
             // 
@@ -4910,7 +4910,7 @@ namespace LoRa
             // 
             // label25
             // 
-            this.label25.Location = new System.Drawing.Point(246, 29);
+            this.label25.Location = new System.Drawing.Point(321, 55);
             this.label25.Name = "label25";
             this.label25.Size = new System.Drawing.Size(10, 13);
             this.label25.TabIndex = 6;
@@ -5399,17 +5399,17 @@ namespace LoRa
             // 
             // LB_REMOTE_STAT
             // 
-            this.LB_REMOTE_STAT.Location = new System.Drawing.Point(168, 3);
+            this.LB_REMOTE_STAT.Location = new System.Drawing.Point(1223, 5);
             this.LB_REMOTE_STAT.Name = "LB_REMOTE_STAT";
-            this.LB_REMOTE_STAT.Size = new System.Drawing.Size(83, 15);
+            this.LB_REMOTE_STAT.Size = new System.Drawing.Size(30, 15);
             this.LB_REMOTE_STAT.TabIndex = 2;
             this.LB_REMOTE_STAT.Text = "REMOTE STAT";
             // 
             // label213
             // 
-            this.label213.Location = new System.Drawing.Point(254, 3);
+            this.label213.Location = new System.Drawing.Point(1272, 5);
             this.label213.Name = "label213";
-            this.label213.Size = new System.Drawing.Size(10, 13);
+            this.label213.Size = new System.Drawing.Size(1, 13);
             this.label213.TabIndex = 3;
             // 
             // NUM_PERF_TXPOW_PATH_LOSS
@@ -8611,10 +8611,10 @@ namespace LoRa
             "END DEVICE",
             "GATEWAY",
             "NON-SIGNALING"});
-            this.CB_NEW_DUT_TYPE.Location = new System.Drawing.Point(3, 3);
+            this.CB_NEW_DUT_TYPE.Location = new System.Drawing.Point(72, 2);
             this.CB_NEW_DUT_TYPE.Name = "CB_NEW_DUT_TYPE";
             this.CB_NEW_DUT_TYPE.SelectedIndex = 0;
-            this.CB_NEW_DUT_TYPE.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_DUT_TYPE.Size = new System.Drawing.Size(205, 21);
             this.CB_NEW_DUT_TYPE.TabIndex = 0;
             this.CB_NEW_DUT_TYPE.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_DUT_TYPE_SelectedIndexChanged);
             // 
@@ -8632,10 +8632,10 @@ namespace LoRa
             "RU_864",
             "KZ_865",
             "IL_917"});
-            this.CB_NEW_DUT_REGION.Location = new System.Drawing.Point(116, 3);
+            this.CB_NEW_DUT_REGION.Location = new System.Drawing.Point(72, 24);
             this.CB_NEW_DUT_REGION.Name = "CB_NEW_DUT_REGION";
             this.CB_NEW_DUT_REGION.SelectedIndex = 0;
-            this.CB_NEW_DUT_REGION.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_DUT_REGION.Size = new System.Drawing.Size(205, 21);
             this.CB_NEW_DUT_REGION.TabIndex = 1;
             this.CB_NEW_DUT_REGION.Text = "EU_868";
             this.CB_NEW_DUT_REGION.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_DUT_REGION_SelectedIndexChanged);
@@ -9341,9 +9341,9 @@ namespace LoRa
             // 
             // BT_CON_STATUS_TXT
             // 
-            this.BT_CON_STATUS_TXT.Location = new System.Drawing.Point(3, 53);
+            this.BT_CON_STATUS_TXT.Location = new System.Drawing.Point(163, 2);
             this.BT_CON_STATUS_TXT.Name = "BT_CON_STATUS_TXT";
-            this.BT_CON_STATUS_TXT.Size = new System.Drawing.Size(114, 23);
+            this.BT_CON_STATUS_TXT.Size = new System.Drawing.Size(95, 23);
             this.BT_CON_STATUS_TXT.TabIndex = 7;
             this.BT_CON_STATUS_TXT.Text = "CON STATUS TXT";
             this.BT_CON_STATUS_TXT.UseVisualStyleBackColor = true;
@@ -11339,9 +11339,9 @@ namespace LoRa
             // 
             // BT_RESET_FORM_SIZE
             // 
-            this.BT_RESET_FORM_SIZE.Location = new System.Drawing.Point(267, 3);
+            this.BT_RESET_FORM_SIZE.Location = new System.Drawing.Point(321, 1);
             this.BT_RESET_FORM_SIZE.Name = "BT_RESET_FORM_SIZE";
-            this.BT_RESET_FORM_SIZE.Size = new System.Drawing.Size(121, 23);
+            this.BT_RESET_FORM_SIZE.Size = new System.Drawing.Size(110, 23);
             this.BT_RESET_FORM_SIZE.TabIndex = 4;
             this.BT_RESET_FORM_SIZE.Text = "RESET FORM SIZE";
             this.BT_RESET_FORM_SIZE.UseVisualStyleBackColor = true;
@@ -11375,31 +11375,31 @@ namespace LoRa
             // 
             // LB_RWC2010A_STAT
             // 
-            this.LB_RWC2010A_STAT.Location = new System.Drawing.Point(391, 3);
+            this.LB_RWC2010A_STAT.Location = new System.Drawing.Point(1256, 5);
             this.LB_RWC2010A_STAT.Name = "LB_RWC2010A_STAT";
-            this.LB_RWC2010A_STAT.Size = new System.Drawing.Size(97, 15);
+            this.LB_RWC2010A_STAT.Size = new System.Drawing.Size(30, 15);
             this.LB_RWC2010A_STAT.TabIndex = 5;
             this.LB_RWC2010A_STAT.Text = "RWC2010A STAT";
             // 
             // panel5
             // 
-            this.panel5.Location = new System.Drawing.Point(491, 3);
+            this.panel5.Location = new System.Drawing.Point(1282, 3);
             this.panel5.Name = "panel5";
-            this.panel5.Size = new System.Drawing.Size(20, 20);
+            this.panel5.Size = new System.Drawing.Size(1, 20);
             this.panel5.TabIndex = 6;
             // 
             // label59
             // 
-            this.label59.Location = new System.Drawing.Point(514, 3);
+            this.label59.Location = new System.Drawing.Point(1274, 5);
             this.label59.Name = "label59";
-            this.label59.Size = new System.Drawing.Size(10, 13);
+            this.label59.Size = new System.Drawing.Size(1, 13);
             this.label59.TabIndex = 7;
             // 
             // label2
             // 
-            this.label2.Location = new System.Drawing.Point(527, 3);
+            this.label2.Location = new System.Drawing.Point(1276, 5);
             this.label2.Name = "label2";
-            this.label2.Size = new System.Drawing.Size(10, 13);
+            this.label2.Size = new System.Drawing.Size(1, 13);
             this.label2.TabIndex = 8;
             // 
             // LB_GW_AUTO_RSSI
@@ -13562,7 +13562,6 @@ namespace LoRa
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_DUT_CTRL_RUN_SEND);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_DUT_CTRL_FILE_OPEN);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.PN_UTIL_DUT_CTRL_TITLE);
-            this.PN_UTIL_DUT_CTRL.Controls.Add(this.RTB_RSP_FROM_DUT);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_POPUP_SHELL);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_DUT_CTRL_HELP);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_SHOW_DUT_CTRL_CMDS2);
@@ -15253,15 +15252,15 @@ namespace LoRa
             // 
             // LB_CFG_DUT_TYPE
             // 
-            this.LB_CFG_DUT_TYPE.Location = new System.Drawing.Point(540, 3);
+            this.LB_CFG_DUT_TYPE.Location = new System.Drawing.Point(114, 5);
             this.LB_CFG_DUT_TYPE.Name = "LB_CFG_DUT_TYPE";
-            this.LB_CFG_DUT_TYPE.Size = new System.Drawing.Size(90, 15);
+            this.LB_CFG_DUT_TYPE.Size = new System.Drawing.Size(70, 15);
             this.LB_CFG_DUT_TYPE.TabIndex = 9;
             this.LB_CFG_DUT_TYPE.Text = "CFG DUT TYPE";
             // 
             // PN_TEXT_ZOOM
             // 
-            this.PN_TEXT_ZOOM.Location = new System.Drawing.Point(3, 3);
+            this.PN_TEXT_ZOOM.Location = new System.Drawing.Point(2, 3);
             this.PN_TEXT_ZOOM.Name = "PN_TEXT_ZOOM";
             this.PN_TEXT_ZOOM.Size = new System.Drawing.Size(20, 20);
             this.PN_TEXT_ZOOM.TabIndex = 0;
@@ -15270,11 +15269,11 @@ namespace LoRa
             // 
             this.NUM_TEXT_ZOOM.DecimalPlaces = 1;
             this.NUM_TEXT_ZOOM.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
-            this.NUM_TEXT_ZOOM.Location = new System.Drawing.Point(26, 3);
+            this.NUM_TEXT_ZOOM.Location = new System.Drawing.Point(25, 3);
             this.NUM_TEXT_ZOOM.Maximum = new decimal(new int[] { 3, 0, 0, 0 });
             this.NUM_TEXT_ZOOM.Minimum = new decimal(new int[] { 5, 0, 0, 65536 });
             this.NUM_TEXT_ZOOM.Name = "NUM_TEXT_ZOOM";
-            this.NUM_TEXT_ZOOM.Size = new System.Drawing.Size(70, 20);
+            this.NUM_TEXT_ZOOM.Size = new System.Drawing.Size(50, 20);
             this.NUM_TEXT_ZOOM.TabIndex = 1;
             this.NUM_TEXT_ZOOM.Value = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_TEXT_ZOOM.DoubleClick += new System.EventHandler(this.NUM_TEXT_ZOOM_DoubleClick);
@@ -15282,15 +15281,15 @@ namespace LoRa
             // 
             // LB_TEXT_ZOOM_TITLE
             // 
-            this.LB_TEXT_ZOOM_TITLE.Location = new System.Drawing.Point(99, 3);
+            this.LB_TEXT_ZOOM_TITLE.Location = new System.Drawing.Point(78, 6);
             this.LB_TEXT_ZOOM_TITLE.Name = "LB_TEXT_ZOOM_TITLE";
-            this.LB_TEXT_ZOOM_TITLE.Size = new System.Drawing.Size(111, 15);
+            this.LB_TEXT_ZOOM_TITLE.Size = new System.Drawing.Size(60, 15);
             this.LB_TEXT_ZOOM_TITLE.TabIndex = 2;
             this.LB_TEXT_ZOOM_TITLE.Text = "TEXT ZOOM TITLE";
             // 
             // label103
             // 
-            this.label103.Location = new System.Drawing.Point(213, 3);
+            this.label103.Location = new System.Drawing.Point(141, 6);
             this.label103.Name = "label103";
             this.label103.Size = new System.Drawing.Size(10, 13);
             this.label103.TabIndex = 3;
@@ -15332,16 +15331,16 @@ namespace LoRa
             this.PN_TEXT_CTRL.Controls.Add(this.label103);
             this.PN_TEXT_CTRL.Controls.Add(this.BT_TEXT_SCL_DEC);
             this.PN_TEXT_CTRL.Controls.Add(this.BT_TEXT_SCL_INC);
-            this.PN_TEXT_CTRL.Location = new System.Drawing.Point(3, 3);
+            this.PN_TEXT_CTRL.Location = new System.Drawing.Point(0, 0);
             this.PN_TEXT_CTRL.Name = "PN_TEXT_CTRL";
-            this.PN_TEXT_CTRL.Size = new System.Drawing.Size(432, 29);
+            this.PN_TEXT_CTRL.Size = new System.Drawing.Size(330, 26);
             this.PN_TEXT_CTRL.TabIndex = 0;
             // 
             // BT_TEXT_SCL_DEC
             // 
-            this.BT_TEXT_SCL_DEC.Location = new System.Drawing.Point(226, 3);
+            this.BT_TEXT_SCL_DEC.Location = new System.Drawing.Point(154, 1);
             this.BT_TEXT_SCL_DEC.Name = "BT_TEXT_SCL_DEC";
-            this.BT_TEXT_SCL_DEC.Size = new System.Drawing.Size(100, 23);
+            this.BT_TEXT_SCL_DEC.Size = new System.Drawing.Size(80, 23);
             this.BT_TEXT_SCL_DEC.TabIndex = 4;
             this.BT_TEXT_SCL_DEC.Text = "TEXT SCL DEC";
             this.BT_TEXT_SCL_DEC.UseVisualStyleBackColor = true;
@@ -15349,9 +15348,9 @@ namespace LoRa
             // 
             // BT_TEXT_SCL_INC
             // 
-            this.BT_TEXT_SCL_INC.Location = new System.Drawing.Point(329, 3);
+            this.BT_TEXT_SCL_INC.Location = new System.Drawing.Point(237, 1);
             this.BT_TEXT_SCL_INC.Name = "BT_TEXT_SCL_INC";
-            this.BT_TEXT_SCL_INC.Size = new System.Drawing.Size(100, 23);
+            this.BT_TEXT_SCL_INC.Size = new System.Drawing.Size(80, 23);
             this.BT_TEXT_SCL_INC.TabIndex = 5;
             this.BT_TEXT_SCL_INC.Text = "TEXT SCL INC";
             this.BT_TEXT_SCL_INC.UseVisualStyleBackColor = true;
@@ -15359,9 +15358,9 @@ namespace LoRa
             // 
             // CK_INIT_PERF_PARAM_WITH_NEW_DUT
             // 
-            this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.Location = new System.Drawing.Point(3, 3);
+            this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.Location = new System.Drawing.Point(3, 204);
             this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.Name = "CK_INIT_PERF_PARAM_WITH_NEW_DUT";
-            this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.Size = new System.Drawing.Size(220, 17);
+            this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.Size = new System.Drawing.Size(280, 17);
             this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.TabIndex = 0;
             this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.Text = "INIT PERF PARAM WITH NEW DUT";
             this.CK_INIT_PERF_PARAM_WITH_NEW_DUT.UseVisualStyleBackColor = true;
@@ -15602,10 +15601,13 @@ namespace LoRa
             // 
             // PN_NEW_AS_CHMODE
             // 
-            this.PN_NEW_AS_CHMODE.Location = new System.Drawing.Point(229, 3);
+            this.PN_NEW_AS_CHMODE.Controls.Add(this.CB_NEW_AS_CH_MODE);
+            this.PN_NEW_AS_CHMODE.Controls.Add(this.NUM_NEW_AS_FREQ_OFS);
+            this.PN_NEW_AS_CHMODE.Location = new System.Drawing.Point(72, 137);
             this.PN_NEW_AS_CHMODE.Name = "PN_NEW_AS_CHMODE";
-            this.PN_NEW_AS_CHMODE.Size = new System.Drawing.Size(20, 20);
+            this.PN_NEW_AS_CHMODE.Size = new System.Drawing.Size(205, 24);
             this.PN_NEW_AS_CHMODE.TabIndex = 2;
+            this.PN_NEW_AS_CHMODE.Visible = false;
             // 
             // LB_FUOTA_KEY_TITLE
             // 
@@ -15665,9 +15667,9 @@ namespace LoRa
             // 
             // LB_EQUIP_SN
             // 
-            this.LB_EQUIP_SN.Location = new System.Drawing.Point(120, 53);
+            this.LB_EQUIP_SN.Location = new System.Drawing.Point(214, 55);
             this.LB_EQUIP_SN.Name = "LB_EQUIP_SN";
-            this.LB_EQUIP_SN.Size = new System.Drawing.Size(62, 15);
+            this.LB_EQUIP_SN.Size = new System.Drawing.Size(50, 15);
             this.LB_EQUIP_SN.TabIndex = 8;
             this.LB_EQUIP_SN.Text = "EQUIP SN";
             // 
@@ -15712,10 +15714,12 @@ namespace LoRa
             // 
             // PN_NEW_CN_CHPLAN
             // 
-            this.PN_NEW_CN_CHPLAN.Location = new System.Drawing.Point(252, 3);
+            this.PN_NEW_CN_CHPLAN.Controls.Add(this.CB_NEW_CN_CH_PLAN);
+            this.PN_NEW_CN_CHPLAN.Location = new System.Drawing.Point(72, 137);
             this.PN_NEW_CN_CHPLAN.Name = "PN_NEW_CN_CHPLAN";
-            this.PN_NEW_CN_CHPLAN.Size = new System.Drawing.Size(20, 20);
+            this.PN_NEW_CN_CHPLAN.Size = new System.Drawing.Size(205, 24);
             this.PN_NEW_CN_CHPLAN.TabIndex = 3;
+            this.PN_NEW_CN_CHPLAN.Visible = false;
             // 
             // CB_CN_CH_PLAN
             // 
@@ -16324,11 +16328,11 @@ namespace LoRa
             // 
             this.NUM_NEW_AS_FREQ_OFS.DecimalPlaces = 1;
             this.NUM_NEW_AS_FREQ_OFS.Increment = new decimal(new int[] { 1, 0, 0, 65536 });
-            this.NUM_NEW_AS_FREQ_OFS.Location = new System.Drawing.Point(275, 3);
+            this.NUM_NEW_AS_FREQ_OFS.Location = new System.Drawing.Point(123, 2);
             this.NUM_NEW_AS_FREQ_OFS.Maximum = new decimal(new int[] { 10, 0, 0, 0 });
             this.NUM_NEW_AS_FREQ_OFS.Minimum = new decimal(new int[] { 10, 0, 0, -2147483648 });
             this.NUM_NEW_AS_FREQ_OFS.Name = "NUM_NEW_AS_FREQ_OFS";
-            this.NUM_NEW_AS_FREQ_OFS.Size = new System.Drawing.Size(70, 20);
+            this.NUM_NEW_AS_FREQ_OFS.Size = new System.Drawing.Size(82, 20);
             this.NUM_NEW_AS_FREQ_OFS.TabIndex = 4;
             this.NUM_NEW_AS_FREQ_OFS.Value = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_NEW_AS_FREQ_OFS.ValueChanged += new System.EventHandler(this.NUM_NEW_AS_FREQ_OFS_ValueChanged);
@@ -16339,10 +16343,10 @@ namespace LoRa
             "AS923-1",
             "AS923-2",
             "AS923-3"});
-            this.CB_NEW_AS_CH_MODE.Location = new System.Drawing.Point(348, 3);
+            this.CB_NEW_AS_CH_MODE.Location = new System.Drawing.Point(0, 1);
             this.CB_NEW_AS_CH_MODE.Name = "CB_NEW_AS_CH_MODE";
             this.CB_NEW_AS_CH_MODE.SelectedIndex = 0;
-            this.CB_NEW_AS_CH_MODE.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_AS_CH_MODE.Size = new System.Drawing.Size(120, 21);
             this.CB_NEW_AS_CH_MODE.TabIndex = 5;
             this.CB_NEW_AS_CH_MODE.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_AS_CH_MODE_SelectedIndexChanged);
             // 
@@ -16353,10 +16357,10 @@ namespace LoRa
             "LoRa_20M_B",
             "LoRa_26M_A",
             "LoRa_26M_B"});
-            this.CB_NEW_CN_CH_PLAN.Location = new System.Drawing.Point(461, 3);
+            this.CB_NEW_CN_CH_PLAN.Location = new System.Drawing.Point(0, 1);
             this.CB_NEW_CN_CH_PLAN.Name = "CB_NEW_CN_CH_PLAN";
             this.CB_NEW_CN_CH_PLAN.SelectedIndex = 0;
-            this.CB_NEW_CN_CH_PLAN.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_CN_CH_PLAN.Size = new System.Drawing.Size(205, 21);
             this.CB_NEW_CN_CH_PLAN.TabIndex = 6;
             this.CB_NEW_CN_CH_PLAN.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_CN_CH_PLAN_SelectedIndexChanged);
             // 
@@ -16367,50 +16371,50 @@ namespace LoRa
             "1.0.3",
             "1.0.4",
             "1.1"});
-            this.CB_NEW_LORAWAN_VER.Location = new System.Drawing.Point(3, 27);
+            this.CB_NEW_LORAWAN_VER.Location = new System.Drawing.Point(72, 46);
             this.CB_NEW_LORAWAN_VER.Name = "CB_NEW_LORAWAN_VER";
             this.CB_NEW_LORAWAN_VER.SelectedIndex = 0;
-            this.CB_NEW_LORAWAN_VER.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_LORAWAN_VER.Size = new System.Drawing.Size(205, 21);
             this.CB_NEW_LORAWAN_VER.TabIndex = 7;
             this.CB_NEW_LORAWAN_VER.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_LORAWAN_VER_SelectedIndexChanged);
             // 
             // label80
             // 
-            this.label80.Location = new System.Drawing.Point(116, 27);
+            this.label80.Location = new System.Drawing.Point(3, 4);
             this.label80.Name = "label80";
-            this.label80.Size = new System.Drawing.Size(10, 13);
+            this.label80.Size = new System.Drawing.Size(66, 15);
             this.label80.TabIndex = 8;
             // 
             // PN_NEW_OPERATOR
             // 
-            this.PN_NEW_OPERATOR.Location = new System.Drawing.Point(129, 27);
+            this.PN_NEW_OPERATOR.Location = new System.Drawing.Point(3, 70);
             this.PN_NEW_OPERATOR.Name = "PN_NEW_OPERATOR";
-            this.PN_NEW_OPERATOR.Size = new System.Drawing.Size(20, 20);
+            this.PN_NEW_OPERATOR.Size = new System.Drawing.Size(66, 15);
             this.PN_NEW_OPERATOR.TabIndex = 9;
             // 
             // CB_NEW_OPERATOR
             // 
             this.CB_NEW_OPERATOR.Items.AddRange(new object[] {
             "LoRaWAN"});
-            this.CB_NEW_OPERATOR.Location = new System.Drawing.Point(152, 27);
+            this.CB_NEW_OPERATOR.Location = new System.Drawing.Point(72, 68);
             this.CB_NEW_OPERATOR.Name = "CB_NEW_OPERATOR";
             this.CB_NEW_OPERATOR.SelectedIndex = 0;
-            this.CB_NEW_OPERATOR.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_OPERATOR.Size = new System.Drawing.Size(205, 21);
             this.CB_NEW_OPERATOR.TabIndex = 10;
             this.CB_NEW_OPERATOR.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_OPERATOR_SelectedIndexChanged);
             // 
             // label82
             // 
-            this.label82.Location = new System.Drawing.Point(265, 27);
+            this.label82.Location = new System.Drawing.Point(3, 26);
             this.label82.Name = "label82";
-            this.label82.Size = new System.Drawing.Size(10, 13);
+            this.label82.Size = new System.Drawing.Size(66, 15);
             this.label82.TabIndex = 11;
             // 
             // label105
             // 
-            this.label105.Location = new System.Drawing.Point(278, 27);
+            this.label105.Location = new System.Drawing.Point(3, 48);
             this.label105.Name = "label105";
-            this.label105.Size = new System.Drawing.Size(10, 13);
+            this.label105.Size = new System.Drawing.Size(66, 15);
             this.label105.TabIndex = 12;
             // 
             // CB_NEW_CLASS
@@ -16419,42 +16423,42 @@ namespace LoRa
             "Class A",
             "Class B",
             "Class C"});
-            this.CB_NEW_CLASS.Location = new System.Drawing.Point(291, 27);
+            this.CB_NEW_CLASS.Location = new System.Drawing.Point(72, 90);
             this.CB_NEW_CLASS.Name = "CB_NEW_CLASS";
             this.CB_NEW_CLASS.SelectedIndex = 0;
-            this.CB_NEW_CLASS.Size = new System.Drawing.Size(110, 21);
+            this.CB_NEW_CLASS.Size = new System.Drawing.Size(205, 21);
             this.CB_NEW_CLASS.TabIndex = 13;
             this.CB_NEW_CLASS.SelectedIndexChanged += new System.EventHandler(this.CB_NEW_CLASS_SelectedIndexChanged);
             // 
             // LB_CFG_CLASS
             // 
-            this.LB_CFG_CLASS.Location = new System.Drawing.Point(633, 3);
+            this.LB_CFG_CLASS.Location = new System.Drawing.Point(187, 5);
             this.LB_CFG_CLASS.Name = "LB_CFG_CLASS";
-            this.LB_CFG_CLASS.Size = new System.Drawing.Size(69, 15);
+            this.LB_CFG_CLASS.Size = new System.Drawing.Size(45, 15);
             this.LB_CFG_CLASS.TabIndex = 10;
             this.LB_CFG_CLASS.Text = "CFG CLASS";
             // 
             // LB_CFG_LORA_VER
             // 
-            this.LB_CFG_LORA_VER.Location = new System.Drawing.Point(705, 3);
+            this.LB_CFG_LORA_VER.Location = new System.Drawing.Point(235, 5);
             this.LB_CFG_LORA_VER.Name = "LB_CFG_LORA_VER";
-            this.LB_CFG_LORA_VER.Size = new System.Drawing.Size(90, 15);
+            this.LB_CFG_LORA_VER.Size = new System.Drawing.Size(35, 15);
             this.LB_CFG_LORA_VER.TabIndex = 11;
             this.LB_CFG_LORA_VER.Text = "CFG LORA VER";
             // 
             // label106
             // 
-            this.label106.Location = new System.Drawing.Point(798, 3);
+            this.label106.Location = new System.Drawing.Point(1278, 5);
             this.label106.Name = "label106";
-            this.label106.Size = new System.Drawing.Size(10, 13);
+            this.label106.Size = new System.Drawing.Size(1, 13);
             this.label106.TabIndex = 12;
             // 
             // CK_AUTO_DUT_NAMING
             // 
             this.CK_AUTO_DUT_NAMING.Checked = true;
-            this.CK_AUTO_DUT_NAMING.Location = new System.Drawing.Point(226, 3);
+            this.CK_AUTO_DUT_NAMING.Location = new System.Drawing.Point(3, 187);
             this.CK_AUTO_DUT_NAMING.Name = "CK_AUTO_DUT_NAMING";
-            this.CK_AUTO_DUT_NAMING.Size = new System.Drawing.Size(129, 17);
+            this.CK_AUTO_DUT_NAMING.Size = new System.Drawing.Size(280, 17);
             this.CK_AUTO_DUT_NAMING.TabIndex = 1;
             this.CK_AUTO_DUT_NAMING.Text = "AUTO DUT NAMING";
             this.CK_AUTO_DUT_NAMING.UseVisualStyleBackColor = true;
@@ -16529,9 +16533,9 @@ namespace LoRa
             // 
             // LB_CFG_AS_F_OFS
             // 
-            this.LB_CFG_AS_F_OFS.Location = new System.Drawing.Point(811, 3);
+            this.LB_CFG_AS_F_OFS.Location = new System.Drawing.Point(273, 5);
             this.LB_CFG_AS_F_OFS.Name = "LB_CFG_AS_F_OFS";
-            this.LB_CFG_AS_F_OFS.Size = new System.Drawing.Size(90, 15);
+            this.LB_CFG_AS_F_OFS.Size = new System.Drawing.Size(45, 15);
             this.LB_CFG_AS_F_OFS.TabIndex = 13;
             this.LB_CFG_AS_F_OFS.Text = "CFG AS F OFS";
             // 
@@ -16563,11 +16567,11 @@ namespace LoRa
             // 
             // NUM_SPY_MAX_LINE
             // 
-            this.NUM_SPY_MAX_LINE.Location = new System.Drawing.Point(3, 3);
+            this.NUM_SPY_MAX_LINE.Location = new System.Drawing.Point(2, 2);
             this.NUM_SPY_MAX_LINE.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_SPY_MAX_LINE.Minimum = new decimal(new int[] { 10, 0, 0, 0 });
             this.NUM_SPY_MAX_LINE.Name = "NUM_SPY_MAX_LINE";
-            this.NUM_SPY_MAX_LINE.Size = new System.Drawing.Size(70, 20);
+            this.NUM_SPY_MAX_LINE.Size = new System.Drawing.Size(60, 20);
             this.NUM_SPY_MAX_LINE.TabIndex = 0;
             this.NUM_SPY_MAX_LINE.Value = new decimal(new int[] { 300, 0, 0, 0 });
             this.NUM_SPY_MAX_LINE.ValueChanged += new System.EventHandler(this.NUM_SPY_MAX_LINE_ValueChanged);
@@ -17057,18 +17061,18 @@ namespace LoRa
             // 
             // LB_SERIAL
             // 
-            this.LB_SERIAL.Location = new System.Drawing.Point(185, 53);
+            this.LB_SERIAL.Location = new System.Drawing.Point(265, 55);
             this.LB_SERIAL.Name = "LB_SERIAL";
-            this.LB_SERIAL.Size = new System.Drawing.Size(48, 15);
+            this.LB_SERIAL.Size = new System.Drawing.Size(55, 15);
             this.LB_SERIAL.TabIndex = 9;
             this.LB_SERIAL.Text = "SERIAL";
             this.LB_SERIAL.Click += new System.EventHandler(this.label_serial_Click);
             // 
             // BT_IDN
             // 
-            this.BT_IDN.Location = new System.Drawing.Point(3, 3);
+            this.BT_IDN.Location = new System.Drawing.Point(2, 2);
             this.BT_IDN.Name = "BT_IDN";
-            this.BT_IDN.Size = new System.Drawing.Size(75, 23);
+            this.BT_IDN.Size = new System.Drawing.Size(45, 23);
             this.BT_IDN.TabIndex = 0;
             this.BT_IDN.Text = "IDN";
             this.BT_IDN.UseVisualStyleBackColor = true;
@@ -17076,7 +17080,7 @@ namespace LoRa
             // 
             // PB_EQUIP_ICO
             // 
-            this.PB_EQUIP_ICO.Location = new System.Drawing.Point(904, 3);
+            this.PB_EQUIP_ICO.Location = new System.Drawing.Point(1294, 2);
             this.PB_EQUIP_ICO.Name = "PB_EQUIP_ICO";
             this.PB_EQUIP_ICO.Size = new System.Drawing.Size(60, 20);
             this.PB_EQUIP_ICO.TabIndex = 14;
@@ -17084,9 +17088,9 @@ namespace LoRa
             // 
             // panel138
             // 
-            this.panel138.Location = new System.Drawing.Point(967, 3);
+            this.panel138.Location = new System.Drawing.Point(1284, 3);
             this.panel138.Name = "panel138";
-            this.panel138.Size = new System.Drawing.Size(20, 20);
+            this.panel138.Size = new System.Drawing.Size(1, 20);
             this.panel138.TabIndex = 15;
             // 
             // TB_IPADR
@@ -17154,9 +17158,9 @@ namespace LoRa
             this.TAB_MAIN_MENU.Controls.Add(this.TAB_UTIL);
             this.TAB_MAIN_MENU.Controls.Add(this.TAB_LORA_CERTI);
             this.TAB_MAIN_MENU.Controls.Add(this.TAB_PERF);
-            this.TAB_MAIN_MENU.Location = new System.Drawing.Point(0, 172);
+            this.TAB_MAIN_MENU.Location = new System.Drawing.Point(0, 79);
             this.TAB_MAIN_MENU.Name = "TAB_MAIN_MENU";
-            this.TAB_MAIN_MENU.Size = new System.Drawing.Size(683, 661);
+            this.TAB_MAIN_MENU.Size = new System.Drawing.Size(683, 617);
             this.TAB_MAIN_MENU.TabIndex = 31;
             this.TAB_MAIN_MENU.SelectedIndexChanged += new System.EventHandler(this.TAB_MAIN_MENU_SelectedIndexChanged);
             // 
@@ -17208,29 +17212,29 @@ namespace LoRa
             // 
             // richTextBox1
             // 
-            this.richTextBox1.Location = new System.Drawing.Point(3, 35);
+            this.richTextBox1.Location = new System.Drawing.Point(3, 3);
             this.richTextBox1.Name = "richTextBox1";
-            this.richTextBox1.Size = new System.Drawing.Size(687, 300);
+            this.richTextBox1.Size = new System.Drawing.Size(645, 440);
             this.richTextBox1.TabIndex = 1;
             this.richTextBox1.MouseClick += new System.Windows.Forms.MouseEventHandler(this.richTextBox1_MouseClick);
             this.richTextBox1.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.richTextBox1_MouseDoubleClick);
             // 
             // pictureBox2
             // 
-            this.pictureBox2.Location = new System.Drawing.Point(3, 338);
+            this.pictureBox2.Location = new System.Drawing.Point(3, 300);
             this.pictureBox2.Name = "pictureBox2";
             this.pictureBox2.Size = new System.Drawing.Size(100, 50);
             this.pictureBox2.TabIndex = 2;
             // 
             // PN_MAIN_MENU
             // 
-            this.PN_MAIN_MENU.Controls.Add(this.BT_SEL_CERTI_TAB);
-            this.PN_MAIN_MENU.Controls.Add(this.BT_SEL_UTIL_TAB);
             this.PN_MAIN_MENU.Controls.Add(this.BT_SEL_LINK_LOG_TAB);
+            this.PN_MAIN_MENU.Controls.Add(this.BT_SEL_UTIL_TAB);
+            this.PN_MAIN_MENU.Controls.Add(this.BT_SEL_CERTI_TAB);
             this.PN_MAIN_MENU.Controls.Add(this.BT_SEL_PERF_TAB);
-            this.PN_MAIN_MENU.Location = new System.Drawing.Point(3, 140);
+            this.PN_MAIN_MENU.Location = new System.Drawing.Point(5, 71);
             this.PN_MAIN_MENU.Name = "PN_MAIN_MENU";
-            this.PN_MAIN_MENU.Size = new System.Drawing.Size(680, 29);
+            this.PN_MAIN_MENU.Size = new System.Drawing.Size(370, 29);
             this.PN_MAIN_MENU.TabIndex = 26;
             // 
             // TAB_CERTI_SUB
@@ -17292,7 +17296,7 @@ namespace LoRa
             // 
             // BT_SCR_CAPT
             // 
-            this.BT_SCR_CAPT.Location = new System.Drawing.Point(3, 3);
+            this.BT_SCR_CAPT.Location = new System.Drawing.Point(2, 1);
             this.BT_SCR_CAPT.Name = "BT_SCR_CAPT";
             this.BT_SCR_CAPT.Size = new System.Drawing.Size(75, 23);
             this.BT_SCR_CAPT.TabIndex = 0;
@@ -17372,9 +17376,9 @@ namespace LoRa
             this.GB_REPORT_PATH.Controls.Add(this.panel63);
             this.GB_REPORT_PATH.Controls.Add(this.label70);
             this.GB_REPORT_PATH.Controls.Add(this.CK_ATTACH_RAW_DAT_CERTI);
-            this.GB_REPORT_PATH.Location = new System.Drawing.Point(3, 3);
+            this.GB_REPORT_PATH.Location = new System.Drawing.Point(1, 50);
             this.GB_REPORT_PATH.Name = "GB_REPORT_PATH";
-            this.GB_REPORT_PATH.Size = new System.Drawing.Size(344, 107);
+            this.GB_REPORT_PATH.Size = new System.Drawing.Size(664, 74);
             this.GB_REPORT_PATH.TabIndex = 0;
             this.GB_REPORT_PATH.Text = "REPORT PATH";
             // 
@@ -17382,25 +17386,25 @@ namespace LoRa
             // 
             this.GB_PRJ_PATH.Controls.Add(this.PN_NEW_DUT_MAKE);
             this.GB_PRJ_PATH.Controls.Add(this.PN_PRJ_PATHBOX);
-            this.GB_PRJ_PATH.Location = new System.Drawing.Point(3, 27);
+            this.GB_PRJ_PATH.Location = new System.Drawing.Point(3, 26);
             this.GB_PRJ_PATH.Name = "GB_PRJ_PATH";
-            this.GB_PRJ_PATH.Size = new System.Drawing.Size(680, 106);
+            this.GB_PRJ_PATH.Size = new System.Drawing.Size(680, 74);
             this.GB_PRJ_PATH.TabIndex = 25;
             this.GB_PRJ_PATH.Text = "PRJ PATH";
             // 
             // RTB_SPY
             // 
-            this.RTB_SPY.Location = new System.Drawing.Point(76, 3);
+            this.RTB_SPY.Location = new System.Drawing.Point(104, 2);
             this.RTB_SPY.Name = "RTB_SPY";
-            this.RTB_SPY.Size = new System.Drawing.Size(600, 120);
+            this.RTB_SPY.Size = new System.Drawing.Size(538, 100);
             this.RTB_SPY.TabIndex = 1;
             // 
             // CK_SHOW_SPY
             // 
             this.CK_SHOW_SPY.Checked = true;
-            this.CK_SHOW_SPY.Location = new System.Drawing.Point(3, 126);
+            this.CK_SHOW_SPY.Location = new System.Drawing.Point(333, 5);
             this.CK_SHOW_SPY.Name = "CK_SHOW_SPY";
-            this.CK_SHOW_SPY.Size = new System.Drawing.Size(80, 17);
+            this.CK_SHOW_SPY.Size = new System.Drawing.Size(190, 17);
             this.CK_SHOW_SPY.TabIndex = 2;
             this.CK_SHOW_SPY.Text = "SHOW SPY";
             this.CK_SHOW_SPY.UseVisualStyleBackColor = true;
@@ -17459,16 +17463,16 @@ namespace LoRa
             // 
             // TB_STATUS
             // 
-            this.TB_STATUS.Location = new System.Drawing.Point(990, 3);
+            this.TB_STATUS.Location = new System.Drawing.Point(836, 3);
             this.TB_STATUS.Name = "TB_STATUS";
-            this.TB_STATUS.Size = new System.Drawing.Size(300, 20);
+            this.TB_STATUS.Size = new System.Drawing.Size(150, 20);
             this.TB_STATUS.TabIndex = 16;
             // 
             // label7
             // 
-            this.label7.Location = new System.Drawing.Point(1293, 3);
+            this.label7.Location = new System.Drawing.Point(1280, 5);
             this.label7.Name = "label7";
-            this.label7.Size = new System.Drawing.Size(10, 13);
+            this.label7.Size = new System.Drawing.Size(1, 13);
             this.label7.TabIndex = 17;
             // 
             // PN_UTIL_TAB
@@ -17536,22 +17540,22 @@ namespace LoRa
             // 
             // TB_PRJ_NAME
             // 
-            this.TB_PRJ_NAME.Location = new System.Drawing.Point(3, 3);
+            this.TB_PRJ_NAME.Location = new System.Drawing.Point(2, 3);
             this.TB_PRJ_NAME.Name = "TB_PRJ_NAME";
-            this.TB_PRJ_NAME.Size = new System.Drawing.Size(120, 20);
+            this.TB_PRJ_NAME.Size = new System.Drawing.Size(100, 20);
             this.TB_PRJ_NAME.TabIndex = 0;
             this.TB_PRJ_NAME.Text = "NONE";
             // 
             // label16
             // 
-            this.label16.Location = new System.Drawing.Point(126, 3);
+            this.label16.Location = new System.Drawing.Point(158, 36);
             this.label16.Name = "label16";
             this.label16.Size = new System.Drawing.Size(10, 13);
             this.label16.TabIndex = 1;
             // 
             // BT_CREATE_REPORT
             // 
-            this.BT_CREATE_REPORT.Location = new System.Drawing.Point(81, 3);
+            this.BT_CREATE_REPORT.Location = new System.Drawing.Point(80, 1);
             this.BT_CREATE_REPORT.Name = "BT_CREATE_REPORT";
             this.BT_CREATE_REPORT.Size = new System.Drawing.Size(107, 23);
             this.BT_CREATE_REPORT.TabIndex = 1;
@@ -17724,9 +17728,9 @@ namespace LoRa
             // 
             // BT_OPEN_REPORT
             // 
-            this.BT_OPEN_REPORT.Location = new System.Drawing.Point(191, 3);
+            this.BT_OPEN_REPORT.Location = new System.Drawing.Point(190, 1);
             this.BT_OPEN_REPORT.Name = "BT_OPEN_REPORT";
-            this.BT_OPEN_REPORT.Size = new System.Drawing.Size(93, 23);
+            this.BT_OPEN_REPORT.Size = new System.Drawing.Size(95, 23);
             this.BT_OPEN_REPORT.TabIndex = 2;
             this.BT_OPEN_REPORT.Text = "OPEN REPORT";
             this.BT_OPEN_REPORT.UseVisualStyleBackColor = true;
@@ -17744,9 +17748,9 @@ namespace LoRa
             // 
             // BT_CLR_SPY
             // 
-            this.BT_CLR_SPY.Location = new System.Drawing.Point(86, 126);
+            this.BT_CLR_SPY.Location = new System.Drawing.Point(2, 26);
             this.BT_CLR_SPY.Name = "BT_CLR_SPY";
-            this.BT_CLR_SPY.Size = new System.Drawing.Size(75, 23);
+            this.BT_CLR_SPY.Size = new System.Drawing.Size(100, 23);
             this.BT_CLR_SPY.TabIndex = 3;
             this.BT_CLR_SPY.Text = "CLR SPY";
             this.BT_CLR_SPY.UseVisualStyleBackColor = true;
@@ -17762,9 +17766,9 @@ namespace LoRa
             // 
             // BT_SEL_CERTI_TAB
             // 
-            this.BT_SEL_CERTI_TAB.Location = new System.Drawing.Point(3, 3);
+            this.BT_SEL_CERTI_TAB.Location = new System.Drawing.Point(187, 3);
             this.BT_SEL_CERTI_TAB.Name = "BT_SEL_CERTI_TAB";
-            this.BT_SEL_CERTI_TAB.Size = new System.Drawing.Size(107, 23);
+            this.BT_SEL_CERTI_TAB.Size = new System.Drawing.Size(90, 23);
             this.BT_SEL_CERTI_TAB.TabIndex = 0;
             this.BT_SEL_CERTI_TAB.Text = "SEL CERTI TAB";
             this.BT_SEL_CERTI_TAB.UseVisualStyleBackColor = true;
@@ -17772,9 +17776,9 @@ namespace LoRa
             // 
             // BT_SEL_UTIL_TAB
             // 
-            this.BT_SEL_UTIL_TAB.Location = new System.Drawing.Point(113, 3);
+            this.BT_SEL_UTIL_TAB.Location = new System.Drawing.Point(95, 3);
             this.BT_SEL_UTIL_TAB.Name = "BT_SEL_UTIL_TAB";
-            this.BT_SEL_UTIL_TAB.Size = new System.Drawing.Size(100, 23);
+            this.BT_SEL_UTIL_TAB.Size = new System.Drawing.Size(90, 23);
             this.BT_SEL_UTIL_TAB.TabIndex = 1;
             this.BT_SEL_UTIL_TAB.Text = "SEL UTIL TAB";
             this.BT_SEL_UTIL_TAB.UseVisualStyleBackColor = true;
@@ -17782,9 +17786,9 @@ namespace LoRa
             // 
             // BT_SEL_LINK_LOG_TAB
             // 
-            this.BT_SEL_LINK_LOG_TAB.Location = new System.Drawing.Point(216, 3);
+            this.BT_SEL_LINK_LOG_TAB.Location = new System.Drawing.Point(3, 3);
             this.BT_SEL_LINK_LOG_TAB.Name = "BT_SEL_LINK_LOG_TAB";
-            this.BT_SEL_LINK_LOG_TAB.Size = new System.Drawing.Size(128, 23);
+            this.BT_SEL_LINK_LOG_TAB.Size = new System.Drawing.Size(90, 23);
             this.BT_SEL_LINK_LOG_TAB.TabIndex = 2;
             this.BT_SEL_LINK_LOG_TAB.Text = "SEL LINK LOG TAB";
             this.BT_SEL_LINK_LOG_TAB.UseVisualStyleBackColor = true;
@@ -17792,7 +17796,11 @@ namespace LoRa
             // 
             // PN_REPORT_WIN
             // 
-            this.PN_REPORT_WIN.Controls.Add(this.PN_TEXT_CTRL);
+            this.PN_REPORT_WIN.Controls.Add(this.PN_TIME_WIN);
+            this.PN_REPORT_WIN.Controls.Add(this.PN_MFG_WINDOW);
+            this.PN_REPORT_WIN.Controls.Add(this.PN_GRAPH_BACK);
+            this.PN_REPORT_WIN.Controls.Add(this.PN_SPY_WINDOW);
+            this.PN_REPORT_WIN.Controls.Add(this.PN_TIME_WINDOW);
             this.PN_REPORT_WIN.Controls.Add(this.richTextBox1);
             this.PN_REPORT_WIN.Controls.Add(this.pictureBox2);
             this.PN_REPORT_WIN.Controls.Add(this.RTB_SUMMARY);
@@ -17801,15 +17809,10 @@ namespace LoRa
             this.PN_REPORT_WIN.Controls.Add(this.label43);
             this.PN_REPORT_WIN.Controls.Add(this.label42);
             this.PN_REPORT_WIN.Controls.Add(this.label41);
-            this.PN_REPORT_WIN.Controls.Add(this.PN_GRAPH_BACK);
-            this.PN_REPORT_WIN.Controls.Add(this.PN_SPY_WINDOW);
-            this.PN_REPORT_WIN.Controls.Add(this.PN_TIME_WINDOW);
-            this.PN_REPORT_WIN.Controls.Add(this.PN_MFG_WINDOW);
-            this.PN_REPORT_WIN.Controls.Add(this.PN_TIME_WIN);
             this.PN_REPORT_WIN.AutoScroll = true;
-            this.PN_REPORT_WIN.Location = new System.Drawing.Point(686, 172);
+            this.PN_REPORT_WIN.Location = new System.Drawing.Point(684, 130);
             this.PN_REPORT_WIN.Name = "PN_REPORT_WIN";
-            this.PN_REPORT_WIN.Size = new System.Drawing.Size(711, 661);
+            this.PN_REPORT_WIN.Size = new System.Drawing.Size(661, 583);
             this.PN_REPORT_WIN.TabIndex = 30;
             // 
             // PN_CONNECT_SETUP
@@ -17828,25 +17831,25 @@ namespace LoRa
             this.PN_CONNECT_SETUP.Controls.Add(this.LB_CON_STAT_TEXT);
             this.PN_CONNECT_SETUP.Controls.Add(this.label13);
             this.PN_CONNECT_SETUP.Controls.Add(this.BT_DUT_PORT_OPEN);
-            this.PN_CONNECT_SETUP.Location = new System.Drawing.Point(1044, 27);
+            this.PN_CONNECT_SETUP.Location = new System.Drawing.Point(1016, 0);
             this.PN_CONNECT_SETUP.Name = "PN_CONNECT_SETUP";
-            this.PN_CONNECT_SETUP.Size = new System.Drawing.Size(353, 105);
+            this.PN_CONNECT_SETUP.Size = new System.Drawing.Size(350, 75);
             this.PN_CONNECT_SETUP.TabIndex = 24;
             // 
             // BT_LAN_SETUP_DONE
             // 
-            this.BT_LAN_SETUP_DONE.Location = new System.Drawing.Point(236, 53);
+            this.BT_LAN_SETUP_DONE.Location = new System.Drawing.Point(105, 27);
             this.BT_LAN_SETUP_DONE.Name = "BT_LAN_SETUP_DONE";
-            this.BT_LAN_SETUP_DONE.Size = new System.Drawing.Size(114, 23);
+            this.BT_LAN_SETUP_DONE.Size = new System.Drawing.Size(105, 23);
             this.BT_LAN_SETUP_DONE.TabIndex = 10;
             this.BT_LAN_SETUP_DONE.Text = "LAN SETUP DONE";
             this.BT_LAN_SETUP_DONE.UseVisualStyleBackColor = true;
             // 
             // LB_CON_STAT_TEXT
             // 
-            this.LB_CON_STAT_TEXT.Location = new System.Drawing.Point(3, 79);
+            this.LB_CON_STAT_TEXT.Location = new System.Drawing.Point(123, 55);
             this.LB_CON_STAT_TEXT.Name = "LB_CON_STAT_TEXT";
-            this.LB_CON_STAT_TEXT.Size = new System.Drawing.Size(97, 15);
+            this.LB_CON_STAT_TEXT.Size = new System.Drawing.Size(90, 15);
             this.LB_CON_STAT_TEXT.TabIndex = 11;
             this.LB_CON_STAT_TEXT.Text = "CON STAT TEXT";
             // 
@@ -17881,7 +17884,7 @@ namespace LoRa
             // 
             // label13
             // 
-            this.label13.Location = new System.Drawing.Point(103, 79);
+            this.label13.Location = new System.Drawing.Point(332, 55);
             this.label13.Name = "label13";
             this.label13.Size = new System.Drawing.Size(10, 13);
             this.label13.TabIndex = 12;
@@ -17915,9 +17918,9 @@ namespace LoRa
             // 
             // TB_REPORT_FNAME
             // 
-            this.TB_REPORT_FNAME.Location = new System.Drawing.Point(3, 18);
+            this.TB_REPORT_FNAME.Location = new System.Drawing.Point(100, 30);
             this.TB_REPORT_FNAME.Name = "TB_REPORT_FNAME";
-            this.TB_REPORT_FNAME.Size = new System.Drawing.Size(300, 20);
+            this.TB_REPORT_FNAME.Size = new System.Drawing.Size(560, 20);
             this.TB_REPORT_FNAME.TabIndex = 0;
             // 
             // favorateEnvToolStripMenuItem
@@ -17928,25 +17931,25 @@ namespace LoRa
             // 
             // panel2
             // 
-            this.panel2.Location = new System.Drawing.Point(306, 18);
+            this.panel2.Location = new System.Drawing.Point(336, 8);
             this.panel2.Name = "panel2";
             this.panel2.Size = new System.Drawing.Size(20, 20);
             this.panel2.TabIndex = 1;
             // 
             // BT_REMOTE_VIEW
             // 
-            this.BT_REMOTE_VIEW.Location = new System.Drawing.Point(81, 3);
+            this.BT_REMOTE_VIEW.Location = new System.Drawing.Point(85, 2);
             this.BT_REMOTE_VIEW.Name = "BT_REMOTE_VIEW";
-            this.BT_REMOTE_VIEW.Size = new System.Drawing.Size(93, 23);
+            this.BT_REMOTE_VIEW.Size = new System.Drawing.Size(90, 23);
             this.BT_REMOTE_VIEW.TabIndex = 1;
             this.BT_REMOTE_VIEW.Text = "REMOTE VIEW";
             this.BT_REMOTE_VIEW.UseVisualStyleBackColor = true;
             // 
             // BT_NEW_DUT
             // 
-            this.BT_NEW_DUT.Location = new System.Drawing.Point(3, 3);
+            this.BT_NEW_DUT.Location = new System.Drawing.Point(2, 2);
             this.BT_NEW_DUT.Name = "BT_NEW_DUT";
-            this.BT_NEW_DUT.Size = new System.Drawing.Size(75, 23);
+            this.BT_NEW_DUT.Size = new System.Drawing.Size(80, 23);
             this.BT_NEW_DUT.TabIndex = 0;
             this.BT_NEW_DUT.Text = "NEW DUT";
             this.BT_NEW_DUT.UseVisualStyleBackColor = true;
@@ -17965,9 +17968,9 @@ namespace LoRa
             this.PN_PRJ_PATHBOX.Controls.Add(this.LB_DUT_VENDOR_NAME);
             this.PN_PRJ_PATHBOX.Controls.Add(this.CK_LOAD_PROJECT);
             this.PN_PRJ_PATHBOX.Controls.Add(this.panel12);
-            this.PN_PRJ_PATHBOX.Location = new System.Drawing.Point(3, 50);
+            this.PN_PRJ_PATHBOX.Location = new System.Drawing.Point(3, 12);
             this.PN_PRJ_PATHBOX.Name = "PN_PRJ_PATHBOX";
-            this.PN_PRJ_PATHBOX.Size = new System.Drawing.Size(618, 53);
+            this.PN_PRJ_PATHBOX.Size = new System.Drawing.Size(674, 60);
             this.PN_PRJ_PATHBOX.TabIndex = 1;
             // 
             // PN_REPORT_PATHBOX
@@ -17975,16 +17978,16 @@ namespace LoRa
             this.PN_REPORT_PATHBOX.Controls.Add(this.GB_REPORT_PATH);
             this.PN_REPORT_PATHBOX.Controls.Add(this.PN_REPORT_BT);
             this.PN_REPORT_PATHBOX.Controls.Add(this.PRG_CREATING_DOC);
-            this.PN_REPORT_PATHBOX.Location = new System.Drawing.Point(686, 27);
+            this.PN_REPORT_PATHBOX.Location = new System.Drawing.Point(683, 0);
             this.PN_REPORT_PATHBOX.Name = "PN_REPORT_PATHBOX";
-            this.PN_REPORT_PATHBOX.Size = new System.Drawing.Size(355, 110);
+            this.PN_REPORT_PATHBOX.Size = new System.Drawing.Size(666, 128);
             this.PN_REPORT_PATHBOX.TabIndex = 27;
             // 
             // TB_NEW_DUT_NAME
             // 
-            this.TB_NEW_DUT_NAME.Location = new System.Drawing.Point(404, 27);
+            this.TB_NEW_DUT_NAME.Location = new System.Drawing.Point(72, 112);
             this.TB_NEW_DUT_NAME.Name = "TB_NEW_DUT_NAME";
-            this.TB_NEW_DUT_NAME.Size = new System.Drawing.Size(120, 20);
+            this.TB_NEW_DUT_NAME.Size = new System.Drawing.Size(205, 20);
             this.TB_NEW_DUT_NAME.TabIndex = 14;
             this.TB_NEW_DUT_NAME.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TB_NEW_DUT_NAME_KeyDown);
             this.TB_NEW_DUT_NAME.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TB_NEW_DUT_NAME_KeyPress);
@@ -18010,9 +18013,9 @@ namespace LoRa
             // 
             this.PN_NEW_CH_TITLE.Controls.Add(this.label29);
             this.PN_NEW_CH_TITLE.Controls.Add(this.label28);
-            this.PN_NEW_CH_TITLE.Location = new System.Drawing.Point(358, 3);
+            this.PN_NEW_CH_TITLE.Location = new System.Drawing.Point(2, 2);
             this.PN_NEW_CH_TITLE.Name = "PN_NEW_CH_TITLE";
-            this.PN_NEW_CH_TITLE.Size = new System.Drawing.Size(30, 20);
+            this.PN_NEW_CH_TITLE.Size = new System.Drawing.Size(255, 20);
             this.PN_NEW_CH_TITLE.TabIndex = 2;
             // 
             // label29
@@ -18031,9 +18034,9 @@ namespace LoRa
             // 
             // BT_CREAT_DUT
             // 
-            this.BT_CREAT_DUT.Location = new System.Drawing.Point(391, 3);
+            this.BT_CREAT_DUT.Location = new System.Drawing.Point(3, 221);
             this.BT_CREAT_DUT.Name = "BT_CREAT_DUT";
-            this.BT_CREAT_DUT.Size = new System.Drawing.Size(79, 23);
+            this.BT_CREAT_DUT.Size = new System.Drawing.Size(90, 23);
             this.BT_CREAT_DUT.TabIndex = 3;
             this.BT_CREAT_DUT.Text = "CREAT DUT";
             this.BT_CREAT_DUT.UseVisualStyleBackColor = true;
@@ -18041,23 +18044,23 @@ namespace LoRa
             // 
             // label30
             // 
-            this.label30.Location = new System.Drawing.Point(473, 3);
+            this.label30.Location = new System.Drawing.Point(212, 221);
             this.label30.Name = "label30";
             this.label30.Size = new System.Drawing.Size(10, 13);
             this.label30.TabIndex = 4;
             // 
             // panel6
             // 
-            this.panel6.Location = new System.Drawing.Point(486, 3);
+            this.panel6.Location = new System.Drawing.Point(189, 221);
             this.panel6.Name = "panel6";
             this.panel6.Size = new System.Drawing.Size(20, 20);
             this.panel6.TabIndex = 5;
             // 
             // BT_CANCEL_DUT
             // 
-            this.BT_CANCEL_DUT.Location = new System.Drawing.Point(509, 3);
+            this.BT_CANCEL_DUT.Location = new System.Drawing.Point(96, 221);
             this.BT_CANCEL_DUT.Name = "BT_CANCEL_DUT";
-            this.BT_CANCEL_DUT.Size = new System.Drawing.Size(86, 23);
+            this.BT_CANCEL_DUT.Size = new System.Drawing.Size(90, 23);
             this.BT_CANCEL_DUT.TabIndex = 6;
             this.BT_CANCEL_DUT.Text = "CANCEL DUT";
             this.BT_CANCEL_DUT.UseVisualStyleBackColor = true;
@@ -18072,17 +18075,17 @@ namespace LoRa
             // 
             // LB_LINK_L
             // 
-            this.LB_LINK_L.Location = new System.Drawing.Point(1306, 3);
+            this.LB_LINK_L.Location = new System.Drawing.Point(1122, 5);
             this.LB_LINK_L.Name = "LB_LINK_L";
-            this.LB_LINK_L.Size = new System.Drawing.Size(48, 15);
+            this.LB_LINK_L.Size = new System.Drawing.Size(40, 15);
             this.LB_LINK_L.TabIndex = 18;
             this.LB_LINK_L.Text = "LINK L";
             // 
             // CB_DUT_LIST
             // 
-            this.CB_DUT_LIST.Location = new System.Drawing.Point(139, 3);
+            this.CB_DUT_LIST.Location = new System.Drawing.Point(105, 2);
             this.CB_DUT_LIST.Name = "CB_DUT_LIST";
-            this.CB_DUT_LIST.Size = new System.Drawing.Size(160, 21);
+            this.CB_DUT_LIST.Size = new System.Drawing.Size(279, 21);
             this.CB_DUT_LIST.TabIndex = 2;
             this.CB_DUT_LIST.Text = "NONE";
             this.CB_DUT_LIST.MouseEnter += new System.EventHandler(this.CB_DUT_LIST_MouseEnter);
@@ -18092,25 +18095,25 @@ namespace LoRa
             // 
             // TB_PROJECT_PATH
             // 
-            this.TB_PROJECT_PATH.Location = new System.Drawing.Point(302, 3);
+            this.TB_PROJECT_PATH.Location = new System.Drawing.Point(387, 3);
             this.TB_PROJECT_PATH.Name = "TB_PROJECT_PATH";
-            this.TB_PROJECT_PATH.Size = new System.Drawing.Size(300, 20);
+            this.TB_PROJECT_PATH.Size = new System.Drawing.Size(106, 20);
             this.TB_PROJECT_PATH.TabIndex = 3;
             this.TB_PROJECT_PATH.Text = ".\\";
             this.TB_PROJECT_PATH.MouseEnter += new System.EventHandler(this.TB_PROJECT_PATH_MouseEnter);
             // 
             // label14
             // 
-            this.label14.Location = new System.Drawing.Point(605, 3);
+            this.label14.Location = new System.Drawing.Point(171, 36);
             this.label14.Name = "label14";
             this.label14.Size = new System.Drawing.Size(10, 13);
             this.label14.TabIndex = 4;
             // 
             // TB_DUT_NAME
             // 
-            this.TB_DUT_NAME.Location = new System.Drawing.Point(3, 27);
+            this.TB_DUT_NAME.Location = new System.Drawing.Point(450, 33);
             this.TB_DUT_NAME.Name = "TB_DUT_NAME";
-            this.TB_DUT_NAME.Size = new System.Drawing.Size(120, 20);
+            this.TB_DUT_NAME.Size = new System.Drawing.Size(100, 20);
             this.TB_DUT_NAME.TabIndex = 5;
             this.TB_DUT_NAME.Text = "NONE";
             // 
@@ -18139,16 +18142,16 @@ namespace LoRa
             this.PN_STATUS_BOTTOM.Controls.Add(this.TB_CURRENT_WORK);
             this.PN_STATUS_BOTTOM.Controls.Add(this.LB_CONFIG_STATUS_TEXT);
             this.PN_STATUS_BOTTOM.Controls.Add(this.LB_CONFIG_STAT_TEXT);
-            this.PN_STATUS_BOTTOM.Location = new System.Drawing.Point(0, 835);
+            this.PN_STATUS_BOTTOM.Location = new System.Drawing.Point(0, 705);
             this.PN_STATUS_BOTTOM.Name = "PN_STATUS_BOTTOM";
-            this.PN_STATUS_BOTTOM.Size = new System.Drawing.Size(1400, 25);
+            this.PN_STATUS_BOTTOM.Size = new System.Drawing.Size(1355, 25);
             this.PN_STATUS_BOTTOM.TabIndex = 32;
             // 
             // BT_SEL_PERF_TAB
             // 
-            this.BT_SEL_PERF_TAB.Location = new System.Drawing.Point(347, 3);
+            this.BT_SEL_PERF_TAB.Location = new System.Drawing.Point(279, 3);
             this.BT_SEL_PERF_TAB.Name = "BT_SEL_PERF_TAB";
-            this.BT_SEL_PERF_TAB.Size = new System.Drawing.Size(100, 23);
+            this.BT_SEL_PERF_TAB.Size = new System.Drawing.Size(90, 23);
             this.BT_SEL_PERF_TAB.TabIndex = 3;
             this.BT_SEL_PERF_TAB.Text = "SEL PERF TAB";
             this.BT_SEL_PERF_TAB.UseVisualStyleBackColor = true;
@@ -18189,9 +18192,9 @@ namespace LoRa
             // 
             // LB_SENDING_LINE
             // 
-            this.LB_SENDING_LINE.Location = new System.Drawing.Point(3, 29);
+            this.LB_SENDING_LINE.Location = new System.Drawing.Point(1165, 5);
             this.LB_SENDING_LINE.Name = "LB_SENDING_LINE";
-            this.LB_SENDING_LINE.Size = new System.Drawing.Size(90, 15);
+            this.LB_SENDING_LINE.Size = new System.Drawing.Size(55, 15);
             this.LB_SENDING_LINE.TabIndex = 19;
             this.LB_SENDING_LINE.Text = "SENDING LINE";
             // 
@@ -18201,6 +18204,7 @@ namespace LoRa
             this.RTB_SUMMARY.Name = "RTB_SUMMARY";
             this.RTB_SUMMARY.Size = new System.Drawing.Size(687, 200);
             this.RTB_SUMMARY.TabIndex = 3;
+            this.RTB_SUMMARY.Visible = false;
             // 
             // RTB_TMP
             // 
@@ -18208,31 +18212,32 @@ namespace LoRa
             this.RTB_TMP.Name = "RTB_TMP";
             this.RTB_TMP.Size = new System.Drawing.Size(320, 120);
             this.RTB_TMP.TabIndex = 4;
+            this.RTB_TMP.Visible = false;
             // 
             // label44
             // 
-            this.label44.Location = new System.Drawing.Point(326, 594);
+            this.label44.Location = new System.Drawing.Point(106, 300);
             this.label44.Name = "label44";
             this.label44.Size = new System.Drawing.Size(10, 13);
             this.label44.TabIndex = 5;
             // 
             // label43
             // 
-            this.label43.Location = new System.Drawing.Point(339, 594);
+            this.label43.Location = new System.Drawing.Point(119, 300);
             this.label43.Name = "label43";
             this.label43.Size = new System.Drawing.Size(10, 13);
             this.label43.TabIndex = 6;
             // 
             // label42
             // 
-            this.label42.Location = new System.Drawing.Point(352, 594);
+            this.label42.Location = new System.Drawing.Point(132, 300);
             this.label42.Name = "label42";
             this.label42.Size = new System.Drawing.Size(10, 13);
             this.label42.TabIndex = 7;
             // 
             // label41
             // 
-            this.label41.Location = new System.Drawing.Point(365, 594);
+            this.label41.Location = new System.Drawing.Point(145, 300);
             this.label41.Name = "label41";
             this.label41.Size = new System.Drawing.Size(10, 13);
             this.label41.TabIndex = 8;
@@ -18496,9 +18501,9 @@ namespace LoRa
             // 
             // TB_DUT_PATH
             // 
-            this.TB_DUT_PATH.Location = new System.Drawing.Point(3, 41);
+            this.TB_DUT_PATH.Location = new System.Drawing.Point(100, 52);
             this.TB_DUT_PATH.Name = "TB_DUT_PATH";
-            this.TB_DUT_PATH.Size = new System.Drawing.Size(300, 20);
+            this.TB_DUT_PATH.Size = new System.Drawing.Size(560, 20);
             this.TB_DUT_PATH.TabIndex = 2;
             // 
             // CK_PASTE_CAPTURED_IMG
@@ -18513,7 +18518,7 @@ namespace LoRa
             // 
             // PN_CLOSEBOX_NEW_DUT
             // 
-            this.PN_CLOSEBOX_NEW_DUT.Location = new System.Drawing.Point(598, 3);
+            this.PN_CLOSEBOX_NEW_DUT.Location = new System.Drawing.Point(263, 2);
             this.PN_CLOSEBOX_NEW_DUT.Name = "PN_CLOSEBOX_NEW_DUT";
             this.PN_CLOSEBOX_NEW_DUT.Size = new System.Drawing.Size(20, 20);
             this.PN_CLOSEBOX_NEW_DUT.TabIndex = 7;
@@ -18603,7 +18608,7 @@ namespace LoRa
             // 
             // BT_OPEN_PRJ
             // 
-            this.BT_OPEN_PRJ.Location = new System.Drawing.Point(126, 27);
+            this.BT_OPEN_PRJ.Location = new System.Drawing.Point(372, 31);
             this.BT_OPEN_PRJ.Name = "BT_OPEN_PRJ";
             this.BT_OPEN_PRJ.Size = new System.Drawing.Size(75, 23);
             this.BT_OPEN_PRJ.TabIndex = 6;
@@ -18785,9 +18790,9 @@ namespace LoRa
             // 
             // LB_CERTI_TESTED_DOC_NAME
             // 
-            this.LB_CERTI_TESTED_DOC_NAME.Location = new System.Drawing.Point(3, 64);
+            this.LB_CERTI_TESTED_DOC_NAME.Location = new System.Drawing.Point(3, 32);
             this.LB_CERTI_TESTED_DOC_NAME.Name = "LB_CERTI_TESTED_DOC_NAME";
-            this.LB_CERTI_TESTED_DOC_NAME.Size = new System.Drawing.Size(153, 15);
+            this.LB_CERTI_TESTED_DOC_NAME.Size = new System.Drawing.Size(95, 15);
             this.LB_CERTI_TESTED_DOC_NAME.TabIndex = 3;
             this.LB_CERTI_TESTED_DOC_NAME.Text = "CERTI TESTED DOC NAME";
             // 
@@ -18927,9 +18932,9 @@ namespace LoRa
             this.PN_REPORT_BT.Controls.Add(this.BT_CLEAR_SHOWBOX);
             this.PN_REPORT_BT.Controls.Add(this.panel46);
             this.PN_REPORT_BT.Controls.Add(this.BT_SAVE_SCR_IN_LINK);
-            this.PN_REPORT_BT.Location = new System.Drawing.Point(3, 113);
+            this.PN_REPORT_BT.Location = new System.Drawing.Point(0, 1);
             this.PN_REPORT_BT.Name = "PN_REPORT_BT";
-            this.PN_REPORT_BT.Size = new System.Drawing.Size(287, 55);
+            this.PN_REPORT_BT.Size = new System.Drawing.Size(662, 50);
             this.PN_REPORT_BT.TabIndex = 1;
             // 
             // PN_DUT_CMD
@@ -19032,9 +19037,9 @@ namespace LoRa
             // 
             // LB_DUT_VENDOR
             // 
-            this.LB_DUT_VENDOR.Location = new System.Drawing.Point(204, 27);
+            this.LB_DUT_VENDOR.Location = new System.Drawing.Point(2, 36);
             this.LB_DUT_VENDOR.Name = "LB_DUT_VENDOR";
-            this.LB_DUT_VENDOR.Size = new System.Drawing.Size(76, 15);
+            this.LB_DUT_VENDOR.Size = new System.Drawing.Size(70, 15);
             this.LB_DUT_VENDOR.TabIndex = 7;
             this.LB_DUT_VENDOR.Text = "DUT VENDOR";
             // 
@@ -19066,7 +19071,7 @@ namespace LoRa
             // 
             // BT_CLEAR_SHOWBOX
             // 
-            this.BT_CLEAR_SHOWBOX.Location = new System.Drawing.Point(3, 29);
+            this.BT_CLEAR_SHOWBOX.Location = new System.Drawing.Point(2, 25);
             this.BT_CLEAR_SHOWBOX.Name = "BT_CLEAR_SHOWBOX";
             this.BT_CLEAR_SHOWBOX.Size = new System.Drawing.Size(107, 23);
             this.BT_CLEAR_SHOWBOX.TabIndex = 3;
@@ -19075,7 +19080,7 @@ namespace LoRa
             // 
             // panel46
             // 
-            this.panel46.Location = new System.Drawing.Point(113, 29);
+            this.panel46.Location = new System.Drawing.Point(243, 26);
             this.panel46.Name = "panel46";
             this.panel46.Size = new System.Drawing.Size(20, 20);
             this.panel46.TabIndex = 4;
@@ -19192,9 +19197,6 @@ namespace LoRa
             this.PN_NEW_DUT_CREATE.Controls.Add(this.CB_NEW_DUT_REGION);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.PN_NEW_AS_CHMODE);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.PN_NEW_CN_CHPLAN);
-            this.PN_NEW_DUT_CREATE.Controls.Add(this.NUM_NEW_AS_FREQ_OFS);
-            this.PN_NEW_DUT_CREATE.Controls.Add(this.CB_NEW_AS_CH_MODE);
-            this.PN_NEW_DUT_CREATE.Controls.Add(this.CB_NEW_CN_CH_PLAN);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.CB_NEW_LORAWAN_VER);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.label80);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.PN_NEW_OPERATOR);
@@ -19205,23 +19207,23 @@ namespace LoRa
             this.PN_NEW_DUT_CREATE.Controls.Add(this.TB_NEW_DUT_NAME);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.panel47);
             this.PN_NEW_DUT_CREATE.Controls.Add(this.label17);
-            this.PN_NEW_DUT_CREATE.Location = new System.Drawing.Point(3, 29);
+            this.PN_NEW_DUT_CREATE.Location = new System.Drawing.Point(2, 24);
             this.PN_NEW_DUT_CREATE.Name = "PN_NEW_DUT_CREATE";
-            this.PN_NEW_DUT_CREATE.Size = new System.Drawing.Size(574, 51);
+            this.PN_NEW_DUT_CREATE.Size = new System.Drawing.Size(281, 162);
             this.PN_NEW_DUT_CREATE.TabIndex = 8;
             // 
             // panel47
             // 
-            this.panel47.Location = new System.Drawing.Point(527, 27);
+            this.panel47.Location = new System.Drawing.Point(3, 114);
             this.panel47.Name = "panel47";
-            this.panel47.Size = new System.Drawing.Size(20, 20);
+            this.panel47.Size = new System.Drawing.Size(66, 15);
             this.panel47.TabIndex = 15;
             // 
             // label17
             // 
-            this.label17.Location = new System.Drawing.Point(550, 27);
+            this.label17.Location = new System.Drawing.Point(3, 92);
             this.label17.Name = "label17";
-            this.label17.Size = new System.Drawing.Size(10, 13);
+            this.label17.Size = new System.Drawing.Size(66, 15);
             this.label17.TabIndex = 16;
             // 
             // PN_DUT_PORT_CFG
@@ -19273,9 +19275,9 @@ namespace LoRa
             // 
             // BT_DUT_PORT_OPEN
             // 
-            this.BT_DUT_PORT_OPEN.Location = new System.Drawing.Point(116, 79);
+            this.BT_DUT_PORT_OPEN.Location = new System.Drawing.Point(2, 27);
             this.BT_DUT_PORT_OPEN.Name = "BT_DUT_PORT_OPEN";
-            this.BT_DUT_PORT_OPEN.Size = new System.Drawing.Size(107, 23);
+            this.BT_DUT_PORT_OPEN.Size = new System.Drawing.Size(100, 23);
             this.BT_DUT_PORT_OPEN.TabIndex = 13;
             this.BT_DUT_PORT_OPEN.Text = "DUT PORT OPEN";
             this.BT_DUT_PORT_OPEN.UseVisualStyleBackColor = true;
@@ -19336,9 +19338,9 @@ namespace LoRa
             // 
             // LB_DUT_VENDOR_NAME
             // 
-            this.LB_DUT_VENDOR_NAME.Location = new System.Drawing.Point(283, 27);
+            this.LB_DUT_VENDOR_NAME.Location = new System.Drawing.Point(75, 36);
             this.LB_DUT_VENDOR_NAME.Name = "LB_DUT_VENDOR_NAME";
-            this.LB_DUT_VENDOR_NAME.Size = new System.Drawing.Size(111, 15);
+            this.LB_DUT_VENDOR_NAME.Size = new System.Drawing.Size(80, 15);
             this.LB_DUT_VENDOR_NAME.TabIndex = 8;
             this.LB_DUT_VENDOR_NAME.Text = "DUT VENDOR NAME";
             // 
@@ -19358,9 +19360,9 @@ namespace LoRa
             // 
             // TB_CURRENT_WORK
             // 
-            this.TB_CURRENT_WORK.Location = new System.Drawing.Point(96, 29);
+            this.TB_CURRENT_WORK.Location = new System.Drawing.Point(533, 3);
             this.TB_CURRENT_WORK.Name = "TB_CURRENT_WORK";
-            this.TB_CURRENT_WORK.Size = new System.Drawing.Size(400, 20);
+            this.TB_CURRENT_WORK.Size = new System.Drawing.Size(300, 20);
             this.TB_CURRENT_WORK.TabIndex = 20;
             // 
             // PN_CERTI_EU_TITLE
@@ -19486,10 +19488,11 @@ namespace LoRa
             // 
             // RTB_RSP_FROM_DUT
             // 
-            this.RTB_RSP_FROM_DUT.Location = new System.Drawing.Point(3, 431);
+            this.RTB_RSP_FROM_DUT.Location = new System.Drawing.Point(642, 2);
             this.RTB_RSP_FROM_DUT.Name = "RTB_RSP_FROM_DUT";
-            this.RTB_RSP_FROM_DUT.Size = new System.Drawing.Size(480, 120);
+            this.RTB_RSP_FROM_DUT.Size = new System.Drawing.Size(538, 100);
             this.RTB_RSP_FROM_DUT.TabIndex = 19;
+            this.RTB_RSP_FROM_DUT.Visible = false;
             this.RTB_RSP_FROM_DUT.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.RTB_RSP_FROM_DUT_MouseDoubleClick);
             // 
             // DGRID_DUT_CMD
@@ -19516,9 +19519,9 @@ namespace LoRa
             // 
             // PRG_CREATING_DOC
             // 
-            this.PRG_CREATING_DOC.Location = new System.Drawing.Point(3, 171);
+            this.PRG_CREATING_DOC.Location = new System.Drawing.Point(1, 123);
             this.PRG_CREATING_DOC.Name = "PRG_CREATING_DOC";
-            this.PRG_CREATING_DOC.Size = new System.Drawing.Size(340, 12);
+            this.PRG_CREATING_DOC.Size = new System.Drawing.Size(662, 5);
             this.PRG_CREATING_DOC.TabIndex = 2;
             // 
             // PN_CERT_SIDE_TITLE
@@ -19571,30 +19574,30 @@ namespace LoRa
             // 
             // LB_FINISH_TIME
             // 
-            this.LB_FINISH_TIME.Location = new System.Drawing.Point(3, 3);
+            this.LB_FINISH_TIME.Location = new System.Drawing.Point(89, 49);
             this.LB_FINISH_TIME.Name = "LB_FINISH_TIME";
-            this.LB_FINISH_TIME.Size = new System.Drawing.Size(83, 15);
+            this.LB_FINISH_TIME.Size = new System.Drawing.Size(84, 15);
             this.LB_FINISH_TIME.TabIndex = 0;
             this.LB_FINISH_TIME.Text = "FINISH TIME";
             // 
             // label6
             // 
-            this.label6.Location = new System.Drawing.Point(89, 3);
+            this.label6.Location = new System.Drawing.Point(2, 65);
             this.label6.Name = "label6";
             this.label6.Size = new System.Drawing.Size(10, 13);
             this.label6.TabIndex = 1;
             // 
             // LB_BEGIN_TIME
             // 
-            this.LB_BEGIN_TIME.Location = new System.Drawing.Point(102, 3);
+            this.LB_BEGIN_TIME.Location = new System.Drawing.Point(2, 49);
             this.LB_BEGIN_TIME.Name = "LB_BEGIN_TIME";
-            this.LB_BEGIN_TIME.Size = new System.Drawing.Size(76, 15);
+            this.LB_BEGIN_TIME.Size = new System.Drawing.Size(84, 15);
             this.LB_BEGIN_TIME.TabIndex = 2;
             this.LB_BEGIN_TIME.Text = "BEGIN TIME";
             // 
             // label4
             // 
-            this.label4.Location = new System.Drawing.Point(181, 3);
+            this.label4.Location = new System.Drawing.Point(15, 65);
             this.label4.Name = "label4";
             this.label4.Size = new System.Drawing.Size(10, 13);
             this.label4.TabIndex = 3;
@@ -19603,9 +19606,9 @@ namespace LoRa
             // 
             this.PN_TEST_TIME.Controls.Add(this.label54);
             this.PN_TEST_TIME.Controls.Add(this.label67);
-            this.PN_TEST_TIME.Location = new System.Drawing.Point(194, 3);
+            this.PN_TEST_TIME.Location = new System.Drawing.Point(25, 1);
             this.PN_TEST_TIME.Name = "PN_TEST_TIME";
-            this.PN_TEST_TIME.Size = new System.Drawing.Size(30, 20);
+            this.PN_TEST_TIME.Size = new System.Drawing.Size(20, 14);
             this.PN_TEST_TIME.TabIndex = 4;
             // 
             // label54
@@ -19658,23 +19661,23 @@ namespace LoRa
             // 
             // BT_SAVE_SPY_TEXT
             // 
-            this.BT_SAVE_SPY_TEXT.Location = new System.Drawing.Point(164, 126);
+            this.BT_SAVE_SPY_TEXT.Location = new System.Drawing.Point(2, 52);
             this.BT_SAVE_SPY_TEXT.Name = "BT_SAVE_SPY_TEXT";
-            this.BT_SAVE_SPY_TEXT.Size = new System.Drawing.Size(107, 23);
+            this.BT_SAVE_SPY_TEXT.Size = new System.Drawing.Size(100, 23);
             this.BT_SAVE_SPY_TEXT.TabIndex = 4;
             this.BT_SAVE_SPY_TEXT.Text = "SAVE SPY TEXT";
             this.BT_SAVE_SPY_TEXT.UseVisualStyleBackColor = true;
             // 
             // panel65
             // 
-            this.panel65.Location = new System.Drawing.Point(274, 126);
+            this.panel65.Location = new System.Drawing.Point(2, 78);
             this.panel65.Name = "panel65";
             this.panel65.Size = new System.Drawing.Size(20, 20);
             this.panel65.TabIndex = 5;
             // 
             // panel66
             // 
-            this.panel66.Location = new System.Drawing.Point(297, 126);
+            this.panel66.Location = new System.Drawing.Point(25, 78);
             this.panel66.Name = "panel66";
             this.panel66.Size = new System.Drawing.Size(20, 20);
             this.panel66.TabIndex = 6;
@@ -20817,7 +20820,7 @@ namespace LoRa
             // 
             // CK_OPEN_DOCS
             // 
-            this.CK_OPEN_DOCS.Location = new System.Drawing.Point(159, 64);
+            this.CK_OPEN_DOCS.Location = new System.Drawing.Point(100, 11);
             this.CK_OPEN_DOCS.Name = "CK_OPEN_DOCS";
             this.CK_OPEN_DOCS.Size = new System.Drawing.Size(87, 17);
             this.CK_OPEN_DOCS.TabIndex = 4;
@@ -20826,44 +20829,44 @@ namespace LoRa
             // 
             // panel51
             // 
-            this.panel51.Location = new System.Drawing.Point(249, 64);
+            this.panel51.Location = new System.Drawing.Point(359, 8);
             this.panel51.Name = "panel51";
             this.panel51.Size = new System.Drawing.Size(20, 20);
             this.panel51.TabIndex = 5;
             // 
             // label24
             // 
-            this.label24.Location = new System.Drawing.Point(272, 64);
+            this.label24.Location = new System.Drawing.Point(428, 8);
             this.label24.Name = "label24";
             this.label24.Size = new System.Drawing.Size(10, 13);
             this.label24.TabIndex = 6;
             // 
             // panel52
             // 
-            this.panel52.Location = new System.Drawing.Point(285, 64);
+            this.panel52.Location = new System.Drawing.Point(382, 8);
             this.panel52.Name = "panel52";
             this.panel52.Size = new System.Drawing.Size(20, 20);
             this.panel52.TabIndex = 7;
             // 
             // label27
             // 
-            this.label27.Location = new System.Drawing.Point(308, 64);
+            this.label27.Location = new System.Drawing.Point(441, 8);
             this.label27.Name = "label27";
             this.label27.Size = new System.Drawing.Size(10, 13);
             this.label27.TabIndex = 8;
             // 
             // panel63
             // 
-            this.panel63.Location = new System.Drawing.Point(321, 64);
+            this.panel63.Location = new System.Drawing.Point(405, 8);
             this.panel63.Name = "panel63";
             this.panel63.Size = new System.Drawing.Size(20, 20);
             this.panel63.TabIndex = 9;
             // 
             // label70
             // 
-            this.label70.Location = new System.Drawing.Point(3, 87);
+            this.label70.Location = new System.Drawing.Point(3, 55);
             this.label70.Name = "label70";
-            this.label70.Size = new System.Drawing.Size(10, 13);
+            this.label70.Size = new System.Drawing.Size(95, 13);
             this.label70.TabIndex = 10;
             // 
             // CK_REMOTE_NEW_WIN
@@ -23662,9 +23665,9 @@ namespace LoRa
             // CK_SHOW_PER_WIN
             // 
             this.CK_SHOW_PER_WIN.Checked = true;
-            this.CK_SHOW_PER_WIN.Location = new System.Drawing.Point(320, 126);
+            this.CK_SHOW_PER_WIN.Location = new System.Drawing.Point(526, 5);
             this.CK_SHOW_PER_WIN.Name = "CK_SHOW_PER_WIN";
-            this.CK_SHOW_PER_WIN.Size = new System.Drawing.Size(108, 17);
+            this.CK_SHOW_PER_WIN.Size = new System.Drawing.Size(115, 17);
             this.CK_SHOW_PER_WIN.TabIndex = 7;
             this.CK_SHOW_PER_WIN.Text = "SHOW PER WIN";
             this.CK_SHOW_PER_WIN.UseVisualStyleBackColor = true;
@@ -23989,9 +23992,9 @@ namespace LoRa
             // 
             this.PN_NEW_DUT_MAKE.Controls.Add(this.BT_NEW_DUT);
             this.PN_NEW_DUT_MAKE.Controls.Add(this.BT_REMOTE_VIEW);
-            this.PN_NEW_DUT_MAKE.Location = new System.Drawing.Point(3, 18);
+            this.PN_NEW_DUT_MAKE.Location = new System.Drawing.Point(499, 12);
             this.PN_NEW_DUT_MAKE.Name = "PN_NEW_DUT_MAKE";
-            this.PN_NEW_DUT_MAKE.Size = new System.Drawing.Size(177, 29);
+            this.PN_NEW_DUT_MAKE.Size = new System.Drawing.Size(177, 28);
             this.PN_NEW_DUT_MAKE.TabIndex = 0;
             // 
             // PN_US_CERTI_BUTTONS
@@ -24043,22 +24046,24 @@ namespace LoRa
             // 
             this.PN_SPY_WINDOW.Controls.Add(this.NUM_SPY_MAX_LINE);
             this.PN_SPY_WINDOW.Controls.Add(this.RTB_SPY);
-            this.PN_SPY_WINDOW.Controls.Add(this.CK_SHOW_SPY);
             this.PN_SPY_WINDOW.Controls.Add(this.BT_CLR_SPY);
             this.PN_SPY_WINDOW.Controls.Add(this.BT_SAVE_SPY_TEXT);
             this.PN_SPY_WINDOW.Controls.Add(this.panel65);
             this.PN_SPY_WINDOW.Controls.Add(this.panel66);
-            this.PN_SPY_WINDOW.Controls.Add(this.CK_SHOW_PER_WIN);
-            this.PN_SPY_WINDOW.Location = new System.Drawing.Point(3, 1250);
+            this.PN_SPY_WINDOW.Controls.Add(this.RTB_RSP_FROM_DUT);
+            this.PN_SPY_WINDOW.Location = new System.Drawing.Point(3, 446);
             this.PN_SPY_WINDOW.Name = "PN_SPY_WINDOW";
-            this.PN_SPY_WINDOW.Size = new System.Drawing.Size(679, 152);
+            this.PN_SPY_WINDOW.Size = new System.Drawing.Size(645, 104);
             this.PN_SPY_WINDOW.TabIndex = 10;
             // 
             // PN_TIME_WINDOW
             // 
-            this.PN_TIME_WINDOW.Location = new System.Drawing.Point(3, 1405);
+            this.PN_TIME_WINDOW.Controls.Add(this.PN_TEXT_CTRL);
+            this.PN_TIME_WINDOW.Controls.Add(this.CK_SHOW_SPY);
+            this.PN_TIME_WINDOW.Controls.Add(this.CK_SHOW_PER_WIN);
+            this.PN_TIME_WINDOW.Location = new System.Drawing.Point(3, 554);
             this.PN_TIME_WINDOW.Name = "PN_TIME_WINDOW";
-            this.PN_TIME_WINDOW.Size = new System.Drawing.Size(20, 20);
+            this.PN_TIME_WINDOW.Size = new System.Drawing.Size(646, 26);
             this.PN_TIME_WINDOW.TabIndex = 11;
             // 
             // BT_MAKE_DUT_CTRL_TEMPLATE
@@ -25637,9 +25642,9 @@ namespace LoRa
             // 
             // LB_CONFIG_STATUS_TEXT
             // 
-            this.LB_CONFIG_STATUS_TEXT.Location = new System.Drawing.Point(499, 29);
+            this.LB_CONFIG_STATUS_TEXT.Location = new System.Drawing.Point(434, 5);
             this.LB_CONFIG_STATUS_TEXT.Name = "LB_CONFIG_STATUS_TEXT";
-            this.LB_CONFIG_STATUS_TEXT.Size = new System.Drawing.Size(132, 15);
+            this.LB_CONFIG_STATUS_TEXT.Size = new System.Drawing.Size(90, 15);
             this.LB_CONFIG_STATUS_TEXT.TabIndex = 21;
             this.LB_CONFIG_STATUS_TEXT.Text = "CONFIG STATUS TEXT";
             // 
@@ -25696,9 +25701,9 @@ namespace LoRa
             // 
             // LB_CONFIG_STAT_TEXT
             // 
-            this.LB_CONFIG_STAT_TEXT.Location = new System.Drawing.Point(634, 29);
+            this.LB_CONFIG_STAT_TEXT.Location = new System.Drawing.Point(989, 5);
             this.LB_CONFIG_STAT_TEXT.Name = "LB_CONFIG_STAT_TEXT";
-            this.LB_CONFIG_STAT_TEXT.Size = new System.Drawing.Size(118, 15);
+            this.LB_CONFIG_STAT_TEXT.Size = new System.Drawing.Size(130, 15);
             this.LB_CONFIG_STAT_TEXT.TabIndex = 22;
             this.LB_CONFIG_STAT_TEXT.Text = "CONFIG STAT TEXT";
             // 
@@ -25722,16 +25727,16 @@ namespace LoRa
             // 
             // CK_LOAD_PROJECT
             // 
-            this.CK_LOAD_PROJECT.Location = new System.Drawing.Point(397, 27);
+            this.CK_LOAD_PROJECT.Location = new System.Drawing.Point(553, 34);
             this.CK_LOAD_PROJECT.Name = "CK_LOAD_PROJECT";
-            this.CK_LOAD_PROJECT.Size = new System.Drawing.Size(108, 17);
+            this.CK_LOAD_PROJECT.Size = new System.Drawing.Size(105, 17);
             this.CK_LOAD_PROJECT.TabIndex = 9;
             this.CK_LOAD_PROJECT.Text = "LOAD PROJECT";
             this.CK_LOAD_PROJECT.UseVisualStyleBackColor = true;
             // 
             // panel12
             // 
-            this.panel12.Location = new System.Drawing.Point(508, 27);
+            this.panel12.Location = new System.Drawing.Point(184, 33);
             this.panel12.Name = "panel12";
             this.panel12.Size = new System.Drawing.Size(20, 20);
             this.panel12.TabIndex = 10;
@@ -25877,9 +25882,9 @@ namespace LoRa
             // 
             // CK_ATTACH_RAW_DAT_CERTI
             // 
-            this.CK_ATTACH_RAW_DAT_CERTI.Location = new System.Drawing.Point(16, 87);
+            this.CK_ATTACH_RAW_DAT_CERTI.Location = new System.Drawing.Point(190, 11);
             this.CK_ATTACH_RAW_DAT_CERTI.Name = "CK_ATTACH_RAW_DAT_CERTI";
-            this.CK_ATTACH_RAW_DAT_CERTI.Size = new System.Drawing.Size(164, 17);
+            this.CK_ATTACH_RAW_DAT_CERTI.Size = new System.Drawing.Size(140, 17);
             this.CK_ATTACH_RAW_DAT_CERTI.TabIndex = 11;
             this.CK_ATTACH_RAW_DAT_CERTI.Text = "ATTACH RAW DAT CERTI";
             this.CK_ATTACH_RAW_DAT_CERTI.UseVisualStyleBackColor = true;
@@ -25902,82 +25907,82 @@ namespace LoRa
             this.PN_TIME_WIN.Controls.Add(this.LB_ELAPSED_TIME_TOTAL);
             this.PN_TIME_WIN.Controls.Add(this.LB_ESTI_TIME_TOTAL);
             this.PN_TIME_WIN.Controls.Add(this.label363);
-            this.PN_TIME_WIN.Location = new System.Drawing.Point(3, 1906);
+            this.PN_TIME_WIN.Location = new System.Drawing.Point(477, 1);
             this.PN_TIME_WIN.Name = "PN_TIME_WIN";
-            this.PN_TIME_WIN.Size = new System.Drawing.Size(630, 44);
+            this.PN_TIME_WIN.Size = new System.Drawing.Size(175, 80);
             this.PN_TIME_WIN.TabIndex = 13;
             // 
             // label361
             // 
-            this.label361.Location = new System.Drawing.Point(227, 3);
+            this.label361.Location = new System.Drawing.Point(28, 65);
             this.label361.Name = "label361";
             this.label361.Size = new System.Drawing.Size(10, 13);
             this.label361.TabIndex = 5;
             // 
             // label364
             // 
-            this.label364.Location = new System.Drawing.Point(240, 3);
+            this.label364.Location = new System.Drawing.Point(41, 65);
             this.label364.Name = "label364";
             this.label364.Size = new System.Drawing.Size(10, 13);
             this.label364.TabIndex = 6;
             // 
             // label362
             // 
-            this.label362.Location = new System.Drawing.Point(253, 3);
+            this.label362.Location = new System.Drawing.Point(54, 65);
             this.label362.Name = "label362";
             this.label362.Size = new System.Drawing.Size(10, 13);
             this.label362.TabIndex = 7;
             // 
             // label359
             // 
-            this.label359.Location = new System.Drawing.Point(266, 3);
+            this.label359.Location = new System.Drawing.Point(67, 65);
             this.label359.Name = "label359";
             this.label359.Size = new System.Drawing.Size(10, 13);
             this.label359.TabIndex = 8;
             // 
             // panel41
             // 
-            this.panel41.Location = new System.Drawing.Point(279, 3);
+            this.panel41.Location = new System.Drawing.Point(48, 1);
             this.panel41.Name = "panel41";
-            this.panel41.Size = new System.Drawing.Size(20, 20);
+            this.panel41.Size = new System.Drawing.Size(20, 14);
             this.panel41.TabIndex = 9;
             // 
             // PN_TIMER_TITLE_BAR
             // 
-            this.PN_TIMER_TITLE_BAR.Location = new System.Drawing.Point(302, 3);
+            this.PN_TIMER_TITLE_BAR.Location = new System.Drawing.Point(2, 1);
             this.PN_TIMER_TITLE_BAR.Name = "PN_TIMER_TITLE_BAR";
-            this.PN_TIMER_TITLE_BAR.Size = new System.Drawing.Size(20, 20);
+            this.PN_TIMER_TITLE_BAR.Size = new System.Drawing.Size(20, 14);
             this.PN_TIMER_TITLE_BAR.TabIndex = 10;
             // 
             // LB_ELAPSED_TIME_CURR_ITEM
             // 
-            this.LB_ELAPSED_TIME_CURR_ITEM.Location = new System.Drawing.Point(325, 3);
+            this.LB_ELAPSED_TIME_CURR_ITEM.Location = new System.Drawing.Point(2, 17);
             this.LB_ELAPSED_TIME_CURR_ITEM.Name = "LB_ELAPSED_TIME_CURR_ITEM";
-            this.LB_ELAPSED_TIME_CURR_ITEM.Size = new System.Drawing.Size(160, 15);
+            this.LB_ELAPSED_TIME_CURR_ITEM.Size = new System.Drawing.Size(84, 15);
             this.LB_ELAPSED_TIME_CURR_ITEM.TabIndex = 11;
             this.LB_ELAPSED_TIME_CURR_ITEM.Text = "ELAPSED TIME CURR ITEM";
             // 
             // LB_ESTI_TIME_CURR_ITEM
             // 
-            this.LB_ESTI_TIME_CURR_ITEM.Location = new System.Drawing.Point(488, 3);
+            this.LB_ESTI_TIME_CURR_ITEM.Location = new System.Drawing.Point(89, 17);
             this.LB_ESTI_TIME_CURR_ITEM.Name = "LB_ESTI_TIME_CURR_ITEM";
-            this.LB_ESTI_TIME_CURR_ITEM.Size = new System.Drawing.Size(139, 15);
+            this.LB_ESTI_TIME_CURR_ITEM.Size = new System.Drawing.Size(84, 15);
             this.LB_ESTI_TIME_CURR_ITEM.TabIndex = 12;
             this.LB_ESTI_TIME_CURR_ITEM.Text = "ESTI TIME CURR ITEM";
             // 
             // LB_ELAPSED_TIME_TOTAL
             // 
-            this.LB_ELAPSED_TIME_TOTAL.Location = new System.Drawing.Point(3, 26);
+            this.LB_ELAPSED_TIME_TOTAL.Location = new System.Drawing.Point(2, 33);
             this.LB_ELAPSED_TIME_TOTAL.Name = "LB_ELAPSED_TIME_TOTAL";
-            this.LB_ELAPSED_TIME_TOTAL.Size = new System.Drawing.Size(132, 15);
+            this.LB_ELAPSED_TIME_TOTAL.Size = new System.Drawing.Size(84, 15);
             this.LB_ELAPSED_TIME_TOTAL.TabIndex = 13;
             this.LB_ELAPSED_TIME_TOTAL.Text = "ELAPSED TIME TOTAL";
             // 
             // LB_ESTI_TIME_TOTAL
             // 
-            this.LB_ESTI_TIME_TOTAL.Location = new System.Drawing.Point(138, 26);
+            this.LB_ESTI_TIME_TOTAL.Location = new System.Drawing.Point(89, 33);
             this.LB_ESTI_TIME_TOTAL.Name = "LB_ESTI_TIME_TOTAL";
-            this.LB_ESTI_TIME_TOTAL.Size = new System.Drawing.Size(111, 15);
+            this.LB_ESTI_TIME_TOTAL.Size = new System.Drawing.Size(84, 15);
             this.LB_ESTI_TIME_TOTAL.TabIndex = 14;
             this.LB_ESTI_TIME_TOTAL.Text = "ESTI TIME TOTAL";
             // 
@@ -25987,7 +25992,7 @@ namespace LoRa
             // 
             // label363
             // 
-            this.label363.Location = new System.Drawing.Point(252, 26);
+            this.label363.Location = new System.Drawing.Point(80, 65);
             this.label363.Name = "label363";
             this.label363.Size = new System.Drawing.Size(10, 13);
             this.label363.TabIndex = 15;
@@ -26656,7 +26661,7 @@ namespace LoRa
             // 
             // BT_SAVE_SCR_IN_LINK
             // 
-            this.BT_SAVE_SCR_IN_LINK.Location = new System.Drawing.Point(136, 29);
+            this.BT_SAVE_SCR_IN_LINK.Location = new System.Drawing.Point(112, 25);
             this.BT_SAVE_SCR_IN_LINK.Name = "BT_SAVE_SCR_IN_LINK";
             this.BT_SAVE_SCR_IN_LINK.Size = new System.Drawing.Size(128, 23);
             this.BT_SAVE_SCR_IN_LINK.TabIndex = 5;
@@ -26779,16 +26784,16 @@ namespace LoRa
             this.Controls.Add(this.PN_MALF_OPT);
             this.Controls.Add(this.PN_DEBUG_WIN);
             this.Controls.Add(this.PN_JSON_MON);
-            this.Controls.Add(this.menuStrip1);
             this.Controls.Add(this.PN_CONNECT_SETUP);
-            this.Controls.Add(this.GB_PRJ_PATH);
-            this.Controls.Add(this.PN_MAIN_MENU);
             this.Controls.Add(this.PN_REPORT_PATHBOX);
+            this.Controls.Add(this.PN_MAIN_MENU);
+            this.Controls.Add(this.GB_PRJ_PATH);
+            this.Controls.Add(this.PN_STATUS_BOTTOM);
+            this.Controls.Add(this.menuStrip1);
             this.Controls.Add(this.PN_MAC_COMMAND);
             this.Controls.Add(this.PN_GW_AUTO_RESULT);
             this.Controls.Add(this.PN_REPORT_WIN);
             this.Controls.Add(this.TAB_MAIN_MENU);
-            this.Controls.Add(this.PN_STATUS_BOTTOM);
             this.MainMenuStrip = this.menuStrip1;
             this.Name = "Form1";
             this.Text = "RWC5020x LoRaWAN Tester";
