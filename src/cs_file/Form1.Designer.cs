@@ -4946,9 +4946,9 @@ namespace LoRa
             // 
             // BT_RESCAN_RS232_CHAMBER
             // 
-            this.BT_RESCAN_RS232_CHAMBER.Location = new System.Drawing.Point(3, 3);
+            this.BT_RESCAN_RS232_CHAMBER.Location = new System.Drawing.Point(2, 24);
             this.BT_RESCAN_RS232_CHAMBER.Name = "BT_RESCAN_RS232_CHAMBER";
-            this.BT_RESCAN_RS232_CHAMBER.Size = new System.Drawing.Size(156, 23);
+            this.BT_RESCAN_RS232_CHAMBER.Size = new System.Drawing.Size(70, 23);
             this.BT_RESCAN_RS232_CHAMBER.TabIndex = 0;
             this.BT_RESCAN_RS232_CHAMBER.Text = "RESCAN RS232 CHAMBER";
             this.BT_RESCAN_RS232_CHAMBER.UseVisualStyleBackColor = true;
@@ -4956,23 +4956,23 @@ namespace LoRa
             // 
             // CB_CHAMBER_RS232_COMP
             // 
-            this.CB_CHAMBER_RS232_COMP.Location = new System.Drawing.Point(162, 3);
+            this.CB_CHAMBER_RS232_COMP.Location = new System.Drawing.Point(75, 25);
             this.CB_CHAMBER_RS232_COMP.Name = "CB_CHAMBER_RS232_COMP";
-            this.CB_CHAMBER_RS232_COMP.Size = new System.Drawing.Size(110, 21);
+            this.CB_CHAMBER_RS232_COMP.Size = new System.Drawing.Size(80, 21);
             this.CB_CHAMBER_RS232_COMP.TabIndex = 1;
             // 
             // label168
             // 
-            this.label168.Location = new System.Drawing.Point(275, 3);
+            this.label168.Location = new System.Drawing.Point(158, 51);
             this.label168.Name = "label168";
             this.label168.Size = new System.Drawing.Size(10, 13);
             this.label168.TabIndex = 2;
             // 
             // BT_CON_CHAMBER_RS232
             // 
-            this.BT_CON_CHAMBER_RS232.Location = new System.Drawing.Point(288, 3);
+            this.BT_CON_CHAMBER_RS232.Location = new System.Drawing.Point(2, 48);
             this.BT_CON_CHAMBER_RS232.Name = "BT_CON_CHAMBER_RS232";
-            this.BT_CON_CHAMBER_RS232.Size = new System.Drawing.Size(79, 23);
+            this.BT_CON_CHAMBER_RS232.Size = new System.Drawing.Size(70, 23);
             this.BT_CON_CHAMBER_RS232.TabIndex = 3;
             this.BT_CON_CHAMBER_RS232.Text = "OPEN PORT";
             this.BT_CON_CHAMBER_RS232.UseVisualStyleBackColor = true;
@@ -4986,18 +4986,18 @@ namespace LoRa
             "38400",
             "57600",
             "115200"});
-            this.CB_CHAMBER_RS232_BAUD.Location = new System.Drawing.Point(370, 3);
+            this.CB_CHAMBER_RS232_BAUD.Location = new System.Drawing.Point(158, 25);
             this.CB_CHAMBER_RS232_BAUD.Name = "CB_CHAMBER_RS232_BAUD";
             this.CB_CHAMBER_RS232_BAUD.SelectedIndex = 4;
-            this.CB_CHAMBER_RS232_BAUD.Size = new System.Drawing.Size(110, 21);
+            this.CB_CHAMBER_RS232_BAUD.Size = new System.Drawing.Size(76, 21);
             this.CB_CHAMBER_RS232_BAUD.TabIndex = 4;
             this.CB_CHAMBER_RS232_BAUD.Text = "115200";
             // 
             // BT_CLOSE_CHAMBER_PORT_WIN
             // 
-            this.BT_CLOSE_CHAMBER_PORT_WIN.Location = new System.Drawing.Point(483, 3);
+            this.BT_CLOSE_CHAMBER_PORT_WIN.Location = new System.Drawing.Point(75, 48);
             this.BT_CLOSE_CHAMBER_PORT_WIN.Name = "BT_CLOSE_CHAMBER_PORT_WIN";
-            this.BT_CLOSE_CHAMBER_PORT_WIN.Size = new System.Drawing.Size(170, 23);
+            this.BT_CLOSE_CHAMBER_PORT_WIN.Size = new System.Drawing.Size(80, 23);
             this.BT_CLOSE_CHAMBER_PORT_WIN.TabIndex = 5;
             this.BT_CLOSE_CHAMBER_PORT_WIN.Text = "CLOSE CHAMBER PORT WIN";
             this.BT_CLOSE_CHAMBER_PORT_WIN.UseVisualStyleBackColor = true;
@@ -5007,16 +5007,16 @@ namespace LoRa
             // 
             this.PN_CHAMBER_PORT_CFG_TITLE.Controls.Add(this.PN_CLOSE_CHAMBER_PORT_CFG);
             this.PN_CHAMBER_PORT_CFG_TITLE.Controls.Add(this.LB_CHAMBER_CTRL);
-            this.PN_CHAMBER_PORT_CFG_TITLE.Location = new System.Drawing.Point(3, 29);
+            this.PN_CHAMBER_PORT_CFG_TITLE.Location = new System.Drawing.Point(0, 0);
             this.PN_CHAMBER_PORT_CFG_TITLE.Name = "PN_CHAMBER_PORT_CFG_TITLE";
-            this.PN_CHAMBER_PORT_CFG_TITLE.Size = new System.Drawing.Size(119, 26);
+            this.PN_CHAMBER_PORT_CFG_TITLE.Size = new System.Drawing.Size(235, 22);
             this.PN_CHAMBER_PORT_CFG_TITLE.TabIndex = 6;
             this.PN_CHAMBER_PORT_CFG_TITLE.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PN_CHAMBER_PORT_CFG_TITLE_MouseDown);
             this.PN_CHAMBER_PORT_CFG_TITLE.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PN_CHAMBER_PORT_CFG_TITLE_MouseMove);
             // 
             // PN_CLOSE_CHAMBER_PORT_CFG
             // 
-            this.PN_CLOSE_CHAMBER_PORT_CFG.Location = new System.Drawing.Point(3, 3);
+            this.PN_CLOSE_CHAMBER_PORT_CFG.Location = new System.Drawing.Point(2, 1);
             this.PN_CLOSE_CHAMBER_PORT_CFG.Name = "PN_CLOSE_CHAMBER_PORT_CFG";
             this.PN_CLOSE_CHAMBER_PORT_CFG.Size = new System.Drawing.Size(20, 20);
             this.PN_CLOSE_CHAMBER_PORT_CFG.TabIndex = 0;
@@ -5024,9 +5024,9 @@ namespace LoRa
             // 
             // LB_CHAMBER_CTRL
             // 
-            this.LB_CHAMBER_CTRL.Location = new System.Drawing.Point(26, 3);
+            this.LB_CHAMBER_CTRL.Location = new System.Drawing.Point(25, 3);
             this.LB_CHAMBER_CTRL.Name = "LB_CHAMBER_CTRL";
-            this.LB_CHAMBER_CTRL.Size = new System.Drawing.Size(90, 15);
+            this.LB_CHAMBER_CTRL.Size = new System.Drawing.Size(150, 15);
             this.LB_CHAMBER_CTRL.TabIndex = 1;
             this.LB_CHAMBER_CTRL.Text = "CHAMBER CTRL";
             // 
@@ -5298,9 +5298,9 @@ namespace LoRa
             // 
             // BT_RESCAN_REMOTE_RS232
             // 
-            this.BT_RESCAN_REMOTE_RS232.Location = new System.Drawing.Point(3, 3);
+            this.BT_RESCAN_REMOTE_RS232.Location = new System.Drawing.Point(2, 24);
             this.BT_RESCAN_REMOTE_RS232.Name = "BT_RESCAN_REMOTE_RS232";
-            this.BT_RESCAN_REMOTE_RS232.Size = new System.Drawing.Size(149, 23);
+            this.BT_RESCAN_REMOTE_RS232.Size = new System.Drawing.Size(70, 23);
             this.BT_RESCAN_REMOTE_RS232.TabIndex = 0;
             this.BT_RESCAN_REMOTE_RS232.Text = "RESCAN REMOTE RS232";
             this.BT_RESCAN_REMOTE_RS232.UseVisualStyleBackColor = true;
@@ -5308,23 +5308,23 @@ namespace LoRa
             // 
             // CB_REMOTE_RS232_COMP
             // 
-            this.CB_REMOTE_RS232_COMP.Location = new System.Drawing.Point(155, 3);
+            this.CB_REMOTE_RS232_COMP.Location = new System.Drawing.Point(75, 25);
             this.CB_REMOTE_RS232_COMP.Name = "CB_REMOTE_RS232_COMP";
-            this.CB_REMOTE_RS232_COMP.Size = new System.Drawing.Size(110, 21);
+            this.CB_REMOTE_RS232_COMP.Size = new System.Drawing.Size(80, 21);
             this.CB_REMOTE_RS232_COMP.TabIndex = 1;
             // 
             // label200
             // 
-            this.label200.Location = new System.Drawing.Point(268, 3);
+            this.label200.Location = new System.Drawing.Point(188, 75);
             this.label200.Name = "label200";
             this.label200.Size = new System.Drawing.Size(10, 13);
             this.label200.TabIndex = 2;
             // 
             // BT_CON_REMOTE_RS232
             // 
-            this.BT_CON_REMOTE_RS232.Location = new System.Drawing.Point(281, 3);
+            this.BT_CON_REMOTE_RS232.Location = new System.Drawing.Point(2, 48);
             this.BT_CON_REMOTE_RS232.Name = "BT_CON_REMOTE_RS232";
-            this.BT_CON_REMOTE_RS232.Size = new System.Drawing.Size(79, 23);
+            this.BT_CON_REMOTE_RS232.Size = new System.Drawing.Size(70, 23);
             this.BT_CON_REMOTE_RS232.TabIndex = 3;
             this.BT_CON_REMOTE_RS232.Text = "OPEN PORT";
             this.BT_CON_REMOTE_RS232.UseVisualStyleBackColor = true;
@@ -5338,18 +5338,18 @@ namespace LoRa
             "38400",
             "57600",
             "115200"});
-            this.CB_REMOTE_RS232_BAUD.Location = new System.Drawing.Point(363, 3);
+            this.CB_REMOTE_RS232_BAUD.Location = new System.Drawing.Point(158, 25);
             this.CB_REMOTE_RS232_BAUD.Name = "CB_REMOTE_RS232_BAUD";
             this.CB_REMOTE_RS232_BAUD.SelectedIndex = 4;
-            this.CB_REMOTE_RS232_BAUD.Size = new System.Drawing.Size(110, 21);
+            this.CB_REMOTE_RS232_BAUD.Size = new System.Drawing.Size(76, 21);
             this.CB_REMOTE_RS232_BAUD.TabIndex = 4;
             this.CB_REMOTE_RS232_BAUD.Text = "115200";
             // 
             // BT_CLOSE_REMOTE_CTRL_PORT_WIN
             // 
-            this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.Location = new System.Drawing.Point(3, 29);
+            this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.Location = new System.Drawing.Point(2, 72);
             this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.Name = "BT_CLOSE_REMOTE_CTRL_PORT_WIN";
-            this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.Size = new System.Drawing.Size(198, 23);
+            this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.Size = new System.Drawing.Size(70, 23);
             this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.TabIndex = 5;
             this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.Text = "CLOSE REMOTE CTRL PORT WIN";
             this.BT_CLOSE_REMOTE_CTRL_PORT_WIN.UseVisualStyleBackColor = true;
@@ -5359,14 +5359,14 @@ namespace LoRa
             // 
             this.PN_REMOTE_CTRL_BAR.Controls.Add(this.PN_CLOSE_REMOTE_PORT_CFG);
             this.PN_REMOTE_CTRL_BAR.Controls.Add(this.LB_REMOTE_CTRL_TITLE);
-            this.PN_REMOTE_CTRL_BAR.Location = new System.Drawing.Point(204, 29);
+            this.PN_REMOTE_CTRL_BAR.Location = new System.Drawing.Point(0, 0);
             this.PN_REMOTE_CTRL_BAR.Name = "PN_REMOTE_CTRL_BAR";
-            this.PN_REMOTE_CTRL_BAR.Size = new System.Drawing.Size(154, 26);
+            this.PN_REMOTE_CTRL_BAR.Size = new System.Drawing.Size(235, 22);
             this.PN_REMOTE_CTRL_BAR.TabIndex = 6;
             // 
             // PN_CLOSE_REMOTE_PORT_CFG
             // 
-            this.PN_CLOSE_REMOTE_PORT_CFG.Location = new System.Drawing.Point(3, 3);
+            this.PN_CLOSE_REMOTE_PORT_CFG.Location = new System.Drawing.Point(2, 1);
             this.PN_CLOSE_REMOTE_PORT_CFG.Name = "PN_CLOSE_REMOTE_PORT_CFG";
             this.PN_CLOSE_REMOTE_PORT_CFG.Size = new System.Drawing.Size(20, 20);
             this.PN_CLOSE_REMOTE_PORT_CFG.TabIndex = 0;
@@ -5374,17 +5374,17 @@ namespace LoRa
             // 
             // LB_REMOTE_CTRL_TITLE
             // 
-            this.LB_REMOTE_CTRL_TITLE.Location = new System.Drawing.Point(26, 3);
+            this.LB_REMOTE_CTRL_TITLE.Location = new System.Drawing.Point(25, 3);
             this.LB_REMOTE_CTRL_TITLE.Name = "LB_REMOTE_CTRL_TITLE";
-            this.LB_REMOTE_CTRL_TITLE.Size = new System.Drawing.Size(125, 15);
+            this.LB_REMOTE_CTRL_TITLE.Size = new System.Drawing.Size(150, 15);
             this.LB_REMOTE_CTRL_TITLE.TabIndex = 1;
             this.LB_REMOTE_CTRL_TITLE.Text = "REMOTE CTRL TITLE";
             // 
             // LB_PC_REMOTE_CMD
             // 
-            this.LB_PC_REMOTE_CMD.Location = new System.Drawing.Point(361, 29);
+            this.LB_PC_REMOTE_CMD.Location = new System.Drawing.Point(2, 96);
             this.LB_PC_REMOTE_CMD.Name = "LB_PC_REMOTE_CMD";
-            this.LB_PC_REMOTE_CMD.Size = new System.Drawing.Size(97, 15);
+            this.LB_PC_REMOTE_CMD.Size = new System.Drawing.Size(230, 15);
             this.LB_PC_REMOTE_CMD.TabIndex = 7;
             this.LB_PC_REMOTE_CMD.Text = "PC REMOTE CMD";
             // 
@@ -5399,7 +5399,7 @@ namespace LoRa
             // 
             // LB_REMOTE_STAT
             // 
-            this.LB_REMOTE_STAT.Location = new System.Drawing.Point(1223, 5);
+            this.LB_REMOTE_STAT.Location = new System.Drawing.Point(1231, 5);
             this.LB_REMOTE_STAT.Name = "LB_REMOTE_STAT";
             this.LB_REMOTE_STAT.Size = new System.Drawing.Size(30, 15);
             this.LB_REMOTE_STAT.TabIndex = 2;
@@ -5407,7 +5407,7 @@ namespace LoRa
             // 
             // label213
             // 
-            this.label213.Location = new System.Drawing.Point(1272, 5);
+            this.label213.Location = new System.Drawing.Point(1289, 5);
             this.label213.Name = "label213";
             this.label213.Size = new System.Drawing.Size(1, 13);
             this.label213.TabIndex = 3;
@@ -8477,9 +8477,9 @@ namespace LoRa
             // 
             // RTB_MY
             // 
-            this.RTB_MY.Location = new System.Drawing.Point(3, 3);
+            this.RTB_MY.Location = new System.Drawing.Point(2, 22);
             this.RTB_MY.Name = "RTB_MY";
-            this.RTB_MY.Size = new System.Drawing.Size(400, 150);
+            this.RTB_MY.Size = new System.Drawing.Size(400, 335);
             this.RTB_MY.TabIndex = 0;
             this.RTB_MY.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.RTB_MY_MouseDoubleClick);
             // 
@@ -9140,9 +9140,9 @@ namespace LoRa
             // 
             // listBox1
             // 
-            this.listBox1.Location = new System.Drawing.Point(406, 3);
+            this.listBox1.Location = new System.Drawing.Point(405, 22);
             this.listBox1.Name = "listBox1";
-            this.listBox1.Size = new System.Drawing.Size(200, 95);
+            this.listBox1.Size = new System.Drawing.Size(202, 160);
             this.listBox1.TabIndex = 1;
             // 
             // button6
@@ -9334,9 +9334,9 @@ namespace LoRa
             // 
             // treeView1
             // 
-            this.treeView1.Location = new System.Drawing.Point(3, 156);
+            this.treeView1.Location = new System.Drawing.Point(405, 185);
             this.treeView1.Name = "treeView1";
-            this.treeView1.Size = new System.Drawing.Size(250, 200);
+            this.treeView1.Size = new System.Drawing.Size(202, 172);
             this.treeView1.TabIndex = 2;
             // 
             // BT_CON_STATUS_TXT
@@ -9351,7 +9351,7 @@ namespace LoRa
             // 
             // TB_WAIT_MSG
             // 
-            this.TB_WAIT_MSG.Location = new System.Drawing.Point(3, 3);
+            this.TB_WAIT_MSG.Location = new System.Drawing.Point(20, 51);
             this.TB_WAIT_MSG.Name = "TB_WAIT_MSG";
             this.TB_WAIT_MSG.Size = new System.Drawing.Size(168, 22);
             this.TB_WAIT_MSG.TabIndex = 0;
@@ -11375,29 +11375,29 @@ namespace LoRa
             // 
             // LB_RWC2010A_STAT
             // 
-            this.LB_RWC2010A_STAT.Location = new System.Drawing.Point(1256, 5);
+            this.LB_RWC2010A_STAT.Location = new System.Drawing.Point(1264, 5);
             this.LB_RWC2010A_STAT.Name = "LB_RWC2010A_STAT";
-            this.LB_RWC2010A_STAT.Size = new System.Drawing.Size(30, 15);
+            this.LB_RWC2010A_STAT.Size = new System.Drawing.Size(25, 15);
             this.LB_RWC2010A_STAT.TabIndex = 5;
             this.LB_RWC2010A_STAT.Text = "RWC2010A STAT";
             // 
             // panel5
             // 
-            this.panel5.Location = new System.Drawing.Point(1282, 3);
+            this.panel5.Location = new System.Drawing.Point(1294, 3);
             this.panel5.Name = "panel5";
             this.panel5.Size = new System.Drawing.Size(1, 20);
             this.panel5.TabIndex = 6;
             // 
             // label59
             // 
-            this.label59.Location = new System.Drawing.Point(1274, 5);
+            this.label59.Location = new System.Drawing.Point(1290, 5);
             this.label59.Name = "label59";
             this.label59.Size = new System.Drawing.Size(1, 13);
             this.label59.TabIndex = 7;
             // 
             // label2
             // 
-            this.label2.Location = new System.Drawing.Point(1276, 5);
+            this.label2.Location = new System.Drawing.Point(1291, 5);
             this.label2.Name = "label2";
             this.label2.Size = new System.Drawing.Size(1, 13);
             this.label2.TabIndex = 8;
@@ -11693,25 +11693,25 @@ namespace LoRa
             // 
             // RTB_RMT_CMD_LIST
             // 
-            this.RTB_RMT_CMD_LIST.Location = new System.Drawing.Point(3, 3);
+            this.RTB_RMT_CMD_LIST.Location = new System.Drawing.Point(2, 27);
             this.RTB_RMT_CMD_LIST.Name = "RTB_RMT_CMD_LIST";
-            this.RTB_RMT_CMD_LIST.Size = new System.Drawing.Size(420, 400);
+            this.RTB_RMT_CMD_LIST.Size = new System.Drawing.Size(446, 570);
             this.RTB_RMT_CMD_LIST.TabIndex = 0;
             this.RTB_RMT_CMD_LIST.Text = "SET_IP <a.b.c.d>   tester IP, then connect\nNEW_DUT <name>     create a DUT in the open project\nRUN_CERT <EU|US|AS|KR|IN|SK|ALL>   run the selected cert tests\nSTATUS             IDLE|RUNNING <project> <DUT>";
             // 
             // panel71
             // 
-            this.panel71.Location = new System.Drawing.Point(426, 3);
+            this.panel71.Location = new System.Drawing.Point(2, 2);
             this.panel71.Name = "panel71";
-            this.panel71.Size = new System.Drawing.Size(20, 20);
+            this.panel71.Size = new System.Drawing.Size(420, 22);
             this.panel71.TabIndex = 1;
             // 
             // PN_CLOSE_RMT_CMD_LIST
             // 
             this.PN_CLOSE_RMT_CMD_LIST.Controls.Add(this.label96);
-            this.PN_CLOSE_RMT_CMD_LIST.Location = new System.Drawing.Point(449, 3);
+            this.PN_CLOSE_RMT_CMD_LIST.Location = new System.Drawing.Point(426, 2);
             this.PN_CLOSE_RMT_CMD_LIST.Name = "PN_CLOSE_RMT_CMD_LIST";
-            this.PN_CLOSE_RMT_CMD_LIST.Size = new System.Drawing.Size(30, 20);
+            this.PN_CLOSE_RMT_CMD_LIST.Size = new System.Drawing.Size(22, 22);
             this.PN_CLOSE_RMT_CMD_LIST.TabIndex = 2;
             this.PN_CLOSE_RMT_CMD_LIST.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PN_CLOSE_RMT_CMD_LIST_MouseClick);
             // 
@@ -11978,9 +11978,9 @@ namespace LoRa
             // 
             // BT_SHOW_RWC_RMT_TEMPLATE
             // 
-            this.BT_SHOW_RWC_RMT_TEMPLATE.Location = new System.Drawing.Point(3, 3);
+            this.BT_SHOW_RWC_RMT_TEMPLATE.Location = new System.Drawing.Point(454, 28);
             this.BT_SHOW_RWC_RMT_TEMPLATE.Name = "BT_SHOW_RWC_RMT_TEMPLATE";
-            this.BT_SHOW_RWC_RMT_TEMPLATE.Size = new System.Drawing.Size(75, 23);
+            this.BT_SHOW_RWC_RMT_TEMPLATE.Size = new System.Drawing.Size(30, 23);
             this.BT_SHOW_RWC_RMT_TEMPLATE.TabIndex = 0;
             this.BT_SHOW_RWC_RMT_TEMPLATE.Text = "+";
             this.BT_SHOW_RWC_RMT_TEMPLATE.UseVisualStyleBackColor = true;
@@ -11988,23 +11988,23 @@ namespace LoRa
             // 
             // label598
             // 
-            this.label598.Location = new System.Drawing.Point(81, 3);
+            this.label598.Location = new System.Drawing.Point(487, 33);
             this.label598.Name = "label598";
             this.label598.Size = new System.Drawing.Size(10, 13);
             this.label598.TabIndex = 1;
             // 
             // label600
             // 
-            this.label600.Location = new System.Drawing.Point(94, 3);
+            this.label600.Location = new System.Drawing.Point(500, 33);
             this.label600.Name = "label600";
             this.label600.Size = new System.Drawing.Size(10, 13);
             this.label600.TabIndex = 2;
             // 
             // TB_CAPTURED_FNAME
             // 
-            this.TB_CAPTURED_FNAME.Location = new System.Drawing.Point(3, 3);
+            this.TB_CAPTURED_FNAME.Location = new System.Drawing.Point(2, 30);
             this.TB_CAPTURED_FNAME.Name = "TB_CAPTURED_FNAME";
-            this.TB_CAPTURED_FNAME.Size = new System.Drawing.Size(125, 15);
+            this.TB_CAPTURED_FNAME.Size = new System.Drawing.Size(250, 15);
             this.TB_CAPTURED_FNAME.TabIndex = 0;
             this.TB_CAPTURED_FNAME.Text = "TB CAPTURED FNAME";
             // 
@@ -12480,9 +12480,9 @@ namespace LoRa
             // 
             // CK_CAPT_RWC2020
             // 
-            this.CK_CAPT_RWC2020.Location = new System.Drawing.Point(131, 3);
+            this.CK_CAPT_RWC2020.Location = new System.Drawing.Point(398, 28);
             this.CK_CAPT_RWC2020.Name = "CK_CAPT_RWC2020";
-            this.CK_CAPT_RWC2020.Size = new System.Drawing.Size(108, 17);
+            this.CK_CAPT_RWC2020.Size = new System.Drawing.Size(110, 17);
             this.CK_CAPT_RWC2020.TabIndex = 1;
             this.CK_CAPT_RWC2020.Text = "CAPT RWC2020";
             this.CK_CAPT_RWC2020.UseVisualStyleBackColor = true;
@@ -12961,9 +12961,9 @@ namespace LoRa
             // 
             // CK_SYNC_PCTIME_AUTO
             // 
-            this.CK_SYNC_PCTIME_AUTO.Location = new System.Drawing.Point(3, 3);
+            this.CK_SYNC_PCTIME_AUTO.Location = new System.Drawing.Point(115, 70);
             this.CK_SYNC_PCTIME_AUTO.Name = "CK_SYNC_PCTIME_AUTO";
-            this.CK_SYNC_PCTIME_AUTO.Size = new System.Drawing.Size(136, 17);
+            this.CK_SYNC_PCTIME_AUTO.Size = new System.Drawing.Size(118, 17);
             this.CK_SYNC_PCTIME_AUTO.TabIndex = 0;
             this.CK_SYNC_PCTIME_AUTO.Text = "SYNC PCTIME AUTO";
             this.CK_SYNC_PCTIME_AUTO.UseVisualStyleBackColor = true;
@@ -13141,14 +13141,14 @@ namespace LoRa
             // 
             // RTB_VERSION_INFO
             // 
-            this.RTB_VERSION_INFO.Location = new System.Drawing.Point(3, 3);
+            this.RTB_VERSION_INFO.Location = new System.Drawing.Point(2, 28);
             this.RTB_VERSION_INFO.Name = "RTB_VERSION_INFO";
-            this.RTB_VERSION_INFO.Size = new System.Drawing.Size(500, 250);
+            this.RTB_VERSION_INFO.Size = new System.Drawing.Size(640, 255);
             this.RTB_VERSION_INFO.TabIndex = 0;
             // 
             // BT_OPEN_UPGRADE_SITE
             // 
-            this.BT_OPEN_UPGRADE_SITE.Location = new System.Drawing.Point(506, 3);
+            this.BT_OPEN_UPGRADE_SITE.Location = new System.Drawing.Point(2, 2);
             this.BT_OPEN_UPGRADE_SITE.Name = "BT_OPEN_UPGRADE_SITE";
             this.BT_OPEN_UPGRADE_SITE.Size = new System.Drawing.Size(135, 23);
             this.BT_OPEN_UPGRADE_SITE.TabIndex = 1;
@@ -13158,14 +13158,14 @@ namespace LoRa
             // PN_CLOSE_VERSION_INFO
             // 
             this.PN_CLOSE_VERSION_INFO.Controls.Add(this.panel85);
-            this.PN_CLOSE_VERSION_INFO.Location = new System.Drawing.Point(3, 256);
+            this.PN_CLOSE_VERSION_INFO.Location = new System.Drawing.Point(620, 2);
             this.PN_CLOSE_VERSION_INFO.Name = "PN_CLOSE_VERSION_INFO";
-            this.PN_CLOSE_VERSION_INFO.Size = new System.Drawing.Size(30, 26);
+            this.PN_CLOSE_VERSION_INFO.Size = new System.Drawing.Size(22, 22);
             this.PN_CLOSE_VERSION_INFO.TabIndex = 2;
             // 
             // panel85
             // 
-            this.panel85.Location = new System.Drawing.Point(3, 3);
+            this.panel85.Location = new System.Drawing.Point(1, 1);
             this.panel85.Name = "panel85";
             this.panel85.Size = new System.Drawing.Size(20, 20);
             this.panel85.TabIndex = 0;
@@ -13213,9 +13213,9 @@ namespace LoRa
             // PN_DUT_PORT_CTRL
             // 
             this.PN_DUT_PORT_CTRL.Controls.Add(this.label504);
-            this.PN_DUT_PORT_CTRL.Location = new System.Drawing.Point(3, 3);
+            this.PN_DUT_PORT_CTRL.Location = new System.Drawing.Point(2, 1);
             this.PN_DUT_PORT_CTRL.Name = "PN_DUT_PORT_CTRL";
-            this.PN_DUT_PORT_CTRL.Size = new System.Drawing.Size(30, 20);
+            this.PN_DUT_PORT_CTRL.Size = new System.Drawing.Size(20, 20);
             this.PN_DUT_PORT_CTRL.TabIndex = 0;
             // 
             // label504
@@ -13551,7 +13551,6 @@ namespace LoRa
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.label63);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.NUM_DUT_CTRL_CMD);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.panel42);
-            this.PN_UTIL_DUT_CTRL.Controls.Add(this.RTB_DUT_CMD_LINE);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_SEND_DUT_CTRL_CMD);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.BT_CLEAR_DUT_CMD_SCR);
             this.PN_UTIL_DUT_CTRL.Controls.Add(this.label66);
@@ -13582,7 +13581,6 @@ namespace LoRa
             this.PN_UTIL_RWC_CTRL.Controls.Add(this.RTB_RMT_CMD_BUF);
             this.PN_UTIL_RWC_CTRL.Controls.Add(this.BT_UTIL_RMT_STEP_SEND);
             this.PN_UTIL_RWC_CTRL.Controls.Add(this.NUM_UTIL_RMT_GET_LINE);
-            this.PN_UTIL_RWC_CTRL.Controls.Add(this.RTB_UTIL_RMT_CMD_LINES);
             this.PN_UTIL_RWC_CTRL.Controls.Add(this.BT_UTIL_RMT_OPEN_FILE);
             this.PN_UTIL_RWC_CTRL.Controls.Add(this.BT_UTIL_RMT_SAVE_CMD);
             this.PN_UTIL_RWC_CTRL.Controls.Add(this.BT_UTIL_RMT_CLEAR_CMD);
@@ -13626,9 +13624,9 @@ namespace LoRa
             this.PN_UTIL_RWC_CTRL_TITLE.Controls.Add(this.label427);
             this.PN_UTIL_RWC_CTRL_TITLE.Controls.Add(this.panel89);
             this.PN_UTIL_RWC_CTRL_TITLE.Controls.Add(this.label545);
-            this.PN_UTIL_RWC_CTRL_TITLE.Location = new System.Drawing.Point(107, 3);
+            this.PN_UTIL_RWC_CTRL_TITLE.Location = new System.Drawing.Point(305, 2);
             this.PN_UTIL_RWC_CTRL_TITLE.Name = "PN_UTIL_RWC_CTRL_TITLE";
-            this.PN_UTIL_RWC_CTRL_TITLE.Size = new System.Drawing.Size(52, 26);
+            this.PN_UTIL_RWC_CTRL_TITLE.Size = new System.Drawing.Size(52, 22);
             this.PN_UTIL_RWC_CTRL_TITLE.TabIndex = 3;
             this.PN_UTIL_RWC_CTRL_TITLE.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PN_UTIL_RWC_CTRL_TITLE_MouseDown);
             this.PN_UTIL_RWC_CTRL_TITLE.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PN_UTIL_RWC_CTRL_TITLE_MouseMove);
@@ -13709,25 +13707,25 @@ namespace LoRa
             // 
             // PN_CLOSE_SCR_CAPT
             // 
-            this.PN_CLOSE_SCR_CAPT.Location = new System.Drawing.Point(242, 3);
+            this.PN_CLOSE_SCR_CAPT.Location = new System.Drawing.Point(514, 2);
             this.PN_CLOSE_SCR_CAPT.Name = "PN_CLOSE_SCR_CAPT";
-            this.PN_CLOSE_SCR_CAPT.Size = new System.Drawing.Size(20, 20);
+            this.PN_CLOSE_SCR_CAPT.Size = new System.Drawing.Size(22, 22);
             this.PN_CLOSE_SCR_CAPT.TabIndex = 2;
             this.PN_CLOSE_SCR_CAPT.Click += new System.EventHandler(this.PN_CLOSE_SCR_CAPT_Click);
             // 
             // PN_CLOSE_DUT_CTRL
             // 
-            this.PN_CLOSE_DUT_CTRL.Location = new System.Drawing.Point(3, 3);
+            this.PN_CLOSE_DUT_CTRL.Location = new System.Drawing.Point(514, 2);
             this.PN_CLOSE_DUT_CTRL.Name = "PN_CLOSE_DUT_CTRL";
-            this.PN_CLOSE_DUT_CTRL.Size = new System.Drawing.Size(20, 20);
+            this.PN_CLOSE_DUT_CTRL.Size = new System.Drawing.Size(22, 22);
             this.PN_CLOSE_DUT_CTRL.TabIndex = 0;
             this.PN_CLOSE_DUT_CTRL.Click += new System.EventHandler(this.PN_CLOSE_DUT_CTRL_Click);
             // 
             // PN_CLOSE_RWC_CTRL
             // 
-            this.PN_CLOSE_RWC_CTRL.Location = new System.Drawing.Point(162, 3);
+            this.PN_CLOSE_RWC_CTRL.Location = new System.Drawing.Point(514, 2);
             this.PN_CLOSE_RWC_CTRL.Name = "PN_CLOSE_RWC_CTRL";
-            this.PN_CLOSE_RWC_CTRL.Size = new System.Drawing.Size(20, 20);
+            this.PN_CLOSE_RWC_CTRL.Size = new System.Drawing.Size(22, 22);
             this.PN_CLOSE_RWC_CTRL.TabIndex = 4;
             this.PN_CLOSE_RWC_CTRL.Click += new System.EventHandler(this.PN_CLOSE_RWC_CTRL_Click);
             // 
@@ -14909,9 +14907,9 @@ namespace LoRa
             // 
             // RTB_RMT_CMD_BUF
             // 
-            this.RTB_RMT_CMD_BUF.Location = new System.Drawing.Point(185, 3);
+            this.RTB_RMT_CMD_BUF.Location = new System.Drawing.Point(2, 443);
             this.RTB_RMT_CMD_BUF.Name = "RTB_RMT_CMD_BUF";
-            this.RTB_RMT_CMD_BUF.Size = new System.Drawing.Size(320, 120);
+            this.RTB_RMT_CMD_BUF.Size = new System.Drawing.Size(533, 130);
             this.RTB_RMT_CMD_BUF.TabIndex = 5;
             // 
             // PN_DEBUG_WIN
@@ -14920,7 +14918,6 @@ namespace LoRa
             this.PN_DEBUG_WIN.Controls.Add(this.listBox1);
             this.PN_DEBUG_WIN.Controls.Add(this.treeView1);
             this.PN_DEBUG_WIN.Controls.Add(this.PN_DEBUG_WIN_TITLE);
-            this.PN_DEBUG_WIN.Controls.Add(this.CK_SHOW_DEBUG_WIN);
             this.PN_DEBUG_WIN.Location = new System.Drawing.Point(395, 110);
             this.PN_DEBUG_WIN.Name = "PN_DEBUG_WIN";
             this.PN_DEBUG_WIN.Size = new System.Drawing.Size(609, 359);
@@ -14930,9 +14927,9 @@ namespace LoRa
             // PN_DEBUG_WIN_TITLE
             // 
             this.PN_DEBUG_WIN_TITLE.Controls.Add(this.label189);
-            this.PN_DEBUG_WIN_TITLE.Location = new System.Drawing.Point(256, 156);
+            this.PN_DEBUG_WIN_TITLE.Location = new System.Drawing.Point(0, 0);
             this.PN_DEBUG_WIN_TITLE.Name = "PN_DEBUG_WIN_TITLE";
-            this.PN_DEBUG_WIN_TITLE.Size = new System.Drawing.Size(30, 20);
+            this.PN_DEBUG_WIN_TITLE.Size = new System.Drawing.Size(609, 20);
             this.PN_DEBUG_WIN_TITLE.TabIndex = 3;
             this.PN_DEBUG_WIN_TITLE.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PN_DEBUG_WIN_TITLE_MouseDown);
             this.PN_DEBUG_WIN_TITLE.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PN_DEBUG_WIN_TITLE_MouseMove);
@@ -14947,9 +14944,9 @@ namespace LoRa
             // CK_SHOW_DEBUG_WIN
             // 
             this.CK_SHOW_DEBUG_WIN.Checked = false;
-            this.CK_SHOW_DEBUG_WIN.Location = new System.Drawing.Point(289, 156);
+            this.CK_SHOW_DEBUG_WIN.Location = new System.Drawing.Point(434, 4);
             this.CK_SHOW_DEBUG_WIN.Name = "CK_SHOW_DEBUG_WIN";
-            this.CK_SHOW_DEBUG_WIN.Size = new System.Drawing.Size(122, 17);
+            this.CK_SHOW_DEBUG_WIN.Size = new System.Drawing.Size(90, 17);
             this.CK_SHOW_DEBUG_WIN.TabIndex = 4;
             this.CK_SHOW_DEBUG_WIN.Text = "SHOW DEBUG WIN";
             this.CK_SHOW_DEBUG_WIN.UseVisualStyleBackColor = true;
@@ -15464,9 +15461,9 @@ namespace LoRa
             // 
             // CK_MALF_MIC_ERR
             // 
-            this.CK_MALF_MIC_ERR.Location = new System.Drawing.Point(3, 3);
+            this.CK_MALF_MIC_ERR.Location = new System.Drawing.Point(2, 28);
             this.CK_MALF_MIC_ERR.Name = "CK_MALF_MIC_ERR";
-            this.CK_MALF_MIC_ERR.Size = new System.Drawing.Size(108, 17);
+            this.CK_MALF_MIC_ERR.Size = new System.Drawing.Size(105, 17);
             this.CK_MALF_MIC_ERR.TabIndex = 0;
             this.CK_MALF_MIC_ERR.Text = "MALF MIC ERR";
             this.CK_MALF_MIC_ERR.UseVisualStyleBackColor = true;
@@ -15474,9 +15471,9 @@ namespace LoRa
             // 
             // TB_MALF_MHDR
             // 
-            this.TB_MALF_MHDR.Location = new System.Drawing.Point(114, 3);
+            this.TB_MALF_MHDR.Location = new System.Drawing.Point(203, 27);
             this.TB_MALF_MHDR.Name = "TB_MALF_MHDR";
-            this.TB_MALF_MHDR.Size = new System.Drawing.Size(120, 20);
+            this.TB_MALF_MHDR.Size = new System.Drawing.Size(90, 20);
             this.TB_MALF_MHDR.TabIndex = 1;
             this.TB_MALF_MHDR.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TB_MALF_MHDR_KeyDown);
             this.TB_MALF_MHDR.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TB_MALF_MHDR_KeyPress);
@@ -15484,9 +15481,9 @@ namespace LoRa
             // 
             // CK_MALF_FHDR
             // 
-            this.CK_MALF_FHDR.Location = new System.Drawing.Point(237, 3);
+            this.CK_MALF_FHDR.Location = new System.Drawing.Point(296, 28);
             this.CK_MALF_FHDR.Name = "CK_MALF_FHDR";
-            this.CK_MALF_FHDR.Size = new System.Drawing.Size(87, 17);
+            this.CK_MALF_FHDR.Size = new System.Drawing.Size(90, 17);
             this.CK_MALF_FHDR.TabIndex = 2;
             this.CK_MALF_FHDR.Text = "MALF FHDR";
             this.CK_MALF_FHDR.UseVisualStyleBackColor = true;
@@ -15494,9 +15491,9 @@ namespace LoRa
             // 
             // CK_MALF_MHDR
             // 
-            this.CK_MALF_MHDR.Location = new System.Drawing.Point(327, 3);
+            this.CK_MALF_MHDR.Location = new System.Drawing.Point(110, 28);
             this.CK_MALF_MHDR.Name = "CK_MALF_MHDR";
-            this.CK_MALF_MHDR.Size = new System.Drawing.Size(87, 17);
+            this.CK_MALF_MHDR.Size = new System.Drawing.Size(90, 17);
             this.CK_MALF_MHDR.TabIndex = 3;
             this.CK_MALF_MHDR.Text = "MALF MHDR";
             this.CK_MALF_MHDR.UseVisualStyleBackColor = true;
@@ -15504,9 +15501,9 @@ namespace LoRa
             // 
             // TB_MALF_FHDR
             // 
-            this.TB_MALF_FHDR.Location = new System.Drawing.Point(417, 3);
+            this.TB_MALF_FHDR.Location = new System.Drawing.Point(389, 27);
             this.TB_MALF_FHDR.Name = "TB_MALF_FHDR";
-            this.TB_MALF_FHDR.Size = new System.Drawing.Size(120, 20);
+            this.TB_MALF_FHDR.Size = new System.Drawing.Size(90, 20);
             this.TB_MALF_FHDR.TabIndex = 4;
             this.TB_MALF_FHDR.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TB_MALF_FHDR_KeyDown);
             this.TB_MALF_FHDR.KeyPress += new System.Windows.Forms.KeyPressEventHandler(this.TB_MALF_FHDR_KeyPress);
@@ -15514,7 +15511,7 @@ namespace LoRa
             // 
             // groupBox12
             // 
-            this.groupBox12.Location = new System.Drawing.Point(540, 3);
+            this.groupBox12.Location = new System.Drawing.Point(545, 24);
             this.groupBox12.Name = "groupBox12";
             this.groupBox12.Size = new System.Drawing.Size(60, 30);
             this.groupBox12.TabIndex = 5;
@@ -15522,16 +15519,16 @@ namespace LoRa
             // 
             // label48
             // 
-            this.label48.Location = new System.Drawing.Point(603, 3);
+            this.label48.Location = new System.Drawing.Point(608, 29);
             this.label48.Name = "label48";
             this.label48.Size = new System.Drawing.Size(10, 13);
             this.label48.TabIndex = 6;
             // 
             // LB_MALF_IND
             // 
-            this.LB_MALF_IND.Location = new System.Drawing.Point(3, 36);
+            this.LB_MALF_IND.Location = new System.Drawing.Point(482, 29);
             this.LB_MALF_IND.Name = "LB_MALF_IND";
-            this.LB_MALF_IND.Size = new System.Drawing.Size(62, 15);
+            this.LB_MALF_IND.Size = new System.Drawing.Size(60, 15);
             this.LB_MALF_IND.TabIndex = 7;
             this.LB_MALF_IND.Text = "MALF IND";
             // 
@@ -15547,17 +15544,17 @@ namespace LoRa
             // 
             // PN_MALF_TITLE
             // 
-            this.PN_MALF_TITLE.Location = new System.Drawing.Point(68, 36);
+            this.PN_MALF_TITLE.Location = new System.Drawing.Point(2, 2);
             this.PN_MALF_TITLE.Name = "PN_MALF_TITLE";
-            this.PN_MALF_TITLE.Size = new System.Drawing.Size(20, 20);
+            this.PN_MALF_TITLE.Size = new System.Drawing.Size(586, 20);
             this.PN_MALF_TITLE.TabIndex = 8;
             // 
             // PN_CLOSE_MALF
             // 
             this.PN_CLOSE_MALF.Controls.Add(this.label68);
-            this.PN_CLOSE_MALF.Location = new System.Drawing.Point(91, 36);
+            this.PN_CLOSE_MALF.Location = new System.Drawing.Point(591, 2);
             this.PN_CLOSE_MALF.Name = "PN_CLOSE_MALF";
-            this.PN_CLOSE_MALF.Size = new System.Drawing.Size(30, 20);
+            this.PN_CLOSE_MALF.Size = new System.Drawing.Size(22, 20);
             this.PN_CLOSE_MALF.TabIndex = 9;
             this.PN_CLOSE_MALF.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PN_CLOSE_MALF_MouseClick);
             // 
@@ -16201,9 +16198,9 @@ namespace LoRa
             // PN_RX_GAIN_WARNIG_TITLE
             // 
             this.PN_RX_GAIN_WARNIG_TITLE.Controls.Add(this.panel98);
-            this.PN_RX_GAIN_WARNIG_TITLE.Location = new System.Drawing.Point(3, 3);
+            this.PN_RX_GAIN_WARNIG_TITLE.Location = new System.Drawing.Point(2, 2);
             this.PN_RX_GAIN_WARNIG_TITLE.Name = "PN_RX_GAIN_WARNIG_TITLE";
-            this.PN_RX_GAIN_WARNIG_TITLE.Size = new System.Drawing.Size(30, 26);
+            this.PN_RX_GAIN_WARNIG_TITLE.Size = new System.Drawing.Size(26, 26);
             this.PN_RX_GAIN_WARNIG_TITLE.TabIndex = 0;
             // 
             // panel98
@@ -16215,34 +16212,34 @@ namespace LoRa
             // 
             // LB_RX_GAIN_WARNING_TITLE
             // 
-            this.LB_RX_GAIN_WARNING_TITLE.Location = new System.Drawing.Point(36, 3);
+            this.LB_RX_GAIN_WARNING_TITLE.Location = new System.Drawing.Point(31, 8);
             this.LB_RX_GAIN_WARNING_TITLE.Name = "LB_RX_GAIN_WARNING_TITLE";
-            this.LB_RX_GAIN_WARNING_TITLE.Size = new System.Drawing.Size(153, 15);
+            this.LB_RX_GAIN_WARNING_TITLE.Size = new System.Drawing.Size(120, 15);
             this.LB_RX_GAIN_WARNING_TITLE.TabIndex = 1;
             this.LB_RX_GAIN_WARNING_TITLE.Text = "RX GAIN WARNING TITLE";
             this.LB_RX_GAIN_WARNING_TITLE.Click += new System.EventHandler(this.LB_RX_GAIN_WARNING_TITLE_Click);
             // 
             // LB_RX_GAIN_WARN_TEXT
             // 
-            this.LB_RX_GAIN_WARN_TEXT.Location = new System.Drawing.Point(192, 3);
+            this.LB_RX_GAIN_WARN_TEXT.Location = new System.Drawing.Point(154, 8);
             this.LB_RX_GAIN_WARN_TEXT.Name = "LB_RX_GAIN_WARN_TEXT";
-            this.LB_RX_GAIN_WARN_TEXT.Size = new System.Drawing.Size(125, 15);
+            this.LB_RX_GAIN_WARN_TEXT.Size = new System.Drawing.Size(150, 15);
             this.LB_RX_GAIN_WARN_TEXT.TabIndex = 2;
             this.LB_RX_GAIN_WARN_TEXT.Text = "RX GAIN WARN TEXT";
             // 
             // LB_RX_AGC_STAT
             // 
-            this.LB_RX_AGC_STAT.Location = new System.Drawing.Point(320, 3);
+            this.LB_RX_AGC_STAT.Location = new System.Drawing.Point(307, 8);
             this.LB_RX_AGC_STAT.Name = "LB_RX_AGC_STAT";
-            this.LB_RX_AGC_STAT.Size = new System.Drawing.Size(83, 15);
+            this.LB_RX_AGC_STAT.Size = new System.Drawing.Size(100, 15);
             this.LB_RX_AGC_STAT.TabIndex = 3;
             this.LB_RX_AGC_STAT.Text = "RX AGC STAT";
             // 
             // TB_AGC_STAT
             // 
-            this.TB_AGC_STAT.Location = new System.Drawing.Point(406, 3);
+            this.TB_AGC_STAT.Location = new System.Drawing.Point(410, 5);
             this.TB_AGC_STAT.Name = "TB_AGC_STAT";
-            this.TB_AGC_STAT.Size = new System.Drawing.Size(120, 20);
+            this.TB_AGC_STAT.Size = new System.Drawing.Size(100, 20);
             this.TB_AGC_STAT.TabIndex = 4;
             // 
             // NUM_NST_RX_GAIN_WARN_TO
@@ -16265,32 +16262,32 @@ namespace LoRa
             // 
             // NUM_RX_GAIN_WARN_TO
             // 
-            this.NUM_RX_GAIN_WARN_TO.Location = new System.Drawing.Point(529, 3);
+            this.NUM_RX_GAIN_WARN_TO.Location = new System.Drawing.Point(513, 5);
             this.NUM_RX_GAIN_WARN_TO.Maximum = new decimal(new int[] { 3600, 0, 0, 0 });
             this.NUM_RX_GAIN_WARN_TO.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_RX_GAIN_WARN_TO.Name = "NUM_RX_GAIN_WARN_TO";
-            this.NUM_RX_GAIN_WARN_TO.Size = new System.Drawing.Size(70, 20);
+            this.NUM_RX_GAIN_WARN_TO.Size = new System.Drawing.Size(60, 20);
             this.NUM_RX_GAIN_WARN_TO.TabIndex = 5;
             this.NUM_RX_GAIN_WARN_TO.Value = new decimal(new int[] { 60, 0, 0, 0 });
             this.NUM_RX_GAIN_WARN_TO.ValueChanged += new System.EventHandler(this.NUM_RX_GAIN_WARN_TO_ValueChanged);
             // 
             // label413
             // 
-            this.label413.Location = new System.Drawing.Point(602, 3);
+            this.label413.Location = new System.Drawing.Point(576, 8);
             this.label413.Name = "label413";
             this.label413.Size = new System.Drawing.Size(10, 13);
             this.label413.TabIndex = 6;
             // 
             // label8
             // 
-            this.label8.Location = new System.Drawing.Point(615, 3);
+            this.label8.Location = new System.Drawing.Point(589, 8);
             this.label8.Name = "label8";
             this.label8.Size = new System.Drawing.Size(10, 13);
             this.label8.TabIndex = 7;
             // 
             // label563
             // 
-            this.label563.Location = new System.Drawing.Point(628, 3);
+            this.label563.Location = new System.Drawing.Point(602, 8);
             this.label563.Name = "label563";
             this.label563.Size = new System.Drawing.Size(10, 13);
             this.label563.TabIndex = 8;
@@ -16448,7 +16445,7 @@ namespace LoRa
             // 
             // label106
             // 
-            this.label106.Location = new System.Drawing.Point(1278, 5);
+            this.label106.Location = new System.Drawing.Point(1292, 5);
             this.label106.Name = "label106";
             this.label106.Size = new System.Drawing.Size(1, 13);
             this.label106.TabIndex = 12;
@@ -17052,7 +17049,7 @@ namespace LoRa
             // 
             // NUM_MIN_REQUIRED_VER
             // 
-            this.NUM_MIN_REQUIRED_VER.Location = new System.Drawing.Point(36, 256);
+            this.NUM_MIN_REQUIRED_VER.Location = new System.Drawing.Point(140, 3);
             this.NUM_MIN_REQUIRED_VER.Maximum = new decimal(new int[] { 1000000, 0, 0, 0 });
             this.NUM_MIN_REQUIRED_VER.Minimum = new decimal(new int[] { 1000000, 0, 0, -2147483648 });
             this.NUM_MIN_REQUIRED_VER.Name = "NUM_MIN_REQUIRED_VER";
@@ -17088,26 +17085,26 @@ namespace LoRa
             // 
             // panel138
             // 
-            this.panel138.Location = new System.Drawing.Point(1284, 3);
+            this.panel138.Location = new System.Drawing.Point(1295, 3);
             this.panel138.Name = "panel138";
             this.panel138.Size = new System.Drawing.Size(1, 20);
             this.panel138.TabIndex = 15;
             // 
             // TB_IPADR
             // 
-            this.TB_IPADR.Location = new System.Drawing.Point(142, 3);
+            this.TB_IPADR.Location = new System.Drawing.Point(2, 68);
             this.TB_IPADR.Name = "TB_IPADR";
-            this.TB_IPADR.Size = new System.Drawing.Size(120, 20);
+            this.TB_IPADR.Size = new System.Drawing.Size(110, 20);
             this.TB_IPADR.TabIndex = 1;
             this.TB_IPADR.Text = "192.168.0.33";
             // 
             // NUM_IPA_4
             // 
-            this.NUM_IPA_4.Location = new System.Drawing.Point(265, 3);
+            this.NUM_IPA_4.Location = new System.Drawing.Point(176, 46);
             this.NUM_IPA_4.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_4.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_4.Name = "NUM_IPA_4";
-            this.NUM_IPA_4.Size = new System.Drawing.Size(70, 20);
+            this.NUM_IPA_4.Size = new System.Drawing.Size(55, 20);
             this.NUM_IPA_4.TabIndex = 2;
             this.NUM_IPA_4.Value = new decimal(new int[] { 33, 0, 0, 0 });
             this.NUM_IPA_4.Enter += new System.EventHandler(this.NUM_IPA_4_Enter);
@@ -17115,11 +17112,11 @@ namespace LoRa
             // 
             // NUM_IPA_3
             // 
-            this.NUM_IPA_3.Location = new System.Drawing.Point(338, 3);
+            this.NUM_IPA_3.Location = new System.Drawing.Point(118, 46);
             this.NUM_IPA_3.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_3.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_3.Name = "NUM_IPA_3";
-            this.NUM_IPA_3.Size = new System.Drawing.Size(70, 20);
+            this.NUM_IPA_3.Size = new System.Drawing.Size(55, 20);
             this.NUM_IPA_3.TabIndex = 3;
             this.NUM_IPA_3.Value = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_3.Enter += new System.EventHandler(this.NUM_IPA_3_Enter);
@@ -17127,11 +17124,11 @@ namespace LoRa
             // 
             // NUM_IPA_2
             // 
-            this.NUM_IPA_2.Location = new System.Drawing.Point(411, 3);
+            this.NUM_IPA_2.Location = new System.Drawing.Point(60, 46);
             this.NUM_IPA_2.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_2.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_2.Name = "NUM_IPA_2";
-            this.NUM_IPA_2.Size = new System.Drawing.Size(70, 20);
+            this.NUM_IPA_2.Size = new System.Drawing.Size(55, 20);
             this.NUM_IPA_2.TabIndex = 4;
             this.NUM_IPA_2.Value = new decimal(new int[] { 168, 0, 0, 0 });
             this.NUM_IPA_2.Enter += new System.EventHandler(this.NUM_IPA_2_Enter);
@@ -17139,11 +17136,11 @@ namespace LoRa
             // 
             // NUM_IPA_1
             // 
-            this.NUM_IPA_1.Location = new System.Drawing.Point(484, 3);
+            this.NUM_IPA_1.Location = new System.Drawing.Point(2, 46);
             this.NUM_IPA_1.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.NUM_IPA_1.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_IPA_1.Name = "NUM_IPA_1";
-            this.NUM_IPA_1.Size = new System.Drawing.Size(70, 20);
+            this.NUM_IPA_1.Size = new System.Drawing.Size(55, 20);
             this.NUM_IPA_1.TabIndex = 5;
             this.NUM_IPA_1.Value = new decimal(new int[] { 192, 0, 0, 0 });
             this.NUM_IPA_1.Enter += new System.EventHandler(this.NUM_IPA_1_Enter);
@@ -17411,18 +17408,18 @@ namespace LoRa
             // 
             // CB_WITHOUT_NAME
             // 
-            this.CB_WITHOUT_NAME.Location = new System.Drawing.Point(265, 3);
+            this.CB_WITHOUT_NAME.Location = new System.Drawing.Point(255, 28);
             this.CB_WITHOUT_NAME.Name = "CB_WITHOUT_NAME";
-            this.CB_WITHOUT_NAME.Size = new System.Drawing.Size(129, 17);
+            this.CB_WITHOUT_NAME.Size = new System.Drawing.Size(140, 17);
             this.CB_WITHOUT_NAME.TabIndex = 3;
             this.CB_WITHOUT_NAME.Text = "CB WITHOUT NAME";
             this.CB_WITHOUT_NAME.UseVisualStyleBackColor = true;
             // 
             // LST_CAPT_BMP
             // 
-            this.LST_CAPT_BMP.Location = new System.Drawing.Point(397, 3);
+            this.LST_CAPT_BMP.Location = new System.Drawing.Point(2, 74);
             this.LST_CAPT_BMP.Name = "LST_CAPT_BMP";
-            this.LST_CAPT_BMP.Size = new System.Drawing.Size(200, 95);
+            this.LST_CAPT_BMP.Size = new System.Drawing.Size(533, 520);
             this.LST_CAPT_BMP.TabIndex = 4;
             this.LST_CAPT_BMP.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LST_CAPT_BMP_KeyDown);
             this.LST_CAPT_BMP.MouseClick += new System.Windows.Forms.MouseEventHandler(this.LST_CAPT_BMP_MouseClick);
@@ -17465,12 +17462,12 @@ namespace LoRa
             // 
             this.TB_STATUS.Location = new System.Drawing.Point(836, 3);
             this.TB_STATUS.Name = "TB_STATUS";
-            this.TB_STATUS.Size = new System.Drawing.Size(150, 20);
+            this.TB_STATUS.Size = new System.Drawing.Size(120, 20);
             this.TB_STATUS.TabIndex = 16;
             // 
             // label7
             // 
-            this.label7.Location = new System.Drawing.Point(1280, 5);
+            this.label7.Location = new System.Drawing.Point(1293, 5);
             this.label7.Name = "label7";
             this.label7.Size = new System.Drawing.Size(1, 13);
             this.label7.TabIndex = 17;
@@ -17524,15 +17521,15 @@ namespace LoRa
             // 
             // LB_CAPT_BMP_NUM
             // 
-            this.LB_CAPT_BMP_NUM.Location = new System.Drawing.Point(3, 101);
+            this.LB_CAPT_BMP_NUM.Location = new System.Drawing.Point(449, 52);
             this.LB_CAPT_BMP_NUM.Name = "LB_CAPT_BMP_NUM";
-            this.LB_CAPT_BMP_NUM.Size = new System.Drawing.Size(90, 15);
+            this.LB_CAPT_BMP_NUM.Size = new System.Drawing.Size(40, 15);
             this.LB_CAPT_BMP_NUM.TabIndex = 5;
             this.LB_CAPT_BMP_NUM.Text = "CAPT BMP NUM";
             // 
             // label15
             // 
-            this.label15.Location = new System.Drawing.Point(96, 101);
+            this.label15.Location = new System.Drawing.Point(492, 52);
             this.label15.Name = "label15";
             this.label15.Size = new System.Drawing.Size(10, 13);
             this.label15.TabIndex = 6;
@@ -17568,9 +17565,9 @@ namespace LoRa
             // CB_RS232
             // 
             this.CB_RS232.Checked = false;
-            this.CB_RS232.Location = new System.Drawing.Point(557, 3);
+            this.CB_RS232.Location = new System.Drawing.Point(55, 25);
             this.CB_RS232.Name = "CB_RS232";
-            this.CB_RS232.Size = new System.Drawing.Size(59, 17);
+            this.CB_RS232.Size = new System.Drawing.Size(60, 17);
             this.CB_RS232.TabIndex = 6;
             this.CB_RS232.Text = "RS232";
             this.CB_RS232.UseVisualStyleBackColor = true;
@@ -17578,25 +17575,25 @@ namespace LoRa
             // CB_LAN
             // 
             this.CB_LAN.Checked = true;
-            this.CB_LAN.Location = new System.Drawing.Point(3, 26);
+            this.CB_LAN.Location = new System.Drawing.Point(2, 25);
             this.CB_LAN.Name = "CB_LAN";
-            this.CB_LAN.Size = new System.Drawing.Size(45, 17);
+            this.CB_LAN.Size = new System.Drawing.Size(50, 17);
             this.CB_LAN.TabIndex = 7;
             this.CB_LAN.Text = "LAN";
             this.CB_LAN.UseVisualStyleBackColor = true;
             // 
             // CB_COMP
             // 
-            this.CB_COMP.Location = new System.Drawing.Point(51, 26);
+            this.CB_COMP.Location = new System.Drawing.Point(118, 23);
             this.CB_COMP.Name = "CB_COMP";
-            this.CB_COMP.Size = new System.Drawing.Size(110, 21);
+            this.CB_COMP.Size = new System.Drawing.Size(116, 21);
             this.CB_COMP.TabIndex = 8;
             // 
             // BT_UTIL_RMT_STEP_SEND
             // 
-            this.BT_UTIL_RMT_STEP_SEND.Location = new System.Drawing.Point(508, 3);
+            this.BT_UTIL_RMT_STEP_SEND.Location = new System.Drawing.Point(158, 54);
             this.BT_UTIL_RMT_STEP_SEND.Name = "BT_UTIL_RMT_STEP_SEND";
-            this.BT_UTIL_RMT_STEP_SEND.Size = new System.Drawing.Size(142, 23);
+            this.BT_UTIL_RMT_STEP_SEND.Size = new System.Drawing.Size(80, 23);
             this.BT_UTIL_RMT_STEP_SEND.TabIndex = 6;
             this.BT_UTIL_RMT_STEP_SEND.Text = "UTIL RMT STEP SEND";
             this.BT_UTIL_RMT_STEP_SEND.UseVisualStyleBackColor = true;
@@ -17604,27 +17601,27 @@ namespace LoRa
             // 
             // NUM_UTIL_RMT_GET_LINE
             // 
-            this.NUM_UTIL_RMT_GET_LINE.Location = new System.Drawing.Point(3, 126);
+            this.NUM_UTIL_RMT_GET_LINE.Location = new System.Drawing.Point(324, 55);
             this.NUM_UTIL_RMT_GET_LINE.Maximum = new decimal(new int[] { 100000, 0, 0, 0 });
             this.NUM_UTIL_RMT_GET_LINE.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_UTIL_RMT_GET_LINE.Name = "NUM_UTIL_RMT_GET_LINE";
-            this.NUM_UTIL_RMT_GET_LINE.Size = new System.Drawing.Size(70, 20);
+            this.NUM_UTIL_RMT_GET_LINE.Size = new System.Drawing.Size(55, 20);
             this.NUM_UTIL_RMT_GET_LINE.TabIndex = 7;
             this.NUM_UTIL_RMT_GET_LINE.Value = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_UTIL_RMT_GET_LINE.ValueChanged += new System.EventHandler(this.NUM_UTIL_RMT_GET_LINE_ValueChanged);
             // 
             // RTB_UTIL_RMT_CMD_LINES
             // 
-            this.RTB_UTIL_RMT_CMD_LINES.Location = new System.Drawing.Point(76, 126);
+            this.RTB_UTIL_RMT_CMD_LINES.Location = new System.Drawing.Point(0, 0);
             this.RTB_UTIL_RMT_CMD_LINES.Name = "RTB_UTIL_RMT_CMD_LINES";
-            this.RTB_UTIL_RMT_CMD_LINES.Size = new System.Drawing.Size(320, 120);
+            this.RTB_UTIL_RMT_CMD_LINES.Size = new System.Drawing.Size(34, 360);
             this.RTB_UTIL_RMT_CMD_LINES.TabIndex = 8;
             // 
             // BT_UTIL_RMT_OPEN_FILE
             // 
-            this.BT_UTIL_RMT_OPEN_FILE.Location = new System.Drawing.Point(399, 126);
+            this.BT_UTIL_RMT_OPEN_FILE.Location = new System.Drawing.Point(2, 28);
             this.BT_UTIL_RMT_OPEN_FILE.Name = "BT_UTIL_RMT_OPEN_FILE";
-            this.BT_UTIL_RMT_OPEN_FILE.Size = new System.Drawing.Size(142, 23);
+            this.BT_UTIL_RMT_OPEN_FILE.Size = new System.Drawing.Size(90, 23);
             this.BT_UTIL_RMT_OPEN_FILE.TabIndex = 9;
             this.BT_UTIL_RMT_OPEN_FILE.Text = "UTIL RMT OPEN FILE";
             this.BT_UTIL_RMT_OPEN_FILE.UseVisualStyleBackColor = true;
@@ -17632,9 +17629,9 @@ namespace LoRa
             // 
             // BT_UTIL_RMT_SAVE_CMD
             // 
-            this.BT_UTIL_RMT_SAVE_CMD.Location = new System.Drawing.Point(3, 249);
+            this.BT_UTIL_RMT_SAVE_CMD.Location = new System.Drawing.Point(298, 28);
             this.BT_UTIL_RMT_SAVE_CMD.Name = "BT_UTIL_RMT_SAVE_CMD";
-            this.BT_UTIL_RMT_SAVE_CMD.Size = new System.Drawing.Size(135, 23);
+            this.BT_UTIL_RMT_SAVE_CMD.Size = new System.Drawing.Size(75, 23);
             this.BT_UTIL_RMT_SAVE_CMD.TabIndex = 10;
             this.BT_UTIL_RMT_SAVE_CMD.Text = "UTIL RMT SAVE CMD";
             this.BT_UTIL_RMT_SAVE_CMD.UseVisualStyleBackColor = true;
@@ -17642,9 +17639,9 @@ namespace LoRa
             // 
             // BT_UTIL_RMT_CLEAR_CMD
             // 
-            this.BT_UTIL_RMT_CLEAR_CMD.Location = new System.Drawing.Point(141, 249);
+            this.BT_UTIL_RMT_CLEAR_CMD.Location = new System.Drawing.Point(376, 28);
             this.BT_UTIL_RMT_CLEAR_CMD.Name = "BT_UTIL_RMT_CLEAR_CMD";
-            this.BT_UTIL_RMT_CLEAR_CMD.Size = new System.Drawing.Size(142, 23);
+            this.BT_UTIL_RMT_CLEAR_CMD.Size = new System.Drawing.Size(75, 23);
             this.BT_UTIL_RMT_CLEAR_CMD.TabIndex = 11;
             this.BT_UTIL_RMT_CLEAR_CMD.Text = "UTIL RMT CLEAR CMD";
             this.BT_UTIL_RMT_CLEAR_CMD.UseVisualStyleBackColor = true;
@@ -17652,9 +17649,9 @@ namespace LoRa
             // 
             // RTB_SEND_CMD
             // 
-            this.RTB_SEND_CMD.Location = new System.Drawing.Point(3, 275);
+            this.RTB_SEND_CMD.Location = new System.Drawing.Point(39, 80);
             this.RTB_SEND_CMD.Name = "RTB_SEND_CMD";
-            this.RTB_SEND_CMD.Size = new System.Drawing.Size(480, 250);
+            this.RTB_SEND_CMD.Size = new System.Drawing.Size(498, 360);
             this.RTB_SEND_CMD.TabIndex = 12;
             this.RTB_SEND_CMD.KeyDown += new System.Windows.Forms.KeyEventHandler(this.RTB_SEND_CMD_KeyDown);
             this.RTB_SEND_CMD.MouseClick += new System.Windows.Forms.MouseEventHandler(this.RTB_SEND_CMD_MouseClick);
@@ -17663,9 +17660,9 @@ namespace LoRa
             // 
             // BT_UTIL_RMT_VERIFY_CMD
             // 
-            this.BT_UTIL_RMT_VERIFY_CMD.Location = new System.Drawing.Point(486, 275);
+            this.BT_UTIL_RMT_VERIFY_CMD.Location = new System.Drawing.Point(2, 54);
             this.BT_UTIL_RMT_VERIFY_CMD.Name = "BT_UTIL_RMT_VERIFY_CMD";
-            this.BT_UTIL_RMT_VERIFY_CMD.Size = new System.Drawing.Size(149, 23);
+            this.BT_UTIL_RMT_VERIFY_CMD.Size = new System.Drawing.Size(80, 23);
             this.BT_UTIL_RMT_VERIFY_CMD.TabIndex = 13;
             this.BT_UTIL_RMT_VERIFY_CMD.Text = "UTIL RMT VERIFY CMD";
             this.BT_UTIL_RMT_VERIFY_CMD.UseVisualStyleBackColor = true;
@@ -17673,9 +17670,9 @@ namespace LoRa
             // 
             // BT_UTIL_RMT_SEND_CMDS
             // 
-            this.BT_UTIL_RMT_SEND_CMDS.Location = new System.Drawing.Point(3, 528);
+            this.BT_UTIL_RMT_SEND_CMDS.Location = new System.Drawing.Point(85, 54);
             this.BT_UTIL_RMT_SEND_CMDS.Name = "BT_UTIL_RMT_SEND_CMDS";
-            this.BT_UTIL_RMT_SEND_CMDS.Size = new System.Drawing.Size(86, 23);
+            this.BT_UTIL_RMT_SEND_CMDS.Size = new System.Drawing.Size(70, 23);
             this.BT_UTIL_RMT_SEND_CMDS.TabIndex = 14;
             this.BT_UTIL_RMT_SEND_CMDS.Text = "       RUN";
             this.BT_UTIL_RMT_SEND_CMDS.UseVisualStyleBackColor = true;
@@ -17683,9 +17680,9 @@ namespace LoRa
             // 
             // BT_UTIL_RMT_SEND_LINE
             // 
-            this.BT_UTIL_RMT_SEND_LINE.Location = new System.Drawing.Point(92, 528);
+            this.BT_UTIL_RMT_SEND_LINE.Location = new System.Drawing.Point(241, 54);
             this.BT_UTIL_RMT_SEND_LINE.Name = "BT_UTIL_RMT_SEND_LINE";
-            this.BT_UTIL_RMT_SEND_LINE.Size = new System.Drawing.Size(142, 23);
+            this.BT_UTIL_RMT_SEND_LINE.Size = new System.Drawing.Size(80, 23);
             this.BT_UTIL_RMT_SEND_LINE.TabIndex = 15;
             this.BT_UTIL_RMT_SEND_LINE.Text = "UTIL RMT SEND LINE";
             this.BT_UTIL_RMT_SEND_LINE.UseVisualStyleBackColor = true;
@@ -17693,37 +17690,38 @@ namespace LoRa
             // 
             // label20
             // 
-            this.label20.Location = new System.Drawing.Point(237, 528);
+            this.label20.Location = new System.Drawing.Point(25, 576);
             this.label20.Name = "label20";
             this.label20.Size = new System.Drawing.Size(10, 13);
             this.label20.TabIndex = 16;
             // 
             // TB_UTIL_RMT_CMD_LINE
             // 
-            this.TB_UTIL_RMT_CMD_LINE.Location = new System.Drawing.Point(250, 528);
+            this.TB_UTIL_RMT_CMD_LINE.Location = new System.Drawing.Point(382, 55);
             this.TB_UTIL_RMT_CMD_LINE.Name = "TB_UTIL_RMT_CMD_LINE";
-            this.TB_UTIL_RMT_CMD_LINE.Size = new System.Drawing.Size(120, 20);
+            this.TB_UTIL_RMT_CMD_LINE.Size = new System.Drawing.Size(100, 20);
             this.TB_UTIL_RMT_CMD_LINE.TabIndex = 17;
             // 
             // panel16
             // 
-            this.panel16.Location = new System.Drawing.Point(373, 528);
+            this.panel16.Location = new System.Drawing.Point(2, 576);
             this.panel16.Name = "panel16";
             this.panel16.Size = new System.Drawing.Size(20, 20);
             this.panel16.TabIndex = 18;
             // 
             // TB_UTIL_RMT_FNAME
             // 
-            this.TB_UTIL_RMT_FNAME.Location = new System.Drawing.Point(396, 528);
+            this.TB_UTIL_RMT_FNAME.Location = new System.Drawing.Point(95, 29);
             this.TB_UTIL_RMT_FNAME.Name = "TB_UTIL_RMT_FNAME";
-            this.TB_UTIL_RMT_FNAME.Size = new System.Drawing.Size(120, 20);
+            this.TB_UTIL_RMT_FNAME.Size = new System.Drawing.Size(200, 20);
             this.TB_UTIL_RMT_FNAME.TabIndex = 19;
             // 
             // PN_TST_CTRL_CMD_WINDOW
             // 
-            this.PN_TST_CTRL_CMD_WINDOW.Location = new System.Drawing.Point(519, 528);
+            this.PN_TST_CTRL_CMD_WINDOW.Controls.Add(this.RTB_UTIL_RMT_CMD_LINES);
+            this.PN_TST_CTRL_CMD_WINDOW.Location = new System.Drawing.Point(2, 80);
             this.PN_TST_CTRL_CMD_WINDOW.Name = "PN_TST_CTRL_CMD_WINDOW";
-            this.PN_TST_CTRL_CMD_WINDOW.Size = new System.Drawing.Size(20, 20);
+            this.PN_TST_CTRL_CMD_WINDOW.Size = new System.Drawing.Size(34, 360);
             this.PN_TST_CTRL_CMD_WINDOW.TabIndex = 20;
             // 
             // BT_OPEN_REPORT
@@ -17757,9 +17755,9 @@ namespace LoRa
             // 
             // CK_RMON_EN
             // 
-            this.CK_RMON_EN.Location = new System.Drawing.Point(461, 29);
+            this.CK_RMON_EN.Location = new System.Drawing.Point(75, 51);
             this.CK_RMON_EN.Name = "CK_RMON_EN";
-            this.CK_RMON_EN.Size = new System.Drawing.Size(73, 17);
+            this.CK_RMON_EN.Size = new System.Drawing.Size(70, 17);
             this.CK_RMON_EN.TabIndex = 8;
             this.CK_RMON_EN.Text = "RMON EN";
             this.CK_RMON_EN.UseVisualStyleBackColor = true;
@@ -17901,17 +17899,17 @@ namespace LoRa
             // NUM_RMON_INTVAL
             // 
             this.NUM_RMON_INTVAL.Increment = new decimal(new int[] { 100, 0, 0, 0 });
-            this.NUM_RMON_INTVAL.Location = new System.Drawing.Point(537, 29);
+            this.NUM_RMON_INTVAL.Location = new System.Drawing.Point(148, 49);
             this.NUM_RMON_INTVAL.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_RMON_INTVAL.Minimum = new decimal(new int[] { 100, 0, 0, 0 });
             this.NUM_RMON_INTVAL.Name = "NUM_RMON_INTVAL";
-            this.NUM_RMON_INTVAL.Size = new System.Drawing.Size(70, 20);
+            this.NUM_RMON_INTVAL.Size = new System.Drawing.Size(60, 20);
             this.NUM_RMON_INTVAL.TabIndex = 9;
             this.NUM_RMON_INTVAL.Value = new decimal(new int[] { 1000, 0, 0, 0 });
             // 
             // label23
             // 
-            this.label23.Location = new System.Drawing.Point(610, 29);
+            this.label23.Location = new System.Drawing.Point(211, 51);
             this.label23.Name = "label23";
             this.label23.Size = new System.Drawing.Size(10, 13);
             this.label23.TabIndex = 10;
@@ -18075,9 +18073,9 @@ namespace LoRa
             // 
             // LB_LINK_L
             // 
-            this.LB_LINK_L.Location = new System.Drawing.Point(1122, 5);
+            this.LB_LINK_L.Location = new System.Drawing.Point(1145, 5);
             this.LB_LINK_L.Name = "LB_LINK_L";
-            this.LB_LINK_L.Size = new System.Drawing.Size(40, 15);
+            this.LB_LINK_L.Size = new System.Drawing.Size(35, 15);
             this.LB_LINK_L.TabIndex = 18;
             this.LB_LINK_L.Text = "LINK L";
             // 
@@ -18142,6 +18140,7 @@ namespace LoRa
             this.PN_STATUS_BOTTOM.Controls.Add(this.TB_CURRENT_WORK);
             this.PN_STATUS_BOTTOM.Controls.Add(this.LB_CONFIG_STATUS_TEXT);
             this.PN_STATUS_BOTTOM.Controls.Add(this.LB_CONFIG_STAT_TEXT);
+            this.PN_STATUS_BOTTOM.Controls.Add(this.CK_SHOW_DEBUG_WIN);
             this.PN_STATUS_BOTTOM.Location = new System.Drawing.Point(0, 705);
             this.PN_STATUS_BOTTOM.Name = "PN_STATUS_BOTTOM";
             this.PN_STATUS_BOTTOM.Size = new System.Drawing.Size(1355, 25);
@@ -18192,9 +18191,9 @@ namespace LoRa
             // 
             // LB_SENDING_LINE
             // 
-            this.LB_SENDING_LINE.Location = new System.Drawing.Point(1165, 5);
+            this.LB_SENDING_LINE.Location = new System.Drawing.Point(1183, 5);
             this.LB_SENDING_LINE.Name = "LB_SENDING_LINE";
-            this.LB_SENDING_LINE.Size = new System.Drawing.Size(55, 15);
+            this.LB_SENDING_LINE.Size = new System.Drawing.Size(45, 15);
             this.LB_SENDING_LINE.TabIndex = 19;
             this.LB_SENDING_LINE.Text = "SENDING LINE";
             // 
@@ -18433,68 +18432,68 @@ namespace LoRa
             // 
             // NUM_SCR_H
             // 
-            this.NUM_SCR_H.Location = new System.Drawing.Point(109, 101);
+            this.NUM_SCR_H.Location = new System.Drawing.Point(243, 49);
             this.NUM_SCR_H.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_SCR_H.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_SCR_H.Name = "NUM_SCR_H";
-            this.NUM_SCR_H.Size = new System.Drawing.Size(70, 20);
+            this.NUM_SCR_H.Size = new System.Drawing.Size(60, 20);
             this.NUM_SCR_H.TabIndex = 7;
             this.NUM_SCR_H.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // NUM_SCR_SY
             // 
-            this.NUM_SCR_SY.Location = new System.Drawing.Point(182, 101);
+            this.NUM_SCR_SY.Location = new System.Drawing.Point(91, 49);
             this.NUM_SCR_SY.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_SCR_SY.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_SCR_SY.Name = "NUM_SCR_SY";
-            this.NUM_SCR_SY.Size = new System.Drawing.Size(70, 20);
+            this.NUM_SCR_SY.Size = new System.Drawing.Size(60, 20);
             this.NUM_SCR_SY.TabIndex = 8;
             this.NUM_SCR_SY.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // NUM_SCR_W
             // 
-            this.NUM_SCR_W.Location = new System.Drawing.Point(255, 101);
+            this.NUM_SCR_W.Location = new System.Drawing.Point(167, 49);
             this.NUM_SCR_W.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_SCR_W.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_SCR_W.Name = "NUM_SCR_W";
-            this.NUM_SCR_W.Size = new System.Drawing.Size(70, 20);
+            this.NUM_SCR_W.Size = new System.Drawing.Size(60, 20);
             this.NUM_SCR_W.TabIndex = 9;
             this.NUM_SCR_W.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // NUM_SCR_SX
             // 
-            this.NUM_SCR_SX.Location = new System.Drawing.Point(328, 101);
+            this.NUM_SCR_SX.Location = new System.Drawing.Point(15, 49);
             this.NUM_SCR_SX.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_SCR_SX.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_SCR_SX.Name = "NUM_SCR_SX";
-            this.NUM_SCR_SX.Size = new System.Drawing.Size(70, 20);
+            this.NUM_SCR_SX.Size = new System.Drawing.Size(60, 20);
             this.NUM_SCR_SX.TabIndex = 10;
             this.NUM_SCR_SX.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // label58
             // 
-            this.label58.Location = new System.Drawing.Point(401, 101);
+            this.label58.Location = new System.Drawing.Point(230, 52);
             this.label58.Name = "label58";
             this.label58.Size = new System.Drawing.Size(10, 13);
             this.label58.TabIndex = 11;
             // 
             // label56
             // 
-            this.label56.Location = new System.Drawing.Point(414, 101);
+            this.label56.Location = new System.Drawing.Point(78, 52);
             this.label56.Name = "label56";
             this.label56.Size = new System.Drawing.Size(10, 13);
             this.label56.TabIndex = 12;
             // 
             // label57
             // 
-            this.label57.Location = new System.Drawing.Point(427, 101);
+            this.label57.Location = new System.Drawing.Point(154, 52);
             this.label57.Name = "label57";
             this.label57.Size = new System.Drawing.Size(10, 13);
             this.label57.TabIndex = 13;
             // 
             // label55
             // 
-            this.label55.Location = new System.Drawing.Point(440, 101);
+            this.label55.Location = new System.Drawing.Point(2, 52);
             this.label55.Name = "label55";
             this.label55.Size = new System.Drawing.Size(10, 13);
             this.label55.TabIndex = 14;
@@ -18509,9 +18508,9 @@ namespace LoRa
             // CK_PASTE_CAPTURED_IMG
             // 
             this.CK_PASTE_CAPTURED_IMG.Checked = true;
-            this.CK_PASTE_CAPTURED_IMG.Location = new System.Drawing.Point(453, 101);
+            this.CK_PASTE_CAPTURED_IMG.Location = new System.Drawing.Point(306, 51);
             this.CK_PASTE_CAPTURED_IMG.Name = "CK_PASTE_CAPTURED_IMG";
-            this.CK_PASTE_CAPTURED_IMG.Size = new System.Drawing.Size(150, 17);
+            this.CK_PASTE_CAPTURED_IMG.Size = new System.Drawing.Size(140, 17);
             this.CK_PASTE_CAPTURED_IMG.TabIndex = 15;
             this.CK_PASTE_CAPTURED_IMG.Text = "PASTE CAPTURED IMG";
             this.CK_PASTE_CAPTURED_IMG.UseVisualStyleBackColor = true;
@@ -18527,9 +18526,9 @@ namespace LoRa
             // PN_CLOSEBOX_SET_FAVOR
             // 
             this.PN_CLOSEBOX_SET_FAVOR.Controls.Add(this.panel34);
-            this.PN_CLOSEBOX_SET_FAVOR.Location = new System.Drawing.Point(3, 3);
+            this.PN_CLOSEBOX_SET_FAVOR.Location = new System.Drawing.Point(189, 3);
             this.PN_CLOSEBOX_SET_FAVOR.Name = "PN_CLOSEBOX_SET_FAVOR";
-            this.PN_CLOSEBOX_SET_FAVOR.Size = new System.Drawing.Size(30, 26);
+            this.PN_CLOSEBOX_SET_FAVOR.Size = new System.Drawing.Size(20, 20);
             this.PN_CLOSEBOX_SET_FAVOR.TabIndex = 0;
             this.PN_CLOSEBOX_SET_FAVOR.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PN_CLOSEBOX_SET_FAVOR_MouseClick);
             // 
@@ -18548,7 +18547,7 @@ namespace LoRa
             // 
             // panel34
             // 
-            this.panel34.Location = new System.Drawing.Point(3, 3);
+            this.panel34.Location = new System.Drawing.Point(0, 0);
             this.panel34.Name = "panel34";
             this.panel34.Size = new System.Drawing.Size(20, 20);
             this.panel34.TabIndex = 0;
@@ -18558,7 +18557,7 @@ namespace LoRa
             this.PN_CLOSE_REPORT_BOX.Controls.Add(this.label60);
             this.PN_CLOSE_REPORT_BOX.Location = new System.Drawing.Point(3, 3);
             this.PN_CLOSE_REPORT_BOX.Name = "PN_CLOSE_REPORT_BOX";
-            this.PN_CLOSE_REPORT_BOX.Size = new System.Drawing.Size(30, 20);
+            this.PN_CLOSE_REPORT_BOX.Size = new System.Drawing.Size(20, 20);
             this.PN_CLOSE_REPORT_BOX.TabIndex = 0;
             this.PN_CLOSE_REPORT_BOX.MouseClick += new System.Windows.Forms.MouseEventHandler(this.PN_CLOSE_REPORT_BOX_MouseClick);
             // 
@@ -18571,17 +18570,17 @@ namespace LoRa
             // 
             // LB_LST_REPORT_NUM
             // 
-            this.LB_LST_REPORT_NUM.Location = new System.Drawing.Point(36, 3);
+            this.LB_LST_REPORT_NUM.Location = new System.Drawing.Point(26, 6);
             this.LB_LST_REPORT_NUM.Name = "LB_LST_REPORT_NUM";
-            this.LB_LST_REPORT_NUM.Size = new System.Drawing.Size(104, 15);
+            this.LB_LST_REPORT_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_LST_REPORT_NUM.TabIndex = 1;
             this.LB_LST_REPORT_NUM.Text = "LST REPORT NUM";
             // 
             // BT_CLOSE_REPORT_BOX
             // 
-            this.BT_CLOSE_REPORT_BOX.Location = new System.Drawing.Point(143, 3);
+            this.BT_CLOSE_REPORT_BOX.Location = new System.Drawing.Point(219, 2);
             this.BT_CLOSE_REPORT_BOX.Name = "BT_CLOSE_REPORT_BOX";
-            this.BT_CLOSE_REPORT_BOX.Size = new System.Drawing.Size(128, 23);
+            this.BT_CLOSE_REPORT_BOX.Size = new System.Drawing.Size(75, 23);
             this.BT_CLOSE_REPORT_BOX.TabIndex = 2;
             this.BT_CLOSE_REPORT_BOX.Text = "CLOSE REPORT BOX";
             this.BT_CLOSE_REPORT_BOX.UseVisualStyleBackColor = true;
@@ -18589,9 +18588,9 @@ namespace LoRa
             // 
             // LST_REPORT
             // 
-            this.LST_REPORT.Location = new System.Drawing.Point(274, 3);
+            this.LST_REPORT.Location = new System.Drawing.Point(3, 28);
             this.LST_REPORT.Name = "LST_REPORT";
-            this.LST_REPORT.Size = new System.Drawing.Size(200, 95);
+            this.LST_REPORT.Size = new System.Drawing.Size(291, 490);
             this.LST_REPORT.TabIndex = 3;
             this.LST_REPORT.KeyDown += new System.Windows.Forms.KeyEventHandler(this.LST_REPORT_KeyDown);
             this.LST_REPORT.MouseDoubleClick += new System.Windows.Forms.MouseEventHandler(this.LST_REPORT_MouseDoubleClick);
@@ -18600,9 +18599,9 @@ namespace LoRa
             // 
             // LB_REPORT_BOX_MSG
             // 
-            this.LB_REPORT_BOX_MSG.Location = new System.Drawing.Point(477, 3);
+            this.LB_REPORT_BOX_MSG.Location = new System.Drawing.Point(3, 522);
             this.LB_REPORT_BOX_MSG.Name = "LB_REPORT_BOX_MSG";
-            this.LB_REPORT_BOX_MSG.Size = new System.Drawing.Size(104, 15);
+            this.LB_REPORT_BOX_MSG.Size = new System.Drawing.Size(291, 15);
             this.LB_REPORT_BOX_MSG.TabIndex = 4;
             this.LB_REPORT_BOX_MSG.Text = "REPORT BOX MSG";
             // 
@@ -18655,9 +18654,9 @@ namespace LoRa
             // 
             // BT_SHOW_DUT_CMD
             // 
-            this.BT_SHOW_DUT_CMD.Location = new System.Drawing.Point(26, 3);
+            this.BT_SHOW_DUT_CMD.Location = new System.Drawing.Point(381, 28);
             this.BT_SHOW_DUT_CMD.Name = "BT_SHOW_DUT_CMD";
-            this.BT_SHOW_DUT_CMD.Size = new System.Drawing.Size(100, 23);
+            this.BT_SHOW_DUT_CMD.Size = new System.Drawing.Size(90, 23);
             this.BT_SHOW_DUT_CMD.TabIndex = 1;
             this.BT_SHOW_DUT_CMD.Text = "SHOW DUT CMD";
             this.BT_SHOW_DUT_CMD.UseVisualStyleBackColor = true;
@@ -18665,9 +18664,9 @@ namespace LoRa
             // 
             // BT_DUT_CTRL_FILE_SAVE
             // 
-            this.BT_DUT_CTRL_FILE_SAVE.Location = new System.Drawing.Point(129, 3);
+            this.BT_DUT_CTRL_FILE_SAVE.Location = new System.Drawing.Point(298, 28);
             this.BT_DUT_CTRL_FILE_SAVE.Name = "BT_DUT_CTRL_FILE_SAVE";
-            this.BT_DUT_CTRL_FILE_SAVE.Size = new System.Drawing.Size(142, 23);
+            this.BT_DUT_CTRL_FILE_SAVE.Size = new System.Drawing.Size(80, 23);
             this.BT_DUT_CTRL_FILE_SAVE.TabIndex = 2;
             this.BT_DUT_CTRL_FILE_SAVE.Text = "DUT CTRL FILE SAVE";
             this.BT_DUT_CTRL_FILE_SAVE.UseVisualStyleBackColor = true;
@@ -18675,57 +18674,58 @@ namespace LoRa
             // 
             // PN_DUT_CTRL_CMD_WINDOW
             // 
-            this.PN_DUT_CTRL_CMD_WINDOW.Location = new System.Drawing.Point(274, 3);
+            this.PN_DUT_CTRL_CMD_WINDOW.Controls.Add(this.RTB_DUT_CMD_LINE);
+            this.PN_DUT_CTRL_CMD_WINDOW.Location = new System.Drawing.Point(2, 106);
             this.PN_DUT_CTRL_CMD_WINDOW.Name = "PN_DUT_CTRL_CMD_WINDOW";
-            this.PN_DUT_CTRL_CMD_WINDOW.Size = new System.Drawing.Size(20, 20);
+            this.PN_DUT_CTRL_CMD_WINDOW.Size = new System.Drawing.Size(34, 466);
             this.PN_DUT_CTRL_CMD_WINDOW.TabIndex = 3;
             // 
             // BT_SEND_DUT_CTRL_CMD_LINE
             // 
-            this.BT_SEND_DUT_CTRL_CMD_LINE.Location = new System.Drawing.Point(297, 3);
+            this.BT_SEND_DUT_CTRL_CMD_LINE.Location = new System.Drawing.Point(168, 54);
             this.BT_SEND_DUT_CTRL_CMD_LINE.Name = "BT_SEND_DUT_CTRL_CMD_LINE";
-            this.BT_SEND_DUT_CTRL_CMD_LINE.Size = new System.Drawing.Size(170, 23);
+            this.BT_SEND_DUT_CTRL_CMD_LINE.Size = new System.Drawing.Size(110, 23);
             this.BT_SEND_DUT_CTRL_CMD_LINE.TabIndex = 4;
             this.BT_SEND_DUT_CTRL_CMD_LINE.Text = "SEND DUT CTRL CMD LINE";
             this.BT_SEND_DUT_CTRL_CMD_LINE.UseVisualStyleBackColor = true;
             // 
             // label63
             // 
-            this.label63.Location = new System.Drawing.Point(470, 3);
+            this.label63.Location = new System.Drawing.Point(48, 576);
             this.label63.Name = "label63";
             this.label63.Size = new System.Drawing.Size(10, 13);
             this.label63.TabIndex = 5;
             // 
             // NUM_DUT_CTRL_CMD
             // 
-            this.NUM_DUT_CTRL_CMD.Location = new System.Drawing.Point(483, 3);
+            this.NUM_DUT_CTRL_CMD.Location = new System.Drawing.Point(281, 55);
             this.NUM_DUT_CTRL_CMD.Maximum = new decimal(new int[] { 100000, 0, 0, 0 });
             this.NUM_DUT_CTRL_CMD.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_DUT_CTRL_CMD.Name = "NUM_DUT_CTRL_CMD";
-            this.NUM_DUT_CTRL_CMD.Size = new System.Drawing.Size(70, 20);
+            this.NUM_DUT_CTRL_CMD.Size = new System.Drawing.Size(55, 20);
             this.NUM_DUT_CTRL_CMD.TabIndex = 6;
             this.NUM_DUT_CTRL_CMD.Value = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_DUT_CTRL_CMD.ValueChanged += new System.EventHandler(this.NUM_DUT_CTRL_CMD_ValueChanged);
             // 
             // panel42
             // 
-            this.panel42.Location = new System.Drawing.Point(556, 3);
+            this.panel42.Location = new System.Drawing.Point(2, 576);
             this.panel42.Name = "panel42";
             this.panel42.Size = new System.Drawing.Size(20, 20);
             this.panel42.TabIndex = 7;
             // 
             // RTB_DUT_CMD_LINE
             // 
-            this.RTB_DUT_CMD_LINE.Location = new System.Drawing.Point(3, 29);
+            this.RTB_DUT_CMD_LINE.Location = new System.Drawing.Point(0, 0);
             this.RTB_DUT_CMD_LINE.Name = "RTB_DUT_CMD_LINE";
-            this.RTB_DUT_CMD_LINE.Size = new System.Drawing.Size(320, 120);
+            this.RTB_DUT_CMD_LINE.Size = new System.Drawing.Size(34, 466);
             this.RTB_DUT_CMD_LINE.TabIndex = 8;
             // 
             // BT_SEND_DUT_CTRL_CMD
             // 
-            this.BT_SEND_DUT_CTRL_CMD.Location = new System.Drawing.Point(326, 29);
+            this.BT_SEND_DUT_CTRL_CMD.Location = new System.Drawing.Point(75, 54);
             this.BT_SEND_DUT_CTRL_CMD.Name = "BT_SEND_DUT_CTRL_CMD";
-            this.BT_SEND_DUT_CTRL_CMD.Size = new System.Drawing.Size(135, 23);
+            this.BT_SEND_DUT_CTRL_CMD.Size = new System.Drawing.Size(90, 23);
             this.BT_SEND_DUT_CTRL_CMD.TabIndex = 9;
             this.BT_SEND_DUT_CTRL_CMD.Text = "SEND DUT CTRL CMD";
             this.BT_SEND_DUT_CTRL_CMD.UseVisualStyleBackColor = true;
@@ -18733,56 +18733,56 @@ namespace LoRa
             // 
             // BT_CLEAR_DUT_CMD_SCR
             // 
-            this.BT_CLEAR_DUT_CMD_SCR.Location = new System.Drawing.Point(464, 29);
+            this.BT_CLEAR_DUT_CMD_SCR.Location = new System.Drawing.Point(339, 54);
             this.BT_CLEAR_DUT_CMD_SCR.Name = "BT_CLEAR_DUT_CMD_SCR";
-            this.BT_CLEAR_DUT_CMD_SCR.Size = new System.Drawing.Size(135, 23);
+            this.BT_CLEAR_DUT_CMD_SCR.Size = new System.Drawing.Size(90, 23);
             this.BT_CLEAR_DUT_CMD_SCR.TabIndex = 10;
             this.BT_CLEAR_DUT_CMD_SCR.Text = "CLEAR DUT CMD SCR";
             this.BT_CLEAR_DUT_CMD_SCR.UseVisualStyleBackColor = true;
             // 
             // label66
             // 
-            this.label66.Location = new System.Drawing.Point(602, 29);
+            this.label66.Location = new System.Drawing.Point(61, 576);
             this.label66.Name = "label66";
             this.label66.Size = new System.Drawing.Size(10, 13);
             this.label66.TabIndex = 11;
             // 
             // TB_DUT_CTRL_CMD
             // 
-            this.TB_DUT_CTRL_CMD.Location = new System.Drawing.Point(3, 152);
+            this.TB_DUT_CTRL_CMD.Location = new System.Drawing.Point(2, 81);
             this.TB_DUT_CTRL_CMD.Name = "TB_DUT_CTRL_CMD";
-            this.TB_DUT_CTRL_CMD.Size = new System.Drawing.Size(120, 20);
+            this.TB_DUT_CTRL_CMD.Size = new System.Drawing.Size(400, 20);
             this.TB_DUT_CTRL_CMD.TabIndex = 12;
             this.TB_DUT_CTRL_CMD.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TB_DUT_CTRL_CMD_KeyDown);
             // 
             // RTB_DUT_CMD_WIN
             // 
-            this.RTB_DUT_CMD_WIN.Location = new System.Drawing.Point(126, 152);
+            this.RTB_DUT_CMD_WIN.Location = new System.Drawing.Point(39, 106);
             this.RTB_DUT_CMD_WIN.Name = "RTB_DUT_CMD_WIN";
-            this.RTB_DUT_CMD_WIN.Size = new System.Drawing.Size(480, 250);
+            this.RTB_DUT_CMD_WIN.Size = new System.Drawing.Size(498, 466);
             this.RTB_DUT_CMD_WIN.TabIndex = 13;
             this.RTB_DUT_CMD_WIN.TextChanged += new System.EventHandler(this.RTB_DUT_CMD_WIN_TextChanged);
             this.RTB_DUT_CMD_WIN.VScroll += new System.EventHandler(this.RTB_DUT_CMD_WIN_VScroll);
             // 
             // panel43
             // 
-            this.panel43.Location = new System.Drawing.Point(609, 152);
+            this.panel43.Location = new System.Drawing.Point(25, 576);
             this.panel43.Name = "panel43";
             this.panel43.Size = new System.Drawing.Size(20, 20);
             this.panel43.TabIndex = 14;
             // 
             // TB_DUT_CTRL_FNAME
             // 
-            this.TB_DUT_CTRL_FNAME.Location = new System.Drawing.Point(3, 405);
+            this.TB_DUT_CTRL_FNAME.Location = new System.Drawing.Point(95, 29);
             this.TB_DUT_CTRL_FNAME.Name = "TB_DUT_CTRL_FNAME";
-            this.TB_DUT_CTRL_FNAME.Size = new System.Drawing.Size(120, 20);
+            this.TB_DUT_CTRL_FNAME.Size = new System.Drawing.Size(200, 20);
             this.TB_DUT_CTRL_FNAME.TabIndex = 15;
             // 
             // BT_DUT_CTRL_RUN_SEND
             // 
-            this.BT_DUT_CTRL_RUN_SEND.Location = new System.Drawing.Point(126, 405);
+            this.BT_DUT_CTRL_RUN_SEND.Location = new System.Drawing.Point(2, 54);
             this.BT_DUT_CTRL_RUN_SEND.Name = "BT_DUT_CTRL_RUN_SEND";
-            this.BT_DUT_CTRL_RUN_SEND.Size = new System.Drawing.Size(86, 23);
+            this.BT_DUT_CTRL_RUN_SEND.Size = new System.Drawing.Size(70, 23);
             this.BT_DUT_CTRL_RUN_SEND.TabIndex = 16;
             this.BT_DUT_CTRL_RUN_SEND.Text = "       RUN";
             this.BT_DUT_CTRL_RUN_SEND.UseVisualStyleBackColor = true;
@@ -18798,9 +18798,9 @@ namespace LoRa
             // 
             // CB_DUT_RS232_COMP
             // 
-            this.CB_DUT_RS232_COMP.Location = new System.Drawing.Point(36, 3);
+            this.CB_DUT_RS232_COMP.Location = new System.Drawing.Point(25, 1);
             this.CB_DUT_RS232_COMP.Name = "CB_DUT_RS232_COMP";
-            this.CB_DUT_RS232_COMP.Size = new System.Drawing.Size(110, 21);
+            this.CB_DUT_RS232_COMP.Size = new System.Drawing.Size(80, 21);
             this.CB_DUT_RS232_COMP.TabIndex = 1;
             // 
             // CB_DUT_RS232_BAUD
@@ -18811,18 +18811,18 @@ namespace LoRa
             "38400",
             "57600",
             "115200"});
-            this.CB_DUT_RS232_BAUD.Location = new System.Drawing.Point(149, 3);
+            this.CB_DUT_RS232_BAUD.Location = new System.Drawing.Point(108, 1);
             this.CB_DUT_RS232_BAUD.Name = "CB_DUT_RS232_BAUD";
             this.CB_DUT_RS232_BAUD.SelectedIndex = 4;
-            this.CB_DUT_RS232_BAUD.Size = new System.Drawing.Size(110, 21);
+            this.CB_DUT_RS232_BAUD.Size = new System.Drawing.Size(70, 21);
             this.CB_DUT_RS232_BAUD.TabIndex = 2;
             this.CB_DUT_RS232_BAUD.Text = "115200";
             // 
             // BT_CON_DUT_RS232
             // 
-            this.BT_CON_DUT_RS232.Location = new System.Drawing.Point(262, 3);
+            this.BT_CON_DUT_RS232.Location = new System.Drawing.Point(181, 0);
             this.BT_CON_DUT_RS232.Name = "BT_CON_DUT_RS232";
-            this.BT_CON_DUT_RS232.Size = new System.Drawing.Size(79, 23);
+            this.BT_CON_DUT_RS232.Size = new System.Drawing.Size(53, 23);
             this.BT_CON_DUT_RS232.TabIndex = 3;
             this.BT_CON_DUT_RS232.Text = "OPEN PORT";
             this.BT_CON_DUT_RS232.UseVisualStyleBackColor = true;
@@ -18958,9 +18958,9 @@ namespace LoRa
             // 
             // BT_CLOSE_DUT_CMD
             // 
-            this.BT_CLOSE_DUT_CMD.Location = new System.Drawing.Point(3, 3);
+            this.BT_CLOSE_DUT_CMD.Location = new System.Drawing.Point(506, 2);
             this.BT_CLOSE_DUT_CMD.Name = "BT_CLOSE_DUT_CMD";
-            this.BT_CLOSE_DUT_CMD.Size = new System.Drawing.Size(107, 23);
+            this.BT_CLOSE_DUT_CMD.Size = new System.Drawing.Size(105, 23);
             this.BT_CLOSE_DUT_CMD.TabIndex = 0;
             this.BT_CLOSE_DUT_CMD.Text = "CLOSE DUT CMD";
             this.BT_CLOSE_DUT_CMD.UseVisualStyleBackColor = true;
@@ -18968,7 +18968,7 @@ namespace LoRa
             // 
             // panel44
             // 
-            this.panel44.Location = new System.Drawing.Point(113, 3);
+            this.panel44.Location = new System.Drawing.Point(26, 3);
             this.panel44.Name = "panel44";
             this.panel44.Size = new System.Drawing.Size(20, 20);
             this.panel44.TabIndex = 1;
@@ -18978,9 +18978,9 @@ namespace LoRa
             // PN_DUT_CMD_LIST_CLOSE
             // 
             this.PN_DUT_CMD_LIST_CLOSE.Controls.Add(this.label73);
-            this.PN_DUT_CMD_LIST_CLOSE.Location = new System.Drawing.Point(136, 3);
+            this.PN_DUT_CMD_LIST_CLOSE.Location = new System.Drawing.Point(3, 3);
             this.PN_DUT_CMD_LIST_CLOSE.Name = "PN_DUT_CMD_LIST_CLOSE";
-            this.PN_DUT_CMD_LIST_CLOSE.Size = new System.Drawing.Size(30, 20);
+            this.PN_DUT_CMD_LIST_CLOSE.Size = new System.Drawing.Size(20, 20);
             this.PN_DUT_CMD_LIST_CLOSE.TabIndex = 2;
             // 
             // label73
@@ -18992,7 +18992,7 @@ namespace LoRa
             // 
             // BT_LOAD_DUT_CMD
             // 
-            this.BT_LOAD_DUT_CMD.Location = new System.Drawing.Point(169, 3);
+            this.BT_LOAD_DUT_CMD.Location = new System.Drawing.Point(49, 2);
             this.BT_LOAD_DUT_CMD.Name = "BT_LOAD_DUT_CMD";
             this.BT_LOAD_DUT_CMD.Size = new System.Drawing.Size(100, 23);
             this.BT_LOAD_DUT_CMD.TabIndex = 3;
@@ -19027,9 +19027,9 @@ namespace LoRa
             // 
             // BT_DUT_CTRL_FILE_OPEN
             // 
-            this.BT_DUT_CTRL_FILE_OPEN.Location = new System.Drawing.Point(215, 405);
+            this.BT_DUT_CTRL_FILE_OPEN.Location = new System.Drawing.Point(2, 28);
             this.BT_DUT_CTRL_FILE_OPEN.Name = "BT_DUT_CTRL_FILE_OPEN";
-            this.BT_DUT_CTRL_FILE_OPEN.Size = new System.Drawing.Size(142, 23);
+            this.BT_DUT_CTRL_FILE_OPEN.Size = new System.Drawing.Size(90, 23);
             this.BT_DUT_CTRL_FILE_OPEN.TabIndex = 17;
             this.BT_DUT_CTRL_FILE_OPEN.Text = "DUT CTRL FILE OPEN";
             this.BT_DUT_CTRL_FILE_OPEN.UseVisualStyleBackColor = true;
@@ -19062,9 +19062,9 @@ namespace LoRa
             // 
             // BT_UTIL_VERIFY_DUT_CMD
             // 
-            this.BT_UTIL_VERIFY_DUT_CMD.Location = new System.Drawing.Point(272, 3);
+            this.BT_UTIL_VERIFY_DUT_CMD.Location = new System.Drawing.Point(152, 2);
             this.BT_UTIL_VERIFY_DUT_CMD.Name = "BT_UTIL_VERIFY_DUT_CMD";
-            this.BT_UTIL_VERIFY_DUT_CMD.Size = new System.Drawing.Size(149, 23);
+            this.BT_UTIL_VERIFY_DUT_CMD.Size = new System.Drawing.Size(140, 23);
             this.BT_UTIL_VERIFY_DUT_CMD.TabIndex = 4;
             this.BT_UTIL_VERIFY_DUT_CMD.Text = "UTIL VERIFY DUT CMD";
             this.BT_UTIL_VERIFY_DUT_CMD.UseVisualStyleBackColor = true;
@@ -19243,16 +19243,16 @@ namespace LoRa
             this.PN_DUT_PORT_CFG_TITLE.Controls.Add(this.PN_CLOSE_DUT_PORT_CFG);
             this.PN_DUT_PORT_CFG_TITLE.Controls.Add(this.LB_DUT_PORT_CFG_TITLE);
             this.PN_DUT_PORT_CFG_TITLE.Controls.Add(this.label11);
-            this.PN_DUT_PORT_CFG_TITLE.Location = new System.Drawing.Point(3, 3);
+            this.PN_DUT_PORT_CFG_TITLE.Location = new System.Drawing.Point(0, 0);
             this.PN_DUT_PORT_CFG_TITLE.Name = "PN_DUT_PORT_CFG_TITLE";
-            this.PN_DUT_PORT_CFG_TITLE.Size = new System.Drawing.Size(174, 26);
+            this.PN_DUT_PORT_CFG_TITLE.Size = new System.Drawing.Size(235, 22);
             this.PN_DUT_PORT_CFG_TITLE.TabIndex = 0;
             this.PN_DUT_PORT_CFG_TITLE.MouseDown += new System.Windows.Forms.MouseEventHandler(this.PN_DUT_PORT_CFG_TITLE_MouseDown);
             this.PN_DUT_PORT_CFG_TITLE.MouseMove += new System.Windows.Forms.MouseEventHandler(this.PN_DUT_PORT_CFG_TITLE_MouseMove);
             // 
             // PN_CLOSE_DUT_PORT_CFG
             // 
-            this.PN_CLOSE_DUT_PORT_CFG.Location = new System.Drawing.Point(3, 3);
+            this.PN_CLOSE_DUT_PORT_CFG.Location = new System.Drawing.Point(2, 1);
             this.PN_CLOSE_DUT_PORT_CFG.Name = "PN_CLOSE_DUT_PORT_CFG";
             this.PN_CLOSE_DUT_PORT_CFG.Size = new System.Drawing.Size(20, 20);
             this.PN_CLOSE_DUT_PORT_CFG.TabIndex = 0;
@@ -19260,15 +19260,15 @@ namespace LoRa
             // 
             // LB_DUT_PORT_CFG_TITLE
             // 
-            this.LB_DUT_PORT_CFG_TITLE.Location = new System.Drawing.Point(26, 3);
+            this.LB_DUT_PORT_CFG_TITLE.Location = new System.Drawing.Point(25, 3);
             this.LB_DUT_PORT_CFG_TITLE.Name = "LB_DUT_PORT_CFG_TITLE";
-            this.LB_DUT_PORT_CFG_TITLE.Size = new System.Drawing.Size(132, 15);
+            this.LB_DUT_PORT_CFG_TITLE.Size = new System.Drawing.Size(150, 15);
             this.LB_DUT_PORT_CFG_TITLE.TabIndex = 1;
             this.LB_DUT_PORT_CFG_TITLE.Text = "DUT PORT CFG TITLE";
             // 
             // label11
             // 
-            this.label11.Location = new System.Drawing.Point(161, 3);
+            this.label11.Location = new System.Drawing.Point(178, 3);
             this.label11.Name = "label11";
             this.label11.Size = new System.Drawing.Size(10, 13);
             this.label11.TabIndex = 2;
@@ -19346,16 +19346,16 @@ namespace LoRa
             // 
             // PN_UTIL_RWC_CTRL_TITLE_BAR
             // 
-            this.PN_UTIL_RWC_CTRL_TITLE_BAR.Location = new System.Drawing.Point(542, 528);
+            this.PN_UTIL_RWC_CTRL_TITLE_BAR.Location = new System.Drawing.Point(2, 2);
             this.PN_UTIL_RWC_CTRL_TITLE_BAR.Name = "PN_UTIL_RWC_CTRL_TITLE_BAR";
-            this.PN_UTIL_RWC_CTRL_TITLE_BAR.Size = new System.Drawing.Size(20, 20);
+            this.PN_UTIL_RWC_CTRL_TITLE_BAR.Size = new System.Drawing.Size(300, 22);
             this.PN_UTIL_RWC_CTRL_TITLE_BAR.TabIndex = 21;
             // 
             // PN_UTIL_DUT_CTRL_TITLE
             // 
-            this.PN_UTIL_DUT_CTRL_TITLE.Location = new System.Drawing.Point(360, 405);
+            this.PN_UTIL_DUT_CTRL_TITLE.Location = new System.Drawing.Point(2, 2);
             this.PN_UTIL_DUT_CTRL_TITLE.Name = "PN_UTIL_DUT_CTRL_TITLE";
-            this.PN_UTIL_DUT_CTRL_TITLE.Size = new System.Drawing.Size(20, 20);
+            this.PN_UTIL_DUT_CTRL_TITLE.Size = new System.Drawing.Size(508, 22);
             this.PN_UTIL_DUT_CTRL_TITLE.TabIndex = 18;
             // 
             // TB_CURRENT_WORK
@@ -19434,9 +19434,9 @@ namespace LoRa
             // 
             // LB_DUT_PORT_NAME
             // 
-            this.LB_DUT_PORT_NAME.Location = new System.Drawing.Point(344, 3);
+            this.LB_DUT_PORT_NAME.Location = new System.Drawing.Point(75, 29);
             this.LB_DUT_PORT_NAME.Name = "LB_DUT_PORT_NAME";
-            this.LB_DUT_PORT_NAME.Size = new System.Drawing.Size(97, 15);
+            this.LB_DUT_PORT_NAME.Size = new System.Drawing.Size(60, 15);
             this.LB_DUT_PORT_NAME.TabIndex = 4;
             this.LB_DUT_PORT_NAME.Text = "DUT PORT NAME";
             this.LB_DUT_PORT_NAME.Click += new System.EventHandler(this.LB_DUT_PORT_NAME_Click);
@@ -19457,9 +19457,9 @@ namespace LoRa
             // 
             // PN_UTIL_SCR_TITLE_BAR
             // 
-            this.PN_UTIL_SCR_TITLE_BAR.Location = new System.Drawing.Point(606, 101);
+            this.PN_UTIL_SCR_TITLE_BAR.Location = new System.Drawing.Point(2, 2);
             this.PN_UTIL_SCR_TITLE_BAR.Name = "PN_UTIL_SCR_TITLE_BAR";
-            this.PN_UTIL_SCR_TITLE_BAR.Size = new System.Drawing.Size(20, 20);
+            this.PN_UTIL_SCR_TITLE_BAR.Size = new System.Drawing.Size(508, 22);
             this.PN_UTIL_SCR_TITLE_BAR.TabIndex = 16;
             // 
             // groupBox2
@@ -19501,15 +19501,15 @@ namespace LoRa
             this.CMD_NAME,
             this.CMD_MATCH,
             this.DUT_CMD_COMMENT});
-            this.DGRID_DUT_CMD.Location = new System.Drawing.Point(3, 29);
+            this.DGRID_DUT_CMD.Location = new System.Drawing.Point(3, 28);
             this.DGRID_DUT_CMD.Name = "DGRID_DUT_CMD";
             this.DGRID_DUT_CMD.AllowUserToAddRows = false;
-            this.DGRID_DUT_CMD.Size = new System.Drawing.Size(480, 250);
+            this.DGRID_DUT_CMD.Size = new System.Drawing.Size(608, 325);
             this.DGRID_DUT_CMD.TabIndex = 5;
             // 
             // BT_CLEAR_DUT_CMD
             // 
-            this.BT_CLEAR_DUT_CMD.Location = new System.Drawing.Point(486, 29);
+            this.BT_CLEAR_DUT_CMD.Location = new System.Drawing.Point(295, 2);
             this.BT_CLEAR_DUT_CMD.Name = "BT_CLEAR_DUT_CMD";
             this.BT_CLEAR_DUT_CMD.Size = new System.Drawing.Size(107, 23);
             this.BT_CLEAR_DUT_CMD.TabIndex = 6;
@@ -19684,9 +19684,9 @@ namespace LoRa
             // 
             // BT_CLOSE_DUT_CTRL_PORT_WIN
             // 
-            this.BT_CLOSE_DUT_CTRL_PORT_WIN.Location = new System.Drawing.Point(180, 3);
+            this.BT_CLOSE_DUT_CTRL_PORT_WIN.Location = new System.Drawing.Point(2, 75);
             this.BT_CLOSE_DUT_CTRL_PORT_WIN.Name = "BT_CLOSE_DUT_CTRL_PORT_WIN";
-            this.BT_CLOSE_DUT_CTRL_PORT_WIN.Size = new System.Drawing.Size(177, 23);
+            this.BT_CLOSE_DUT_CTRL_PORT_WIN.Size = new System.Drawing.Size(60, 23);
             this.BT_CLOSE_DUT_CTRL_PORT_WIN.TabIndex = 1;
             this.BT_CLOSE_DUT_CTRL_PORT_WIN.Text = "CLOSE DUT CTRL PORT WIN";
             this.BT_CLOSE_DUT_CTRL_PORT_WIN.UseVisualStyleBackColor = true;
@@ -19702,9 +19702,9 @@ namespace LoRa
             this.PN_DUT_CTRL_PORT_INSIDE.Controls.Add(this.LB_DUT_PORT);
             this.PN_DUT_CTRL_PORT_INSIDE.Controls.Add(this.LB_DUT_BRATE);
             this.PN_DUT_CTRL_PORT_INSIDE.Controls.Add(this.BT_RESCAN_RS232);
-            this.PN_DUT_CTRL_PORT_INSIDE.Location = new System.Drawing.Point(3, 32);
+            this.PN_DUT_CTRL_PORT_INSIDE.Location = new System.Drawing.Point(0, 23);
             this.PN_DUT_CTRL_PORT_INSIDE.Name = "PN_DUT_CTRL_PORT_INSIDE";
-            this.PN_DUT_CTRL_PORT_INSIDE.Size = new System.Drawing.Size(581, 55);
+            this.PN_DUT_CTRL_PORT_INSIDE.Size = new System.Drawing.Size(235, 50);
             this.PN_DUT_CTRL_PORT_INSIDE.TabIndex = 2;
             // 
             // dUTControlToolStripMenuItem
@@ -19747,9 +19747,9 @@ namespace LoRa
             // 
             // LB_DUT_PORT
             // 
-            this.LB_DUT_PORT.Location = new System.Drawing.Point(444, 3);
+            this.LB_DUT_PORT.Location = new System.Drawing.Point(138, 29);
             this.LB_DUT_PORT.Name = "LB_DUT_PORT";
-            this.LB_DUT_PORT.Size = new System.Drawing.Size(62, 15);
+            this.LB_DUT_PORT.Size = new System.Drawing.Size(45, 15);
             this.LB_DUT_PORT.TabIndex = 5;
             this.LB_DUT_PORT.Text = "DUT PORT";
             // 
@@ -19821,9 +19821,9 @@ namespace LoRa
             // 
             // LB_INFO_DUT_CONT_PORT_NAME
             // 
-            this.LB_INFO_DUT_CONT_PORT_NAME.Location = new System.Drawing.Point(3, 282);
+            this.LB_INFO_DUT_CONT_PORT_NAME.Location = new System.Drawing.Point(3, 362);
             this.LB_INFO_DUT_CONT_PORT_NAME.Name = "LB_INFO_DUT_CONT_PORT_NAME";
-            this.LB_INFO_DUT_CONT_PORT_NAME.Size = new System.Drawing.Size(167, 15);
+            this.LB_INFO_DUT_CONT_PORT_NAME.Size = new System.Drawing.Size(150, 15);
             this.LB_INFO_DUT_CONT_PORT_NAME.TabIndex = 7;
             this.LB_INFO_DUT_CONT_PORT_NAME.Text = "INFO DUT CONT PORT NAME";
             // 
@@ -20373,9 +20373,9 @@ namespace LoRa
             // 
             // BT_POPUP_SHELL
             // 
-            this.BT_POPUP_SHELL.Location = new System.Drawing.Point(486, 431);
+            this.BT_POPUP_SHELL.Location = new System.Drawing.Point(432, 54);
             this.BT_POPUP_SHELL.Name = "BT_POPUP_SHELL";
-            this.BT_POPUP_SHELL.Size = new System.Drawing.Size(93, 23);
+            this.BT_POPUP_SHELL.Size = new System.Drawing.Size(80, 23);
             this.BT_POPUP_SHELL.TabIndex = 20;
             this.BT_POPUP_SHELL.Text = "POPUP SHELL";
             this.BT_POPUP_SHELL.UseVisualStyleBackColor = true;
@@ -20639,9 +20639,9 @@ namespace LoRa
             // 
             // LB_DUT_BRATE
             // 
-            this.LB_DUT_BRATE.Location = new System.Drawing.Point(509, 3);
+            this.LB_DUT_BRATE.Location = new System.Drawing.Point(186, 29);
             this.LB_DUT_BRATE.Name = "LB_DUT_BRATE";
-            this.LB_DUT_BRATE.Size = new System.Drawing.Size(69, 15);
+            this.LB_DUT_BRATE.Size = new System.Drawing.Size(48, 15);
             this.LB_DUT_BRATE.TabIndex = 6;
             this.LB_DUT_BRATE.Text = "DUT BRATE";
             // 
@@ -20731,9 +20731,9 @@ namespace LoRa
             this.PN_RWC5020A_CONTROL.Controls.Add(this.PN_RWC5020_CON);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.CB_RWC5020A_USAGE_TEMPLATE);
             this.PN_RWC5020A_CONTROL.Controls.Add(this.BT_HELP_CON_RWC5020);
-            this.PN_RWC5020A_CONTROL.Location = new System.Drawing.Point(390, 110);
+            this.PN_RWC5020A_CONTROL.Location = new System.Drawing.Point(1106, 26);
             this.PN_RWC5020A_CONTROL.Name = "PN_RWC5020A_CONTROL";
-            this.PN_RWC5020A_CONTROL.Size = new System.Drawing.Size(619, 81);
+            this.PN_RWC5020A_CONTROL.Size = new System.Drawing.Size(235, 112);
             this.PN_RWC5020A_CONTROL.TabIndex = 14;
             this.PN_RWC5020A_CONTROL.Visible = false;
             // 
@@ -20753,9 +20753,9 @@ namespace LoRa
             // 
             // BT_CLOSE_RWC5020_PN
             // 
-            this.BT_CLOSE_RWC5020_PN.Location = new System.Drawing.Point(164, 26);
+            this.BT_CLOSE_RWC5020_PN.Location = new System.Drawing.Point(2, 89);
             this.BT_CLOSE_RWC5020_PN.Name = "BT_CLOSE_RWC5020_PN";
-            this.BT_CLOSE_RWC5020_PN.Size = new System.Drawing.Size(128, 23);
+            this.BT_CLOSE_RWC5020_PN.Size = new System.Drawing.Size(75, 23);
             this.BT_CLOSE_RWC5020_PN.TabIndex = 9;
             this.BT_CLOSE_RWC5020_PN.Text = "CLOSE RWC5020 PN";
             this.BT_CLOSE_RWC5020_PN.UseVisualStyleBackColor = true;
@@ -20766,14 +20766,14 @@ namespace LoRa
             this.PN_RWC5020_CON.Controls.Add(this.ICO_CLOSE_RWC5020A_CONCTROL);
             this.PN_RWC5020_CON.Controls.Add(this.LB_RWC5020_CON_TITLE);
             this.PN_RWC5020_CON.Controls.Add(this.label26);
-            this.PN_RWC5020_CON.Location = new System.Drawing.Point(295, 26);
+            this.PN_RWC5020_CON.Location = new System.Drawing.Point(0, 0);
             this.PN_RWC5020_CON.Name = "PN_RWC5020_CON";
-            this.PN_RWC5020_CON.Size = new System.Drawing.Size(167, 26);
+            this.PN_RWC5020_CON.Size = new System.Drawing.Size(235, 21);
             this.PN_RWC5020_CON.TabIndex = 10;
             // 
             // ICO_CLOSE_RWC5020A_CONCTROL
             // 
-            this.ICO_CLOSE_RWC5020A_CONCTROL.Location = new System.Drawing.Point(3, 3);
+            this.ICO_CLOSE_RWC5020A_CONCTROL.Location = new System.Drawing.Point(214, 0);
             this.ICO_CLOSE_RWC5020A_CONCTROL.Name = "ICO_CLOSE_RWC5020A_CONCTROL";
             this.ICO_CLOSE_RWC5020A_CONCTROL.Size = new System.Drawing.Size(20, 20);
             this.ICO_CLOSE_RWC5020A_CONCTROL.TabIndex = 0;
@@ -20781,9 +20781,9 @@ namespace LoRa
             // 
             // LB_RWC5020_CON_TITLE
             // 
-            this.LB_RWC5020_CON_TITLE.Location = new System.Drawing.Point(26, 3);
+            this.LB_RWC5020_CON_TITLE.Location = new System.Drawing.Point(2, 3);
             this.LB_RWC5020_CON_TITLE.Name = "LB_RWC5020_CON_TITLE";
-            this.LB_RWC5020_CON_TITLE.Size = new System.Drawing.Size(125, 15);
+            this.LB_RWC5020_CON_TITLE.Size = new System.Drawing.Size(150, 15);
             this.LB_RWC5020_CON_TITLE.TabIndex = 1;
             this.LB_RWC5020_CON_TITLE.Text = "RWC5020 CON TITLE";
             // 
@@ -20795,25 +20795,25 @@ namespace LoRa
             // 
             // label26
             // 
-            this.label26.Location = new System.Drawing.Point(154, 3);
+            this.label26.Location = new System.Drawing.Point(155, 3);
             this.label26.Name = "label26";
             this.label26.Size = new System.Drawing.Size(10, 13);
             this.label26.TabIndex = 2;
             // 
             // CK_OPEN_DUT_PORT_AT_START
             // 
-            this.CK_OPEN_DUT_PORT_AT_START.Location = new System.Drawing.Point(3, 90);
+            this.CK_OPEN_DUT_PORT_AT_START.Location = new System.Drawing.Point(65, 78);
             this.CK_OPEN_DUT_PORT_AT_START.Name = "CK_OPEN_DUT_PORT_AT_START";
-            this.CK_OPEN_DUT_PORT_AT_START.Size = new System.Drawing.Size(178, 17);
+            this.CK_OPEN_DUT_PORT_AT_START.Size = new System.Drawing.Size(168, 17);
             this.CK_OPEN_DUT_PORT_AT_START.TabIndex = 3;
             this.CK_OPEN_DUT_PORT_AT_START.Text = "OPEN DUT PORT AT START";
             this.CK_OPEN_DUT_PORT_AT_START.UseVisualStyleBackColor = true;
             // 
             // CK_RELOAD_DUT_CTRL_AT_START
             // 
-            this.CK_RELOAD_DUT_CTRL_AT_START.Location = new System.Drawing.Point(173, 282);
+            this.CK_RELOAD_DUT_CTRL_AT_START.Location = new System.Drawing.Point(156, 361);
             this.CK_RELOAD_DUT_CTRL_AT_START.Name = "CK_RELOAD_DUT_CTRL_AT_START";
-            this.CK_RELOAD_DUT_CTRL_AT_START.Size = new System.Drawing.Size(192, 17);
+            this.CK_RELOAD_DUT_CTRL_AT_START.Size = new System.Drawing.Size(190, 17);
             this.CK_RELOAD_DUT_CTRL_AT_START.TabIndex = 8;
             this.CK_RELOAD_DUT_CTRL_AT_START.Text = "RELOAD DUT CTRL AT START";
             this.CK_RELOAD_DUT_CTRL_AT_START.UseVisualStyleBackColor = true;
@@ -20871,9 +20871,9 @@ namespace LoRa
             // 
             // CK_REMOTE_NEW_WIN
             // 
-            this.CK_REMOTE_NEW_WIN.Location = new System.Drawing.Point(3, 58);
+            this.CK_REMOTE_NEW_WIN.Location = new System.Drawing.Point(75, 75);
             this.CK_REMOTE_NEW_WIN.Name = "CK_REMOTE_NEW_WIN";
-            this.CK_REMOTE_NEW_WIN.Size = new System.Drawing.Size(122, 17);
+            this.CK_REMOTE_NEW_WIN.Size = new System.Drawing.Size(110, 17);
             this.CK_REMOTE_NEW_WIN.TabIndex = 11;
             this.CK_REMOTE_NEW_WIN.Text = "REMOTE NEW WIN";
             this.CK_REMOTE_NEW_WIN.UseVisualStyleBackColor = true;
@@ -20897,10 +20897,10 @@ namespace LoRa
             "EXEC:LINK:STOP",
             "READ:LINK:MSG?",
             "READ:LINK:STATUS?"});
-            this.CB_RWC5020A_USAGE_TEMPLATE.Location = new System.Drawing.Point(465, 26);
+            this.CB_RWC5020A_USAGE_TEMPLATE.Location = new System.Drawing.Point(143, 90);
             this.CB_RWC5020A_USAGE_TEMPLATE.Name = "CB_RWC5020A_USAGE_TEMPLATE";
             this.CB_RWC5020A_USAGE_TEMPLATE.SelectedIndex = 0;
-            this.CB_RWC5020A_USAGE_TEMPLATE.Size = new System.Drawing.Size(110, 21);
+            this.CB_RWC5020A_USAGE_TEMPLATE.Size = new System.Drawing.Size(92, 21);
             this.CB_RWC5020A_USAGE_TEMPLATE.TabIndex = 11;
             // 
             // GRB_SKT_CERTI_PARAMS
@@ -23645,9 +23645,9 @@ namespace LoRa
             // 
             // BT_RESCAN_RS232
             // 
-            this.BT_RESCAN_RS232.Location = new System.Drawing.Point(3, 29);
+            this.BT_RESCAN_RS232.Location = new System.Drawing.Point(2, 25);
             this.BT_RESCAN_RS232.Name = "BT_RESCAN_RS232";
-            this.BT_RESCAN_RS232.Size = new System.Drawing.Size(100, 23);
+            this.BT_RESCAN_RS232.Size = new System.Drawing.Size(70, 23);
             this.BT_RESCAN_RS232.TabIndex = 7;
             this.BT_RESCAN_RS232.Text = "RESCAN RS232";
             this.BT_RESCAN_RS232.UseVisualStyleBackColor = true;
@@ -24068,7 +24068,7 @@ namespace LoRa
             // 
             // BT_MAKE_DUT_CTRL_TEMPLATE
             // 
-            this.BT_MAKE_DUT_CTRL_TEMPLATE.Location = new System.Drawing.Point(368, 282);
+            this.BT_MAKE_DUT_CTRL_TEMPLATE.Location = new System.Drawing.Point(349, 358);
             this.BT_MAKE_DUT_CTRL_TEMPLATE.Name = "BT_MAKE_DUT_CTRL_TEMPLATE";
             this.BT_MAKE_DUT_CTRL_TEMPLATE.Size = new System.Drawing.Size(170, 23);
             this.BT_MAKE_DUT_CTRL_TEMPLATE.TabIndex = 9;
@@ -24078,16 +24078,16 @@ namespace LoRa
             // 
             // panel3
             // 
-            this.panel3.Location = new System.Drawing.Point(541, 282);
+            this.panel3.Location = new System.Drawing.Point(522, 359);
             this.panel3.Name = "panel3";
             this.panel3.Size = new System.Drawing.Size(20, 20);
             this.panel3.TabIndex = 10;
             // 
             // BT_DUT_CTRL_HELP
             // 
-            this.BT_DUT_CTRL_HELP.Location = new System.Drawing.Point(3, 554);
+            this.BT_DUT_CTRL_HELP.Location = new System.Drawing.Point(474, 28);
             this.BT_DUT_CTRL_HELP.Name = "BT_DUT_CTRL_HELP";
-            this.BT_DUT_CTRL_HELP.Size = new System.Drawing.Size(107, 23);
+            this.BT_DUT_CTRL_HELP.Size = new System.Drawing.Size(60, 23);
             this.BT_DUT_CTRL_HELP.TabIndex = 21;
             this.BT_DUT_CTRL_HELP.Text = "DUT CTRL HELP";
             this.BT_DUT_CTRL_HELP.UseVisualStyleBackColor = true;
@@ -24902,9 +24902,9 @@ namespace LoRa
             // 
             // BT_HELP_CON_RWC5020
             // 
-            this.BT_HELP_CON_RWC5020.Location = new System.Drawing.Point(3, 55);
+            this.BT_HELP_CON_RWC5020.Location = new System.Drawing.Point(80, 89);
             this.BT_HELP_CON_RWC5020.Name = "BT_HELP_CON_RWC5020";
-            this.BT_HELP_CON_RWC5020.Size = new System.Drawing.Size(128, 23);
+            this.BT_HELP_CON_RWC5020.Size = new System.Drawing.Size(60, 23);
             this.BT_HELP_CON_RWC5020.TabIndex = 12;
             this.BT_HELP_CON_RWC5020.Text = "HELP CON RWC5020";
             this.BT_HELP_CON_RWC5020.UseVisualStyleBackColor = true;
@@ -25642,9 +25642,9 @@ namespace LoRa
             // 
             // LB_CONFIG_STATUS_TEXT
             // 
-            this.LB_CONFIG_STATUS_TEXT.Location = new System.Drawing.Point(434, 5);
+            this.LB_CONFIG_STATUS_TEXT.Location = new System.Drawing.Point(959, 5);
             this.LB_CONFIG_STATUS_TEXT.Name = "LB_CONFIG_STATUS_TEXT";
-            this.LB_CONFIG_STATUS_TEXT.Size = new System.Drawing.Size(90, 15);
+            this.LB_CONFIG_STATUS_TEXT.Size = new System.Drawing.Size(60, 15);
             this.LB_CONFIG_STATUS_TEXT.TabIndex = 21;
             this.LB_CONFIG_STATUS_TEXT.Text = "CONFIG STATUS TEXT";
             // 
@@ -25701,9 +25701,9 @@ namespace LoRa
             // 
             // LB_CONFIG_STAT_TEXT
             // 
-            this.LB_CONFIG_STAT_TEXT.Location = new System.Drawing.Point(989, 5);
+            this.LB_CONFIG_STAT_TEXT.Location = new System.Drawing.Point(1022, 5);
             this.LB_CONFIG_STAT_TEXT.Name = "LB_CONFIG_STAT_TEXT";
-            this.LB_CONFIG_STAT_TEXT.Size = new System.Drawing.Size(130, 15);
+            this.LB_CONFIG_STAT_TEXT.Size = new System.Drawing.Size(120, 15);
             this.LB_CONFIG_STAT_TEXT.TabIndex = 22;
             this.LB_CONFIG_STAT_TEXT.Text = "CONFIG STAT TEXT";
             // 
@@ -26070,9 +26070,9 @@ namespace LoRa
             // RB_GREEN
             // 
             this.RB_GREEN.Checked = false;
-            this.RB_GREEN.Location = new System.Drawing.Point(36, 3);
+            this.RB_GREEN.Location = new System.Drawing.Point(6, 26);
             this.RB_GREEN.Name = "RB_GREEN";
-            this.RB_GREEN.Size = new System.Drawing.Size(59, 17);
+            this.RB_GREEN.Size = new System.Drawing.Size(100, 17);
             this.RB_GREEN.TabIndex = 1;
             this.RB_GREEN.Text = "GREEN";
             this.RB_GREEN.UseVisualStyleBackColor = true;
@@ -26081,9 +26081,9 @@ namespace LoRa
             // RB_GRAY
             // 
             this.RB_GRAY.Checked = false;
-            this.RB_GRAY.Location = new System.Drawing.Point(98, 3);
+            this.RB_GRAY.Location = new System.Drawing.Point(6, 48);
             this.RB_GRAY.Name = "RB_GRAY";
-            this.RB_GRAY.Size = new System.Drawing.Size(52, 17);
+            this.RB_GRAY.Size = new System.Drawing.Size(100, 17);
             this.RB_GRAY.TabIndex = 2;
             this.RB_GRAY.Text = "GRAY";
             this.RB_GRAY.UseVisualStyleBackColor = true;
@@ -26092,9 +26092,9 @@ namespace LoRa
             // RB_BLUE
             // 
             this.RB_BLUE.Checked = true;
-            this.RB_BLUE.Location = new System.Drawing.Point(153, 3);
+            this.RB_BLUE.Location = new System.Drawing.Point(6, 70);
             this.RB_BLUE.Name = "RB_BLUE";
-            this.RB_BLUE.Size = new System.Drawing.Size(52, 17);
+            this.RB_BLUE.Size = new System.Drawing.Size(100, 17);
             this.RB_BLUE.TabIndex = 3;
             this.RB_BLUE.Text = "BLUE";
             this.RB_BLUE.UseVisualStyleBackColor = true;
@@ -26671,9 +26671,9 @@ namespace LoRa
             // 
             // BT_SHOW_DUT_CTRL_CMDS2
             // 
-            this.BT_SHOW_DUT_CTRL_CMDS2.Location = new System.Drawing.Point(113, 554);
+            this.BT_SHOW_DUT_CTRL_CMDS2.Location = new System.Drawing.Point(405, 80);
             this.BT_SHOW_DUT_CTRL_CMDS2.Name = "BT_SHOW_DUT_CTRL_CMDS2";
-            this.BT_SHOW_DUT_CTRL_CMDS2.Size = new System.Drawing.Size(149, 23);
+            this.BT_SHOW_DUT_CTRL_CMDS2.Size = new System.Drawing.Size(65, 23);
             this.BT_SHOW_DUT_CTRL_CMDS2.TabIndex = 22;
             this.BT_SHOW_DUT_CTRL_CMDS2.Text = "SHOW DUT CTRL CMDS2";
             this.BT_SHOW_DUT_CTRL_CMDS2.UseVisualStyleBackColor = true;
@@ -26681,9 +26681,9 @@ namespace LoRa
             // 
             // BT_SHOW_DUT_CTRL_PORT2
             // 
-            this.BT_SHOW_DUT_CTRL_PORT2.Location = new System.Drawing.Point(265, 554);
+            this.BT_SHOW_DUT_CTRL_PORT2.Location = new System.Drawing.Point(473, 80);
             this.BT_SHOW_DUT_CTRL_PORT2.Name = "BT_SHOW_DUT_CTRL_PORT2";
-            this.BT_SHOW_DUT_CTRL_PORT2.Size = new System.Drawing.Size(149, 23);
+            this.BT_SHOW_DUT_CTRL_PORT2.Size = new System.Drawing.Size(62, 23);
             this.BT_SHOW_DUT_CTRL_PORT2.TabIndex = 23;
             this.BT_SHOW_DUT_CTRL_PORT2.Text = "SHOW DUT CTRL PORT2";
             this.BT_SHOW_DUT_CTRL_PORT2.UseVisualStyleBackColor = true;
@@ -26691,9 +26691,9 @@ namespace LoRa
             // 
             // BT_UTIL_RMT_STOP_CMD
             // 
-            this.BT_UTIL_RMT_STOP_CMD.Location = new System.Drawing.Point(3, 554);
+            this.BT_UTIL_RMT_STOP_CMD.Location = new System.Drawing.Point(485, 54);
             this.BT_UTIL_RMT_STOP_CMD.Name = "BT_UTIL_RMT_STOP_CMD";
-            this.BT_UTIL_RMT_STOP_CMD.Size = new System.Drawing.Size(135, 23);
+            this.BT_UTIL_RMT_STOP_CMD.Size = new System.Drawing.Size(52, 23);
             this.BT_UTIL_RMT_STOP_CMD.TabIndex = 22;
             this.BT_UTIL_RMT_STOP_CMD.Text = "UTIL RMT STOP CMD";
             this.BT_UTIL_RMT_STOP_CMD.UseVisualStyleBackColor = true;
