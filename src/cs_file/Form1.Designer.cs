@@ -7981,6 +7981,7 @@ namespace LoRa
             this.NUM_RF_CH_MASK_4.Size = new System.Drawing.Size(70, 20);
             this.NUM_RF_CH_MASK_4.TabIndex = 1;
             this.NUM_RF_CH_MASK_4.Value = new decimal(new int[] { 1, 0, 0, 0 });
+            this.NUM_RF_CH_MASK_4.ValueChanged += new System.EventHandler(this.NUM_RF_CH_MASK_0_ValueChanged);
             // 
             // NUM_RF_CH_MASK_3
             // 
@@ -7991,6 +7992,7 @@ namespace LoRa
             this.NUM_RF_CH_MASK_3.Size = new System.Drawing.Size(70, 20);
             this.NUM_RF_CH_MASK_3.TabIndex = 2;
             this.NUM_RF_CH_MASK_3.Value = new decimal(new int[] { 0, 0, 0, 0 });
+            this.NUM_RF_CH_MASK_3.ValueChanged += new System.EventHandler(this.NUM_RF_CH_MASK_0_ValueChanged);
             // 
             // NUM_RF_CH_MASK_2
             // 
@@ -8001,6 +8003,7 @@ namespace LoRa
             this.NUM_RF_CH_MASK_2.Size = new System.Drawing.Size(70, 20);
             this.NUM_RF_CH_MASK_2.TabIndex = 3;
             this.NUM_RF_CH_MASK_2.Value = new decimal(new int[] { 0, 0, 0, 0 });
+            this.NUM_RF_CH_MASK_2.ValueChanged += new System.EventHandler(this.NUM_RF_CH_MASK_0_ValueChanged);
             // 
             // label450
             // 
@@ -8018,6 +8021,7 @@ namespace LoRa
             this.NUM_RF_CH_MASK_1.Size = new System.Drawing.Size(70, 20);
             this.NUM_RF_CH_MASK_1.TabIndex = 5;
             this.NUM_RF_CH_MASK_1.Value = new decimal(new int[] { 0, 0, 0, 0 });
+            this.NUM_RF_CH_MASK_1.ValueChanged += new System.EventHandler(this.NUM_RF_CH_MASK_0_ValueChanged);
             // 
             // label449
             // 
@@ -8163,6 +8167,7 @@ namespace LoRa
             this.NUM_RF_CH_MASK_5.Size = new System.Drawing.Size(70, 20);
             this.NUM_RF_CH_MASK_5.TabIndex = 10;
             this.NUM_RF_CH_MASK_5.Value = new decimal(new int[] { 0, 0, 0, 0 });
+            this.NUM_RF_CH_MASK_5.ValueChanged += new System.EventHandler(this.NUM_RF_CH_MASK_0_ValueChanged);
             // 
             // label447
             // 
@@ -9006,6 +9011,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_11.TabIndex = 38;
             this.CK_PERF_TXP_IDX_11.Text = "PERF TXP IDX 11";
             this.CK_PERF_TXP_IDX_11.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_11.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // LB_PER_TX_POW_IDX_14_TITLE
             // 
@@ -9024,6 +9030,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_15.TabIndex = 40;
             this.CK_PERF_TXP_IDX_15.Text = "PERF TXP IDX 15";
             this.CK_PERF_TXP_IDX_15.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_15.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // LB_PER_TX_POW_IDX_12_TITLE
             // 
@@ -9042,6 +9049,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_14.TabIndex = 42;
             this.CK_PERF_TXP_IDX_14.Text = "PERF TXP IDX 14";
             this.CK_PERF_TXP_IDX_14.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_14.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_13
             // 
@@ -9051,6 +9059,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_13.TabIndex = 43;
             this.CK_PERF_TXP_IDX_13.Text = "PERF TXP IDX 13";
             this.CK_PERF_TXP_IDX_13.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_13.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_12
             // 
@@ -9060,6 +9069,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_12.TabIndex = 44;
             this.CK_PERF_TXP_IDX_12.Text = "PERF TXP IDX 12";
             this.CK_PERF_TXP_IDX_12.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_12.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // VSCR_TXPOW_EXT
             // 
@@ -22586,6 +22596,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_5.TabIndex = 47;
             this.CK_PERF_TXP_IDX_5.Text = "PERF TXP IDX 5";
             this.CK_PERF_TXP_IDX_5.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_5.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_3
             // 
@@ -22595,6 +22606,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_3.TabIndex = 48;
             this.CK_PERF_TXP_IDX_3.Text = "PERF TXP IDX 3";
             this.CK_PERF_TXP_IDX_3.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_3.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_1
             // 
@@ -22604,6 +22616,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_1.TabIndex = 49;
             this.CK_PERF_TXP_IDX_1.Text = "PERF TXP IDX 1";
             this.CK_PERF_TXP_IDX_1.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_1.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_4
             // 
@@ -22613,6 +22626,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_4.TabIndex = 50;
             this.CK_PERF_TXP_IDX_4.Text = "PERF TXP IDX 4";
             this.CK_PERF_TXP_IDX_4.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_4.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_2
             // 
@@ -22622,6 +22636,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_2.TabIndex = 51;
             this.CK_PERF_TXP_IDX_2.Text = "PERF TXP IDX 2";
             this.CK_PERF_TXP_IDX_2.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_2.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_0
             // 
@@ -22650,6 +22665,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_9.TabIndex = 53;
             this.CK_PERF_TXP_IDX_9.Text = "PERF TXP IDX 9";
             this.CK_PERF_TXP_IDX_9.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_9.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_7
             // 
@@ -22659,6 +22675,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_7.TabIndex = 54;
             this.CK_PERF_TXP_IDX_7.Text = "PERF TXP IDX 7";
             this.CK_PERF_TXP_IDX_7.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_7.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_10
             // 
@@ -22668,6 +22685,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_10.TabIndex = 55;
             this.CK_PERF_TXP_IDX_10.Text = "PERF TXP IDX 10";
             this.CK_PERF_TXP_IDX_10.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_10.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_8
             // 
@@ -22677,6 +22695,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_8.TabIndex = 56;
             this.CK_PERF_TXP_IDX_8.Text = "PERF TXP IDX 8";
             this.CK_PERF_TXP_IDX_8.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_8.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TXP_IDX_6
             // 
@@ -22686,6 +22705,7 @@ namespace LoRa
             this.CK_PERF_TXP_IDX_6.TabIndex = 57;
             this.CK_PERF_TXP_IDX_6.Text = "PERF TXP IDX 6";
             this.CK_PERF_TXP_IDX_6.UseVisualStyleBackColor = true;
+            this.CK_PERF_TXP_IDX_6.CheckedChanged += new System.EventHandler(this.CK_PERF_TXP_IDX_0_CheckedChanged);
             // 
             // CK_PERF_TX_POW
             // 

@@ -72,6 +72,7 @@ namespace LoRa.Tests
                 app.Set("NUM_PERF_SENS_POW_CRI_POW_MAX_2", 8);
                 app.Set("CK_PERF_TXP_IDX_0", true);
                 app.Set("CK_PERF_TXP_IDX_2", true);
+                Assert.Equal("Selected : 2", app.Ui(() => app.Get<Label>("LB_PERF_TESTING_CNT").Text));
 
                 Assert.True(Run(app));
 
