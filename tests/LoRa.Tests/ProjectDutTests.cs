@@ -165,6 +165,7 @@ namespace LoRa.Tests
             {
                 app.NewProject("PRJ_A");
                 prj_a = Form1.PrjData.PrjPath + ".prj";
+                app.Click("favorateEnvToolStripMenuItem");
                 app.Click("RB_GRAY");
                 app.Ui(() => app.Form.Size = new Size(1200, 700));
                 app.Show("TAB_PERF_SUB");
@@ -201,6 +202,7 @@ namespace LoRa.Tests
                 app.Click("BT_SCR_CAPT");
                 Assert.True(app.WaitFor(() => app.Get<ListBox>("LST_CAPT_BMP").Items.Count == 1));
                 Assert.True(File.Exists(Path.Combine(dut_dir, (string)app.Ui(() => app.Get<ListBox>("LST_CAPT_BMP").Items[0]))));
+                app.Click("screenCaptureToolStripMenuItem");
                 app.Set("CB_WITHOUT_NAME", false);
                 app.Click("BT_SAVE_SCR_IN_LINK");
                 app.FileDialog(Path.Combine(dut_dir, "LINK.bmp"));

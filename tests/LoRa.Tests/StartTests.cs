@@ -33,6 +33,7 @@ namespace LoRa.Tests
         {
             using (var app = new App())
             {
+                app.Click("favorateEnvToolStripMenuItem");
                 app.Click("RB_GRAY");
                 var gray = app.Ui(() => app.Get<Panel>("PN_STATUS_BOTTOM").BackColor);
                 app.Click("RB_GREEN");
