@@ -209,6 +209,7 @@ namespace LoRa.Tests
                 Assert.True(app.WaitFor(() => app.Get<ListBox>("LST_CAPT_BMP").Items.Contains("LINK.bmp")));
                 Assert.Equal("2", Text(app, "LB_CAPT_BMP_NUM"));
                 Assert.NotNull(app.Ui(() => app.Get<PictureBox>("pictureBox2").Image));
+                app.Click("PN_CLOSE_SCR_CAPT");
 
                 foreach (var ext in new[] { ".rtf", ".doc", ".pdf" })
                 {
