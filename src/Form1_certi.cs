@@ -350,6 +350,7 @@ namespace LoRa
 
             Invoke(new MethodInvoker(() => set_test_begin_time(test_name)));
             send_keys_command((ushort)to);
+            Invoke(new MethodInvoker(get_dev_eui));     // the tester's DEV_EUI, as the report shows it (gTestedDevEUI)
             for (int n = 1; n <= items.Length && Module1.gAtest_flag == 1; n++)
             {
                 TreeNode node = items[n - 1];

@@ -11,9 +11,12 @@ namespace LoRa
         {
             int progress;
             bool running = true;
+            bool certi = false;
 
-            // the FUOTA certification tree runs its checked items as the other certifications do
-            if (TAB_UTIL_SUB.SelectedTab == TAB_UTIL_FUOTA_CERT)
+            // the FUOTA certification tree runs its checked items as the other certifications do; the button pressed
+            // chose (its START TEST became STOP on the UI thread), not the sub tab shown by the time this thread gets here
+            Invoke(new MethodInvoker(() => certi = !BT_RUN_FUOTA_CERTI_TEST.Text.Contains("START")));
+            if (certi)
             {
                 run_cert_items(_Certi_t.CERT_FUOTA, setup_cert_fuota_params, to);
                 return;

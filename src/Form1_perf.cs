@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Linq;
+using System.Reflection;
 using System.Runtime.InteropServices;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -158,10 +159,11 @@ namespace LoRa
             return double.TryParse(query_remote_cmd(cmd, (ushort)to), out v) ? v : double.NaN;
         }
 
-        // controls <prefix>0..n-1<suffix> of the perf tab
+        // controls <prefix>0..n-1<suffix> of the perf tab, read from the window's fields: worker threads call this, and a
+        // walk of the control collections (Controls.Find) fails there while the UI thread changes them
         private T[] perf_ctrls<T>(string prefix, int n, string suffix = "") where T : Control
         {
-            return Enumerable.Range(0, n).Select(i => (T)Controls.Find(prefix + i + suffix, true)[0]).ToArray();
+            return Enumerable.Range(0, n).Select(i => (T)typeof(Form1).GetField(prefix + i + suffix, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(this)).ToArray();
         }
 
         // item labels / check boxes by perf item index (0-7 RX1, 8-15 RX2, 16-31 TX power)

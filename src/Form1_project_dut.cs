@@ -263,11 +263,13 @@ namespace LoRa
                 }
                 fname = SaveFileDialog_ScrCapt.FileName;
                 name = Path.GetFileName(fname);
+                Application.DoEvents();     // the window repainted where the dialog was, before the screen is copied
             }
             using (Bitmap bmp = new Bitmap(Width, Height))
+            using (Graphics g = Graphics.FromImage(bmp))
             using (FileStream fs = File.Create(fname))
             {
-                DrawToBitmap(bmp, new Rectangle(0, 0, Width, Height));
+                g.CopyFromScreen(Location, Point.Empty, Size);     // what the screen shows: Mono's DrawToBitmap draws no controls
                 bmp.Save(fs, ImageFormat.Bmp);
             }
             update_bmp_list(PrjData.DutPath);

@@ -49,8 +49,10 @@ namespace LoRa.Tests
                 Assert.Equal("FAIL", tester.Ask("READ:FUOTA:RESULT?"));
                 File.Delete(rtf);
 
+                // the FUOTA CERT tab shown right after START TEST: still the RWC run
                 app.Set("NUM_FUOTA_FRAG_SIZE", 20);
                 app.Click("BT_RUN_FUOTA_RWC_TEST");
+                app.Click("BT_UTIL_FUOTA_CERT");
                 Assert.True(app.WaitFor(() => File.Exists(rtf) && app.Get<Button>("BT_RUN_FUOTA_RWC_TEST").Text == "START TEST", 60));
 
                 // 300 bytes: 15 fragments of 20 bytes, all rebuilt by the DUT

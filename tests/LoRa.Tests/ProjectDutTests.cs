@@ -21,6 +21,15 @@ namespace LoRa.Tests
 
         static string[] Lines(App app, string rtb) => Text(app, rtb).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
 
+        // a saved capture shows the window: not a single colour
+        static bool Several_colours(string bmp_file)
+        {
+            using (var bmp = new Bitmap(bmp_file))
+            {
+                return Enumerable.Range(0, bmp.Width * bmp.Height).Select(i => bmp.GetPixel(i % bmp.Width, i / bmp.Width)).Distinct().Skip(1).Any();
+            }
+        }
+
         // picks a DUT of the list as the user does and waits until it is open
         static void SelectDut(App app, string name)
         {
@@ -200,11 +209,12 @@ namespace LoRa.Tests
 
                 app.Click("BT_SCR_CAPT");
                 Assert.True(app.WaitFor(() => app.Get<ListBox>("LST_CAPT_BMP").Items.Count == 1));
-                Assert.True(File.Exists(Path.Combine(dut_dir, (string)app.Ui(() => app.Get<ListBox>("LST_CAPT_BMP").Items[0]))));
+                Assert.True(Several_colours(Path.Combine(dut_dir, (string)app.Ui(() => app.Get<ListBox>("LST_CAPT_BMP").Items[0]))));
                 app.Set("CB_WITHOUT_NAME", false);
                 app.Click("BT_SAVE_SCR_IN_LINK");
                 app.FileDialog(Path.Combine(dut_dir, "LINK.bmp"));
                 Assert.True(app.WaitFor(() => app.Get<ListBox>("LST_CAPT_BMP").Items.Contains("LINK.bmp")));
+                Assert.True(Several_colours(Path.Combine(dut_dir, "LINK.bmp")));
                 Assert.Equal("2", Text(app, "LB_CAPT_BMP_NUM"));
                 Assert.NotNull(app.Ui(() => app.Get<PictureBox>("pictureBox2").Image));
 

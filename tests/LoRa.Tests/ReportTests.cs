@@ -40,6 +40,8 @@ namespace LoRa.Tests
                 Assert.True(app.Connect());
                 app.NewProject("PRJ");
                 var dut = app.NewDut(0);
+                // the tester knows the DUT by its own DEV_EUI (EUIs not checked: the run does not set it)
+                Assert.Equal("ACK", tester.Ask("CONF:PROTOCOL:DEV_EUI 0x70B3D57ED005A1F2"));
                 app.ClickNode("TREE_CERTI_EU_TC", "LORA_CERTI_EU_01_01", true);
                 Run(app, "BT_RUN_EU_CERTI_TEST");
 
@@ -49,6 +51,7 @@ namespace LoRa.Tests
                 string pdf = files[".pdf"];
                 Assert.Contains("LoRa EU Certification", pdf);
                 Assert.Contains("Tested Device Name    :    " + dut, pdf);
+                Assert.Matches(@"Device EUI\s+:\s+" + tester.Ask("READ:PROTOCOL:DEV_EUI?") + "\n", pdf);
                 Assert.Matches(@"1\.1 Test Mode\s+PASS\n\s+1\.2 Test Mode\s+NOT TESTED", pdf);
                 Assert.Contains("LORA_CERTI_EU_01_01 START", pdf);
                 Assert.Contains("1.2 Test Mode     : Not Tested", pdf);

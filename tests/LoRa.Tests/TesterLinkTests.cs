@@ -1,3 +1,4 @@
+using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -78,6 +79,12 @@ namespace LoRa.Tests
                 Assert.True(app.Ui(() => app.Get<Panel>("PN_RX_GAIN_WARNIG_BODY").Left < app.Form.Width));
                 Assert.Equal("RXGAIN:HIGH", app.Ui(() => app.Get<TextBox>("TB_AGC_STAT").Text));
                 app.Click("BT_RUN_UTIL_NST");
+                // while the run ends on its thread, the user opens Utility > DUT Control and RWC5020x Control: each brings its panel to the front
+                for (var end = DateTime.Now.AddSeconds(5); DateTime.Now < end;)
+                {
+                    app.Click("dUTControlToolStripMenuItem1");
+                    app.Click("rWC5020xControlToolStripMenuItem");
+                }
                 Assert.True(Idle(app, "BT_RUN_UTIL_NST"));
                 Assert.True(app.Ui(() => app.Get<Panel>("PN_RX_GAIN_WARNIG_BODY").Left > app.Form.Width));
                 Assert.Equal("IDLE", tester.Ask("READ:NST:RX:STATUS?"));
