@@ -8490,7 +8490,7 @@ namespace LoRa
             // 
             // BT_US_CERTI_CONFIG
             // 
-            this.BT_US_CERTI_CONFIG.Location = new System.Drawing.Point(3, 3);
+            this.BT_US_CERTI_CONFIG.Location = new System.Drawing.Point(3, 96);
             this.BT_US_CERTI_CONFIG.Name = "BT_US_CERTI_CONFIG";
             this.BT_US_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_US_CERTI_CONFIG.TabIndex = 0;
@@ -8499,7 +8499,7 @@ namespace LoRa
             // 
             // BT_AS_CERTI_CONFIG
             // 
-            this.BT_AS_CERTI_CONFIG.Location = new System.Drawing.Point(3, 29);
+            this.BT_AS_CERTI_CONFIG.Location = new System.Drawing.Point(3, 122);
             this.BT_AS_CERTI_CONFIG.Name = "BT_AS_CERTI_CONFIG";
             this.BT_AS_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_AS_CERTI_CONFIG.TabIndex = 1;
@@ -8508,7 +8508,7 @@ namespace LoRa
             // 
             // BT_SK_CERTI_CONFIG
             // 
-            this.BT_SK_CERTI_CONFIG.Location = new System.Drawing.Point(3, 55);
+            this.BT_SK_CERTI_CONFIG.Location = new System.Drawing.Point(3, 200);
             this.BT_SK_CERTI_CONFIG.Name = "BT_SK_CERTI_CONFIG";
             this.BT_SK_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_SK_CERTI_CONFIG.TabIndex = 2;
@@ -8517,7 +8517,7 @@ namespace LoRa
             // 
             // BT_KR_CERTI_CONFIG
             // 
-            this.BT_KR_CERTI_CONFIG.Location = new System.Drawing.Point(3, 81);
+            this.BT_KR_CERTI_CONFIG.Location = new System.Drawing.Point(3, 148);
             this.BT_KR_CERTI_CONFIG.Name = "BT_KR_CERTI_CONFIG";
             this.BT_KR_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_KR_CERTI_CONFIG.TabIndex = 3;
@@ -8526,7 +8526,7 @@ namespace LoRa
             // 
             // BT_IN_CERTI_CONFIG
             // 
-            this.BT_IN_CERTI_CONFIG.Location = new System.Drawing.Point(3, 107);
+            this.BT_IN_CERTI_CONFIG.Location = new System.Drawing.Point(3, 174);
             this.BT_IN_CERTI_CONFIG.Name = "BT_IN_CERTI_CONFIG";
             this.BT_IN_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_IN_CERTI_CONFIG.TabIndex = 4;
@@ -8535,7 +8535,7 @@ namespace LoRa
             // 
             // BT_SKIP_CUR_ITEM_KR
             // 
-            this.BT_SKIP_CUR_ITEM_KR.Location = new System.Drawing.Point(92, 3);
+            this.BT_SKIP_CUR_ITEM_KR.Location = new System.Drawing.Point(92, 4);
             this.BT_SKIP_CUR_ITEM_KR.Name = "BT_SKIP_CUR_ITEM_KR";
             this.BT_SKIP_CUR_ITEM_KR.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_KR.TabIndex = 1;
@@ -8545,7 +8545,7 @@ namespace LoRa
             // 
             // BT_SKIP_CUR_ITEM_IN
             // 
-            this.BT_SKIP_CUR_ITEM_IN.Location = new System.Drawing.Point(92, 3);
+            this.BT_SKIP_CUR_ITEM_IN.Location = new System.Drawing.Point(92, 4);
             this.BT_SKIP_CUR_ITEM_IN.Name = "BT_SKIP_CUR_ITEM_IN";
             this.BT_SKIP_CUR_ITEM_IN.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_IN.TabIndex = 1;
@@ -8555,7 +8555,7 @@ namespace LoRa
             // 
             // BT_SKIP_CUR_ITEM_SK
             // 
-            this.BT_SKIP_CUR_ITEM_SK.Location = new System.Drawing.Point(92, 3);
+            this.BT_SKIP_CUR_ITEM_SK.Location = new System.Drawing.Point(92, 4);
             this.BT_SKIP_CUR_ITEM_SK.Name = "BT_SKIP_CUR_ITEM_SK";
             this.BT_SKIP_CUR_ITEM_SK.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_SK.TabIndex = 1;
@@ -8565,7 +8565,7 @@ namespace LoRa
             // 
             // BT_SKIP_CUR_ITEM_AS
             // 
-            this.BT_SKIP_CUR_ITEM_AS.Location = new System.Drawing.Point(92, 3);
+            this.BT_SKIP_CUR_ITEM_AS.Location = new System.Drawing.Point(92, 4);
             this.BT_SKIP_CUR_ITEM_AS.Name = "BT_SKIP_CUR_ITEM_AS";
             this.BT_SKIP_CUR_ITEM_AS.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_AS.TabIndex = 1;
@@ -8575,7 +8575,7 @@ namespace LoRa
             // 
             // BT_SKIP_CUR_ITEM_US
             // 
-            this.BT_SKIP_CUR_ITEM_US.Location = new System.Drawing.Point(92, 3);
+            this.BT_SKIP_CUR_ITEM_US.Location = new System.Drawing.Point(92, 4);
             this.BT_SKIP_CUR_ITEM_US.Name = "BT_SKIP_CUR_ITEM_US";
             this.BT_SKIP_CUR_ITEM_US.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_US.TabIndex = 1;
@@ -8591,21 +8591,21 @@ namespace LoRa
             this.PN_EU_CERTI_BUTTONS.Controls.Add(this.BT_CERTI_EU_ALL_EXT);
             this.PN_EU_CERTI_BUTTONS.Controls.Add(this.BT_SKIP_CUR_ITEM_EU);
             this.PN_EU_CERTI_BUTTONS.Controls.Add(this.LB_EU_CERTI_SEL_NUM);
-            this.PN_EU_CERTI_BUTTONS.Location = new System.Drawing.Point(3, 3);
+            this.PN_EU_CERTI_BUTTONS.Location = new System.Drawing.Point(13, 34);
             this.PN_EU_CERTI_BUTTONS.Name = "PN_EU_CERTI_BUTTONS";
-            this.PN_EU_CERTI_BUTTONS.Size = new System.Drawing.Size(448, 29);
+            this.PN_EU_CERTI_BUTTONS.Size = new System.Drawing.Size(502, 30);
             this.PN_EU_CERTI_BUTTONS.TabIndex = 0;
             // 
             // label47
             // 
-            this.label47.Location = new System.Drawing.Point(92, 3);
+            this.label47.Location = new System.Drawing.Point(419, 9);
             this.label47.Name = "label47";
             this.label47.Size = new System.Drawing.Size(10, 13);
             this.label47.TabIndex = 1;
             // 
             // label49
             // 
-            this.label49.Location = new System.Drawing.Point(105, 3);
+            this.label49.Location = new System.Drawing.Point(432, 9);
             this.label49.Name = "label49";
             this.label49.Size = new System.Drawing.Size(10, 13);
             this.label49.TabIndex = 2;
@@ -9081,9 +9081,9 @@ namespace LoRa
             // 
             // CK_CERT_OPT_DR
             // 
-            this.CK_CERT_OPT_DR.Location = new System.Drawing.Point(3, 18);
+            this.CK_CERT_OPT_DR.Location = new System.Drawing.Point(8, 16);
             this.CK_CERT_OPT_DR.Name = "CK_CERT_OPT_DR";
-            this.CK_CERT_OPT_DR.Size = new System.Drawing.Size(101, 17);
+            this.CK_CERT_OPT_DR.Size = new System.Drawing.Size(104, 17);
             this.CK_CERT_OPT_DR.TabIndex = 0;
             this.CK_CERT_OPT_DR.Text = "CERT OPT DR";
             this.CK_CERT_OPT_DR.UseVisualStyleBackColor = true;
@@ -9091,9 +9091,9 @@ namespace LoRa
             // 
             // CK_CERT_ADR
             // 
-            this.CK_CERT_ADR.Location = new System.Drawing.Point(3, 38);
+            this.CK_CERT_ADR.Location = new System.Drawing.Point(8, 36);
             this.CK_CERT_ADR.Name = "CK_CERT_ADR";
-            this.CK_CERT_ADR.Size = new System.Drawing.Size(80, 17);
+            this.CK_CERT_ADR.Size = new System.Drawing.Size(104, 17);
             this.CK_CERT_ADR.TabIndex = 1;
             this.CK_CERT_ADR.Text = "CERT ADR";
             this.CK_CERT_ADR.UseVisualStyleBackColor = true;
@@ -9467,56 +9467,56 @@ namespace LoRa
             this.PN_SKT_CERTI_18_PARAM.Controls.Add(this.NUM_SKT_18_PARAM_POW_DR3);
             this.PN_SKT_CERTI_18_PARAM.Controls.Add(this.NUM_SKT_18_PARAM_PACKETS_DR0);
             this.PN_SKT_CERTI_18_PARAM.Controls.Add(this.NUM_SKT_18_PARAM_POW_DR0);
-            this.PN_SKT_CERTI_18_PARAM.Location = new System.Drawing.Point(3, 18);
+            this.PN_SKT_CERTI_18_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_SKT_CERTI_18_PARAM.Name = "PN_SKT_CERTI_18_PARAM";
-            this.PN_SKT_CERTI_18_PARAM.Size = new System.Drawing.Size(459, 49);
+            this.PN_SKT_CERTI_18_PARAM.Size = new System.Drawing.Size(490, 64);
             this.PN_SKT_CERTI_18_PARAM.TabIndex = 0;
             // 
             // label22
             // 
-            this.label22.Location = new System.Drawing.Point(3, 3);
+            this.label22.Location = new System.Drawing.Point(149, 6);
             this.label22.Name = "label22";
             this.label22.Size = new System.Drawing.Size(10, 13);
             this.label22.TabIndex = 0;
             // 
             // label170
             // 
-            this.label170.Location = new System.Drawing.Point(16, 3);
+            this.label170.Location = new System.Drawing.Point(162, 6);
             this.label170.Name = "label170";
             this.label170.Size = new System.Drawing.Size(10, 13);
             this.label170.TabIndex = 1;
             // 
             // label171
             // 
-            this.label171.Location = new System.Drawing.Point(29, 3);
+            this.label171.Location = new System.Drawing.Point(175, 6);
             this.label171.Name = "label171";
             this.label171.Size = new System.Drawing.Size(10, 13);
             this.label171.TabIndex = 2;
             // 
             // label306
             // 
-            this.label306.Location = new System.Drawing.Point(42, 3);
+            this.label306.Location = new System.Drawing.Point(188, 6);
             this.label306.Name = "label306";
             this.label306.Size = new System.Drawing.Size(10, 13);
             this.label306.TabIndex = 3;
             // 
             // label308
             // 
-            this.label308.Location = new System.Drawing.Point(55, 3);
+            this.label308.Location = new System.Drawing.Point(201, 6);
             this.label308.Name = "label308";
             this.label308.Size = new System.Drawing.Size(10, 13);
             this.label308.TabIndex = 4;
             // 
             // label333
             // 
-            this.label333.Location = new System.Drawing.Point(68, 3);
+            this.label333.Location = new System.Drawing.Point(214, 6);
             this.label333.Name = "label333";
             this.label333.Size = new System.Drawing.Size(10, 13);
             this.label333.TabIndex = 5;
             // 
             // label477
             // 
-            this.label477.Location = new System.Drawing.Point(81, 3);
+            this.label477.Location = new System.Drawing.Point(227, 6);
             this.label477.Name = "label477";
             this.label477.Size = new System.Drawing.Size(10, 13);
             this.label477.TabIndex = 6;
@@ -9525,7 +9525,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_PER_DR0.DecimalPlaces = 2;
             this.NUM_SKT_18_PARAM_PER_DR0.Increment = new decimal(new int[] { 1, 0, 0, 131072 });
-            this.NUM_SKT_18_PARAM_PER_DR0.Location = new System.Drawing.Point(94, 3);
+            this.NUM_SKT_18_PARAM_PER_DR0.Location = new System.Drawing.Point(3, 3);
             this.NUM_SKT_18_PARAM_PER_DR0.Maximum = new decimal(new int[] { 100, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_PER_DR0.Minimum = new decimal(new int[] { 0, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_PER_DR0.Name = "NUM_SKT_18_PARAM_PER_DR0";
@@ -12119,17 +12119,17 @@ namespace LoRa
             this.GRB_CERT_OPT_TEST_CK.Controls.Add(this.CK_CERT_OPT_DR);
             this.GRB_CERT_OPT_TEST_CK.Controls.Add(this.CK_CERT_ADR);
             this.GRB_CERT_OPT_TEST_CK.Controls.Add(this.groupBox4);
-            this.GRB_CERT_OPT_TEST_CK.Location = new System.Drawing.Point(3, 133);
+            this.GRB_CERT_OPT_TEST_CK.Location = new System.Drawing.Point(1, 482);
             this.GRB_CERT_OPT_TEST_CK.Name = "GRB_CERT_OPT_TEST_CK";
-            this.GRB_CERT_OPT_TEST_CK.Size = new System.Drawing.Size(107, 91);
+            this.GRB_CERT_OPT_TEST_CK.Size = new System.Drawing.Size(116, 90);
             this.GRB_CERT_OPT_TEST_CK.TabIndex = 5;
             this.GRB_CERT_OPT_TEST_CK.Text = "CERT OPT TEST CK";
             // 
             // groupBox4
             // 
-            this.groupBox4.Location = new System.Drawing.Point(3, 58);
+            this.groupBox4.Location = new System.Drawing.Point(8, 56);
             this.groupBox4.Name = "groupBox4";
-            this.groupBox4.Size = new System.Drawing.Size(60, 30);
+            this.groupBox4.Size = new System.Drawing.Size(75, 30);
             this.groupBox4.TabIndex = 2;
             this.groupBox4.Text = "groupBox4";
             // 
@@ -13339,7 +13339,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_POW_DR5.DecimalPlaces = 1;
             this.NUM_SKT_18_PARAM_POW_DR5.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.NUM_SKT_18_PARAM_POW_DR5.Location = new System.Drawing.Point(167, 3);
+            this.NUM_SKT_18_PARAM_POW_DR5.Location = new System.Drawing.Point(368, 26);
             this.NUM_SKT_18_PARAM_POW_DR5.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_POW_DR5.Minimum = new decimal(new int[] { 150, 0, 0, -2147483648 });
             this.NUM_SKT_18_PARAM_POW_DR5.Name = "NUM_SKT_18_PARAM_POW_DR5";
@@ -13351,7 +13351,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_POW_DR2.DecimalPlaces = 1;
             this.NUM_SKT_18_PARAM_POW_DR2.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.NUM_SKT_18_PARAM_POW_DR2.Location = new System.Drawing.Point(240, 3);
+            this.NUM_SKT_18_PARAM_POW_DR2.Location = new System.Drawing.Point(149, 26);
             this.NUM_SKT_18_PARAM_POW_DR2.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_POW_DR2.Minimum = new decimal(new int[] { 150, 0, 0, -2147483648 });
             this.NUM_SKT_18_PARAM_POW_DR2.Name = "NUM_SKT_18_PARAM_POW_DR2";
@@ -13363,7 +13363,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_POW_DR4.DecimalPlaces = 1;
             this.NUM_SKT_18_PARAM_POW_DR4.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.NUM_SKT_18_PARAM_POW_DR4.Location = new System.Drawing.Point(313, 3);
+            this.NUM_SKT_18_PARAM_POW_DR4.Location = new System.Drawing.Point(295, 26);
             this.NUM_SKT_18_PARAM_POW_DR4.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_POW_DR4.Minimum = new decimal(new int[] { 150, 0, 0, -2147483648 });
             this.NUM_SKT_18_PARAM_POW_DR4.Name = "NUM_SKT_18_PARAM_POW_DR4";
@@ -13375,7 +13375,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_POW_DR1.DecimalPlaces = 1;
             this.NUM_SKT_18_PARAM_POW_DR1.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.NUM_SKT_18_PARAM_POW_DR1.Location = new System.Drawing.Point(386, 3);
+            this.NUM_SKT_18_PARAM_POW_DR1.Location = new System.Drawing.Point(76, 26);
             this.NUM_SKT_18_PARAM_POW_DR1.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_POW_DR1.Minimum = new decimal(new int[] { 150, 0, 0, -2147483648 });
             this.NUM_SKT_18_PARAM_POW_DR1.Name = "NUM_SKT_18_PARAM_POW_DR1";
@@ -13387,7 +13387,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_POW_DR3.DecimalPlaces = 1;
             this.NUM_SKT_18_PARAM_POW_DR3.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.NUM_SKT_18_PARAM_POW_DR3.Location = new System.Drawing.Point(3, 26);
+            this.NUM_SKT_18_PARAM_POW_DR3.Location = new System.Drawing.Point(222, 26);
             this.NUM_SKT_18_PARAM_POW_DR3.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_POW_DR3.Minimum = new decimal(new int[] { 150, 0, 0, -2147483648 });
             this.NUM_SKT_18_PARAM_POW_DR3.Name = "NUM_SKT_18_PARAM_POW_DR3";
@@ -13397,7 +13397,7 @@ namespace LoRa
             // 
             // NUM_SKT_18_PARAM_PACKETS_DR0
             // 
-            this.NUM_SKT_18_PARAM_PACKETS_DR0.Location = new System.Drawing.Point(76, 26);
+            this.NUM_SKT_18_PARAM_PACKETS_DR0.Location = new System.Drawing.Point(76, 3);
             this.NUM_SKT_18_PARAM_PACKETS_DR0.Maximum = new decimal(new int[] { 10000, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_PACKETS_DR0.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_PACKETS_DR0.Name = "NUM_SKT_18_PARAM_PACKETS_DR0";
@@ -13410,7 +13410,7 @@ namespace LoRa
             // 
             this.NUM_SKT_18_PARAM_POW_DR0.DecimalPlaces = 1;
             this.NUM_SKT_18_PARAM_POW_DR0.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.NUM_SKT_18_PARAM_POW_DR0.Location = new System.Drawing.Point(149, 26);
+            this.NUM_SKT_18_PARAM_POW_DR0.Location = new System.Drawing.Point(3, 26);
             this.NUM_SKT_18_PARAM_POW_DR0.Maximum = new decimal(new int[] { 20, 0, 0, 0 });
             this.NUM_SKT_18_PARAM_POW_DR0.Minimum = new decimal(new int[] { 150, 0, 0, -2147483648 });
             this.NUM_SKT_18_PARAM_POW_DR0.Name = "NUM_SKT_18_PARAM_POW_DR0";
@@ -14357,7 +14357,7 @@ namespace LoRa
             // 
             // BT_EU_CERTI_CONFIG
             // 
-            this.BT_EU_CERTI_CONFIG.Location = new System.Drawing.Point(3, 227);
+            this.BT_EU_CERTI_CONFIG.Location = new System.Drawing.Point(3, 70);
             this.BT_EU_CERTI_CONFIG.Name = "BT_EU_CERTI_CONFIG";
             this.BT_EU_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_EU_CERTI_CONFIG.TabIndex = 6;
@@ -16312,9 +16312,9 @@ namespace LoRa
             // 
             // LB_EU_CERT_PARAM_SUB
             // 
-            this.LB_EU_CERT_PARAM_SUB.Location = new System.Drawing.Point(3, 18);
+            this.LB_EU_CERT_PARAM_SUB.Location = new System.Drawing.Point(20, 54);
             this.LB_EU_CERT_PARAM_SUB.Name = "LB_EU_CERT_PARAM_SUB";
-            this.LB_EU_CERT_PARAM_SUB.Size = new System.Drawing.Size(125, 15);
+            this.LB_EU_CERT_PARAM_SUB.Size = new System.Drawing.Size(470, 15);
             this.LB_EU_CERT_PARAM_SUB.TabIndex = 0;
             this.LB_EU_CERT_PARAM_SUB.Text = "EU CERT PARAM SUB";
             // 
@@ -16322,9 +16322,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_EU_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode63 });
             this.TREE_CERTI_EU_TC.CheckBoxes = true;
-            this.TREE_CERTI_EU_TC.Location = new System.Drawing.Point(3, 35);
+            this.TREE_CERTI_EU_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_EU_TC.Name = "TREE_CERTI_EU_TC";
-            this.TREE_CERTI_EU_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_EU_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_EU_TC.TabIndex = 2;
             this.TREE_CERTI_EU_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_EU_TC_V16_AfterCheck);
             this.TREE_CERTI_EU_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_EU_TC_V16_KeyDown);
@@ -16510,7 +16510,7 @@ namespace LoRa
             // 
             // LB_CERT_REGION_TITLE
             // 
-            this.LB_CERT_REGION_TITLE.Location = new System.Drawing.Point(3, 253);
+            this.LB_CERT_REGION_TITLE.Location = new System.Drawing.Point(3, 52);
             this.LB_CERT_REGION_TITLE.Name = "LB_CERT_REGION_TITLE";
             this.LB_CERT_REGION_TITLE.Size = new System.Drawing.Size(112, 15);
             this.LB_CERT_REGION_TITLE.TabIndex = 7;
@@ -16518,22 +16518,22 @@ namespace LoRa
             // 
             // label202
             // 
-            this.label202.Location = new System.Drawing.Point(3, 271);
+            this.label202.Location = new System.Drawing.Point(104, 398);
             this.label202.Name = "label202";
             this.label202.Size = new System.Drawing.Size(10, 13);
             this.label202.TabIndex = 8;
             // 
             // groupBox3
             // 
-            this.groupBox3.Location = new System.Drawing.Point(16, 271);
+            this.groupBox3.Location = new System.Drawing.Point(3, 395);
             this.groupBox3.Name = "groupBox3";
-            this.groupBox3.Size = new System.Drawing.Size(60, 30);
+            this.groupBox3.Size = new System.Drawing.Size(75, 30);
             this.groupBox3.TabIndex = 9;
             this.groupBox3.Text = "groupBox3";
             // 
             // panel7
             // 
-            this.panel7.Location = new System.Drawing.Point(79, 271);
+            this.panel7.Location = new System.Drawing.Point(81, 395);
             this.panel7.Name = "panel7";
             this.panel7.Size = new System.Drawing.Size(20, 20);
             this.panel7.TabIndex = 10;
@@ -16826,9 +16826,9 @@ namespace LoRa
             // 
             // CK_EU_CERT_V16
             // 
-            this.CK_EU_CERT_V16.Location = new System.Drawing.Point(3, 304);
+            this.CK_EU_CERT_V16.Location = new System.Drawing.Point(3, 256);
             this.CK_EU_CERT_V16.Name = "CK_EU_CERT_V16";
-            this.CK_EU_CERT_V16.Size = new System.Drawing.Size(101, 17);
+            this.CK_EU_CERT_V16.Size = new System.Drawing.Size(112, 17);
             this.CK_EU_CERT_V16.TabIndex = 11;
             this.CK_EU_CERT_V16.Text = "EU CERT V16";
             this.CK_EU_CERT_V16.UseVisualStyleBackColor = true;
@@ -16853,31 +16853,31 @@ namespace LoRa
             this.TAB_CERTI_ALL.AutoScroll = true;
             this.TAB_CERTI_ALL.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_ALL.Name = "TAB_CERTI_ALL";
-            this.TAB_CERTI_ALL.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_ALL.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_ALL.TabIndex = 6;
             this.TAB_CERTI_ALL.Text = "ALL";
             this.TAB_CERTI_ALL.UseVisualStyleBackColor = true;
             // 
             // panel28
             // 
-            this.panel28.Location = new System.Drawing.Point(115, 3);
+            this.panel28.Location = new System.Drawing.Point(432, 39);
             this.panel28.Name = "panel28";
             this.panel28.Size = new System.Drawing.Size(20, 20);
             this.panel28.TabIndex = 2;
             // 
             // LB_ALL_CERTI_SEL_NUM
             // 
-            this.LB_ALL_CERTI_SEL_NUM.Location = new System.Drawing.Point(138, 3);
+            this.LB_ALL_CERTI_SEL_NUM.Location = new System.Drawing.Point(279, 42);
             this.LB_ALL_CERTI_SEL_NUM.Name = "LB_ALL_CERTI_SEL_NUM";
-            this.LB_ALL_CERTI_SEL_NUM.Size = new System.Drawing.Size(125, 15);
+            this.LB_ALL_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_ALL_CERTI_SEL_NUM.TabIndex = 3;
             this.LB_ALL_CERTI_SEL_NUM.Text = "ALL CERTI SEL NUM";
             // 
             // BT_SKIP_CUR_ITEM_ALL
             // 
-            this.BT_SKIP_CUR_ITEM_ALL.Location = new System.Drawing.Point(266, 3);
+            this.BT_SKIP_CUR_ITEM_ALL.Location = new System.Drawing.Point(105, 38);
             this.BT_SKIP_CUR_ITEM_ALL.Name = "BT_SKIP_CUR_ITEM_ALL";
-            this.BT_SKIP_CUR_ITEM_ALL.Size = new System.Drawing.Size(135, 23);
+            this.BT_SKIP_CUR_ITEM_ALL.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_ALL.TabIndex = 4;
             this.BT_SKIP_CUR_ITEM_ALL.Text = "SKIP CUR ITEM ALL";
             this.BT_SKIP_CUR_ITEM_ALL.UseVisualStyleBackColor = true;
@@ -16885,9 +16885,9 @@ namespace LoRa
             // 
             // BT_CERTI_ALL_ALL_EXT
             // 
-            this.BT_CERTI_ALL_ALL_EXT.Location = new System.Drawing.Point(404, 3);
+            this.BT_CERTI_ALL_ALL_EXT.Location = new System.Drawing.Point(236, 38);
             this.BT_CERTI_ALL_ALL_EXT.Name = "BT_CERTI_ALL_ALL_EXT";
-            this.BT_CERTI_ALL_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_ALL_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_ALL_ALL_EXT.TabIndex = 5;
             this.BT_CERTI_ALL_ALL_EXT.Text = "▼";
             this.BT_CERTI_ALL_ALL_EXT.UseVisualStyleBackColor = true;
@@ -16895,21 +16895,21 @@ namespace LoRa
             // 
             // panel29
             // 
-            this.panel29.Location = new System.Drawing.Point(482, 3);
+            this.panel29.Location = new System.Drawing.Point(455, 39);
             this.panel29.Name = "panel29";
             this.panel29.Size = new System.Drawing.Size(20, 20);
             this.panel29.TabIndex = 6;
             // 
             // PN_CERTI_ALL_TITLE
             // 
-            this.PN_CERTI_ALL_TITLE.Location = new System.Drawing.Point(92, 3);
+            this.PN_CERTI_ALL_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_ALL_TITLE.Name = "PN_CERTI_ALL_TITLE";
-            this.PN_CERTI_ALL_TITLE.Size = new System.Drawing.Size(20, 20);
+            this.PN_CERTI_ALL_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_ALL_TITLE.TabIndex = 1;
             // 
             // BT_ALL_CERTI_CONFIG
             // 
-            this.BT_ALL_CERTI_CONFIG.Location = new System.Drawing.Point(3, 324);
+            this.BT_ALL_CERTI_CONFIG.Location = new System.Drawing.Point(3, 226);
             this.BT_ALL_CERTI_CONFIG.Name = "BT_ALL_CERTI_CONFIG";
             this.BT_ALL_CERTI_CONFIG.Size = new System.Drawing.Size(112, 23);
             this.BT_ALL_CERTI_CONFIG.TabIndex = 12;
@@ -16918,14 +16918,14 @@ namespace LoRa
             // 
             // label524
             // 
-            this.label524.Location = new System.Drawing.Point(3, 350);
+            this.label524.Location = new System.Drawing.Point(101, 418);
             this.label524.Name = "label524";
             this.label524.Size = new System.Drawing.Size(10, 13);
             this.label524.TabIndex = 13;
             // 
             // BT_RUN_ALL_CERTI_TEST
             // 
-            this.BT_RUN_ALL_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_ALL_CERTI_TEST.Location = new System.Drawing.Point(16, 38);
             this.BT_RUN_ALL_CERTI_TEST.Name = "BT_RUN_ALL_CERTI_TEST";
             this.BT_RUN_ALL_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_ALL_CERTI_TEST.TabIndex = 0;
@@ -16937,9 +16937,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_ALL_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode146 });
             this.TREE_CERTI_ALL_TC.CheckBoxes = true;
-            this.TREE_CERTI_ALL_TC.Location = new System.Drawing.Point(3, 29);
+            this.TREE_CERTI_ALL_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_ALL_TC.Name = "TREE_CERTI_ALL_TC";
-            this.TREE_CERTI_ALL_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_ALL_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_ALL_TC.TabIndex = 7;
             this.TREE_CERTI_ALL_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_ALL_TC_AfterCheck);
             this.TREE_CERTI_ALL_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_ALL_TC_KeyDown);
@@ -16948,14 +16948,14 @@ namespace LoRa
             // 
             // label101
             // 
-            this.label101.Location = new System.Drawing.Point(3, 392);
+            this.label101.Location = new System.Drawing.Point(13, 466);
             this.label101.Name = "label101";
             this.label101.Size = new System.Drawing.Size(10, 13);
             this.label101.TabIndex = 8;
             // 
             // button3
             // 
-            this.button3.Location = new System.Drawing.Point(16, 392);
+            this.button3.Location = new System.Drawing.Point(26, 461);
             this.button3.Name = "button3";
             this.button3.Size = new System.Drawing.Size(75, 23);
             this.button3.TabIndex = 9;
@@ -16964,7 +16964,7 @@ namespace LoRa
             // 
             // checkBox1
             // 
-            this.checkBox1.Location = new System.Drawing.Point(94, 392);
+            this.checkBox1.Location = new System.Drawing.Point(104, 464);
             this.checkBox1.Name = "checkBox1";
             this.checkBox1.Size = new System.Drawing.Size(87, 17);
             this.checkBox1.TabIndex = 10;
@@ -16973,7 +16973,7 @@ namespace LoRa
             // 
             // button7
             // 
-            this.button7.Location = new System.Drawing.Point(184, 392);
+            this.button7.Location = new System.Drawing.Point(194, 461);
             this.button7.Name = "button7";
             this.button7.Size = new System.Drawing.Size(75, 23);
             this.button7.TabIndex = 11;
@@ -16982,14 +16982,14 @@ namespace LoRa
             // 
             // label506
             // 
-            this.label506.Location = new System.Drawing.Point(262, 392);
+            this.label506.Location = new System.Drawing.Point(272, 466);
             this.label506.Name = "label506";
             this.label506.Size = new System.Drawing.Size(10, 13);
             this.label506.TabIndex = 12;
             // 
             // button8
             // 
-            this.button8.Location = new System.Drawing.Point(275, 392);
+            this.button8.Location = new System.Drawing.Point(285, 461);
             this.button8.Name = "button8";
             this.button8.Size = new System.Drawing.Size(75, 23);
             this.button8.TabIndex = 13;
@@ -17208,7 +17208,6 @@ namespace LoRa
             this.TAB_LORA_CERTI.Controls.Add(this.TAB_CERTI_SUB);
             this.TAB_LORA_CERTI.Controls.Add(this.PN_CERTI_REGION);
             this.TAB_LORA_CERTI.Controls.Add(this.PN_CERTI_REGION_SHAOW);
-            this.TAB_LORA_CERTI.Controls.Add(this.PN_CERT_PLOSS);
             this.TAB_LORA_CERTI.AutoScroll = true;
             this.TAB_LORA_CERTI.Location = new System.Drawing.Point(4, 22);
             this.TAB_LORA_CERTI.Name = "TAB_LORA_CERTI";
@@ -17253,21 +17252,21 @@ namespace LoRa
             this.TAB_CERTI_SUB.Controls.Add(this.TAB_CERTI_IN);
             this.TAB_CERTI_SUB.Controls.Add(this.TAB_CERTI_SKT);
             this.TAB_CERTI_SUB.Controls.Add(this.TAB_CERTI_ALL);
-            this.TAB_CERTI_SUB.Location = new System.Drawing.Point(127, 0);
+            this.TAB_CERTI_SUB.Location = new System.Drawing.Point(127, -24);
             this.TAB_CERTI_SUB.Name = "TAB_CERTI_SUB";
-            this.TAB_CERTI_SUB.Size = new System.Drawing.Size(537, 631);
+            this.TAB_CERTI_SUB.Size = new System.Drawing.Size(537, 606);
             this.TAB_CERTI_SUB.TabIndex = 0;
             // 
             // TAB_CERTI_EU
             // 
             this.TAB_CERTI_EU.Controls.Add(this.PN_EU_CERTI_BUTTONS);
             this.TAB_CERTI_EU.Controls.Add(this.PN_CERTI_EU_TITLE);
-            this.TAB_CERTI_EU.Controls.Add(this.TREE_CERTI_EU_TC);
             this.TAB_CERTI_EU.Controls.Add(this.GRB_EU_CERTI_PARAMS);
+            this.TAB_CERTI_EU.Controls.Add(this.TREE_CERTI_EU_TC);
             this.TAB_CERTI_EU.AutoScroll = true;
             this.TAB_CERTI_EU.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_EU.Name = "TAB_CERTI_EU";
-            this.TAB_CERTI_EU.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_EU.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_EU.TabIndex = 0;
             this.TAB_CERTI_EU.Text = "EU";
             this.TAB_CERTI_EU.UseVisualStyleBackColor = true;
@@ -17276,13 +17275,14 @@ namespace LoRa
             // 
             this.TAB_CERTI_US.Controls.Add(this.PN_US_CERTI_BUTTONS);
             this.TAB_CERTI_US.Controls.Add(this.PN_CERTI_US_TITLE);
+            this.TAB_CERTI_US.Controls.Add(this.GRB_US_CERTI_PARAMS);
             this.TAB_CERTI_US.Controls.Add(this.TREE_CERTI_US_TC);
             this.TAB_CERTI_US.Controls.Add(this.label19);
-            this.TAB_CERTI_US.Controls.Add(this.GRB_US_CERTI_PARAMS);
+            this.TAB_CERTI_US.Controls.Add(this.panel54);
             this.TAB_CERTI_US.AutoScroll = true;
             this.TAB_CERTI_US.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_US.Name = "TAB_CERTI_US";
-            this.TAB_CERTI_US.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_US.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_US.TabIndex = 1;
             this.TAB_CERTI_US.Text = "US";
             this.TAB_CERTI_US.UseVisualStyleBackColor = true;
@@ -17291,12 +17291,12 @@ namespace LoRa
             // 
             this.TAB_CERTI_KR.Controls.Add(this.PN_KR_CERTI_BUTTONS);
             this.TAB_CERTI_KR.Controls.Add(this.PN_CERTI_KR_TITLE);
-            this.TAB_CERTI_KR.Controls.Add(this.TREE_CERTI_KR_TC);
             this.TAB_CERTI_KR.Controls.Add(this.GRB_KR_CERTI_PARAMS);
+            this.TAB_CERTI_KR.Controls.Add(this.TREE_CERTI_KR_TC);
             this.TAB_CERTI_KR.AutoScroll = true;
             this.TAB_CERTI_KR.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_KR.Name = "TAB_CERTI_KR";
-            this.TAB_CERTI_KR.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_KR.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_KR.TabIndex = 3;
             this.TAB_CERTI_KR.Text = "KR";
             this.TAB_CERTI_KR.UseVisualStyleBackColor = true;
@@ -17460,7 +17460,7 @@ namespace LoRa
             // 
             // BT_RUN_EU_CERTI_TEST
             // 
-            this.BT_RUN_EU_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_EU_CERTI_TEST.Location = new System.Drawing.Point(3, 4);
             this.BT_RUN_EU_CERTI_TEST.Name = "BT_RUN_EU_CERTI_TEST";
             this.BT_RUN_EU_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_EU_CERTI_TEST.TabIndex = 0;
@@ -18640,14 +18640,16 @@ namespace LoRa
             // 
             // PN_CERTI_REGION
             // 
+            this.PN_CERTI_REGION.Controls.Add(this.PN_CERT_SIDE_TITLE);
+            this.PN_CERTI_REGION.Controls.Add(this.LB_CERT_REGION_TITLE);
+            this.PN_CERTI_REGION.Controls.Add(this.PN_CERT_PLOSS);
+            this.PN_CERTI_REGION.Controls.Add(this.GRB_CERT_OPT_TEST_CK);
             this.PN_CERTI_REGION.Controls.Add(this.BT_US_CERTI_CONFIG);
             this.PN_CERTI_REGION.Controls.Add(this.BT_AS_CERTI_CONFIG);
             this.PN_CERTI_REGION.Controls.Add(this.BT_SK_CERTI_CONFIG);
             this.PN_CERTI_REGION.Controls.Add(this.BT_KR_CERTI_CONFIG);
             this.PN_CERTI_REGION.Controls.Add(this.BT_IN_CERTI_CONFIG);
-            this.PN_CERTI_REGION.Controls.Add(this.GRB_CERT_OPT_TEST_CK);
             this.PN_CERTI_REGION.Controls.Add(this.BT_EU_CERTI_CONFIG);
-            this.PN_CERTI_REGION.Controls.Add(this.LB_CERT_REGION_TITLE);
             this.PN_CERTI_REGION.Controls.Add(this.label202);
             this.PN_CERTI_REGION.Controls.Add(this.groupBox3);
             this.PN_CERTI_REGION.Controls.Add(this.panel7);
@@ -18655,11 +18657,10 @@ namespace LoRa
             this.PN_CERTI_REGION.Controls.Add(this.BT_ALL_CERTI_CONFIG);
             this.PN_CERTI_REGION.Controls.Add(this.label524);
             this.PN_CERTI_REGION.Controls.Add(this.CK_SEND_CMD_2_DUT_CERTI);
-            this.PN_CERTI_REGION.Controls.Add(this.PN_CERT_SIDE_TITLE);
             this.PN_CERTI_REGION.Controls.Add(this.CK_SHOW_LINKMSG_WHILE_TEST);
-            this.PN_CERTI_REGION.Location = new System.Drawing.Point(3, 3);
+            this.PN_CERTI_REGION.Location = new System.Drawing.Point(5, 3);
             this.PN_CERTI_REGION.Name = "PN_CERTI_REGION";
-            this.PN_CERTI_REGION.Size = new System.Drawing.Size(118, 453);
+            this.PN_CERTI_REGION.Size = new System.Drawing.Size(118, 572);
             this.PN_CERTI_REGION.TabIndex = 1;
             // 
             // BT_SHOW_DUT_CMD
@@ -18924,12 +18925,12 @@ namespace LoRa
             // 
             this.TAB_CERTI_AS.Controls.Add(this.PN_AS_CERTI_BUTTONS);
             this.TAB_CERTI_AS.Controls.Add(this.PN_CERTI_AS_TITLE);
-            this.TAB_CERTI_AS.Controls.Add(this.TREE_CERTI_AS_TC);
             this.TAB_CERTI_AS.Controls.Add(this.GRB_AS_CERTI_PARAMS);
+            this.TAB_CERTI_AS.Controls.Add(this.TREE_CERTI_AS_TC);
             this.TAB_CERTI_AS.AutoScroll = true;
             this.TAB_CERTI_AS.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_AS.Name = "TAB_CERTI_AS";
-            this.TAB_CERTI_AS.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_AS.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_AS.TabIndex = 2;
             this.TAB_CERTI_AS.Text = "AS";
             this.TAB_CERTI_AS.UseVisualStyleBackColor = true;
@@ -19118,9 +19119,9 @@ namespace LoRa
             // 
             // BT_CERTI_EU_ALL_EXT
             // 
-            this.BT_CERTI_EU_ALL_EXT.Location = new System.Drawing.Point(118, 3);
+            this.BT_CERTI_EU_ALL_EXT.Location = new System.Drawing.Point(223, 4);
             this.BT_CERTI_EU_ALL_EXT.Name = "BT_CERTI_EU_ALL_EXT";
-            this.BT_CERTI_EU_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_EU_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_EU_ALL_EXT.TabIndex = 3;
             this.BT_CERTI_EU_ALL_EXT.Text = "▼";
             this.BT_CERTI_EU_ALL_EXT.UseVisualStyleBackColor = true;
@@ -19130,9 +19131,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_US_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode198 });
             this.TREE_CERTI_US_TC.CheckBoxes = true;
-            this.TREE_CERTI_US_TC.Location = new System.Drawing.Point(3, 35);
+            this.TREE_CERTI_US_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_US_TC.Name = "TREE_CERTI_US_TC";
-            this.TREE_CERTI_US_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_US_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_US_TC.TabIndex = 2;
             this.TREE_CERTI_US_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_US_TC_AfterCheck);
             this.TREE_CERTI_US_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_US_TC_KeyDown);
@@ -19141,14 +19142,14 @@ namespace LoRa
             // 
             // label19
             // 
-            this.label19.Location = new System.Drawing.Point(3, 398);
+            this.label19.Location = new System.Drawing.Point(1, 462);
             this.label19.Name = "label19";
             this.label19.Size = new System.Drawing.Size(10, 13);
             this.label19.TabIndex = 3;
             // 
             // BT_RUN_US_CERTI_TEST
             // 
-            this.BT_RUN_US_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_US_CERTI_TEST.Location = new System.Drawing.Point(3, 4);
             this.BT_RUN_US_CERTI_TEST.Name = "BT_RUN_US_CERTI_TEST";
             this.BT_RUN_US_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_US_CERTI_TEST.TabIndex = 0;
@@ -19160,20 +19161,20 @@ namespace LoRa
             // 
             this.TAB_CERTI_SKT.Controls.Add(this.PN_SKT_CERTI_BUTTONS);
             this.TAB_CERTI_SKT.Controls.Add(this.PN_CERTI_SKT_TITLE);
+            this.TAB_CERTI_SKT.Controls.Add(this.GRB_SKT_CERTI_PARAMS);
             this.TAB_CERTI_SKT.Controls.Add(this.TREE_CERTI_SK_TC);
             this.TAB_CERTI_SKT.Controls.Add(this.label65);
-            this.TAB_CERTI_SKT.Controls.Add(this.GRB_SKT_CERTI_PARAMS);
             this.TAB_CERTI_SKT.AutoScroll = true;
             this.TAB_CERTI_SKT.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_SKT.Name = "TAB_CERTI_SKT";
-            this.TAB_CERTI_SKT.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_SKT.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_SKT.TabIndex = 5;
             this.TAB_CERTI_SKT.Text = "SKT";
             this.TAB_CERTI_SKT.UseVisualStyleBackColor = true;
             // 
             // BT_RUN_SK_CERTI_TEST
             // 
-            this.BT_RUN_SK_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_SK_CERTI_TEST.Location = new System.Drawing.Point(3, 4);
             this.BT_RUN_SK_CERTI_TEST.Name = "BT_RUN_SK_CERTI_TEST";
             this.BT_RUN_SK_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_SK_CERTI_TEST.TabIndex = 0;
@@ -19185,9 +19186,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_SK_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode477 });
             this.TREE_CERTI_SK_TC.CheckBoxes = true;
-            this.TREE_CERTI_SK_TC.Location = new System.Drawing.Point(3, 35);
+            this.TREE_CERTI_SK_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_SK_TC.Name = "TREE_CERTI_SK_TC";
-            this.TREE_CERTI_SK_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_SK_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_SK_TC.TabIndex = 2;
             this.TREE_CERTI_SK_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_SKT_AfterCheck);
             this.TREE_CERTI_SK_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_SKT_KeyDown);
@@ -19196,7 +19197,7 @@ namespace LoRa
             // 
             // label65
             // 
-            this.label65.Location = new System.Drawing.Point(3, 398);
+            this.label65.Location = new System.Drawing.Point(1, 462);
             this.label65.Name = "label65";
             this.label65.Size = new System.Drawing.Size(10, 13);
             this.label65.TabIndex = 3;
@@ -19377,23 +19378,23 @@ namespace LoRa
             // 
             // PN_CERTI_EU_TITLE
             // 
-            this.PN_CERTI_EU_TITLE.Location = new System.Drawing.Point(454, 3);
+            this.PN_CERTI_EU_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_EU_TITLE.Name = "PN_CERTI_EU_TITLE";
-            this.PN_CERTI_EU_TITLE.Size = new System.Drawing.Size(20, 20);
+            this.PN_CERTI_EU_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_EU_TITLE.TabIndex = 1;
             // 
             // PN_CERTI_US_TITLE
             // 
-            this.PN_CERTI_US_TITLE.Location = new System.Drawing.Point(428, 3);
+            this.PN_CERTI_US_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_US_TITLE.Name = "PN_CERTI_US_TITLE";
-            this.PN_CERTI_US_TITLE.Size = new System.Drawing.Size(20, 20);
+            this.PN_CERTI_US_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_US_TITLE.TabIndex = 1;
             // 
             // PN_CERTI_SKT_TITLE
             // 
-            this.PN_CERTI_SKT_TITLE.Location = new System.Drawing.Point(428, 3);
+            this.PN_CERTI_SKT_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_SKT_TITLE.Name = "PN_CERTI_SKT_TITLE";
-            this.PN_CERTI_SKT_TITLE.Size = new System.Drawing.Size(20, 20);
+            this.PN_CERTI_SKT_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_SKT_TITLE.TabIndex = 1;
             // 
             // timerFadeIn
@@ -19404,9 +19405,9 @@ namespace LoRa
             // 
             // CK_SEND_CMD_2_DUT_CERTI
             // 
-            this.CK_SEND_CMD_2_DUT_CERTI.Location = new System.Drawing.Point(3, 366);
+            this.CK_SEND_CMD_2_DUT_CERTI.Location = new System.Drawing.Point(3, 276);
             this.CK_SEND_CMD_2_DUT_CERTI.Name = "CK_SEND_CMD_2_DUT_CERTI";
-            this.CK_SEND_CMD_2_DUT_CERTI.Size = new System.Drawing.Size(112, 17);
+            this.CK_SEND_CMD_2_DUT_CERTI.Size = new System.Drawing.Size(112, 30);
             this.CK_SEND_CMD_2_DUT_CERTI.TabIndex = 14;
             this.CK_SEND_CMD_2_DUT_CERTI.Text = "SEND CMD 2 DUT CERTI";
             this.CK_SEND_CMD_2_DUT_CERTI.UseVisualStyleBackColor = true;
@@ -19415,9 +19416,9 @@ namespace LoRa
             // PN_CERTI_KR_TITLE
             // 
             this.PN_CERTI_KR_TITLE.Controls.Add(this.label85);
-            this.PN_CERTI_KR_TITLE.Location = new System.Drawing.Point(428, 3);
+            this.PN_CERTI_KR_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_KR_TITLE.Name = "PN_CERTI_KR_TITLE";
-            this.PN_CERTI_KR_TITLE.Size = new System.Drawing.Size(30, 20);
+            this.PN_CERTI_KR_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_KR_TITLE.TabIndex = 1;
             // 
             // label85
@@ -19430,9 +19431,9 @@ namespace LoRa
             // PN_CERTI_AS_TITLE
             // 
             this.PN_CERTI_AS_TITLE.Controls.Add(this.label87);
-            this.PN_CERTI_AS_TITLE.Location = new System.Drawing.Point(451, 3);
+            this.PN_CERTI_AS_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_AS_TITLE.Name = "PN_CERTI_AS_TITLE";
-            this.PN_CERTI_AS_TITLE.Size = new System.Drawing.Size(30, 20);
+            this.PN_CERTI_AS_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_AS_TITLE.TabIndex = 1;
             // 
             // label87
@@ -19538,7 +19539,7 @@ namespace LoRa
             // 
             this.PN_CERT_SIDE_TITLE.Controls.Add(this.LB_CERT_SIDE_TITLE);
             this.PN_CERT_SIDE_TITLE.Controls.Add(this.panel15);
-            this.PN_CERT_SIDE_TITLE.Location = new System.Drawing.Point(3, 386);
+            this.PN_CERT_SIDE_TITLE.Location = new System.Drawing.Point(3, 3);
             this.PN_CERT_SIDE_TITLE.Name = "PN_CERT_SIDE_TITLE";
             this.PN_CERT_SIDE_TITLE.Size = new System.Drawing.Size(112, 44);
             this.PN_CERT_SIDE_TITLE.TabIndex = 15;
@@ -19560,9 +19561,9 @@ namespace LoRa
             // 
             // PN_CERTI_REGION_SHAOW
             // 
-            this.PN_CERTI_REGION_SHAOW.Location = new System.Drawing.Point(3, 459);
+            this.PN_CERTI_REGION_SHAOW.Location = new System.Drawing.Point(124, 5);
             this.PN_CERTI_REGION_SHAOW.Name = "PN_CERTI_REGION_SHAOW";
-            this.PN_CERTI_REGION_SHAOW.Size = new System.Drawing.Size(20, 20);
+            this.PN_CERTI_REGION_SHAOW.Size = new System.Drawing.Size(3, 573);
             this.PN_CERTI_REGION_SHAOW.TabIndex = 2;
             // 
             // PN_UTIL_TAB_SHADOW
@@ -19574,7 +19575,7 @@ namespace LoRa
             // 
             // BT_SKIP_CUR_ITEM_EU
             // 
-            this.BT_SKIP_CUR_ITEM_EU.Location = new System.Drawing.Point(196, 3);
+            this.BT_SKIP_CUR_ITEM_EU.Location = new System.Drawing.Point(92, 4);
             this.BT_SKIP_CUR_ITEM_EU.Name = "BT_SKIP_CUR_ITEM_EU";
             this.BT_SKIP_CUR_ITEM_EU.Size = new System.Drawing.Size(128, 23);
             this.BT_SKIP_CUR_ITEM_EU.TabIndex = 4;
@@ -19637,9 +19638,9 @@ namespace LoRa
             // 
             // BT_CERTI_SK_ALL_EXT
             // 
-            this.BT_CERTI_SK_ALL_EXT.Location = new System.Drawing.Point(223, 3);
+            this.BT_CERTI_SK_ALL_EXT.Location = new System.Drawing.Point(223, 4);
             this.BT_CERTI_SK_ALL_EXT.Name = "BT_CERTI_SK_ALL_EXT";
-            this.BT_CERTI_SK_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_SK_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_SK_ALL_EXT.TabIndex = 2;
             this.BT_CERTI_SK_ALL_EXT.Text = "▼";
             this.BT_CERTI_SK_ALL_EXT.UseVisualStyleBackColor = true;
@@ -19647,17 +19648,17 @@ namespace LoRa
             // 
             // LB_EU_CERTI_SEL_NUM
             // 
-            this.LB_EU_CERTI_SEL_NUM.Location = new System.Drawing.Point(327, 3);
+            this.LB_EU_CERTI_SEL_NUM.Location = new System.Drawing.Point(266, 8);
             this.LB_EU_CERTI_SEL_NUM.Name = "LB_EU_CERTI_SEL_NUM";
-            this.LB_EU_CERTI_SEL_NUM.Size = new System.Drawing.Size(118, 15);
+            this.LB_EU_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_EU_CERTI_SEL_NUM.TabIndex = 5;
             this.LB_EU_CERTI_SEL_NUM.Text = "EU CERTI SEL NUM";
             // 
             // LB_SK_CERTI_SEL_NUM
             // 
-            this.LB_SK_CERTI_SEL_NUM.Location = new System.Drawing.Point(301, 3);
+            this.LB_SK_CERTI_SEL_NUM.Location = new System.Drawing.Point(266, 8);
             this.LB_SK_CERTI_SEL_NUM.Name = "LB_SK_CERTI_SEL_NUM";
-            this.LB_SK_CERTI_SEL_NUM.Size = new System.Drawing.Size(118, 15);
+            this.LB_SK_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_SK_CERTI_SEL_NUM.TabIndex = 3;
             this.LB_SK_CERTI_SEL_NUM.Text = "SK CERTI SEL NUM";
             // 
@@ -20919,17 +20920,17 @@ namespace LoRa
             this.GRB_SKT_CERTI_PARAMS.Controls.Add(this.LB_SKT_CERTI_PARAM_TITLE);
             this.GRB_SKT_CERTI_PARAMS.Controls.Add(this.BT_RESET_SKT_CERTI_PARAMS);
             this.GRB_SKT_CERTI_PARAMS.Controls.Add(this.PN_SKT_CERTI_POW_PARAM);
-            this.GRB_SKT_CERTI_PARAMS.Location = new System.Drawing.Point(16, 398);
+            this.GRB_SKT_CERTI_PARAMS.Location = new System.Drawing.Point(13, 459);
             this.GRB_SKT_CERTI_PARAMS.Name = "GRB_SKT_CERTI_PARAMS";
-            this.GRB_SKT_CERTI_PARAMS.Size = new System.Drawing.Size(486, 171);
+            this.GRB_SKT_CERTI_PARAMS.Size = new System.Drawing.Size(502, 120);
             this.GRB_SKT_CERTI_PARAMS.TabIndex = 4;
             this.GRB_SKT_CERTI_PARAMS.Text = "SKT CERTI PARAMS";
             // 
             // LB_SKT_CERTI_PARAM_TITLE
             // 
-            this.LB_SKT_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(3, 70);
+            this.LB_SKT_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(125, 3);
             this.LB_SKT_CERTI_PARAM_TITLE.Name = "LB_SKT_CERTI_PARAM_TITLE";
-            this.LB_SKT_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(153, 15);
+            this.LB_SKT_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(195, 15);
             this.LB_SKT_CERTI_PARAM_TITLE.TabIndex = 1;
             this.LB_SKT_CERTI_PARAM_TITLE.Text = "SKT CERTI PARAM TITLE";
             // 
@@ -20951,17 +20952,17 @@ namespace LoRa
             // 
             // LB_US_CERTI_SEL_NUM
             // 
-            this.LB_US_CERTI_SEL_NUM.Location = new System.Drawing.Point(223, 3);
+            this.LB_US_CERTI_SEL_NUM.Location = new System.Drawing.Point(266, 8);
             this.LB_US_CERTI_SEL_NUM.Name = "LB_US_CERTI_SEL_NUM";
-            this.LB_US_CERTI_SEL_NUM.Size = new System.Drawing.Size(118, 15);
+            this.LB_US_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_US_CERTI_SEL_NUM.TabIndex = 2;
             this.LB_US_CERTI_SEL_NUM.Text = "US CERTI SEL NUM";
             // 
             // BT_CERTI_US_ALL_EXT
             // 
-            this.BT_CERTI_US_ALL_EXT.Location = new System.Drawing.Point(344, 3);
+            this.BT_CERTI_US_ALL_EXT.Location = new System.Drawing.Point(223, 4);
             this.BT_CERTI_US_ALL_EXT.Name = "BT_CERTI_US_ALL_EXT";
-            this.BT_CERTI_US_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_US_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_US_ALL_EXT.TabIndex = 3;
             this.BT_CERTI_US_ALL_EXT.Text = "▼";
             this.BT_CERTI_US_ALL_EXT.UseVisualStyleBackColor = true;
@@ -20971,7 +20972,7 @@ namespace LoRa
             // 
             this.LB_PATHLOSS_TITLE.Location = new System.Drawing.Point(3, 3);
             this.LB_PATHLOSS_TITLE.Name = "LB_PATHLOSS_TITLE";
-            this.LB_PATHLOSS_TITLE.Size = new System.Drawing.Size(104, 15);
+            this.LB_PATHLOSS_TITLE.Size = new System.Drawing.Size(106, 15);
             this.LB_PATHLOSS_TITLE.TabIndex = 0;
             this.LB_PATHLOSS_TITLE.Text = "PATHLOSS TITLE";
             // 
@@ -20990,9 +20991,9 @@ namespace LoRa
             // 
             // BT_RESET_SKT_CERTI_PARAMS
             // 
-            this.BT_RESET_SKT_CERTI_PARAMS.Location = new System.Drawing.Point(159, 70);
+            this.BT_RESET_SKT_CERTI_PARAMS.Location = new System.Drawing.Point(322, 0);
             this.BT_RESET_SKT_CERTI_PARAMS.Name = "BT_RESET_SKT_CERTI_PARAMS";
-            this.BT_RESET_SKT_CERTI_PARAMS.Size = new System.Drawing.Size(170, 23);
+            this.BT_RESET_SKT_CERTI_PARAMS.Size = new System.Drawing.Size(170, 22);
             this.BT_RESET_SKT_CERTI_PARAMS.TabIndex = 2;
             this.BT_RESET_SKT_CERTI_PARAMS.Text = "RESET SKT CERTI PARAMS";
             this.BT_RESET_SKT_CERTI_PARAMS.UseVisualStyleBackColor = true;
@@ -21001,9 +21002,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_AS_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode278 });
             this.TREE_CERTI_AS_TC.CheckBoxes = true;
-            this.TREE_CERTI_AS_TC.Location = new System.Drawing.Point(3, 35);
+            this.TREE_CERTI_AS_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_AS_TC.Name = "TREE_CERTI_AS_TC";
-            this.TREE_CERTI_AS_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_AS_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_AS_TC.TabIndex = 2;
             this.TREE_CERTI_AS_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_AS_TC_AfterCheck);
             this.TREE_CERTI_AS_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_AS_TC_KeyDown);
@@ -21012,7 +21013,7 @@ namespace LoRa
             // 
             // BT_RUN_KR_CERTI_TEST
             // 
-            this.BT_RUN_KR_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_KR_CERTI_TEST.Location = new System.Drawing.Point(3, 4);
             this.BT_RUN_KR_CERTI_TEST.Name = "BT_RUN_KR_CERTI_TEST";
             this.BT_RUN_KR_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_KR_CERTI_TEST.TabIndex = 0;
@@ -21022,7 +21023,7 @@ namespace LoRa
             // 
             // BT_RUN_AS_CERTI_TEST
             // 
-            this.BT_RUN_AS_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_AS_CERTI_TEST.Location = new System.Drawing.Point(3, 4);
             this.BT_RUN_AS_CERTI_TEST.Name = "BT_RUN_AS_CERTI_TEST";
             this.BT_RUN_AS_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_AS_CERTI_TEST.TabIndex = 0;
@@ -21032,17 +21033,17 @@ namespace LoRa
             // 
             // LB_AS_CERTI_SEL_NUM
             // 
-            this.LB_AS_CERTI_SEL_NUM.Location = new System.Drawing.Point(223, 3);
+            this.LB_AS_CERTI_SEL_NUM.Location = new System.Drawing.Point(266, 8);
             this.LB_AS_CERTI_SEL_NUM.Name = "LB_AS_CERTI_SEL_NUM";
-            this.LB_AS_CERTI_SEL_NUM.Size = new System.Drawing.Size(118, 15);
+            this.LB_AS_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_AS_CERTI_SEL_NUM.TabIndex = 2;
             this.LB_AS_CERTI_SEL_NUM.Text = "AS CERTI SEL NUM";
             // 
             // BT_CERTI_AS_ALL_EXT
             // 
-            this.BT_CERTI_AS_ALL_EXT.Location = new System.Drawing.Point(344, 3);
+            this.BT_CERTI_AS_ALL_EXT.Location = new System.Drawing.Point(223, 4);
             this.BT_CERTI_AS_ALL_EXT.Name = "BT_CERTI_AS_ALL_EXT";
-            this.BT_CERTI_AS_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_AS_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_AS_ALL_EXT.TabIndex = 3;
             this.BT_CERTI_AS_ALL_EXT.Text = "▼";
             this.BT_CERTI_AS_ALL_EXT.UseVisualStyleBackColor = true;
@@ -21050,9 +21051,9 @@ namespace LoRa
             // 
             // panel54
             // 
-            this.panel54.Location = new System.Drawing.Point(422, 3);
+            this.panel54.Location = new System.Drawing.Point(3, 87);
             this.panel54.Name = "panel54";
-            this.panel54.Size = new System.Drawing.Size(20, 20);
+            this.panel54.Size = new System.Drawing.Size(8, 368);
             this.panel54.TabIndex = 4;
             // 
             // GRB_MAC_CMD_2
@@ -22176,9 +22177,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_KR_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode350 });
             this.TREE_CERTI_KR_TC.CheckBoxes = true;
-            this.TREE_CERTI_KR_TC.Location = new System.Drawing.Point(3, 35);
+            this.TREE_CERTI_KR_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_KR_TC.Name = "TREE_CERTI_KR_TC";
-            this.TREE_CERTI_KR_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_KR_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_KR_TC.TabIndex = 2;
             this.TREE_CERTI_KR_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_KR_TC_AfterCheck);
             this.TREE_CERTI_KR_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_KR_TC_KeyDown);
@@ -22187,17 +22188,17 @@ namespace LoRa
             // 
             // LB_KR_CERTI_SEL_NUM
             // 
-            this.LB_KR_CERTI_SEL_NUM.Location = new System.Drawing.Point(223, 3);
+            this.LB_KR_CERTI_SEL_NUM.Location = new System.Drawing.Point(266, 8);
             this.LB_KR_CERTI_SEL_NUM.Name = "LB_KR_CERTI_SEL_NUM";
-            this.LB_KR_CERTI_SEL_NUM.Size = new System.Drawing.Size(118, 15);
+            this.LB_KR_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_KR_CERTI_SEL_NUM.TabIndex = 2;
             this.LB_KR_CERTI_SEL_NUM.Text = "KR CERTI SEL NUM";
             // 
             // BT_CERTI_KR_ALL_EXT
             // 
-            this.BT_CERTI_KR_ALL_EXT.Location = new System.Drawing.Point(344, 3);
+            this.BT_CERTI_KR_ALL_EXT.Location = new System.Drawing.Point(223, 4);
             this.BT_CERTI_KR_ALL_EXT.Name = "BT_CERTI_KR_ALL_EXT";
-            this.BT_CERTI_KR_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_KR_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_KR_ALL_EXT.TabIndex = 3;
             this.BT_CERTI_KR_ALL_EXT.Text = "▼";
             this.BT_CERTI_KR_ALL_EXT.UseVisualStyleBackColor = true;
@@ -22266,26 +22267,26 @@ namespace LoRa
             this.GRB_US_CERTI_PARAMS.Controls.Add(this.PN_US_CERTI_7_PARAM);
             this.GRB_US_CERTI_PARAMS.Controls.Add(this.BT_RESET_US_CERTI_PARAMS);
             this.GRB_US_CERTI_PARAMS.Controls.Add(this.PN_US_CERTI_PER_PARAM);
-            this.GRB_US_CERTI_PARAMS.Location = new System.Drawing.Point(16, 398);
+            this.GRB_US_CERTI_PARAMS.Location = new System.Drawing.Point(13, 459);
             this.GRB_US_CERTI_PARAMS.Name = "GRB_US_CERTI_PARAMS";
-            this.GRB_US_CERTI_PARAMS.Size = new System.Drawing.Size(433, 106);
+            this.GRB_US_CERTI_PARAMS.Size = new System.Drawing.Size(502, 120);
             this.GRB_US_CERTI_PARAMS.TabIndex = 4;
             this.GRB_US_CERTI_PARAMS.Text = "US CERTI PARAMS";
             // 
             // LB_US_CERTI_PARAM_TITLE
             // 
-            this.LB_US_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(3, 18);
+            this.LB_US_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(125, 3);
             this.LB_US_CERTI_PARAM_TITLE.Name = "LB_US_CERTI_PARAM_TITLE";
-            this.LB_US_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(146, 15);
+            this.LB_US_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(202, 15);
             this.LB_US_CERTI_PARAM_TITLE.TabIndex = 0;
             this.LB_US_CERTI_PARAM_TITLE.Text = "US CERTI PARAM TITLE";
             // 
             // PN_US_CERTI_2_PARAM
             // 
             this.PN_US_CERTI_2_PARAM.Controls.Add(this.NUM_US_CERTI_PARAM_02_04_RCV_DELAY);
-            this.PN_US_CERTI_2_PARAM.Location = new System.Drawing.Point(152, 18);
+            this.PN_US_CERTI_2_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_US_CERTI_2_PARAM.Name = "PN_US_CERTI_2_PARAM";
-            this.PN_US_CERTI_2_PARAM.Size = new System.Drawing.Size(76, 26);
+            this.PN_US_CERTI_2_PARAM.Size = new System.Drawing.Size(490, 90);
             this.PN_US_CERTI_2_PARAM.TabIndex = 1;
             // 
             // PN_US_CERTI_8_PARAM
@@ -22293,9 +22294,9 @@ namespace LoRa
             this.PN_US_CERTI_8_PARAM.Controls.Add(this.NUM_US_CERTI_PARAM_08_01_RCV_DELAY);
             this.PN_US_CERTI_8_PARAM.Controls.Add(this.label195);
             this.PN_US_CERTI_8_PARAM.Controls.Add(this.label196);
-            this.PN_US_CERTI_8_PARAM.Location = new System.Drawing.Point(231, 18);
+            this.PN_US_CERTI_8_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_US_CERTI_8_PARAM.Name = "PN_US_CERTI_8_PARAM";
-            this.PN_US_CERTI_8_PARAM.Size = new System.Drawing.Size(102, 26);
+            this.PN_US_CERTI_8_PARAM.Size = new System.Drawing.Size(490, 90);
             this.PN_US_CERTI_8_PARAM.TabIndex = 2;
             // 
             // PN_US_CERTI_7_PARAM
@@ -22309,21 +22310,21 @@ namespace LoRa
             this.PN_US_CERTI_7_PARAM.Controls.Add(this.label191);
             this.PN_US_CERTI_7_PARAM.Controls.Add(this.label192);
             this.PN_US_CERTI_7_PARAM.Controls.Add(this.CB_US_CERTI_PARAM_07_01_RX2_DR);
-            this.PN_US_CERTI_7_PARAM.Location = new System.Drawing.Point(3, 47);
+            this.PN_US_CERTI_7_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_US_CERTI_7_PARAM.Name = "PN_US_CERTI_7_PARAM";
-            this.PN_US_CERTI_7_PARAM.Size = new System.Drawing.Size(340, 27);
+            this.PN_US_CERTI_7_PARAM.Size = new System.Drawing.Size(490, 90);
             this.PN_US_CERTI_7_PARAM.TabIndex = 3;
             // 
             // label174
             // 
-            this.label174.Location = new System.Drawing.Point(3, 3);
+            this.label174.Location = new System.Drawing.Point(3, 6);
             this.label174.Name = "label174";
             this.label174.Size = new System.Drawing.Size(10, 13);
             this.label174.TabIndex = 0;
             // 
             // label190
             // 
-            this.label190.Location = new System.Drawing.Point(16, 3);
+            this.label190.Location = new System.Drawing.Point(16, 6);
             this.label190.Name = "label190";
             this.label190.Size = new System.Drawing.Size(10, 13);
             this.label190.TabIndex = 1;
@@ -22350,14 +22351,14 @@ namespace LoRa
             // 
             // label194
             // 
-            this.label194.Location = new System.Drawing.Point(102, 3);
+            this.label194.Location = new System.Drawing.Point(102, 6);
             this.label194.Name = "label194";
             this.label194.Size = new System.Drawing.Size(10, 13);
             this.label194.TabIndex = 3;
             // 
             // label193
             // 
-            this.label193.Location = new System.Drawing.Point(115, 3);
+            this.label193.Location = new System.Drawing.Point(115, 6);
             this.label193.Name = "label193";
             this.label193.Size = new System.Drawing.Size(10, 13);
             this.label193.TabIndex = 4;
@@ -22374,14 +22375,14 @@ namespace LoRa
             // 
             // label191
             // 
-            this.label191.Location = new System.Drawing.Point(201, 3);
+            this.label191.Location = new System.Drawing.Point(201, 6);
             this.label191.Name = "label191";
             this.label191.Size = new System.Drawing.Size(10, 13);
             this.label191.TabIndex = 6;
             // 
             // label192
             // 
-            this.label192.Location = new System.Drawing.Point(214, 3);
+            this.label192.Location = new System.Drawing.Point(214, 6);
             this.label192.Name = "label192";
             this.label192.Size = new System.Drawing.Size(10, 13);
             this.label192.TabIndex = 7;
@@ -22398,14 +22399,14 @@ namespace LoRa
             // 
             // label195
             // 
-            this.label195.Location = new System.Drawing.Point(76, 3);
+            this.label195.Location = new System.Drawing.Point(76, 6);
             this.label195.Name = "label195";
             this.label195.Size = new System.Drawing.Size(10, 13);
             this.label195.TabIndex = 1;
             // 
             // label196
             // 
-            this.label196.Location = new System.Drawing.Point(89, 3);
+            this.label196.Location = new System.Drawing.Point(89, 6);
             this.label196.Name = "label196";
             this.label196.Size = new System.Drawing.Size(10, 13);
             this.label196.TabIndex = 2;
@@ -22413,9 +22414,9 @@ namespace LoRa
             // CK_SHOW_LINKMSG_WHILE_TEST
             // 
             this.CK_SHOW_LINKMSG_WHILE_TEST.Checked = true;
-            this.CK_SHOW_LINKMSG_WHILE_TEST.Location = new System.Drawing.Point(3, 433);
+            this.CK_SHOW_LINKMSG_WHILE_TEST.Location = new System.Drawing.Point(3, 309);
             this.CK_SHOW_LINKMSG_WHILE_TEST.Name = "CK_SHOW_LINKMSG_WHILE_TEST";
-            this.CK_SHOW_LINKMSG_WHILE_TEST.Size = new System.Drawing.Size(112, 17);
+            this.CK_SHOW_LINKMSG_WHILE_TEST.Size = new System.Drawing.Size(112, 30);
             this.CK_SHOW_LINKMSG_WHILE_TEST.TabIndex = 16;
             this.CK_SHOW_LINKMSG_WHILE_TEST.Text = "SHOW LINKMSG WHILE TEST";
             this.CK_SHOW_LINKMSG_WHILE_TEST.UseVisualStyleBackColor = true;
@@ -22827,7 +22828,7 @@ namespace LoRa
             this.CB_US_CERTI_PARAM_07_01_RX2_DR.Location = new System.Drawing.Point(227, 3);
             this.CB_US_CERTI_PARAM_07_01_RX2_DR.Name = "CB_US_CERTI_PARAM_07_01_RX2_DR";
             this.CB_US_CERTI_PARAM_07_01_RX2_DR.SelectedIndex = 0;
-            this.CB_US_CERTI_PARAM_07_01_RX2_DR.Size = new System.Drawing.Size(110, 21);
+            this.CB_US_CERTI_PARAM_07_01_RX2_DR.Size = new System.Drawing.Size(120, 21);
             this.CB_US_CERTI_PARAM_07_01_RX2_DR.TabIndex = 8;
             // 
             // GRB_EU_CERTI_PARAMS
@@ -22839,9 +22840,9 @@ namespace LoRa
             this.GRB_EU_CERTI_PARAMS.Controls.Add(this.label218);
             this.GRB_EU_CERTI_PARAMS.Controls.Add(this.label219);
             this.GRB_EU_CERTI_PARAMS.Controls.Add(this.LB_EU_CERTI_PARAM_TITLE);
-            this.GRB_EU_CERTI_PARAMS.Location = new System.Drawing.Point(3, 398);
+            this.GRB_EU_CERTI_PARAMS.Location = new System.Drawing.Point(13, 459);
             this.GRB_EU_CERTI_PARAMS.Name = "GRB_EU_CERTI_PARAMS";
-            this.GRB_EU_CERTI_PARAMS.Size = new System.Drawing.Size(357, 73);
+            this.GRB_EU_CERTI_PARAMS.Size = new System.Drawing.Size(502, 120);
             this.GRB_EU_CERTI_PARAMS.TabIndex = 3;
             this.GRB_EU_CERTI_PARAMS.Text = "EU CERTI PARAMS";
             // 
@@ -22850,16 +22851,16 @@ namespace LoRa
             this.PN_EU_CERTI_PARAM.Controls.Add(this.NUM_EU_PARAM_RX_TARGET_PER);
             this.PN_EU_CERTI_PARAM.Controls.Add(this.NUM_EU_PARAM_RX_PACKET_NUM);
             this.PN_EU_CERTI_PARAM.Controls.Add(this.NUM_EU_PARAM_RX_TARGET_POW);
-            this.PN_EU_CERTI_PARAM.Location = new System.Drawing.Point(131, 18);
+            this.PN_EU_CERTI_PARAM.Location = new System.Drawing.Point(20, 22);
             this.PN_EU_CERTI_PARAM.Name = "PN_EU_CERTI_PARAM";
             this.PN_EU_CERTI_PARAM.Size = new System.Drawing.Size(222, 26);
             this.PN_EU_CERTI_PARAM.TabIndex = 1;
             // 
             // BT_RESET_EU_CERTI_PARAMS
             // 
-            this.BT_RESET_EU_CERTI_PARAMS.Location = new System.Drawing.Point(3, 47);
+            this.BT_RESET_EU_CERTI_PARAMS.Location = new System.Drawing.Point(329, 0);
             this.BT_RESET_EU_CERTI_PARAMS.Name = "BT_RESET_EU_CERTI_PARAMS";
-            this.BT_RESET_EU_CERTI_PARAMS.Size = new System.Drawing.Size(163, 23);
+            this.BT_RESET_EU_CERTI_PARAMS.Size = new System.Drawing.Size(163, 22);
             this.BT_RESET_EU_CERTI_PARAMS.TabIndex = 2;
             this.BT_RESET_EU_CERTI_PARAMS.Text = "RESET EU CERTI PARAMS";
             this.BT_RESET_EU_CERTI_PARAMS.UseVisualStyleBackColor = true;
@@ -22867,21 +22868,21 @@ namespace LoRa
             // 
             // label217
             // 
-            this.label217.Location = new System.Drawing.Point(169, 47);
+            this.label217.Location = new System.Drawing.Point(250, 27);
             this.label217.Name = "label217";
             this.label217.Size = new System.Drawing.Size(10, 13);
             this.label217.TabIndex = 3;
             // 
             // label218
             // 
-            this.label218.Location = new System.Drawing.Point(182, 47);
+            this.label218.Location = new System.Drawing.Point(263, 27);
             this.label218.Name = "label218";
             this.label218.Size = new System.Drawing.Size(10, 13);
             this.label218.TabIndex = 4;
             // 
             // label219
             // 
-            this.label219.Location = new System.Drawing.Point(195, 47);
+            this.label219.Location = new System.Drawing.Point(276, 27);
             this.label219.Name = "label219";
             this.label219.Size = new System.Drawing.Size(10, 13);
             this.label219.TabIndex = 5;
@@ -22923,9 +22924,9 @@ namespace LoRa
             // 
             // LB_EU_CERTI_PARAM_TITLE
             // 
-            this.LB_EU_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(208, 47);
+            this.LB_EU_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(125, 3);
             this.LB_EU_CERTI_PARAM_TITLE.Name = "LB_EU_CERTI_PARAM_TITLE";
-            this.LB_EU_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(146, 15);
+            this.LB_EU_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(202, 15);
             this.LB_EU_CERTI_PARAM_TITLE.TabIndex = 6;
             this.LB_EU_CERTI_PARAM_TITLE.Text = "EU CERTI PARAM TITLE";
             // 
@@ -22937,9 +22938,9 @@ namespace LoRa
             this.GRB_AS_CERTI_PARAMS.Controls.Add(this.label227);
             this.GRB_AS_CERTI_PARAMS.Controls.Add(this.label228);
             this.GRB_AS_CERTI_PARAMS.Controls.Add(this.LB_AS_CERTI_PARAM_TITLE);
-            this.GRB_AS_CERTI_PARAMS.Location = new System.Drawing.Point(3, 398);
+            this.GRB_AS_CERTI_PARAMS.Location = new System.Drawing.Point(13, 459);
             this.GRB_AS_CERTI_PARAMS.Name = "GRB_AS_CERTI_PARAMS";
-            this.GRB_AS_CERTI_PARAMS.Size = new System.Drawing.Size(433, 65);
+            this.GRB_AS_CERTI_PARAMS.Size = new System.Drawing.Size(502, 120);
             this.GRB_AS_CERTI_PARAMS.TabIndex = 3;
             this.GRB_AS_CERTI_PARAMS.Text = "AS CERTI PARAMS";
             // 
@@ -22948,16 +22949,16 @@ namespace LoRa
             this.PN_AS_CERTI_PARAM.Controls.Add(this.NUM_AS_PARAM_RX_TARGET_PER);
             this.PN_AS_CERTI_PARAM.Controls.Add(this.NUM_AS_PARAM_RX_PACKET_NUM);
             this.PN_AS_CERTI_PARAM.Controls.Add(this.NUM_AS_PARAM_RX_TARGET_POW);
-            this.PN_AS_CERTI_PARAM.Location = new System.Drawing.Point(3, 18);
+            this.PN_AS_CERTI_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_AS_CERTI_PARAM.Name = "PN_AS_CERTI_PARAM";
             this.PN_AS_CERTI_PARAM.Size = new System.Drawing.Size(222, 26);
             this.PN_AS_CERTI_PARAM.TabIndex = 0;
             // 
             // BT_RESET_AS_CERTI_PARAMS
             // 
-            this.BT_RESET_AS_CERTI_PARAMS.Location = new System.Drawing.Point(228, 18);
+            this.BT_RESET_AS_CERTI_PARAMS.Location = new System.Drawing.Point(329, 0);
             this.BT_RESET_AS_CERTI_PARAMS.Name = "BT_RESET_AS_CERTI_PARAMS";
-            this.BT_RESET_AS_CERTI_PARAMS.Size = new System.Drawing.Size(163, 23);
+            this.BT_RESET_AS_CERTI_PARAMS.Size = new System.Drawing.Size(163, 22);
             this.BT_RESET_AS_CERTI_PARAMS.TabIndex = 1;
             this.BT_RESET_AS_CERTI_PARAMS.Text = "RESET AS CERTI PARAMS";
             this.BT_RESET_AS_CERTI_PARAMS.UseVisualStyleBackColor = true;
@@ -22965,21 +22966,21 @@ namespace LoRa
             // 
             // label226
             // 
-            this.label226.Location = new System.Drawing.Point(394, 18);
+            this.label226.Location = new System.Drawing.Point(250, 27);
             this.label226.Name = "label226";
             this.label226.Size = new System.Drawing.Size(10, 13);
             this.label226.TabIndex = 2;
             // 
             // label227
             // 
-            this.label227.Location = new System.Drawing.Point(407, 18);
+            this.label227.Location = new System.Drawing.Point(263, 27);
             this.label227.Name = "label227";
             this.label227.Size = new System.Drawing.Size(10, 13);
             this.label227.TabIndex = 3;
             // 
             // label228
             // 
-            this.label228.Location = new System.Drawing.Point(420, 18);
+            this.label228.Location = new System.Drawing.Point(276, 27);
             this.label228.Name = "label228";
             this.label228.Size = new System.Drawing.Size(10, 13);
             this.label228.TabIndex = 4;
@@ -23021,9 +23022,9 @@ namespace LoRa
             // 
             // LB_AS_CERTI_PARAM_TITLE
             // 
-            this.LB_AS_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(3, 47);
+            this.LB_AS_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(125, 3);
             this.LB_AS_CERTI_PARAM_TITLE.Name = "LB_AS_CERTI_PARAM_TITLE";
-            this.LB_AS_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(146, 15);
+            this.LB_AS_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(202, 15);
             this.LB_AS_CERTI_PARAM_TITLE.TabIndex = 5;
             this.LB_AS_CERTI_PARAM_TITLE.Text = "AS CERTI PARAM TITLE";
             // 
@@ -23035,9 +23036,9 @@ namespace LoRa
             this.GRB_KR_CERTI_PARAMS.Controls.Add(this.label237);
             this.GRB_KR_CERTI_PARAMS.Controls.Add(this.label238);
             this.GRB_KR_CERTI_PARAMS.Controls.Add(this.LB_KR_CERTI_PARAM_TITLE);
-            this.GRB_KR_CERTI_PARAMS.Location = new System.Drawing.Point(3, 398);
+            this.GRB_KR_CERTI_PARAMS.Location = new System.Drawing.Point(13, 459);
             this.GRB_KR_CERTI_PARAMS.Name = "GRB_KR_CERTI_PARAMS";
-            this.GRB_KR_CERTI_PARAMS.Size = new System.Drawing.Size(433, 65);
+            this.GRB_KR_CERTI_PARAMS.Size = new System.Drawing.Size(502, 120);
             this.GRB_KR_CERTI_PARAMS.TabIndex = 3;
             this.GRB_KR_CERTI_PARAMS.Text = "KR CERTI PARAMS";
             // 
@@ -23046,16 +23047,16 @@ namespace LoRa
             this.PN_KR_CERTI_PARAM.Controls.Add(this.NUM_KR_PARAM_RX_TARGET_PER);
             this.PN_KR_CERTI_PARAM.Controls.Add(this.NUM_KR_PARAM_RX_TARGET_POW);
             this.PN_KR_CERTI_PARAM.Controls.Add(this.NUM_KR_PARAM_RX_PACKET_NUM);
-            this.PN_KR_CERTI_PARAM.Location = new System.Drawing.Point(3, 18);
+            this.PN_KR_CERTI_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_KR_CERTI_PARAM.Name = "PN_KR_CERTI_PARAM";
             this.PN_KR_CERTI_PARAM.Size = new System.Drawing.Size(222, 26);
             this.PN_KR_CERTI_PARAM.TabIndex = 0;
             // 
             // BT_RESET_KR_CERTI_PARAMS
             // 
-            this.BT_RESET_KR_CERTI_PARAMS.Location = new System.Drawing.Point(228, 18);
+            this.BT_RESET_KR_CERTI_PARAMS.Location = new System.Drawing.Point(329, 0);
             this.BT_RESET_KR_CERTI_PARAMS.Name = "BT_RESET_KR_CERTI_PARAMS";
-            this.BT_RESET_KR_CERTI_PARAMS.Size = new System.Drawing.Size(163, 23);
+            this.BT_RESET_KR_CERTI_PARAMS.Size = new System.Drawing.Size(163, 22);
             this.BT_RESET_KR_CERTI_PARAMS.TabIndex = 1;
             this.BT_RESET_KR_CERTI_PARAMS.Text = "RESET KR CERTI PARAMS";
             this.BT_RESET_KR_CERTI_PARAMS.UseVisualStyleBackColor = true;
@@ -23063,21 +23064,21 @@ namespace LoRa
             // 
             // label236
             // 
-            this.label236.Location = new System.Drawing.Point(394, 18);
+            this.label236.Location = new System.Drawing.Point(250, 27);
             this.label236.Name = "label236";
             this.label236.Size = new System.Drawing.Size(10, 13);
             this.label236.TabIndex = 2;
             // 
             // label237
             // 
-            this.label237.Location = new System.Drawing.Point(407, 18);
+            this.label237.Location = new System.Drawing.Point(263, 27);
             this.label237.Name = "label237";
             this.label237.Size = new System.Drawing.Size(10, 13);
             this.label237.TabIndex = 3;
             // 
             // label238
             // 
-            this.label238.Location = new System.Drawing.Point(420, 18);
+            this.label238.Location = new System.Drawing.Point(276, 27);
             this.label238.Name = "label238";
             this.label238.Size = new System.Drawing.Size(10, 13);
             this.label238.TabIndex = 4;
@@ -23143,9 +23144,9 @@ namespace LoRa
             // 
             // LB_KR_CERTI_PARAM_TITLE
             // 
-            this.LB_KR_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(3, 47);
+            this.LB_KR_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(125, 3);
             this.LB_KR_CERTI_PARAM_TITLE.Name = "LB_KR_CERTI_PARAM_TITLE";
-            this.LB_KR_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(146, 15);
+            this.LB_KR_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(202, 15);
             this.LB_KR_CERTI_PARAM_TITLE.TabIndex = 5;
             this.LB_KR_CERTI_PARAM_TITLE.Text = "KR CERTI PARAM TITLE";
             // 
@@ -23213,9 +23214,9 @@ namespace LoRa
             this.PN_SKT_CERTI_POW_PARAM.Controls.Add(this.label240);
             this.PN_SKT_CERTI_POW_PARAM.Controls.Add(this.label75);
             this.PN_SKT_CERTI_POW_PARAM.Controls.Add(this.label230);
-            this.PN_SKT_CERTI_POW_PARAM.Location = new System.Drawing.Point(3, 96);
+            this.PN_SKT_CERTI_POW_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_SKT_CERTI_POW_PARAM.Name = "PN_SKT_CERTI_POW_PARAM";
-            this.PN_SKT_CERTI_POW_PARAM.Size = new System.Drawing.Size(480, 72);
+            this.PN_SKT_CERTI_POW_PARAM.Size = new System.Drawing.Size(490, 64);
             this.PN_SKT_CERTI_POW_PARAM.TabIndex = 3;
             // 
             // SKT_TXPOW_MIN_0
@@ -23226,27 +23227,27 @@ namespace LoRa
             this.SKT_TXPOW_MIN_0.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_0.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_0.Name = "SKT_TXPOW_MIN_0";
-            this.SKT_TXPOW_MIN_0.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_0.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_0.TabIndex = 0;
             this.SKT_TXPOW_MIN_0.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // label72
             // 
-            this.label72.Location = new System.Drawing.Point(76, 3);
+            this.label72.Location = new System.Drawing.Point(3, 49);
             this.label72.Name = "label72";
             this.label72.Size = new System.Drawing.Size(10, 13);
             this.label72.TabIndex = 1;
             // 
             // label71
             // 
-            this.label71.Location = new System.Drawing.Point(89, 3);
+            this.label71.Location = new System.Drawing.Point(16, 49);
             this.label71.Name = "label71";
             this.label71.Size = new System.Drawing.Size(10, 13);
             this.label71.TabIndex = 2;
             // 
             // label74
             // 
-            this.label74.Location = new System.Drawing.Point(102, 3);
+            this.label74.Location = new System.Drawing.Point(29, 49);
             this.label74.Name = "label74";
             this.label74.Size = new System.Drawing.Size(10, 13);
             this.label74.TabIndex = 3;
@@ -23255,11 +23256,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_7.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_7.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_7.Location = new System.Drawing.Point(115, 3);
+            this.SKT_TXPOW_MAX_7.Location = new System.Drawing.Point(430, 26);
             this.SKT_TXPOW_MAX_7.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_7.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_7.Name = "SKT_TXPOW_MAX_7";
-            this.SKT_TXPOW_MAX_7.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_7.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_7.TabIndex = 4;
             this.SKT_TXPOW_MAX_7.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23267,11 +23268,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_3.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_3.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_3.Location = new System.Drawing.Point(188, 3);
+            this.SKT_TXPOW_MAX_3.Location = new System.Drawing.Point(186, 26);
             this.SKT_TXPOW_MAX_3.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_3.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_3.Name = "SKT_TXPOW_MAX_3";
-            this.SKT_TXPOW_MAX_3.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_3.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_3.TabIndex = 5;
             this.SKT_TXPOW_MAX_3.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23279,11 +23280,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_6.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_6.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_6.Location = new System.Drawing.Point(261, 3);
+            this.SKT_TXPOW_MAX_6.Location = new System.Drawing.Point(369, 26);
             this.SKT_TXPOW_MAX_6.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_6.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_6.Name = "SKT_TXPOW_MAX_6";
-            this.SKT_TXPOW_MAX_6.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_6.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_6.TabIndex = 6;
             this.SKT_TXPOW_MAX_6.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23291,11 +23292,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_2.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_2.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_2.Location = new System.Drawing.Point(334, 3);
+            this.SKT_TXPOW_MAX_2.Location = new System.Drawing.Point(125, 26);
             this.SKT_TXPOW_MAX_2.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_2.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_2.Name = "SKT_TXPOW_MAX_2";
-            this.SKT_TXPOW_MAX_2.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_2.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_2.TabIndex = 7;
             this.SKT_TXPOW_MAX_2.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23303,11 +23304,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_5.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_5.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_5.Location = new System.Drawing.Point(407, 3);
+            this.SKT_TXPOW_MAX_5.Location = new System.Drawing.Point(308, 26);
             this.SKT_TXPOW_MAX_5.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_5.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_5.Name = "SKT_TXPOW_MAX_5";
-            this.SKT_TXPOW_MAX_5.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_5.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_5.TabIndex = 8;
             this.SKT_TXPOW_MAX_5.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23315,11 +23316,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_1.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_1.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_1.Location = new System.Drawing.Point(3, 26);
+            this.SKT_TXPOW_MAX_1.Location = new System.Drawing.Point(64, 26);
             this.SKT_TXPOW_MAX_1.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_1.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_1.Name = "SKT_TXPOW_MAX_1";
-            this.SKT_TXPOW_MAX_1.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_1.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_1.TabIndex = 9;
             this.SKT_TXPOW_MAX_1.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23327,11 +23328,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_4.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_4.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_4.Location = new System.Drawing.Point(76, 26);
+            this.SKT_TXPOW_MAX_4.Location = new System.Drawing.Point(247, 26);
             this.SKT_TXPOW_MAX_4.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_4.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_4.Name = "SKT_TXPOW_MAX_4";
-            this.SKT_TXPOW_MAX_4.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_4.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_4.TabIndex = 10;
             this.SKT_TXPOW_MAX_4.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23339,11 +23340,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MAX_0.DecimalPlaces = 1;
             this.SKT_TXPOW_MAX_0.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MAX_0.Location = new System.Drawing.Point(149, 26);
+            this.SKT_TXPOW_MAX_0.Location = new System.Drawing.Point(3, 26);
             this.SKT_TXPOW_MAX_0.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MAX_0.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MAX_0.Name = "SKT_TXPOW_MAX_0";
-            this.SKT_TXPOW_MAX_0.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MAX_0.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MAX_0.TabIndex = 11;
             this.SKT_TXPOW_MAX_0.Value = new decimal(new int[] { 16, 0, 0, 0 });
             // 
@@ -23351,11 +23352,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_7.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_7.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_7.Location = new System.Drawing.Point(222, 26);
+            this.SKT_TXPOW_MIN_7.Location = new System.Drawing.Point(430, 3);
             this.SKT_TXPOW_MIN_7.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_7.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_7.Name = "SKT_TXPOW_MIN_7";
-            this.SKT_TXPOW_MIN_7.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_7.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_7.TabIndex = 12;
             this.SKT_TXPOW_MIN_7.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
@@ -23363,11 +23364,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_3.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_3.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_3.Location = new System.Drawing.Point(295, 26);
+            this.SKT_TXPOW_MIN_3.Location = new System.Drawing.Point(186, 3);
             this.SKT_TXPOW_MIN_3.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_3.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_3.Name = "SKT_TXPOW_MIN_3";
-            this.SKT_TXPOW_MIN_3.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_3.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_3.TabIndex = 13;
             this.SKT_TXPOW_MIN_3.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
@@ -23375,11 +23376,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_6.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_6.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_6.Location = new System.Drawing.Point(368, 26);
+            this.SKT_TXPOW_MIN_6.Location = new System.Drawing.Point(369, 3);
             this.SKT_TXPOW_MIN_6.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_6.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_6.Name = "SKT_TXPOW_MIN_6";
-            this.SKT_TXPOW_MIN_6.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_6.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_6.TabIndex = 14;
             this.SKT_TXPOW_MIN_6.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
@@ -23387,11 +23388,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_2.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_2.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_2.Location = new System.Drawing.Point(3, 49);
+            this.SKT_TXPOW_MIN_2.Location = new System.Drawing.Point(125, 3);
             this.SKT_TXPOW_MIN_2.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_2.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_2.Name = "SKT_TXPOW_MIN_2";
-            this.SKT_TXPOW_MIN_2.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_2.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_2.TabIndex = 15;
             this.SKT_TXPOW_MIN_2.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
@@ -23399,11 +23400,11 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_5.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_5.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_5.Location = new System.Drawing.Point(76, 49);
+            this.SKT_TXPOW_MIN_5.Location = new System.Drawing.Point(308, 3);
             this.SKT_TXPOW_MIN_5.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_5.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_5.Name = "SKT_TXPOW_MIN_5";
-            this.SKT_TXPOW_MIN_5.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_5.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_5.TabIndex = 16;
             this.SKT_TXPOW_MIN_5.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
@@ -23411,24 +23412,24 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_1.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_1.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_1.Location = new System.Drawing.Point(149, 49);
+            this.SKT_TXPOW_MIN_1.Location = new System.Drawing.Point(64, 3);
             this.SKT_TXPOW_MIN_1.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_1.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_1.Name = "SKT_TXPOW_MIN_1";
-            this.SKT_TXPOW_MIN_1.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_1.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_1.TabIndex = 17;
             this.SKT_TXPOW_MIN_1.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // label242
             // 
-            this.label242.Location = new System.Drawing.Point(222, 49);
+            this.label242.Location = new System.Drawing.Point(42, 49);
             this.label242.Name = "label242";
             this.label242.Size = new System.Drawing.Size(10, 13);
             this.label242.TabIndex = 18;
             // 
             // label211
             // 
-            this.label211.Location = new System.Drawing.Point(235, 49);
+            this.label211.Location = new System.Drawing.Point(55, 49);
             this.label211.Name = "label211";
             this.label211.Size = new System.Drawing.Size(10, 13);
             this.label211.TabIndex = 19;
@@ -23437,54 +23438,54 @@ namespace LoRa
             // 
             this.SKT_TXPOW_MIN_4.DecimalPlaces = 1;
             this.SKT_TXPOW_MIN_4.Increment = new decimal(new int[] { 5, 0, 0, 65536 });
-            this.SKT_TXPOW_MIN_4.Location = new System.Drawing.Point(248, 49);
+            this.SKT_TXPOW_MIN_4.Location = new System.Drawing.Point(247, 3);
             this.SKT_TXPOW_MIN_4.Maximum = new decimal(new int[] { 50, 0, 0, 0 });
             this.SKT_TXPOW_MIN_4.Minimum = new decimal(new int[] { 60, 0, 0, -2147483648 });
             this.SKT_TXPOW_MIN_4.Name = "SKT_TXPOW_MIN_4";
-            this.SKT_TXPOW_MIN_4.Size = new System.Drawing.Size(70, 20);
+            this.SKT_TXPOW_MIN_4.Size = new System.Drawing.Size(58, 20);
             this.SKT_TXPOW_MIN_4.TabIndex = 20;
             this.SKT_TXPOW_MIN_4.Value = new decimal(new int[] { 0, 0, 0, 0 });
             // 
             // label241
             // 
-            this.label241.Location = new System.Drawing.Point(321, 49);
+            this.label241.Location = new System.Drawing.Point(68, 49);
             this.label241.Name = "label241";
             this.label241.Size = new System.Drawing.Size(10, 13);
             this.label241.TabIndex = 21;
             // 
             // label76
             // 
-            this.label76.Location = new System.Drawing.Point(334, 49);
+            this.label76.Location = new System.Drawing.Point(81, 49);
             this.label76.Name = "label76";
             this.label76.Size = new System.Drawing.Size(10, 13);
             this.label76.TabIndex = 22;
             // 
             // label240
             // 
-            this.label240.Location = new System.Drawing.Point(347, 49);
+            this.label240.Location = new System.Drawing.Point(94, 49);
             this.label240.Name = "label240";
             this.label240.Size = new System.Drawing.Size(10, 13);
             this.label240.TabIndex = 23;
             // 
             // label75
             // 
-            this.label75.Location = new System.Drawing.Point(360, 49);
+            this.label75.Location = new System.Drawing.Point(107, 49);
             this.label75.Name = "label75";
             this.label75.Size = new System.Drawing.Size(10, 13);
             this.label75.TabIndex = 24;
             // 
             // label230
             // 
-            this.label230.Location = new System.Drawing.Point(373, 49);
+            this.label230.Location = new System.Drawing.Point(120, 49);
             this.label230.Name = "label230";
             this.label230.Size = new System.Drawing.Size(10, 13);
             this.label230.TabIndex = 25;
             // 
             // BT_RESET_US_CERTI_PARAMS
             // 
-            this.BT_RESET_US_CERTI_PARAMS.Location = new System.Drawing.Point(3, 77);
+            this.BT_RESET_US_CERTI_PARAMS.Location = new System.Drawing.Point(329, 0);
             this.BT_RESET_US_CERTI_PARAMS.Name = "BT_RESET_US_CERTI_PARAMS";
-            this.BT_RESET_US_CERTI_PARAMS.Size = new System.Drawing.Size(163, 23);
+            this.BT_RESET_US_CERTI_PARAMS.Size = new System.Drawing.Size(163, 22);
             this.BT_RESET_US_CERTI_PARAMS.TabIndex = 4;
             this.BT_RESET_US_CERTI_PARAMS.Text = "RESET US CERTI PARAMS";
             this.BT_RESET_US_CERTI_PARAMS.UseVisualStyleBackColor = true;
@@ -23494,9 +23495,9 @@ namespace LoRa
             // 
             this.PN_CERT_PLOSS.Controls.Add(this.LB_PATHLOSS_TITLE);
             this.PN_CERT_PLOSS.Controls.Add(this.NUM_CERTI_PATHLOSS);
-            this.PN_CERT_PLOSS.Location = new System.Drawing.Point(3, 482);
+            this.PN_CERT_PLOSS.Location = new System.Drawing.Point(3, 345);
             this.PN_CERT_PLOSS.Name = "PN_CERT_PLOSS";
-            this.PN_CERT_PLOSS.Size = new System.Drawing.Size(110, 44);
+            this.PN_CERT_PLOSS.Size = new System.Drawing.Size(112, 44);
             this.PN_CERT_PLOSS.TabIndex = 3;
             // 
             // CK_LINK_SHOW_RAW_DATA
@@ -23822,9 +23823,9 @@ namespace LoRa
             this.PN_US_CERTI_PER_PARAM.Controls.Add(this.label233);
             this.PN_US_CERTI_PER_PARAM.Controls.Add(this.NUM_US_CERTI_PARAM_RX_TARGET_POW);
             this.PN_US_CERTI_PER_PARAM.Controls.Add(this.label234);
-            this.PN_US_CERTI_PER_PARAM.Location = new System.Drawing.Point(169, 77);
+            this.PN_US_CERTI_PER_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_US_CERTI_PER_PARAM.Name = "PN_US_CERTI_PER_PARAM";
-            this.PN_US_CERTI_PER_PARAM.Size = new System.Drawing.Size(261, 26);
+            this.PN_US_CERTI_PER_PARAM.Size = new System.Drawing.Size(490, 90);
             this.PN_US_CERTI_PER_PARAM.TabIndex = 5;
             // 
             // NUM_US_CERTI_PARAM_RX_PACKET_NUM
@@ -23852,14 +23853,14 @@ namespace LoRa
             // 
             // label232
             // 
-            this.label232.Location = new System.Drawing.Point(149, 3);
+            this.label232.Location = new System.Drawing.Point(149, 6);
             this.label232.Name = "label232";
             this.label232.Size = new System.Drawing.Size(10, 13);
             this.label232.TabIndex = 2;
             // 
             // label233
             // 
-            this.label233.Location = new System.Drawing.Point(162, 3);
+            this.label233.Location = new System.Drawing.Point(162, 6);
             this.label233.Name = "label233";
             this.label233.Size = new System.Drawing.Size(10, 13);
             this.label233.TabIndex = 3;
@@ -23876,7 +23877,7 @@ namespace LoRa
             // 
             // label234
             // 
-            this.label234.Location = new System.Drawing.Point(248, 3);
+            this.label234.Location = new System.Drawing.Point(248, 6);
             this.label234.Name = "label234";
             this.label234.Size = new System.Drawing.Size(10, 13);
             this.label234.TabIndex = 5;
@@ -24023,9 +24024,9 @@ namespace LoRa
             this.PN_US_CERTI_BUTTONS.Controls.Add(this.BT_SKIP_CUR_ITEM_US);
             this.PN_US_CERTI_BUTTONS.Controls.Add(this.LB_US_CERTI_SEL_NUM);
             this.PN_US_CERTI_BUTTONS.Controls.Add(this.BT_CERTI_US_ALL_EXT);
-            this.PN_US_CERTI_BUTTONS.Location = new System.Drawing.Point(3, 3);
+            this.PN_US_CERTI_BUTTONS.Location = new System.Drawing.Point(13, 34);
             this.PN_US_CERTI_BUTTONS.Name = "PN_US_CERTI_BUTTONS";
-            this.PN_US_CERTI_BUTTONS.Size = new System.Drawing.Size(422, 29);
+            this.PN_US_CERTI_BUTTONS.Size = new System.Drawing.Size(502, 30);
             this.PN_US_CERTI_BUTTONS.TabIndex = 0;
             // 
             // PN_AS_CERTI_BUTTONS
@@ -24034,10 +24035,9 @@ namespace LoRa
             this.PN_AS_CERTI_BUTTONS.Controls.Add(this.BT_SKIP_CUR_ITEM_AS);
             this.PN_AS_CERTI_BUTTONS.Controls.Add(this.LB_AS_CERTI_SEL_NUM);
             this.PN_AS_CERTI_BUTTONS.Controls.Add(this.BT_CERTI_AS_ALL_EXT);
-            this.PN_AS_CERTI_BUTTONS.Controls.Add(this.panel54);
-            this.PN_AS_CERTI_BUTTONS.Location = new System.Drawing.Point(3, 3);
+            this.PN_AS_CERTI_BUTTONS.Location = new System.Drawing.Point(13, 34);
             this.PN_AS_CERTI_BUTTONS.Name = "PN_AS_CERTI_BUTTONS";
-            this.PN_AS_CERTI_BUTTONS.Size = new System.Drawing.Size(445, 29);
+            this.PN_AS_CERTI_BUTTONS.Size = new System.Drawing.Size(502, 30);
             this.PN_AS_CERTI_BUTTONS.TabIndex = 0;
             // 
             // PN_SKT_CERTI_BUTTONS
@@ -24046,9 +24046,9 @@ namespace LoRa
             this.PN_SKT_CERTI_BUTTONS.Controls.Add(this.BT_SKIP_CUR_ITEM_SK);
             this.PN_SKT_CERTI_BUTTONS.Controls.Add(this.BT_CERTI_SK_ALL_EXT);
             this.PN_SKT_CERTI_BUTTONS.Controls.Add(this.LB_SK_CERTI_SEL_NUM);
-            this.PN_SKT_CERTI_BUTTONS.Location = new System.Drawing.Point(3, 3);
+            this.PN_SKT_CERTI_BUTTONS.Location = new System.Drawing.Point(13, 34);
             this.PN_SKT_CERTI_BUTTONS.Name = "PN_SKT_CERTI_BUTTONS";
-            this.PN_SKT_CERTI_BUTTONS.Size = new System.Drawing.Size(422, 29);
+            this.PN_SKT_CERTI_BUTTONS.Size = new System.Drawing.Size(502, 30);
             this.PN_SKT_CERTI_BUTTONS.TabIndex = 0;
             // 
             // PN_KR_CERTI_BUTTONS
@@ -24057,9 +24057,9 @@ namespace LoRa
             this.PN_KR_CERTI_BUTTONS.Controls.Add(this.BT_SKIP_CUR_ITEM_KR);
             this.PN_KR_CERTI_BUTTONS.Controls.Add(this.LB_KR_CERTI_SEL_NUM);
             this.PN_KR_CERTI_BUTTONS.Controls.Add(this.BT_CERTI_KR_ALL_EXT);
-            this.PN_KR_CERTI_BUTTONS.Location = new System.Drawing.Point(3, 3);
+            this.PN_KR_CERTI_BUTTONS.Location = new System.Drawing.Point(13, 34);
             this.PN_KR_CERTI_BUTTONS.Name = "PN_KR_CERTI_BUTTONS";
-            this.PN_KR_CERTI_BUTTONS.Size = new System.Drawing.Size(422, 29);
+            this.PN_KR_CERTI_BUTTONS.Size = new System.Drawing.Size(502, 30);
             this.PN_KR_CERTI_BUTTONS.TabIndex = 0;
             // 
             // PN_SPY_WINDOW
@@ -26442,16 +26442,16 @@ namespace LoRa
             this.TAB_CERTI_IN.AutoScroll = true;
             this.TAB_CERTI_IN.Location = new System.Drawing.Point(4, 22);
             this.TAB_CERTI_IN.Name = "TAB_CERTI_IN";
-            this.TAB_CERTI_IN.Size = new System.Drawing.Size(529, 605);
+            this.TAB_CERTI_IN.Size = new System.Drawing.Size(529, 580);
             this.TAB_CERTI_IN.TabIndex = 4;
             this.TAB_CERTI_IN.Text = "IN";
             this.TAB_CERTI_IN.UseVisualStyleBackColor = true;
             // 
             // BT_CERTI_IN_ALL_EXT
             // 
-            this.BT_CERTI_IN_ALL_EXT.Location = new System.Drawing.Point(223, 3);
+            this.BT_CERTI_IN_ALL_EXT.Location = new System.Drawing.Point(223, 4);
             this.BT_CERTI_IN_ALL_EXT.Name = "BT_CERTI_IN_ALL_EXT";
-            this.BT_CERTI_IN_ALL_EXT.Size = new System.Drawing.Size(75, 23);
+            this.BT_CERTI_IN_ALL_EXT.Size = new System.Drawing.Size(40, 23);
             this.BT_CERTI_IN_ALL_EXT.TabIndex = 2;
             this.BT_CERTI_IN_ALL_EXT.Text = "▼";
             this.BT_CERTI_IN_ALL_EXT.UseVisualStyleBackColor = true;
@@ -26463,16 +26463,16 @@ namespace LoRa
             this.PN_IN_CERTI_BUTTONS.Controls.Add(this.BT_SKIP_CUR_ITEM_IN);
             this.PN_IN_CERTI_BUTTONS.Controls.Add(this.BT_CERTI_IN_ALL_EXT);
             this.PN_IN_CERTI_BUTTONS.Controls.Add(this.LB_IN_CERTI_SEL_NUM);
-            this.PN_IN_CERTI_BUTTONS.Location = new System.Drawing.Point(3, 3);
+            this.PN_IN_CERTI_BUTTONS.Location = new System.Drawing.Point(13, 34);
             this.PN_IN_CERTI_BUTTONS.Name = "PN_IN_CERTI_BUTTONS";
-            this.PN_IN_CERTI_BUTTONS.Size = new System.Drawing.Size(422, 29);
+            this.PN_IN_CERTI_BUTTONS.Size = new System.Drawing.Size(502, 30);
             this.PN_IN_CERTI_BUTTONS.TabIndex = 0;
             // 
             // LB_IN_CERTI_SEL_NUM
             // 
-            this.LB_IN_CERTI_SEL_NUM.Location = new System.Drawing.Point(301, 3);
+            this.LB_IN_CERTI_SEL_NUM.Location = new System.Drawing.Point(266, 8);
             this.LB_IN_CERTI_SEL_NUM.Name = "LB_IN_CERTI_SEL_NUM";
-            this.LB_IN_CERTI_SEL_NUM.Size = new System.Drawing.Size(118, 15);
+            this.LB_IN_CERTI_SEL_NUM.Size = new System.Drawing.Size(150, 15);
             this.LB_IN_CERTI_SEL_NUM.TabIndex = 3;
             this.LB_IN_CERTI_SEL_NUM.Text = "IN CERTI SEL NUM";
             // 
@@ -26484,22 +26484,22 @@ namespace LoRa
             this.GRB_IN_CERTI_PARAMS.Controls.Add(this.BT_RESET_IN_CERTI_PARAMS);
             this.GRB_IN_CERTI_PARAMS.Controls.Add(this.LB_IN_CERTI_PARAM_TITLE);
             this.GRB_IN_CERTI_PARAMS.Controls.Add(this.PN_IN_CERTI_PARAM);
-            this.GRB_IN_CERTI_PARAMS.Location = new System.Drawing.Point(3, 35);
+            this.GRB_IN_CERTI_PARAMS.Location = new System.Drawing.Point(13, 459);
             this.GRB_IN_CERTI_PARAMS.Name = "GRB_IN_CERTI_PARAMS";
-            this.GRB_IN_CERTI_PARAMS.Size = new System.Drawing.Size(427, 73);
+            this.GRB_IN_CERTI_PARAMS.Size = new System.Drawing.Size(502, 120);
             this.GRB_IN_CERTI_PARAMS.TabIndex = 2;
             this.GRB_IN_CERTI_PARAMS.Text = "IN CERTI PARAMS";
             // 
             // panel17
             // 
-            this.panel17.Location = new System.Drawing.Point(3, 18);
+            this.panel17.Location = new System.Drawing.Point(449, 94);
             this.panel17.Name = "panel17";
             this.panel17.Size = new System.Drawing.Size(20, 20);
             this.panel17.TabIndex = 0;
             // 
             // numericUpDown1
             // 
-            this.numericUpDown1.Location = new System.Drawing.Point(26, 18);
+            this.numericUpDown1.Location = new System.Drawing.Point(376, 94);
             this.numericUpDown1.Maximum = new decimal(new int[] { 1000000, 0, 0, 0 });
             this.numericUpDown1.Minimum = new decimal(new int[] { 1000000, 0, 0, -2147483648 });
             this.numericUpDown1.Name = "numericUpDown1";
@@ -26508,16 +26508,16 @@ namespace LoRa
             // 
             // label412
             // 
-            this.label412.Location = new System.Drawing.Point(99, 18);
+            this.label412.Location = new System.Drawing.Point(472, 97);
             this.label412.Name = "label412";
             this.label412.Size = new System.Drawing.Size(10, 13);
             this.label412.TabIndex = 2;
             // 
             // BT_RESET_IN_CERTI_PARAMS
             // 
-            this.BT_RESET_IN_CERTI_PARAMS.Location = new System.Drawing.Point(112, 18);
+            this.BT_RESET_IN_CERTI_PARAMS.Location = new System.Drawing.Point(329, 0);
             this.BT_RESET_IN_CERTI_PARAMS.Name = "BT_RESET_IN_CERTI_PARAMS";
-            this.BT_RESET_IN_CERTI_PARAMS.Size = new System.Drawing.Size(163, 23);
+            this.BT_RESET_IN_CERTI_PARAMS.Size = new System.Drawing.Size(163, 22);
             this.BT_RESET_IN_CERTI_PARAMS.TabIndex = 3;
             this.BT_RESET_IN_CERTI_PARAMS.Text = "RESET IN CERTI PARAMS";
             this.BT_RESET_IN_CERTI_PARAMS.UseVisualStyleBackColor = true;
@@ -26525,9 +26525,9 @@ namespace LoRa
             // 
             // LB_IN_CERTI_PARAM_TITLE
             // 
-            this.LB_IN_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(278, 18);
+            this.LB_IN_CERTI_PARAM_TITLE.Location = new System.Drawing.Point(125, 3);
             this.LB_IN_CERTI_PARAM_TITLE.Name = "LB_IN_CERTI_PARAM_TITLE";
-            this.LB_IN_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(146, 15);
+            this.LB_IN_CERTI_PARAM_TITLE.Size = new System.Drawing.Size(202, 15);
             this.LB_IN_CERTI_PARAM_TITLE.TabIndex = 4;
             this.LB_IN_CERTI_PARAM_TITLE.Text = "IN CERTI PARAM TITLE";
             // 
@@ -26540,7 +26540,7 @@ namespace LoRa
             this.PN_IN_CERTI_PARAM.Controls.Add(this.label421);
             this.PN_IN_CERTI_PARAM.Controls.Add(this.label422);
             this.PN_IN_CERTI_PARAM.Controls.Add(this.panel32);
-            this.PN_IN_CERTI_PARAM.Location = new System.Drawing.Point(3, 44);
+            this.PN_IN_CERTI_PARAM.Location = new System.Drawing.Point(4, 22);
             this.PN_IN_CERTI_PARAM.Name = "PN_IN_CERTI_PARAM";
             this.PN_IN_CERTI_PARAM.Size = new System.Drawing.Size(284, 26);
             this.PN_IN_CERTI_PARAM.TabIndex = 5;
@@ -26584,21 +26584,21 @@ namespace LoRa
             // 
             // label420
             // 
-            this.label420.Location = new System.Drawing.Point(222, 3);
+            this.label420.Location = new System.Drawing.Point(222, 6);
             this.label420.Name = "label420";
             this.label420.Size = new System.Drawing.Size(10, 13);
             this.label420.TabIndex = 3;
             // 
             // label421
             // 
-            this.label421.Location = new System.Drawing.Point(235, 3);
+            this.label421.Location = new System.Drawing.Point(235, 6);
             this.label421.Name = "label421";
             this.label421.Size = new System.Drawing.Size(10, 13);
             this.label421.TabIndex = 4;
             // 
             // label422
             // 
-            this.label422.Location = new System.Drawing.Point(248, 3);
+            this.label422.Location = new System.Drawing.Point(248, 6);
             this.label422.Name = "label422";
             this.label422.Size = new System.Drawing.Size(10, 13);
             this.label422.TabIndex = 5;
@@ -26613,9 +26613,9 @@ namespace LoRa
             // PN_CERTI_IN_TITLE
             // 
             this.PN_CERTI_IN_TITLE.Controls.Add(this.label423);
-            this.PN_CERTI_IN_TITLE.Location = new System.Drawing.Point(428, 3);
+            this.PN_CERTI_IN_TITLE.Location = new System.Drawing.Point(13, 3);
             this.PN_CERTI_IN_TITLE.Name = "PN_CERTI_IN_TITLE";
-            this.PN_CERTI_IN_TITLE.Size = new System.Drawing.Size(30, 20);
+            this.PN_CERTI_IN_TITLE.Size = new System.Drawing.Size(502, 28);
             this.PN_CERTI_IN_TITLE.TabIndex = 1;
             // 
             // label423
@@ -26627,7 +26627,7 @@ namespace LoRa
             // 
             // BT_RUN_IN_CERTI_TEST
             // 
-            this.BT_RUN_IN_CERTI_TEST.Location = new System.Drawing.Point(3, 3);
+            this.BT_RUN_IN_CERTI_TEST.Location = new System.Drawing.Point(3, 4);
             this.BT_RUN_IN_CERTI_TEST.Name = "BT_RUN_IN_CERTI_TEST";
             this.BT_RUN_IN_CERTI_TEST.Size = new System.Drawing.Size(86, 23);
             this.BT_RUN_IN_CERTI_TEST.TabIndex = 0;
@@ -26639,9 +26639,9 @@ namespace LoRa
             // 
             this.TREE_CERTI_IN_TC.Nodes.AddRange(new System.Windows.Forms.TreeNode[] { treeNode406 });
             this.TREE_CERTI_IN_TC.CheckBoxes = true;
-            this.TREE_CERTI_IN_TC.Location = new System.Drawing.Point(3, 111);
+            this.TREE_CERTI_IN_TC.Location = new System.Drawing.Point(13, 68);
             this.TREE_CERTI_IN_TC.Name = "TREE_CERTI_IN_TC";
-            this.TREE_CERTI_IN_TC.Size = new System.Drawing.Size(505, 360);
+            this.TREE_CERTI_IN_TC.Size = new System.Drawing.Size(502, 387);
             this.TREE_CERTI_IN_TC.TabIndex = 3;
             this.TREE_CERTI_IN_TC.AfterCheck += new System.Windows.Forms.TreeViewEventHandler(this.TREE_CERTI_IN_TC_AfterCheck);
             this.TREE_CERTI_IN_TC.KeyDown += new System.Windows.Forms.KeyEventHandler(this.TREE_CERTI_IN_TC_KeyDown);

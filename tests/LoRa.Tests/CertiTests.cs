@@ -101,6 +101,7 @@ namespace LoRa.Tests
 
                 // above the sensitivity it passes
                 app.ClickNode("TREE_CERTI_EU_TC", "LORA_CERTI_EU_01_01", true);
+                app.ClickNode("TREE_CERTI_EU_TC", "LORA_CERTI_EU_05_09_A");    // its parameters show
                 app.Set("NUM_EU_PARAM_RX_TARGET_POW", -100);
                 Run(app, "BT_RUN_EU_CERTI_TEST");
                 Assert.Equal("PASS", Verdict(app, "EU", "LORA_CERTI_EU_05_09_A"));
