@@ -28,6 +28,7 @@ namespace LoRa.Tests
             {
                 Bind(app, "127.0.0.1", GwPort);
                 Assert.True(app.WaitFor(() => app.Get<Button>("BT_GW_IP_CONFIG").BackColor == Color.GreenYellow));
+                app.Click("BT_SEL_LINK_LOG_TAB");
                 app.Click("CK_SHOW_GW_PKTS");
                 foreach (var cmd in new[] { "CONF:RF:FREQ 868.3", "CONF:RF:TX_POW -60", "CONF:NST:TX:REPEAT_NUM 5", "CONF:NST:TX:PACKET_INTERVAL 0.02", "EXEC:NST:TX:RUN" })
                 {
@@ -49,6 +50,7 @@ namespace LoRa.Tests
             {
                 Bind(app, "127.0.0.1", GwPort);
                 Assert.True(app.WaitFor(() => Module1.gGwPullPort != 0));
+                app.Click("BT_SEL_LINK_LOG_TAB");
                 app.Click("CK_SHOW_GW_PKTS");
                 app.Click("BT_SEND_TEST_MSG_2_GW");
                 Assert.True(app.WaitFor(() => app.Get<RichTextBox>("RTB_GW_JSON_LOG").Text.Contains("txpk_ack")));

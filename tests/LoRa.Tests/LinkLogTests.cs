@@ -28,12 +28,15 @@ namespace LoRa.Tests
             {
                 Assert.True(app.Connect());
                 Dut(app);
+                app.Click("BT_SEL_LINK_LOG_TAB");
                 app.Set("CK_LINK_SHOW_RAW_DATA", true);
                 app.Click("BT_START_LOGGING");
                 Assert.Equal("RUNNING", tester.Ask("READ:LINK:STATUS?"));
                 Assert.Equal("STOP", app.Ui(() => app.Get<Button>("BT_START_LOGGING").Text));
 
+                app.Click("screenCaptureToolStripMenuItem");
                 app.Set("CB_WITHOUT_NAME", true);
+                app.Click("PN_CLOSE_SCR_CAPT");
                 app.Click("BT_SAVE_LOG_AS_FILE");
                 var file = app.Ui(() => app.Get<TextBox>("TB_LOGGING_FNAME").Text).Replace('\\', '/');
                 Assert.StartsWith(app.Dir, file);
