@@ -28,7 +28,7 @@ namespace LoRa.Tests
             {
                 Bind(app, "127.0.0.1", GwPort);
                 Assert.True(app.WaitFor(() => app.Get<Button>("BT_GW_IP_CONFIG").BackColor == Color.GreenYellow));
-                app.Click("BT_SEL_LINK_LOG_TAB");
+                app.Click("BT_SEL_LINK_LOG_TAB");           // the packet monitor's switch is on the link log window
                 app.Click("CK_SHOW_GW_PKTS");
                 foreach (var cmd in new[] { "CONF:RF:FREQ 868.3", "CONF:RF:TX_POW -60", "CONF:NST:TX:REPEAT_NUM 5", "CONF:NST:TX:PACKET_INTERVAL 0.02", "EXEC:NST:TX:RUN" })
                 {
@@ -50,7 +50,7 @@ namespace LoRa.Tests
             {
                 Bind(app, "127.0.0.1", GwPort);
                 Assert.True(app.WaitFor(() => Module1.gGwPullPort != 0));
-                app.Click("BT_SEL_LINK_LOG_TAB");
+                app.Click("BT_SEL_LINK_LOG_TAB");           // the packet monitor's switch is on the link log window
                 app.Click("CK_SHOW_GW_PKTS");
                 app.Click("BT_SEND_TEST_MSG_2_GW");
                 Assert.True(app.WaitFor(() => app.Get<RichTextBox>("RTB_GW_JSON_LOG").Text.Contains("txpk_ack")));
@@ -93,12 +93,15 @@ namespace LoRa.Tests
                     app.Set("CK_UTIL_GW_" + item + "_TEST", item == "SENS" || item == "CW_INF");
                 foreach (var sf in new[] { "SF7", "SF8", "SF9", "SF10", "SF11", "SF12", "SF8_500" })
                     app.Set("CK_GW_SENS_TEST_" + sf, sf == "SF7");
+                app.Click("LB_GW_AUTO_SENS");               // the item's parameters
                 app.Set("CK_GW_SENS_FREQ_0", true);
                 app.Set("CK_GW_SENS_FREQ_1", false);
                 app.Set("CK_GW_SENS_FREQ_2", false);
                 app.Set("NUM_GW_SENS_NUM_PKT", 3);
+                app.Click("LB_GW_AUTO_CW_INF");
                 app.Set("NUM_CW_INF_NUM_PKT", 3);
                 app.Set("NUM_GW_TX_INTV", 0.01);
+                app.Click("BT_SET_FRERQ_CW_INF");           // the CW frequency list
                 app.Set("NUM_CW_INF_FREQ_NUMBER", 3);
                 app.Ui(() =>
                 {

@@ -68,6 +68,7 @@ namespace LoRa.Tests
             {
                 Assert.True(app.Connect());
                 Dut(app);
+                app.Click("LB_PERF_T_POW_TEST_TITLE");      // the TX power test: its parameters and items
                 app.Set("NUM_PERF_SENS_POW_CRI_POW_MIN_2", 5);
                 app.Set("NUM_PERF_SENS_POW_CRI_POW_MAX_2", 8);
                 app.Set("CK_PERF_TXP_IDX_0", true);
@@ -94,6 +95,7 @@ namespace LoRa.Tests
                 Dut(app);
                 app.Set("NUM_PERF_SENS_STEP_NUMBER", 50);
                 app.Set("CK_PERF_RX1_DR1", true);
+                app.Click("LB_PERF_T_POW_TEST_TITLE");
                 app.Set("CK_PERF_TXP_IDX_0", true);
                 app.Click("BT_RUN_PERF_TEST");
                 Assert.True(app.WaitFor(() => app.Get<Label>("LB_PER_STAT").Text.Contains("%") && !app.Get<Label>("LB_PER_STAT").Text.StartsWith("0 ")));
@@ -129,6 +131,7 @@ namespace LoRa.Tests
                 Assert.Equal(-120, Module1.gPerfTesting[0].cri);
 
                 // CW: the DUT sends the target power, so the criteria must hold it
+                app.Click("LB_PERF_T_POW_TEST_TITLE");
                 app.Set("CB_PERF_TXPOW_MODE", 2);
                 app.Set("NUM_PERF_POW_TARGET_3", 20);
                 Assert.Equal(Color.Red, app.Ui(() => app.Get<NumericUpDown>("NUM_PERF_SENS_POW_CRI_POW_MAX_3").ForeColor));
