@@ -114,27 +114,70 @@ namespace LoRa
             TAB_MAIN_MENU.SelectedTab = TAB_LINK_LOG;
         }
 
-        private void sel_util_sub_tab(TabPage page)
+        // A util screen: its sub tab and, for NST SG / SA / MFG, the mode in CB_NST_TRX (SG, SA, MFG: the tester mode
+        // send_nst_cmds_ato_params sets). The NST / MFG parameters (PN_NST_PROT_EXT: one set of fields, kept per mode by
+        // backup_*_params / set_nst_values_from_mem) and the FUOTA parameters (GRB_FUOTA_CONFIG) go onto the screen in
+        // front, as the start puts GRB_FUOTA_CONFIG onto FUOTA RWC; the report side shows the screen's window.
+        private void sel_util_sub_tab(TabPage page, int nst_mode = -1)
         {
+            bool nst = (page == TAB_UTIL_NST || page == TAB_UTIL_MFG);
+            bool changed = (page != TAB_UTIL_SUB.SelectedTab) || (nst_mode >= 0 && nst_mode != CB_NST_TRX.SelectedIndex);
+
+            if (nst && changed)
+            {
+                save_nst_values_to_mem();   // the screen left keeps its values
+            }
             TAB_UTIL_SUB.SelectedTab = page;
+            if (nst)
+            {
+                resize_mfg_window();
+                page.Controls.Add(PN_NST_PROT_EXT);
+                PN_NST_PROT_EXT.Location = new Point(3, 29);
+                CB_NST_TRX.SelectedIndex = nst_mode;
+                if (changed)
+                {
+                    set_nst_values_from_mem();
+                    changed_nst_params();   // another tester mode: the parameters go to the tester at the next run or sync
+                }
+            }
+            else if (page == TAB_UTIL_FUOTA_RWC)
+            {
+                // as the start sets FUOTA RWC up: the bin file, fragment and multicast parameters
+                page.Controls.Add(GRB_FUOTA_CONFIG);
+                setup_fuota_certi_test_params_text(9);
+                GRB_FUOTA_CONFIG.Location = new Point(14, 35);
+                GRB_FUOTA_CONFIG.Text = "FUOTA PARAMETERS";
+            }
+            else
+            {
+                // under the items (as do_resize places it), with the parameters of the item chosen last
+                page.Controls.Add(GRB_FUOTA_CONFIG);
+                if (Module1.gFuotaCerti_NodeLevel == 2)
+                {
+                    setup_fuota_certi_test_params_text(Module1.get_fuota_item_idx(Module1.gFuotaCerti_Title_idx, Module1.gFuotaCerti_NodeIndex));
+                }
+                GRB_FUOTA_CONFIG.Location = new Point(14, TREE_CERTI_FT_TC.Location.Y + TREE_CERTI_FT_TC.Size.Height + 3);
+            }
             set_util_sel_sub_color();
+            if (TAB_MAIN_MENU.SelectedTab == TAB_UTIL)
+            {
+                show_current_work(0);
+            }
         }
 
         private void BT_UTIL_NST_SG_Click(object sender, EventArgs e)
         {
-            CB_NST_TRX.SelectedIndex = 0;
-            sel_util_sub_tab(TAB_UTIL_NST);
+            sel_util_sub_tab(TAB_UTIL_NST, 0);
         }
 
         private void BT_UTIL_NST_SA_Click(object sender, EventArgs e)
         {
-            CB_NST_TRX.SelectedIndex = 1;
-            sel_util_sub_tab(TAB_UTIL_NST);
+            sel_util_sub_tab(TAB_UTIL_NST, 1);
         }
 
         private void BT_UTIL_MFG_Click(object sender, EventArgs e)
         {
-            sel_util_sub_tab(TAB_UTIL_MFG);
+            sel_util_sub_tab(TAB_UTIL_MFG, 2);
         }
 
         private void BT_UTIL_FUOTA_CERT_Click(object sender, EventArgs e)
@@ -221,10 +264,12 @@ namespace LoRa
             RTB_RSP_FROM_DUT.Location = new Point(RTB_SPY.Location.X + RTB_SPY.Size.Width, RTB_RSP_FROM_DUT.Location.Y);
         }
 
-        // MFG window fills the report area above the time bar; the flow picture's overlay follows the picture
+        // MFG window (at y 3) fills the report area above the spy window when that is shown, else above the time bar,
+        // as the report text does (set_monitor_windows_disp); the flow picture's overlay follows the picture
         private void resize_mfg_window()
         {
-            PN_MFG_WINDOW.Size = new Size(PN_REPORT_WIN.Size.Width - 16, Math.Max(PN_TIME_WINDOW.Location.Y - 6, 1));
+            int bottom = (CK_SHOW_SPY.Checked ? PN_SPY_WINDOW.Location.Y : PN_TIME_WINDOW.Location.Y) - 3;
+            PN_MFG_WINDOW.Size = new Size(PN_REPORT_WIN.Size.Width - 16, Math.Max(bottom - 3, 1));
             DGRID_MFG.Size = new Size(PN_MFG_WINDOW.Size.Width + 2, DGRID_MFG.Size.Height);
             PN_MFG_FLOW_IMG_TRANSP.Location = PN_MFG_FLOW_IMG.Location;
             PN_MFG_FLOW_IMG_TRANSP.Size = PN_MFG_FLOW_IMG.Size;

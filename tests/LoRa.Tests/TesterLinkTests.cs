@@ -94,7 +94,7 @@ namespace LoRa.Tests
         }
 
         [Fact]
-        public void Mfg_run_fills_the_result_grid_from_the_tester_and_saves_it()
+        public void Mfg_run_from_its_screen_sends_the_typed_parameters_fills_the_result_grid_from_the_tester_and_saves_it()
         {
             using (var tester = new Tester())
             using (var app = new App())
@@ -102,15 +102,21 @@ namespace LoRa.Tests
                 Assert.True(app.Connect());
                 app.NewProject("P");
                 app.NewDut(0, 2);
+                app.Click("BT_UTIL_MFG");
+                app.Set("NUM_MFG_PATHLOSS", 9);
+                app.Set("NUM_MFG_PACKETS_NUM", 10);
                 app.Click("BT_RUN_UTIL_MFG");
                 var grid = app.Get<DataGridView>("DGRID_MFG");
                 Assert.True(app.WaitFor(() => grid.Rows.Count > 0 && grid.Rows[0].Cells[5].Value != null, 30));
                 app.Click("BT_RUN_UTIL_MFG");
                 Assert.True(Idle(app, "BT_RUN_UTIL_MFG"));
                 Assert.Equal("IDLE", tester.Ask("READ:NST:MFG:STATUS?"));
+                // the tester ran in its MFG mode with the path loss and packet count typed
+                Assert.Equal(new[] { "NST_MFG", "9.0", "10" }, new[] { "TESTER_MODE", "RF:PATH_LOSS", "NST:MFG:REPEAT_NUM" }.Select(k => tester.Ask("READ:" + k + "?")));
                 var row = app.Ui(() => grid.Rows[0].Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString()).ToArray());
                 Assert.Equal(new[] { "1", "0x0000000000000001", "0.0", "PASS" }, new[] { row[0], row[2], row[4], row[5] });
-                Assert.InRange(double.Parse(row[3], CultureInfo.InvariantCulture), 9.5, 10.5);
+                // the DUT's 10 dBm less the 9 dB path loss
+                Assert.InRange(double.Parse(row[3], CultureInfo.InvariantCulture), 0.5, 1.5);
 
                 app.Click("BT_SAVE_MFG_DATA");
                 var file = Path.Combine(app.Dir, "mfg.rtf");
