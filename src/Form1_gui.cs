@@ -131,8 +131,7 @@ namespace LoRa
             if (nst)
             {
                 resize_mfg_window();
-                page.Controls.Add(PN_NST_PROT_EXT);
-                PN_NST_PROT_EXT.Location = new Point(3, 29);
+                page.Controls.Add(PN_NST_PROT_EXT);     // at the designer's (3, 29) on either page
                 CB_NST_TRX.SelectedIndex = nst_mode;
                 if (changed)
                 {
