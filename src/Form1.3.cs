@@ -98,6 +98,7 @@ namespace LoRa
                 return;
             }
 
+            PN_CREATING_DUT.BringToFront();
             PN_CREATING_DUT.Visible = true;
         }
 

@@ -212,6 +212,7 @@ namespace LoRa
             if (TAB_PERF_SUB.SelectedTab == TAB_PERF_PER)
             {
                 set_perf_param_text_and_sel_test_graph_in_perftab(Module1.gPerfTestReportSel);
+                sel_perf_test_item_display_in_perftab(0);   // the DR rows and graph switches, with the PER page shown
             }
             else if (TAB_PERF_SUB.SelectedTab == TAB_PERF_GW_AUTO_TEST)
             {

@@ -752,6 +752,7 @@ namespace LoRa
         {
             if (Module1.gAtest_flag == 0)
             {
+                PN_FACE_IMG.BringToFront();
                 PN_FACE_IMG.Visible = true;
                 PN_FACE_IMG.Focus();
                 timer_face_show.Enabled = true;

@@ -184,6 +184,11 @@ namespace LoRa
                         open_ini_dut(2);
 
                         LB_CFG_REGION.Text = CB_LORA_REGION.Text;
+                        set_cert_menu_ato_sub();    // the certification page of the DUT picked, now that its region is read
+                        if (TAB_MAIN_MENU.SelectedTab == TAB_LORA_CERTI)
+                        {
+                            show_cert_summary_table();
+                        }
 
                         Thread.Sleep(500);
                     }

@@ -692,6 +692,7 @@ namespace LoRa
             if (Module1.gAtest_flag == 0)
             {
                 close_my_popup();
+                PN_CONFIG.BringToFront();
                 PN_CONFIG.Visible = true;
             }
         }

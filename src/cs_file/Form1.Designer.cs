@@ -8461,6 +8461,7 @@ namespace LoRa
             this.BT_US_CERTI_CONFIG.TabIndex = 0;
             this.BT_US_CERTI_CONFIG.Text = "US CERTI CONFIG";
             this.BT_US_CERTI_CONFIG.UseVisualStyleBackColor = true;
+            this.BT_US_CERTI_CONFIG.Click += new System.EventHandler(this.BT_EU_CERTI_CONFIG_Click);
             // 
             // BT_AS_CERTI_CONFIG
             // 
@@ -8470,6 +8471,7 @@ namespace LoRa
             this.BT_AS_CERTI_CONFIG.TabIndex = 1;
             this.BT_AS_CERTI_CONFIG.Text = "AS CERTI CONFIG";
             this.BT_AS_CERTI_CONFIG.UseVisualStyleBackColor = true;
+            this.BT_AS_CERTI_CONFIG.Click += new System.EventHandler(this.BT_EU_CERTI_CONFIG_Click);
             // 
             // BT_SK_CERTI_CONFIG
             // 
@@ -8479,6 +8481,7 @@ namespace LoRa
             this.BT_SK_CERTI_CONFIG.TabIndex = 2;
             this.BT_SK_CERTI_CONFIG.Text = "SK CERTI CONFIG";
             this.BT_SK_CERTI_CONFIG.UseVisualStyleBackColor = true;
+            this.BT_SK_CERTI_CONFIG.Click += new System.EventHandler(this.BT_EU_CERTI_CONFIG_Click);
             // 
             // BT_KR_CERTI_CONFIG
             // 
@@ -8488,6 +8491,7 @@ namespace LoRa
             this.BT_KR_CERTI_CONFIG.TabIndex = 3;
             this.BT_KR_CERTI_CONFIG.Text = "KR CERTI CONFIG";
             this.BT_KR_CERTI_CONFIG.UseVisualStyleBackColor = true;
+            this.BT_KR_CERTI_CONFIG.Click += new System.EventHandler(this.BT_EU_CERTI_CONFIG_Click);
             // 
             // BT_IN_CERTI_CONFIG
             // 
@@ -8497,6 +8501,7 @@ namespace LoRa
             this.BT_IN_CERTI_CONFIG.TabIndex = 4;
             this.BT_IN_CERTI_CONFIG.Text = "IN CERTI CONFIG";
             this.BT_IN_CERTI_CONFIG.UseVisualStyleBackColor = true;
+            this.BT_IN_CERTI_CONFIG.Click += new System.EventHandler(this.BT_EU_CERTI_CONFIG_Click);
             // 
             // BT_SKIP_CUR_ITEM_KR
             // 
@@ -17057,6 +17062,7 @@ namespace LoRa
             this.BT_ALL_CERTI_CONFIG.TabIndex = 12;
             this.BT_ALL_CERTI_CONFIG.Text = "ALL CERTI CONFIG";
             this.BT_ALL_CERTI_CONFIG.UseVisualStyleBackColor = true;
+            this.BT_ALL_CERTI_CONFIG.Click += new System.EventHandler(this.BT_EU_CERTI_CONFIG_Click);
             // 
             // label524
             // 
@@ -17747,7 +17753,7 @@ namespace LoRa
             this.BT_UTIL_RMT_STEP_SEND.Name = "BT_UTIL_RMT_STEP_SEND";
             this.BT_UTIL_RMT_STEP_SEND.Size = new System.Drawing.Size(80, 23);
             this.BT_UTIL_RMT_STEP_SEND.TabIndex = 6;
-            this.BT_UTIL_RMT_STEP_SEND.Text = "UTIL RMT STEP SEND";
+            this.BT_UTIL_RMT_STEP_SEND.Text = "STEP";
             this.BT_UTIL_RMT_STEP_SEND.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_STEP_SEND.Click += new System.EventHandler(this.BT_UTIL_RMT_STEP_SEND_Click);
             // 
@@ -17775,7 +17781,7 @@ namespace LoRa
             this.BT_UTIL_RMT_OPEN_FILE.Name = "BT_UTIL_RMT_OPEN_FILE";
             this.BT_UTIL_RMT_OPEN_FILE.Size = new System.Drawing.Size(90, 23);
             this.BT_UTIL_RMT_OPEN_FILE.TabIndex = 9;
-            this.BT_UTIL_RMT_OPEN_FILE.Text = "UTIL RMT OPEN FILE";
+            this.BT_UTIL_RMT_OPEN_FILE.Text = "OPEN";
             this.BT_UTIL_RMT_OPEN_FILE.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_OPEN_FILE.Click += new System.EventHandler(this.BT_UTIL_RMT_OPEN_FILE_Click);
             // 
@@ -17785,7 +17791,7 @@ namespace LoRa
             this.BT_UTIL_RMT_SAVE_CMD.Name = "BT_UTIL_RMT_SAVE_CMD";
             this.BT_UTIL_RMT_SAVE_CMD.Size = new System.Drawing.Size(75, 23);
             this.BT_UTIL_RMT_SAVE_CMD.TabIndex = 10;
-            this.BT_UTIL_RMT_SAVE_CMD.Text = "UTIL RMT SAVE CMD";
+            this.BT_UTIL_RMT_SAVE_CMD.Text = "SAVE";
             this.BT_UTIL_RMT_SAVE_CMD.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_SAVE_CMD.Click += new System.EventHandler(this.BT_UTIL_RMT_SAVE_CMD_Click);
             // 
@@ -17795,7 +17801,7 @@ namespace LoRa
             this.BT_UTIL_RMT_CLEAR_CMD.Name = "BT_UTIL_RMT_CLEAR_CMD";
             this.BT_UTIL_RMT_CLEAR_CMD.Size = new System.Drawing.Size(75, 23);
             this.BT_UTIL_RMT_CLEAR_CMD.TabIndex = 11;
-            this.BT_UTIL_RMT_CLEAR_CMD.Text = "UTIL RMT CLEAR CMD";
+            this.BT_UTIL_RMT_CLEAR_CMD.Text = "CLEAR";
             this.BT_UTIL_RMT_CLEAR_CMD.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_CLEAR_CMD.Click += new System.EventHandler(this.BT_UTIL_RMT_CLEAR_CMD_Click);
             // 
@@ -17816,7 +17822,7 @@ namespace LoRa
             this.BT_UTIL_RMT_VERIFY_CMD.Name = "BT_UTIL_RMT_VERIFY_CMD";
             this.BT_UTIL_RMT_VERIFY_CMD.Size = new System.Drawing.Size(80, 23);
             this.BT_UTIL_RMT_VERIFY_CMD.TabIndex = 13;
-            this.BT_UTIL_RMT_VERIFY_CMD.Text = "UTIL RMT VERIFY CMD";
+            this.BT_UTIL_RMT_VERIFY_CMD.Text = "VERIFY";
             this.BT_UTIL_RMT_VERIFY_CMD.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_VERIFY_CMD.Click += new System.EventHandler(this.BT_UTIL_RMT_VERIFY_CMD_Click);
             // 
@@ -17836,7 +17842,7 @@ namespace LoRa
             this.BT_UTIL_RMT_SEND_LINE.Name = "BT_UTIL_RMT_SEND_LINE";
             this.BT_UTIL_RMT_SEND_LINE.Size = new System.Drawing.Size(80, 23);
             this.BT_UTIL_RMT_SEND_LINE.TabIndex = 15;
-            this.BT_UTIL_RMT_SEND_LINE.Text = "UTIL RMT SEND LINE";
+            this.BT_UTIL_RMT_SEND_LINE.Text = "SEND LINE";
             this.BT_UTIL_RMT_SEND_LINE.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_SEND_LINE.Click += new System.EventHandler(this.BT_UTIL_RMT_SEND_LINE_Click);
             // 
@@ -18812,7 +18818,7 @@ namespace LoRa
             this.BT_SHOW_DUT_CMD.Name = "BT_SHOW_DUT_CMD";
             this.BT_SHOW_DUT_CMD.Size = new System.Drawing.Size(90, 23);
             this.BT_SHOW_DUT_CMD.TabIndex = 1;
-            this.BT_SHOW_DUT_CMD.Text = "SHOW DUT CMD";
+            this.BT_SHOW_DUT_CMD.Text = "DUT CMDS";
             this.BT_SHOW_DUT_CMD.UseVisualStyleBackColor = true;
             this.BT_SHOW_DUT_CMD.Click += new System.EventHandler(this.BT_SHOW_DUT_CMD_Click);
             // 
@@ -18822,7 +18828,7 @@ namespace LoRa
             this.BT_DUT_CTRL_FILE_SAVE.Name = "BT_DUT_CTRL_FILE_SAVE";
             this.BT_DUT_CTRL_FILE_SAVE.Size = new System.Drawing.Size(80, 23);
             this.BT_DUT_CTRL_FILE_SAVE.TabIndex = 2;
-            this.BT_DUT_CTRL_FILE_SAVE.Text = "DUT CTRL FILE SAVE";
+            this.BT_DUT_CTRL_FILE_SAVE.Text = "SAVE";
             this.BT_DUT_CTRL_FILE_SAVE.UseVisualStyleBackColor = true;
             this.BT_DUT_CTRL_FILE_SAVE.Click += new System.EventHandler(this.BT_DUT_CTRL_FILE_SAVE_Click);
             // 
@@ -18881,7 +18887,7 @@ namespace LoRa
             this.BT_SEND_DUT_CTRL_CMD.Name = "BT_SEND_DUT_CTRL_CMD";
             this.BT_SEND_DUT_CTRL_CMD.Size = new System.Drawing.Size(90, 23);
             this.BT_SEND_DUT_CTRL_CMD.TabIndex = 9;
-            this.BT_SEND_DUT_CTRL_CMD.Text = "SEND DUT CTRL CMD";
+            this.BT_SEND_DUT_CTRL_CMD.Text = "SEND LINE";
             this.BT_SEND_DUT_CTRL_CMD.UseVisualStyleBackColor = true;
             this.BT_SEND_DUT_CTRL_CMD.Click += new System.EventHandler(this.BT_SEND_DUT_CTRL_CMD_Click);
             // 
@@ -19152,7 +19158,7 @@ namespace LoRa
             this.BT_DUT_CTRL_FILE_OPEN.Name = "BT_DUT_CTRL_FILE_OPEN";
             this.BT_DUT_CTRL_FILE_OPEN.Size = new System.Drawing.Size(90, 23);
             this.BT_DUT_CTRL_FILE_OPEN.TabIndex = 17;
-            this.BT_DUT_CTRL_FILE_OPEN.Text = "DUT CTRL FILE OPEN";
+            this.BT_DUT_CTRL_FILE_OPEN.Text = "OPEN";
             this.BT_DUT_CTRL_FILE_OPEN.UseVisualStyleBackColor = true;
             this.BT_DUT_CTRL_FILE_OPEN.Click += new System.EventHandler(this.BT_DUT_CTRL_FILE_OPEN_Click);
             // 
@@ -26753,7 +26759,7 @@ namespace LoRa
             this.BT_SHOW_DUT_CTRL_CMDS2.Name = "BT_SHOW_DUT_CTRL_CMDS2";
             this.BT_SHOW_DUT_CTRL_CMDS2.Size = new System.Drawing.Size(65, 23);
             this.BT_SHOW_DUT_CTRL_CMDS2.TabIndex = 22;
-            this.BT_SHOW_DUT_CTRL_CMDS2.Text = "SHOW DUT CTRL CMDS2";
+            this.BT_SHOW_DUT_CTRL_CMDS2.Text = "CMDS";
             this.BT_SHOW_DUT_CTRL_CMDS2.UseVisualStyleBackColor = true;
             this.BT_SHOW_DUT_CTRL_CMDS2.Click += new System.EventHandler(this.BT_SHOW_DUT_CTRL_CMDS2_Click);
             // 
@@ -26763,7 +26769,7 @@ namespace LoRa
             this.BT_SHOW_DUT_CTRL_PORT2.Name = "BT_SHOW_DUT_CTRL_PORT2";
             this.BT_SHOW_DUT_CTRL_PORT2.Size = new System.Drawing.Size(62, 23);
             this.BT_SHOW_DUT_CTRL_PORT2.TabIndex = 23;
-            this.BT_SHOW_DUT_CTRL_PORT2.Text = "SHOW DUT CTRL PORT2";
+            this.BT_SHOW_DUT_CTRL_PORT2.Text = "PORT";
             this.BT_SHOW_DUT_CTRL_PORT2.UseVisualStyleBackColor = true;
             this.BT_SHOW_DUT_CTRL_PORT2.Click += new System.EventHandler(this.BT_SHOW_DUT_CTRL_PORT2_Click);
             // 
@@ -26773,7 +26779,7 @@ namespace LoRa
             this.BT_UTIL_RMT_STOP_CMD.Name = "BT_UTIL_RMT_STOP_CMD";
             this.BT_UTIL_RMT_STOP_CMD.Size = new System.Drawing.Size(52, 23);
             this.BT_UTIL_RMT_STOP_CMD.TabIndex = 22;
-            this.BT_UTIL_RMT_STOP_CMD.Text = "UTIL RMT STOP CMD";
+            this.BT_UTIL_RMT_STOP_CMD.Text = "STOP";
             this.BT_UTIL_RMT_STOP_CMD.UseVisualStyleBackColor = true;
             this.BT_UTIL_RMT_STOP_CMD.Click += new System.EventHandler(this.BT_UTIL_RMT_STOP_CMD_Click);
             // 

@@ -195,6 +195,7 @@ namespace LoRa
 
         private void configPositionerToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            PN_CHAMBER_PORT_CFG.BringToFront();
             PN_CHAMBER_PORT_CFG.Visible = true;
         }
 
@@ -210,12 +211,14 @@ namespace LoRa
 
         private void configRemotePortToolStripMenuItem_Click(object sender, EventArgs e)
         {
+            PN_REMOTE_PORT_CFG.BringToFront();
             PN_REMOTE_PORT_CFG.Visible = true;
         }
 
         private void showCmdListToolStripMenuItem_Click(object sender, EventArgs e)
         {
             PN_PC_REMOTE_CMD_LIST.Location = new System.Drawing.Point(this.Size.Width / 2 - 225, this.Size.Height / 2 - 300);
+            PN_PC_REMOTE_CMD_LIST.BringToFront();
             PN_PC_REMOTE_CMD_LIST.Visible = true;
         }
 

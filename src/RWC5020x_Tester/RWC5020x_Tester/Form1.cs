@@ -588,6 +588,7 @@ namespace LoRa
             {
                 if (TAB_PERF_SUB.SelectedTab == TAB_PERF_GW_AUTO_TEST)
                 {
+                    PN_GW_IP_CFG.BringToFront();
                     PN_GW_IP_CFG.Visible = true;
                 }
             }

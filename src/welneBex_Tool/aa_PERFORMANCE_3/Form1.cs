@@ -140,6 +140,7 @@ namespace LoRa
 
             close_my_popup();
 
+            PN_DUT_PORT_CFG.BringToFront();
             PN_DUT_PORT_CFG.Visible = true;
         }
 
