@@ -29,7 +29,7 @@ namespace LoRa.Tests
         {
             app.Click(button);
             Assert.True(app.WaitFor(() => Module1.gAtest_flag == 1, 5), string.Join("|", app.Messages()));
-            Assert.True(app.WaitFor(() => Module1.gRunStat == _run_mode_t.RUN_IDLE && app.Get<Button>(button).Text == "START TEST", 60));
+            Assert.True(app.WaitFor(() => Module1.gRunStat == _run_mode_t.RUN_IDLE && app.Get<Button>(button).Text == "START TEST", 60), button + " still " + Module1.gRunStat);
         }
 
         [Fact]
@@ -53,7 +53,8 @@ namespace LoRa.Tests
                 Assert.True(app.WaitFor(() => app.Get<RichTextBox>("richTextBox1").Text.Contains("4.1.e.ii PHY")));
                 Assert.Contains("NOT TESTED", Text(app, "richTextBox1"));
 
-                // a title with parameters shows its panel; leaving it keeps the values
+                // a title with parameters shows its panel; leaving it keeps the values (an AS923 DUT brings its page up)
+                app.NewDut(6);
                 app.ClickNode("TREE_CERTI_AS_TC", "CERTI_AS_04_TITLE");
                 Assert.Equal(new Point(4, 22), app.Ui(() => app.Get<Panel>("PN_AS_CERTI_PARAM").Location));
                 Assert.Equal("[4 RX Windows PER]", Text(app, "LB_AS_CERTI_PARAM_TITLE"));
@@ -62,6 +63,7 @@ namespace LoRa.Tests
                 Assert.True(app.WaitFor(() => app.Get<Panel>("PN_AS_CERTI_PARAM").Top < 0));
                 Assert.Equal(-90, Module1.AS_CERTI_RX12_TARGET_POW);
 
+                app.NewDut(5, op: 1);   // KR920 of the SK operator
                 app.ClickNode("TREE_CERTI_SK_TC", "SKT_CERTI_18_TITLE");
                 Assert.Equal(new Point(4, 22), app.Ui(() => app.Get<Panel>("PN_SKT_CERTI_18_PARAM").Location));
                 app.Set("NUM_SKT_18_PARAM_PER_DR0", 0.25);
@@ -110,26 +112,42 @@ namespace LoRa.Tests
         }
 
         [Fact]
-        public void One_item_of_every_other_region_and_of_ALL_runs_to_a_verdict()
+        public void One_item_of_every_other_region_and_of_ALL_runs_to_a_verdict_on_the_page_of_its_DUT()
         {
             using (var tester = new Tester())
             using (var app = Ready(tester))
             {
+                // the DUT made: region (KR with the SK operator, EU with LoRaWAN 1.0.4), its item, RUN, the verdict's section
                 var runs = new[]
                 {
-                    new[] { "TREE_CERTI_US_TC", "CERTI_US_10_01", "BT_RUN_US_CERTI_TEST", "US" },
-                    new[] { "TREE_CERTI_AS_TC", "CERTI_AS_16_01", "BT_RUN_AS_CERTI_TEST", "AS" },
-                    new[] { "TREE_CERTI_KR_TC", "CERTI_KR_14_01", "BT_RUN_KR_CERTI_TEST", "KR" },
-                    new[] { "TREE_CERTI_IN_TC", "CERTI_IN_13_01", "BT_RUN_IN_CERTI_TEST", "IN" },
-                    new[] { "TREE_CERTI_SK_TC", "SKT_CERTI_18_1", "BT_RUN_SK_CERTI_TEST", "SKT" },
-                    new[] { "TREE_CERTI_ALL_TC", "LORA_CERTI_ALL_01_01 ", "BT_RUN_ALL_CERTI_TEST", "EU_868" },
+                    new object[] { 2, 0, 0, "TREE_CERTI_US_TC", "CERTI_US_10_01", "BT_RUN_US_CERTI_TEST", "US" },
+                    new object[] { 6, 0, 0, "TREE_CERTI_AS_TC", "CERTI_AS_16_01", "BT_RUN_AS_CERTI_TEST", "AS" },
+                    new object[] { 5, 0, 0, "TREE_CERTI_KR_TC", "CERTI_KR_14_01", "BT_RUN_KR_CERTI_TEST", "KR" },
+                    new object[] { 7, 0, 0, "TREE_CERTI_IN_TC", "CERTI_IN_13_01", "BT_RUN_IN_CERTI_TEST", "IN" },
+                    new object[] { 5, 0, 1, "TREE_CERTI_SK_TC", "SKT_CERTI_18_1", "BT_RUN_SK_CERTI_TEST", "SKT" },
+                    new object[] { 0, 2, 0, "TREE_CERTI_ALL_TC", "LORA_CERTI_ALL_01_01 ", "BT_RUN_ALL_CERTI_TEST", "EU_868" },
                 };
-                foreach (var r in runs)
+                var duts = runs.Select(r =>
                 {
-                    app.ClickNode(r[0], r[1], true);
-                    Run(app, r[2]);
-                    Assert.Equal("PASS", Verdict(app, r[3], r[1].Trim()));
-                }
+                    var dut = app.NewDut((int)r[0], version: (int)r[1], op: (int)r[2]);
+                    app.ClickNode((string)r[3], (string)r[4], true);
+                    Run(app, (string)r[5]);
+                    Assert.Equal("PASS", Verdict(app, (string)r[6], ((string)r[4]).Trim()));
+                    return dut;
+                }).ToList();
+
+                // the page and the report follow the DUT picked, whichever was open before
+                app.SelectDut(duts[0]);
+                Assert.Equal("TAB_CERTI_US", app.Ui(() => app.Get<TabControl>("TAB_CERTI_SUB").SelectedTab.Name));
+                app.Click("BT_CREATE_REPORT");
+                Assert.True(app.WaitFor(() => Application.OpenForms.Count > 1, 60));
+                Assert.Equal(new[] { "Opening file error happened" }, app.Messages());   // no document viewer here
+                Assert.True(File.Exists(Path.Combine(app.Dir, "PRJ", duts[0], duts[0] + "_CERTIFICATION_USCA_TEST_RESULT.doc")));
+                app.Click("BT_US_CERTI_CONFIG");    // the configuration window, as from EU CERTI CONFIG
+                Assert.True(app.WaitFor(() => app.Get<Panel>("PN_PERF_TEST_CONFIG").Left >= 0));
+                app.Click("BT_CANCEL_PARAM");
+                app.SelectDut(duts[5]);
+                Assert.Equal("TAB_CERTI_ALL", app.Ui(() => app.Get<TabControl>("TAB_CERTI_SUB").SelectedTab.Name));
                 Assert.Empty(app.Errors);
             }
         }

@@ -60,10 +60,10 @@ namespace LoRa.Tests
             using (var app = new App())
             using (new Line(app, "dut", "COM3"))
             {
-                Rescan_and_open(app, "BT_DUT_PORT_OPEN", "BT_RESCAN_RS232", "CB_DUT_RS232_COMP", "COM3", "BT_CON_DUT_RS232");
+                app.Click("dUTControlToolStripMenuItem1");     // the port window the menu opens lies over it
+                Rescan_and_open(app, "openPortToolStripMenuItem", "BT_RESCAN_RS232", "CB_DUT_RS232_COMP", "COM3", "BT_CON_DUT_RS232");
                 Assert.True(app.WaitFor(() => Field<SerialPort>(app, "serialPort_dut").IsOpen));
                 Assert.Equal("CLOSE PORT", app.Ui(() => app.Get<Button>("BT_CON_DUT_RS232").Text));
-                app.Click("dUTControlToolStripMenuItem1");
                 app.Click("dUTMonitorToolStripMenuItem");
                 var monitor = app.Ui(() => Application.OpenForms.OfType<Form_dut_ctrl>().Single());
                 Assert.Equal("COM3", app.Ui(() => monitor.Controls.Find("LB_COMPORT", true)[0].Text));

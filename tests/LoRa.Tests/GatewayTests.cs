@@ -20,12 +20,20 @@ namespace LoRa.Tests
             app.Click("BT_BIND_GW_IP");
         }
 
+        // a gateway DUT of a new project: its PERFORMANCE screen is the GW auto test, which holds GW IP CONFIG
+        static void Gateway(App app)
+        {
+            app.NewProject("GW");
+            app.NewDut(0, 1);
+        }
+
         [Fact]
         public void Bound_listener_counts_and_monitors_the_packets_the_gateway_forwards()
         {
             using (var tester = new Tester("--gw-port " + GwPort))
             using (var app = new App())
             {
+                Gateway(app);
                 Bind(app, "127.0.0.1", GwPort);
                 Assert.True(app.WaitFor(() => app.Get<Button>("BT_GW_IP_CONFIG").BackColor == Color.GreenYellow));
                 app.Click("BT_SEL_LINK_LOG_TAB");           // the packet monitor's switch is on the link log window
@@ -48,6 +56,7 @@ namespace LoRa.Tests
             using (var tester = new Tester("--gw-port " + GwPort))
             using (var app = new App())
             {
+                Gateway(app);
                 Bind(app, "127.0.0.1", GwPort);
                 Assert.True(app.WaitFor(() => Module1.gGwPullPort != 0));
                 app.Click("BT_SEL_LINK_LOG_TAB");           // the packet monitor's switch is on the link log window
@@ -147,6 +156,7 @@ namespace LoRa.Tests
         {
             using (var app = new App())
             {
+                Gateway(app);
                 Bind(app, "300.1.2.3", GwPort);
                 Assert.True(app.WaitFor(() => app.Messages().Contains("Incorrect ip string")));
                 Assert.Equal(Color.White, app.Ui(() => app.Get<Button>("BT_GW_IP_CONFIG").BackColor));

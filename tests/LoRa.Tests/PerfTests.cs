@@ -6,12 +6,12 @@ namespace LoRa.Tests
 {
     public class PerfTests
     {
-        // an EU868 class A end device of a new project, on the PER / TX power tab
+        // an EU868 class A end device of a new project, then the PER / TX power screen brought up
         static void Dut(App app)
         {
-            app.Show("BT_RUN_PERF_TEST");
             app.NewProject("P1");
             app.NewDut();
+            app.Show("BT_RUN_PERF_TEST");
         }
 
         static bool Run(App app, double seconds = 30)
@@ -39,7 +39,7 @@ namespace LoRa.Tests
                 Dut(app);
                 app.Set("NUM_PERF_SENS_STEP_NUMBER", 15);
                 app.Set("NUM_PERF_SENS_POW_REPEAT_NUMBER", 10);
-                app.Set("NUM_PERF_SENS_POW_START_DR0", -125);
+                app.Set("NUM_PERF_SENS_POW_START_DR0", -125);  // the rows of the DRs are shown
                 app.Set("NUM_PERF_SENS_POW_START_DR2", -125);
                 app.Set("NUM_PERF_SENS_POW_CRITERIA_DR2", -135);
                 app.Set("CK_PERF_RX1_DR0", true);
@@ -55,6 +55,8 @@ namespace LoRa.Tests
                 Assert.Contains("-132.0 dBm\tPER 10.0 %", dr2);
                 Assert.Contains("SENSITIVITY\t-131.0 dBm\t: FAIL", dr2);
                 Assert.Equal(Color.Blue, app.Ui(() => app.Get<Label>("LB_PERF_RX1_DR2").ForeColor));
+                Assert.True(app.Ui(() => app.Get<CheckBox>("CK_GRH_DR0").Checked && app.Get<CheckBox>("CK_GRH_DR2").Checked));
+                Assert.True(Module1.gPerGraphDr[0] && Module1.gPerGraphDr[2]);
                 Assert.Equal("STOPPED", tester.Ask("READ:LINK:STATUS?"));
                 Assert.Empty(app.Errors);
             }

@@ -30,13 +30,6 @@ namespace LoRa.Tests
             }
         }
 
-        // picks a DUT of the list as the user does and waits until it is open
-        static void SelectDut(App app, string name)
-        {
-            app.Set("CB_DUT_LIST", app.Ui(() => app.Get<ComboBox>("CB_DUT_LIST").Items.IndexOf(name)));
-            Assert.True(app.WaitFor(() => Form1.PrjData.DutName == name && app.Get<ComboBox>("CB_DUT_LIST").Enabled));
-        }
-
         // the configuration window as the user opens it (tester not connected: a notice), one value, SAVE
         static void Configure(App app, string name, object value)
         {
@@ -66,13 +59,13 @@ namespace LoRa.Tests
                 // config window: sub-band 2 of US915; EU868 verify channel 867.5 MHz; saved with each DUT
                 Configure(app, "CB_RF_CHGRP", 1);
                 Assert.Equal("CH 08 903.9000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[0]);
-                SelectDut(app, eu);
+                app.SelectDut(eu);
                 Assert.Equal("EU_868", Text(app, "LB_CFG_REGION"));
                 Assert.Equal("CH 03 867.1000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[3]);
                 Assert.Equal("DR0_SF12BW125", Text(app, "CB_CFG_RX2_DR"));
                 Configure(app, "NUM_CH_VERI_FREQ", 867.5);
                 Assert.Equal("CH 03 867.5000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[3]);
-                SelectDut(app, us);
+                app.SelectDut(us);
                 Assert.Equal("CH 08 903.9000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[0]);
                 Assert.Equal("DR8_SF12BW500", Text(app, "CB_CFG_RX2_DR"));
                 Assert.Empty(app.Errors);
@@ -86,7 +79,7 @@ namespace LoRa.Tests
                 Assert.Equal(new[] { "EDT_EU868_V102_ClassA", "EDT_US915_V102_ClassA" }, app.Ui(() => app.Get<ComboBox>("CB_DUT_LIST").Items.Cast<string>().OrderBy(n => n).ToArray()));
                 Assert.True(app.WaitFor(() => app.Get<Label>("LB_CFG_REGION").Text == "US_915"));
                 Assert.Equal("CH 08 903.9000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[0]);
-                SelectDut(app, "EDT_EU868_V102_ClassA");
+                app.SelectDut("EDT_EU868_V102_ClassA");
                 Assert.Equal("CH 03 867.5000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[3]);
                 Assert.Empty(app.Errors);
             }
@@ -176,6 +169,7 @@ namespace LoRa.Tests
                 prj_a = Form1.PrjData.PrjPath + ".prj";
                 app.Click("favorateEnvToolStripMenuItem");
                 app.Click("RB_GRAY");
+                app.Click("PN_CLOSEBOX_SET_FAVOR");
                 app.Ui(() => app.Form.Size = new Size(1200, 700));
                 app.Show("TAB_PERF_SUB");
                 app.NewProject("PRJ_B");
