@@ -499,7 +499,7 @@ namespace LoRa
 
                 dut_ini.writeINI("UTIL_GW", "TEST_SCR", (int)(Module1.gGwAutoSelIndx));
 
-                if (CB_DUT_RS232_COMP.Items.Count > 0)
+                if (CB_DUT_RS232_COMP.Items.Count > 0 && CB_DUT_RS232_COMP.SelectedIndex >= 0)
                 {
                     dut_ini.writeINI("RS232", "COM_PORT"
                             , CB_DUT_RS232_COMP.Items[CB_DUT_RS232_COMP.SelectedIndex].ToString());
