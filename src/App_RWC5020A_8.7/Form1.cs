@@ -464,7 +464,7 @@ namespace LoRa
                     {
                         if (!str_arr[str_arr.Length - 1].Equals(""))
                         {
-                            int gITer = (int.Parse(str_arr[str_arr.Length - 1]) < 0) ? 1 : (int.Parse(str_arr[str_arr.Length - 1]));
+                            int gITer; if (!int.TryParse(str_arr[str_arr.Length - 1], out gITer) || gITer < 0) gITer = 1;
                             Module1.gFOR_ITER = gITer;
                         }
                         else
@@ -697,9 +697,11 @@ namespace LoRa
             string[] strr_arr = null;
             int confCheck;
 
-            rmt_scan_cmds_for_context();
-
-            strr_arr = RTB_SEND_CMD.Lines;
+            this.Invoke((MethodInvoker)delegate
+            {
+                rmt_scan_cmds_for_context();
+                strr_arr = RTB_SEND_CMD.Lines;
+            });
             nLines = strr_arr.Length;
             cLen = 0;
             confCheck = 0;
@@ -723,7 +725,7 @@ namespace LoRa
             }
             if (confCheck == 0)
             {
-                disable_buttons_for_rmt();
+                this.Invoke((MethodInvoker)delegate { disable_buttons_for_rmt(); });
             }
             else
             {
@@ -735,7 +737,7 @@ namespace LoRa
                 if (Module1.gAtest_flag == 0) break;
                 if (Module1.gRunStopFlag == 1) break;
                 int nnn = k;
-                LB_SENDING_LINE.Text = "Sending:" + nnn.ToString();
+                this.Invoke((MethodInvoker)delegate { LB_SENDING_LINE.Text = "Sending:" + nnn.ToString(); });
                 if (strr_arr[k].Contains("#"))
                 {
                 }
@@ -767,13 +769,16 @@ namespace LoRa
                 }
             }
 
-            LB_SENDING_LINE.Text = "";
+            this.Invoke((MethodInvoker)delegate { LB_SENDING_LINE.Text = ""; });
             Module1.gAtest_flag = 0;//131218
             Module1.gProgRunningFlag = 0;
             Module1.gRunStat = _run_mode_t.RUN_MODE_None;
-            timer_stop_mon.Start();
+            this.Invoke((MethodInvoker)delegate
+            {
+                timer_stop_mon.Start();
 
-            enable_buttons_after_rmt();
+                enable_buttons_after_rmt();
+            });
             return;
         }
 
