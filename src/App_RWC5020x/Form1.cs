@@ -56,7 +56,7 @@ namespace LoRa
                 GRB_FUOTA_CONFIG.Text = "TEST PARAMETER [3.1]";
                 NUM_FUOTA_NB_FRAG.Enabled = true;
                 PN_FUOTA_BIN_OPEN.Visible = false;
-                PN_FUOTA_5_1_MULTC_PARAMS.Location = new Point(11, 22);
+                PN_FUOTA_3_1_FRAG_PARAMS.Location = new Point(11, 22);
                 PN_FUOTA_5_1_MULTC_PARAMS.Location = new Point(11, 115);
             }
             else if (7 == nodeidx)
