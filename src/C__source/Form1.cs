@@ -111,60 +111,60 @@ namespace LoRa
 				if (CK_PERF_PER_10STEP.Checked) step = 10 ;
 				else  step = 1;
 
-				if (CK_PERF_PER_10STEP.Checked) tens=9 ;
-				else  tens=0;
+				if (CK_PERF_PER_10STEP.Checked) tens=10 ;
+				else  tens=1;
 
 				smax_lim=NUM_PERF_SENS_POW_START_DR0.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR0.Value < smax_lim)
+        if (NUM_PERF_SENS_POW_START_DR0.Value <= smax_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR0.Value = NUM_PERF_SENS_POW_START_DR0.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR1.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR1.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR1.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR1.Value = NUM_PERF_SENS_POW_START_DR1.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR2.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR2.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR2.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR2.Value = NUM_PERF_SENS_POW_START_DR2.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR3.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR3.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR3.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR3.Value = NUM_PERF_SENS_POW_START_DR3.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR4.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR4.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR4.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR4.Value = NUM_PERF_SENS_POW_START_DR4.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR5.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR5.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR5.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR5.Value = NUM_PERF_SENS_POW_START_DR5.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR6.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR6.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR6.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR6.Value = NUM_PERF_SENS_POW_START_DR6.Value + step;
 			  }
 
 				max_lim=NUM_PERF_SENS_POW_START_DR7.Maximum - tens;
-        if (NUM_PERF_SENS_POW_START_DR7.Value < max_lim)
+        if (NUM_PERF_SENS_POW_START_DR7.Value <= max_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR7.Value = NUM_PERF_SENS_POW_START_DR7.Value + step;
@@ -189,60 +189,60 @@ namespace LoRa
 				if (CK_PERF_PER_10STEP.Checked) step = 10 ;
 				else  step = 1;
 
-				if (CK_PERF_PER_10STEP.Checked) tens=9 ;
-				else  tens=0;
+				if (CK_PERF_PER_10STEP.Checked) tens=10 ;
+				else  tens=1;
 
         min_lim=NUM_PERF_SENS_POW_START_DR0.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR0.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR0.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR0.Value = NUM_PERF_SENS_POW_START_DR0.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR1.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR1.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR1.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR1.Value = NUM_PERF_SENS_POW_START_DR1.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR2.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR2.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR2.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR2.Value = NUM_PERF_SENS_POW_START_DR2.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR3.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR3.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR3.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR3.Value = NUM_PERF_SENS_POW_START_DR3.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR4.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR4.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR4.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR4.Value = NUM_PERF_SENS_POW_START_DR4.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR5.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR5.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR5.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR5.Value = NUM_PERF_SENS_POW_START_DR5.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR6.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR6.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR6.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR6.Value = NUM_PERF_SENS_POW_START_DR6.Value - step;
 			  }
 
 				min_lim=NUM_PERF_SENS_POW_START_DR7.Minimum + tens;
-        if (NUM_PERF_SENS_POW_START_DR7.Value > min_lim)
+        if (NUM_PERF_SENS_POW_START_DR7.Value >= min_lim)
 			  {
 
             NUM_PERF_SENS_POW_START_DR7.Value = NUM_PERF_SENS_POW_START_DR7.Value - step;
