@@ -375,8 +375,8 @@ namespace LoRa
             NUM_FUOTA_MC_ADDR.Value = mode == 0 ? (decimal)Module1.gFotc_McAdr : (decimal)Module1.gFotr_McAdr;
             NUM_FUOTA_MC_FREQ.Value = mode == 0 ? (decimal)Module1.gFotc_McFrq : (decimal)Module1.gFotr_McFrq;
             NUM_FUOTA_MC_INTV.Value = mode == 0 ? (decimal)Module1.gFotc_McIntv : (decimal)Module1.gFotr_McIntv;
-            if (mode == 0) NUM_FUOTA_DEL_FW_VER.Value = NUM_FUOTA_FRAG_SIZE.Maximum < Module1.gFotc_FwVer ? NUM_FUOTA_FRAG_SIZE.Maximum : (NUM_FUOTA_FRAG_SIZE.Minimum > Module1.gFotc_FwVer ? NUM_FUOTA_FRAG_SIZE.Minimum : Module1.gFotc_FwVer);
-            else NUM_FUOTA_DEL_FW_VER.Value = NUM_FUOTA_FRAG_SIZE.Maximum < Module1.gFotr_FwVer ? NUM_FUOTA_FRAG_SIZE.Maximum : (NUM_FUOTA_FRAG_SIZE.Minimum > Module1.gFotr_FwVer ? NUM_FUOTA_FRAG_SIZE.Minimum : Module1.gFotr_FwVer);
+            if (mode == 0) NUM_FUOTA_DEL_FW_VER.Value = NUM_FUOTA_DEL_FW_VER.Maximum < Module1.gFotc_FwVer ? NUM_FUOTA_DEL_FW_VER.Maximum : (NUM_FUOTA_DEL_FW_VER.Minimum > Module1.gFotc_FwVer ? NUM_FUOTA_DEL_FW_VER.Minimum : Module1.gFotc_FwVer);
+            else NUM_FUOTA_DEL_FW_VER.Value = NUM_FUOTA_DEL_FW_VER.Maximum < Module1.gFotr_FwVer ? NUM_FUOTA_DEL_FW_VER.Maximum : (NUM_FUOTA_DEL_FW_VER.Minimum > Module1.gFotr_FwVer ? NUM_FUOTA_DEL_FW_VER.Minimum : Module1.gFotr_FwVer);
         }
 
 
