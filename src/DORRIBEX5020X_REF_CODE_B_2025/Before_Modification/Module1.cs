@@ -749,7 +749,7 @@ CallingConvention = CallingConvention.Cdecl, EntryPoint = "pow",
 
         double** data = null;
 
-        data = (double**)malloc((uint)(s1 * 4));
+        data = (double**)malloc((uint)(s1 * sizeof(double*)));
 
         for (i = 0; i < s1; i++)
         {
