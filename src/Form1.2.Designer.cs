@@ -160,6 +160,7 @@ namespace LoRa
 				global::Module1.gMfg_rx_g = (int)iNI.readINI("MFG", "INIT_RX_G", (double)global::Module1.gMfg_rx_g);
 				global::Module1.gMfg_sig_mode = (int)iNI.readINI("MFG", "SIG_MODE", (double)global::Module1.gMfg_sig_mode);
 				global::Module1.gMfg_network = (int)iNI.readINI("MFG", "NETWORK", (double)global::Module1.gMfg_network);
+				global::Module1.gMfg_sf = (int)iNI.readINI("MFG", "SF", (double)global::Module1.gMfg_sf);
 				global::Module1.gMfg_bw = (int)iNI.readINI("MFG", "BW", (double)global::Module1.gMfg_bw);
 				global::Module1.gMfg_cr = (int)iNI.readINI("MFG", "CR", (double)global::Module1.gMfg_cr);
 				global::Module1.gMfg_tx_pol = (int)iNI.readINI("MFG", "TX_POL", (double)global::Module1.gMfg_tx_pol);
@@ -184,6 +185,7 @@ namespace LoRa
 				global::Module1.gNst_Sg_rx_g = (int)iNI.readINI("SG", "INIT_RX_G", (double)global::Module1.gNst_Sg_rx_g);
 				global::Module1.gNst_Sg_sig_mode = (int)iNI.readINI("SG", "SIG_MODE", (double)global::Module1.gNst_Sg_sig_mode);
 				global::Module1.gNst_Sg_network = (int)iNI.readINI("SG", "NETWORK", (double)global::Module1.gNst_Sg_network);
+				global::Module1.gNst_Sg_sf = (int)iNI.readINI("SG", "SF", (double)global::Module1.gNst_Sg_sf);
 				global::Module1.gNst_Sg_bw = (int)iNI.readINI("SG", "BW", (double)global::Module1.gNst_Sg_bw);
 				global::Module1.gNst_Sg_cr = (int)iNI.readINI("SG", "CR", (double)global::Module1.gNst_Sg_cr);
 				global::Module1.gNst_Sg_tx_pol = (int)iNI.readINI("SG", "TX_POL", (double)global::Module1.gNst_Sg_tx_pol);
@@ -204,6 +206,7 @@ namespace LoRa
 				global::Module1.gNst_Sa_rx_g = (int)iNI.readINI("SA", "INIT_RX_G", (double)global::Module1.gNst_Sa_rx_g);
 				global::Module1.gNst_Sa_sig_mode = (int)iNI.readINI("SA", "SIG_MODE", (double)global::Module1.gNst_Sa_sig_mode);
 				global::Module1.gNst_Sa_network = (int)iNI.readINI("SA", "NETWORK", (double)global::Module1.gNst_Sa_network);
+				global::Module1.gNst_Sa_sf = (int)iNI.readINI("SA", "SF", (double)global::Module1.gNst_Sa_sf);
 				global::Module1.gNst_Sa_bw = (int)iNI.readINI("SA", "BW", (double)global::Module1.gNst_Sa_bw);
 				global::Module1.gNst_Sa_cr = (int)iNI.readINI("SA", "CR", (double)global::Module1.gNst_Sa_cr);
 				global::Module1.gNst_Sa_tx_pol = (int)iNI.readINI("SA", "TX_POL", (double)global::Module1.gNst_Sa_tx_pol);
