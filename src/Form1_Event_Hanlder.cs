@@ -527,6 +527,8 @@ namespace LoRa
                 Serial_listener.WriteLine(ip_str + " is incorrect");
             }
         }
+        private string rcmd_pending = "";
+
         private void Serial_listener_DataReceived(object sender, SerialDataReceivedEventArgs e)
         {
             string[] args_str = null;
@@ -534,7 +536,8 @@ namespace LoRa
             args_str = null;
             if (Serial_listener.IsOpen == true)
             {
-                rcmd = Serial_listener.ReadExisting();
+                rcmd = rcmd_pending + Serial_listener.ReadExisting();
+                rcmd_pending = rcmd.Contains("\n") ? rcmd.Substring(rcmd.LastIndexOf('\n') + 1) : rcmd;
                 if (rcmd.Contains("\n"))
                 {
                     args_str = rcmd.Split(Module1.myStr2CharArr("\n"));
@@ -542,7 +545,8 @@ namespace LoRa
                     {
                         args_str[0] = args_str[0].Replace("\r", "");
                         args_str[0] = args_str[0].Replace("\n", "");
-                        LB_PC_REMOTE_CMD.Text = args_str[0] + "\n";
+                        string cmd_line = args_str[0] + "\n";
+                        LB_PC_REMOTE_CMD.Invoke((MethodInvoker)delegate { LB_PC_REMOTE_CMD.Text = cmd_line; });
                     }
                     rmt_proc_thr = new Thread(parse_cmd_and_run);
                     rmt_proc_thr.Start();
