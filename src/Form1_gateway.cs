@@ -221,10 +221,13 @@ namespace LoRa
             NumericUpDown[] pkt = { NUM_GW_TX_POW_TABLE_PKT, NUM_GW_RSSI_NUM_PKT, NUM_GW_SENS_NUM_PKT, NUM_GW_FOFS_NUM_PKT };
 
             begin_timer_Curr_item_test_time();
-            RTB_GW_TESTING_LOG.Clear();
-            LB_GW_TEST_TIME.Text = DateTime.Now.ToString();
-            Module1.save_gw_autotest_test_begin_time(get_gw_result_fname(idx), LB_GW_TEST_TIME.Text);
-            BT_RUN_GW_AUTO_TEST.Enabled = true;
+            Invoke(new Action(() =>
+            {
+                RTB_GW_TESTING_LOG.Clear();
+                LB_GW_TEST_TIME.Text = DateTime.Now.ToString();
+                Module1.save_gw_autotest_test_begin_time(get_gw_result_fname(idx), LB_GW_TEST_TIME.Text);
+                BT_RUN_GW_AUTO_TEST.Enabled = true;
+            }));
 
             query_remote_cmd("CONF:NST:TX:PAYLOAD_SIZE 16", (UInt16)to);
             query_remote_cmd("CONF:NST:TX:REPEAT_NUM " + pkt[idx].Value, (UInt16)to);
