@@ -99,8 +99,8 @@ namespace LoRa
                 bool end = !query_remote_cmd("READ:SENSITIVITY:STATUS?", (ushort)to).Equals("RUNNING");
                 string per = query_remote_cmd("READ:SENSITIVITY:PER?", (ushort)to);
                 Module1.gPerfTested[i].lvl_per = Regex.Matches(per, @"\d+\.?\d*").Cast<Match>().Select(m => double.Parse(m.Value) / 100).ToArray();
-                LB_PER_STAT.Text = query_remote_cmd("READ:SENSITIVITY:PROGRESS?", (ushort)to) + " %";
-                PN_DRAW_PER.Invalidate();
+                string prog = query_remote_cmd("READ:SENSITIVITY:PROGRESS?", (ushort)to);
+                Invoke((MethodInvoker)(() => { LB_PER_STAT.Text = prog + " %"; PN_DRAW_PER.Invalidate(); }));
                 return end;
             });
             Module1.gPerfTested[i].sens = perf_read("READ:SENSITIVITY:LEVEL?", to);
@@ -120,7 +120,7 @@ namespace LoRa
             {
                 int n;
                 int.TryParse(query_remote_cmd("READ:POWER:ALL:NUM?", (ushort)to), out n);
-                LB_PER_STAT.Text = n + " / " + NUM_PERF_TXPOW_PKT.Value;
+                Invoke((MethodInvoker)(() => LB_PER_STAT.Text = n + " / " + NUM_PERF_TXPOW_PKT.Value));
                 return n >= NUM_PERF_TXPOW_PKT.Value;
             });
             Module1.gPerfTested[i].pow_avg = perf_read("READ:POWER:ALL:AVG?", to);
