@@ -540,7 +540,11 @@ namespace LoRa
             {
                 IntPtr gHandle;
                 gHandle = new System.IntPtr(handle);
-                myimg = Image.FromHbitmap(gHandle);
+                using (Image _img = Image.FromHbitmap(gHandle))
+                using (Graphics _g = Graphics.FromImage(myimg))
+                {
+                    _g.DrawImage(_img, 0, 0, myimg.Width, myimg.Height);
+                }
                 Module1.DeleteObject(handle);
             }catch (Exception){}
         }
