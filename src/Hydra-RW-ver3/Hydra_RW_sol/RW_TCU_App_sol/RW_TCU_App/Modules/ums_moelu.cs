@@ -799,6 +799,8 @@ internal partial class Module1
                                     default:
                                         break;
                                 }
+                                prv_x = 1000;
+                                prv_y = 1000;
                                 for (j = 0; j < 131; j++)
                                 {
                                     tx_result = (float*)((byte*)RSSI_TEST_RESULT + g_cnt * 36680 + i * 5240 + j * 40);
