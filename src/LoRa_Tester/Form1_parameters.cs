@@ -149,6 +149,8 @@ namespace LoRa
                 iniFile.writeINI("PROT_PARAMS", "RF_CH_MASK_3", rf_ch_mask_3.ToString() );
                 decimal rf_ch_mask_4 = this.NUM_RF_CH_MASK_4.Value; 
                 iniFile.writeINI("PROT_PARAMS", "RF_CH_MASK_4", rf_ch_mask_4.ToString() );
+                decimal rf_ch_mask_5 = this.NUM_RF_CH_MASK_5.Value; 
+                iniFile.writeINI("PROT_PARAMS", "RF_CH_MASK_5", rf_ch_mask_5.ToString() );
                 decimal rf_vary_freq = this.NUM_CH_VERI_FREQ.Value; 
                 iniFile.writeINI("PROT_PARAMS", "RF_VARY_FREQ", rf_vary_freq.ToString() );
 
