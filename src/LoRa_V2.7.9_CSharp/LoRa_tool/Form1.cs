@@ -403,7 +403,7 @@ namespace LoRa
             {
                 min = (decimal)EU8first;
                 max = (decimal)EU8last;
-                val = (decimal)Module1.gPingFreq_KR;
+                val = (decimal)Module1.gPingFreq_KZ;
             }
             else if (LB_CFG_REGION.Text.Contains("IL"))
             {
