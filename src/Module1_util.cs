@@ -62,13 +62,27 @@ internal partial class Module1
     {
         string fname = new string(lpFileName);
 
-        File.Delete(fname);
+        try
+        {
+            File.Delete(fname);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
         return File.Exists(fname) ? 0 : 1;
     }
 
     internal static unsafe int SetFileAttributesA(sbyte* lpFileName, uint dwFileAttributes)
     {
-        File.SetAttributes(new string(lpFileName), (FileAttributes)dwFileAttributes);
+        try
+        {
+            File.SetAttributes(new string(lpFileName), (FileAttributes)dwFileAttributes);
+        }
+        catch (Exception)
+        {
+            return 0;
+        }
         return 1;
     }
 }
