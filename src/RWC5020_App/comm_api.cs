@@ -813,9 +813,9 @@ namespace LoRa
                             }
                             saveFileDialog_logfile.FileName = TB_LOGGING_FNAME.Text;
 
-                            BT_SAVE_LOG_AS_FILE.Text = "STOP SAVING";
                             aFile = System.IO.File.Create(TB_LOGGING_FNAME.Text);
                             swLaDump = new System.IO.StreamWriter(aFile);
+                            BT_SAVE_LOG_AS_FILE.Text = "STOP SAVING";
                             AppendLinkDumpStr(PrjData.LINK_LOG_HEAD_TEXT + "L\tCH\tDR\tSF\tBW\tPow\tTime\tDel\tFCnt\tAdr\tAck\tFP\tAAR\tB\tPort\tM\tDwell\tCMD\tCONTENTS\n");
                             Module1.gLaDumpFlag = 1;
                             PROG_LA_DUMP.Visible = true;
@@ -850,12 +850,19 @@ namespace LoRa
                             TB_LOGGING_FNAME.Text =
                                     saveFileDialog_logfile.FileName;
 
-                            BT_SAVE_LOG_AS_FILE.Text = "STOP SAVING";
-                            aFile = System.IO.File.Create(TB_LOGGING_FNAME.Text);
-                            swLaDump = new System.IO.StreamWriter(aFile);
-                            AppendLinkDumpStr(PrjData.LINK_LOG_HEAD_TEXT + "L\tCH\tDR\tSF\tBW\tPow\tTime\tDel\tFCnt\tAdr\tAck\tFP\tAAR\tB\tPort\tM\tDwell\tCMD\tCONTENTS\n");
-                            Module1.gLaDumpFlag = 1;
-                            PROG_LA_DUMP.Visible = true;
+                            try
+                            {
+                                aFile = System.IO.File.Create(TB_LOGGING_FNAME.Text);
+                                swLaDump = new System.IO.StreamWriter(aFile);
+                                BT_SAVE_LOG_AS_FILE.Text = "STOP SAVING";
+                                AppendLinkDumpStr(PrjData.LINK_LOG_HEAD_TEXT + "L\tCH\tDR\tSF\tBW\tPow\tTime\tDel\tFCnt\tAdr\tAck\tFP\tAAR\tB\tPort\tM\tDwell\tCMD\tCONTENTS\n");
+                                Module1.gLaDumpFlag = 1;
+                                PROG_LA_DUMP.Visible = true;
+                            }
+                            catch (Exception)
+                            {
+                                MessageBox.Show("Cannot save file file");
+                            }
                         }
 
                     }
