@@ -608,6 +608,9 @@ namespace LoRa
                         PrjData.DutName = old_dut_ini_name;
                         set_dut_ini_name();
 
+                        Module1.gCreating_Dut_flag = 0;
+                        remov_wait_win();
+
                         MessageBox.Show("Cannot make folder!" + "\n" + "Same name file can be already existed");
 
                         PN_CREATING_DUT.Visible = true;
