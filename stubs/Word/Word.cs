@@ -1,6 +1,6 @@
 // Stand-in for the Microsoft Word interop used by Module1.Create_pdf_doc / CreatePdf / CreateDoc (no Word on this host):
 // Open reads the RTF file, SaveAs writes it as .doc (RTF content, which Word reads) or as a plain-text PDF
-// with the footer typed through the Selection; a path without extension gets the format's extension, as Word does.
+// with the footer typed through the Selection; a path without extension gets the format's extension, as Word does; Quit has no process to end.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -17,11 +17,20 @@ namespace Microsoft.Office.Interop.Word
     public enum WdParagraphAlignment { wdAlignParagraphCenter = 1 }
     public enum WdFieldType { wdFieldNumPages = 26, wdFieldPage = 33 }
 
-    public interface _Application { Documents Documents { get; } }
+    public interface _Application
+    {
+        Documents Documents { get; }
+        void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument);
+    }
 
     public interface Application : _Application { }
 
-    public class ApplicationClass : Application { public Documents Documents { get; } = new Documents(); }
+    public class ApplicationClass : Application
+    {
+        public Documents Documents { get; } = new Documents();
+
+        public void Quit(ref object SaveChanges, ref object OriginalFormat, ref object RouteDocument) { }
+    }
 
     public class Documents
     {

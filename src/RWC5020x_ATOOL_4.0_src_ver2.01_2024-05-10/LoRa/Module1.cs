@@ -960,6 +960,11 @@ internal partial class Module1
 		}
 		catch (Exception)
 		{
+			return;
+		}
+		finally
+		{
+			QuitWord(wordApp);
 		}
 		try
 		{
@@ -972,11 +977,35 @@ internal partial class Module1
 		}
 	}
 
-	internal static unsafe void CreatePdf(string FnameStr)
+	private static void QuitWord(object wordApp)
 	{
+		if (wordApp == null)
+		{
+			return;
+		}
+		object missing = Type.Missing;
 		try
 		{
-			object wordApp = new Microsoft.Office.Interop.Word.ApplicationClass();
+			((Microsoft.Office.Interop.Word._Application)wordApp).Quit(ref missing, ref missing, ref missing);
+		}
+		catch (Exception)
+		{
+		}
+		try
+		{
+			Marshal.ReleaseComObject(wordApp);
+		}
+		catch (Exception)
+		{
+		}
+	}
+
+	internal static unsafe void CreatePdf(string FnameStr)
+	{
+		object wordApp = null;
+		try
+		{
+			wordApp = new Microsoft.Office.Interop.Word.ApplicationClass();
 			object FidDoc = FnameStr + ".pdf";
 			object Fid_rtfDoc = FnameStr + ".rtf";
 			object Fid_Doc = FnameStr + ".doc";
@@ -1000,6 +1029,11 @@ internal partial class Module1
 		}
 		catch (Exception)
 		{
+			return;
+		}
+		finally
+		{
+			QuitWord(wordApp);
 		}
 		try
 		{
@@ -1014,9 +1048,10 @@ internal partial class Module1
 
 	internal static unsafe void CreateDoc(string FnameStr)
 	{
+		object wordApp = null;
 		try
 		{
-			object wordApp = new Microsoft.Office.Interop.Word.ApplicationClass();
+			wordApp = new Microsoft.Office.Interop.Word.ApplicationClass();
 			object FidDoc = FnameStr + ".pdf";
 			object Fid_rtfDoc = FnameStr + ".rtf";
 			object Fid_Doc = FnameStr + ".doc";
@@ -1041,6 +1076,11 @@ internal partial class Module1
 		}
 		catch (Exception)
 		{
+			return;
+		}
+		finally
+		{
+			QuitWord(wordApp);
 		}
 		try
 		{
