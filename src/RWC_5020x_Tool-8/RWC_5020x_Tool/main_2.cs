@@ -175,6 +175,7 @@ namespace LoRa
                     CK_GW_AUTO_SHOW_RESULT_SF10.Checked = false;
                     CK_GW_AUTO_SHOW_RESULT_SF11.Checked = false;
                     CK_GW_AUTO_SHOW_RESULT_SF12.Checked = false;
+                    CK_GW_AUTO_SHOW_RESULT_SF8_500.Checked = false;
 
                     if (idx == 0)
                         CK_GW_AUTO_SHOW_RESULT_SF7.Checked = true;
@@ -194,8 +195,8 @@ namespace LoRa
                     myPanel.Invalidate();
                     Module1.save_pnimg_to_file2(myPanel, "gw.bmp", 600, 380);
                     add_chart_graph(29, 2000);
-                    sf_idx = idx + 7;
-                    SetText(2000, "\t\t" + DESCRIPT + " @ SF" + sf_idx.ToString() + "]\n\n");
+                    sf_idx = (idx == 6) ? 8 : idx + 7;
+                    SetText(2000, "\t\t" + DESCRIPT + " @ SF" + sf_idx.ToString() + ((idx == 6) ? "BW500" : "") + "]\n\n");
                     RTB_TMP.SelectionStart = RTB_TMP.Text.Length;
                     RTB_TMP.ScrollToCaret();
                 }
