@@ -37,7 +37,7 @@ namespace LoRa
             }
             else if (LB_CFG_LORA_OP.Text.Contains("ICA") == true)
             {
-                Module1.gIcaChGrpInter = CB_CLAA_MODE.SelectedIndex;
+                Module1.gICAMode = CB_CLAA_MODE.SelectedIndex;
 
                 if (CB_CLAA_MODE.Text.Contains("INTER") == true)
                 {
