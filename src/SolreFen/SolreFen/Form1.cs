@@ -39,7 +39,7 @@ namespace LoRa
                 CB_MFG_SIG_MODE.Items.Clear();
                 CB_MFG_SIG_MODE.Items.Add("LORA");
                 CB_MFG_SIG_MODE.Items.Add("FSK");
-                CB_MFG_SIG_MODE.SelectedIndex = (cursel > (CB_MFG_SIG_MODE.Items.Count - 1)) ? 0 : cursel;
+                CB_MFG_SIG_MODE.SelectedIndex = ((cursel < 0) || (cursel > (CB_MFG_SIG_MODE.Items.Count - 1))) ? 0 : cursel;
                 CB_MFG_SIG_MODE.Text = CB_MFG_SIG_MODE.Items[CB_MFG_SIG_MODE.SelectedIndex].ToString();
             }
             else if (TAB_UTIL_SUB.SelectedTab == TAB_UTIL_NST)
@@ -51,7 +51,7 @@ namespace LoRa
                 CB_MFG_SIG_MODE.Items.Add("LORA");
                 CB_MFG_SIG_MODE.Items.Add("FSK");
                 CB_MFG_SIG_MODE.Items.Add("CW");
-                CB_MFG_SIG_MODE.SelectedIndex = (cursel > (CB_MFG_SIG_MODE.Items.Count - 1)) ? 0 : cursel;
+                CB_MFG_SIG_MODE.SelectedIndex = ((cursel < 0) || (cursel > (CB_MFG_SIG_MODE.Items.Count - 1))) ? 0 : cursel;
                 CB_MFG_SIG_MODE.Text = CB_MFG_SIG_MODE.Items[CB_MFG_SIG_MODE.SelectedIndex].ToString();
             }
 
