@@ -535,7 +535,7 @@ namespace LoRa
                 Module1.gAtest_flag = 1;
                 Module1.gRunStat = _run_mode_t.AUTO_RUN;
                 lora_mac_script_auto(3000);
-                PRG_CREATING_DOC.Visible = false;
+                BeginInvoke(new MethodInvoker(() => PRG_CREATING_DOC.Visible = false));
                 Module1.gAtest_flag = 0;
                 BeginInvoke(new MyInvokeDelegate(timer_stop_mon.Start));     // on the UI thread: Mono runs a timer on the thread that starts it
 
