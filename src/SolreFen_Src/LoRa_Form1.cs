@@ -21,15 +21,23 @@ namespace LoRa
             if (Module1.gIntNetIDChnaging_Flag == 0)
             {
                 Module1.gIntNetIDChnaging_Flag = 1;
-                net_id = (UInt32)NUM_PROT_NET_ID.Value;
+                try
+                {
+                    net_id = (UInt32)NUM_PROT_NET_ID.Value;
 
-                nid = (((Convert.ToUInt32("0x" + TB_KEY_VALUE_DEV_ADDR.Text, 16)) >> 25) & 0x7F);
-                net_id = net_id & 0xFFFF80;
-                net_id = net_id | nid;
+                    nid = (((Convert.ToUInt32("0x" + TB_KEY_VALUE_DEV_ADDR.Text, 16)) >> 25) & 0x7F);
+                    net_id = net_id & 0xFFFF80;
+                    net_id = net_id | nid;
 
-                net_id_decimal = Convert.ToDecimal(net_id);
-                NUM_PROT_NET_ID.Value = net_id_decimal;
-                Module1.gIntNetIDChnaging_Flag = 0;
+                    net_id_decimal = Convert.ToDecimal(net_id);
+                    NUM_PROT_NET_ID.Value = net_id_decimal;
+                }
+                catch (FormatException) { }
+                catch (OverflowException) { }
+                finally
+                {
+                    Module1.gIntNetIDChnaging_Flag = 0;
+                }
             }
         }
 
@@ -479,7 +487,7 @@ namespace LoRa
                 begin_timer_total_test_time();
 
                 query_remote_cmd("EXEC:NST:TX:RUN", 3000);
-                BT_RUN_UTIL_NST.Enabled = true;
+                BeginInvoke((MethodInvoker)delegate { BT_RUN_UTIL_NST.Enabled = true; });
 
                 while (true)
                 {
@@ -533,7 +541,7 @@ namespace LoRa
                 query_remote_cmd("EXEC:NST:RX:RUN", 3000);
                 Module1.Sleep(1000);
 
-                BT_RUN_UTIL_NST.Enabled = true;
+                BeginInvoke((MethodInvoker)delegate { BT_RUN_UTIL_NST.Enabled = true; });
                 while (true)
                 {
                     get_rx_gain_stat();
@@ -567,17 +575,29 @@ namespace LoRa
                         }
                         Module1.Sleep(200);
                     }
-                    LB_NST_RX_P_MIN.Text = query_remote_cmd("READ:NST:RX:POW_MIN?", 3000);
-                    LB_NST_RX_P_AVG.Text = query_remote_cmd("READ:NST:RX:POW_AVG?", 3000);
-                    LB_NST_RX_P_MAX.Text = query_remote_cmd("READ:NST:RX:POW_MAX?", 3000);
+                    string p_min = query_remote_cmd("READ:NST:RX:POW_MIN?", 3000);
+                    string p_avg = query_remote_cmd("READ:NST:RX:POW_AVG?", 3000);
+                    string p_max = query_remote_cmd("READ:NST:RX:POW_MAX?", 3000);
+                    BeginInvoke((MethodInvoker)delegate
+                    {
+                        LB_NST_RX_P_MIN.Text = p_min;
+                        LB_NST_RX_P_AVG.Text = p_avg;
+                        LB_NST_RX_P_MAX.Text = p_max;
+                    });
 
                     if (LB_SERIAL.Text.Contains("RWC5020B") == true || LB_SERIAL.Text.Contains("RWC5020M") == true)
                     {
                         if (CB_MFG_SIG_MODE.Text.Equals("CW"))
                         {
-                            LB_NST_RX_F_MIN.Text = query_remote_cmd("READ:RF:MEASURED_FREQ_MIN?", 3000);
-                            LB_NST_RX_F_AVG.Text = query_remote_cmd("READ:RF:MEASURED_FREQ_AVG?", 3000);
-                            LB_NST_RX_F_MAX.Text = query_remote_cmd("READ:RF:MEASURED_FREQ_MAX?", 3000);
+                            string f_min = query_remote_cmd("READ:RF:MEASURED_FREQ_MIN?", 3000);
+                            string f_avg = query_remote_cmd("READ:RF:MEASURED_FREQ_AVG?", 3000);
+                            string f_max = query_remote_cmd("READ:RF:MEASURED_FREQ_MAX?", 3000);
+                            BeginInvoke((MethodInvoker)delegate
+                            {
+                                LB_NST_RX_F_MIN.Text = f_min;
+                                LB_NST_RX_F_AVG.Text = f_avg;
+                                LB_NST_RX_F_MAX.Text = f_max;
+                            });
                         }
                     }
 
@@ -587,11 +607,14 @@ namespace LoRa
 
         EXIT_NST:
             Module1.gAtest_flag = 0;
-            timer_stop_mon.Start();
+            BeginInvoke((MethodInvoker)delegate
+            {
+                timer_stop_mon.Start();
 
-            gui_enable_buttons_4_run_nst();     // enable buttons
+                gui_enable_buttons_4_run_nst();     // enable buttons
 
-            stop_timer_total_test_time();
+                stop_timer_total_test_time();
+            });
         }
         private unsafe void BT_RUN_UTIL_NST_Click(object sender, EventArgs e)
         {
