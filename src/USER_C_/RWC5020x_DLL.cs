@@ -63,7 +63,10 @@ namespace LoRa
                     {
                         reader = new FileStream(openFileDialog1.FileName, FileMode.Open, FileAccess.Read);
 
-                        pictureBox2.Image = Image.FromStream(reader);
+                        using (Image img = Image.FromStream(reader))
+                        {
+                            pictureBox2.Image = new Bitmap(img);
+                        }
                         reader.Close();
                     }
                     catch (Exception)
