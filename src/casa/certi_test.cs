@@ -487,7 +487,7 @@ namespace LoRa
             {
                 send_seiral_dut_cmd(serialPort_dut, "set_ul_cycle_on", "", Module1.gDutCmdEolType);
             }
-            else if (ctrlCmd.Equals("SET_UL_CYCLE_OF"))
+            else if (ctrlCmd.Equals("SET_ACTIVATION"))
             {
                 send_seiral_dut_cmd(serialPort_dut, "set_activation", "", Module1.gDutCmdEolType);
             }
