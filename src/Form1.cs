@@ -24,6 +24,7 @@ namespace LoRa
                 cul.DateTimeFormat.ShortDatePattern = "yyyy-MM-dd";
                 cul.DateTimeFormat.LongTimePattern = "HH:mm:ss";
                 Thread.CurrentThread.CurrentCulture = cul;
+                CultureInfo.DefaultThreadCurrentCulture = cul;
 
                 InitializeComponent();
 
