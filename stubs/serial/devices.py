@@ -5,7 +5,7 @@
 #              AT -> OK;  ATZ -> settings back to defaults, OK;  AT+<K>=<v> -> stores v, OK;
 #              AT+<K>? -> "+<K>: <v>" and OK (ERROR when K was never set);  AT+<K> -> OK (JOIN first answers
 #              "+JOIN: <DEVEUI>" when a DEVEUI is set, else ERROR);  anything else -> ERROR
-#   pc PORT    the remote PC: each line of its stdin goes out on the line, each line coming back is printed
+#   pc PORT    the remote PC: what comes on its stdin goes out on the line as it comes, each line coming back is printed
 # Mono's SerialPort needs modem_lines.c (LD_PRELOAD) to open the pty.
 import os, re, subprocess, sys, threading
 
@@ -55,8 +55,8 @@ def dut():
 def pc():
     threading.Thread(target=lambda: [print(l.decode(errors="replace").rstrip("\r\n"), flush=True) for l in line.stdout],
                      daemon=True).start()
-    for cmd in sys.stdin:
-        send(cmd)
+    for data in iter(lambda: os.read(sys.stdin.fileno(), 4096), b""):
+        send(data.decode())
 
 
 try:

@@ -4,6 +4,7 @@ using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -26,6 +27,12 @@ namespace LoRa.Tests
             }
 
             public void Send(string cmd) => proc.StandardInput.WriteLine(cmd);
+
+            public void Write(string text)
+            {
+                proc.StandardInput.Write(text);
+                proc.StandardInput.Flush();
+            }
 
             public string Read()
             {
@@ -124,6 +131,11 @@ namespace LoRa.Tests
                 Assert.Equal("CONNECTED", app.Ui(() => app.Get<Button>("BT_CON_STATUS_TXT").Text));
                 pc.Send("FORMAT C:");
                 Assert.Equal("FORMAT C: is unknown", pc.Read());
+                // a command that reaches the port in two pieces
+                pc.Write("STA");
+                Thread.Sleep(1000);
+                pc.Send("TUS");
+                Assert.StartsWith("IDLE ", pc.Read());
                 Assert.Empty(app.Errors);
             }
         }

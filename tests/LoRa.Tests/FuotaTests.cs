@@ -70,6 +70,11 @@ namespace LoRa.Tests
                 app.Set("CB_DUT_LIST", app.Ui(() => app.Get<ComboBox>("CB_DUT_LIST").Items.IndexOf(dut)));
                 Assert.True(app.WaitFor(() => Form1.PrjData.DutName == dut && app.Get<NumericUpDown>("NUM_FUOTA_FRAG_SIZE").Value == 20, 60));
                 Assert.Equal(15, app.Ui(() => app.Get<NumericUpDown>("NUM_FUOTA_NB_FRAG").Value));
+
+                // the certification item 3.1 shows its fragment parameters
+                app.Click("BT_UTIL_FUOTA_CERT");
+                app.ClickNode("TREE_CERTI_FT_TC", "CERTI_FUOTA_03_01");
+                app.Set("NUM_FUOTA_FRAG_SIZE", 24);
                 Assert.Empty(app.Errors);
             }
         }

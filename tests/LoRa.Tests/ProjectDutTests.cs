@@ -59,12 +59,24 @@ namespace LoRa.Tests
                 // config window: sub-band 2 of US915; EU868 verify channel 867.5 MHz; saved with each DUT
                 Configure(app, "CB_RF_CHGRP", 1);
                 Assert.Equal("CH 08 903.9000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[0]);
+                // MFG screen: SF11 for the US DUT, kept as the screen is left and saved with the DUT
+                app.Click("BT_UTIL_MFG");
+                app.Set("CB_MFG_SF", "SF11");
+                app.Click("BT_UTIL_NST_SG");
+                app.Click("saveDUTDataToolStripMenuItem");
                 app.SelectDut(eu);
                 Assert.Equal("EU_868", Text(app, "LB_CFG_REGION"));
                 Assert.Equal("CH 03 867.1000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[3]);
                 Assert.Equal("DR0_SF12BW125", Text(app, "CB_CFG_RX2_DR"));
                 Configure(app, "NUM_CH_VERI_FREQ", 867.5);
                 Assert.Equal("CH 03 867.5000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[3]);
+                // a DevAddr typed wrong, then right: the network ID takes the right one's top 7 bits
+                app.Click("BT_LINK_ANA_CFG");
+                Answer(app);
+                app.Set("TB_KEY_VALUE_DEV_ADDR", "26X");
+                app.Set("TB_KEY_VALUE_DEV_ADDR", "FE000000");
+                Assert.Equal(0x7F, app.Ui(() => app.Get<NumericUpDown>("NUM_PROT_NET_ID").Value));
+                app.Click("BT_SYNC_TO_RWC5020A");
                 app.SelectDut(us);
                 Assert.Equal("CH 08 903.9000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[0]);
                 Assert.Equal("DR8_SF12BW500", Text(app, "CB_CFG_RX2_DR"));
@@ -79,6 +91,8 @@ namespace LoRa.Tests
                 Assert.Equal(new[] { "EDT_EU868_V102_ClassA", "EDT_US915_V102_ClassA" }, app.Ui(() => app.Get<ComboBox>("CB_DUT_LIST").Items.Cast<string>().OrderBy(n => n).ToArray()));
                 Assert.True(app.WaitFor(() => app.Get<Label>("LB_CFG_REGION").Text == "US_915"));
                 Assert.Equal("CH 08 903.9000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[0]);
+                app.Click("BT_UTIL_MFG");
+                Assert.Equal("SF11", Text(app, "CB_MFG_SF"));
                 app.SelectDut("EDT_EU868_V102_ClassA");
                 Assert.Equal("CH 03 867.5000 MHz", Lines(app, "RTB_UL_CH_LISTUP")[3]);
                 Assert.Empty(app.Errors);
