@@ -6,752 +6,752 @@ using Microsoft.Office.Interop.Word;
 
 internal partial class Module1
 {
-	internal static void iku()
+	internal static void Init_gGwSENSTestingPkt()
 	{
 		gGwSENSTestingPkt = 0;
 	}
 
-	internal static void ikv()
+	internal static void Init_gGwCwTestingPkt()
 	{
 		gGwCwTestingPkt = 0;
 	}
 
-	internal static void ikw()
+	internal static void Init_gGwFofsTestingPkt()
 	{
 		gGwFofsTestingPkt = 0;
 	}
 
-	internal static void ikx()
+	internal static void Init_gGwAdjTestingPkt()
 	{
 		gGwAdjTestingPkt = 0;
 	}
 
-	internal static void iky()
+	internal static void Init_gGwTxpowTestedPlSize()
 	{
 		gGwTxpowTestedPlSize = 0;
 	}
 
-	internal static void ikz()
+	internal static void Init_gGwRssiTestedPlSize()
 	{
 		gGwRssiTestedPlSize = 0;
 	}
 
-	internal static void ila()
+	internal static void Init_gGwPERTestedPlSize()
 	{
 		gGwPERTestedPlSize = 0;
 	}
 
-	internal static void ilb()
+	internal static void Init_gGwSENSTestedPlSize()
 	{
 		gGwSENSTestedPlSize = 0;
 	}
 
-	internal static void ilc()
+	internal static void Init_gGwCwTestedPlSize()
 	{
 		gGwCwTestedPlSize = 0;
 	}
 
-	internal static void ild()
+	internal static void Init_gGwAdjTestedPlSize()
 	{
 		gGwAdjTestedPlSize = 0;
 	}
 
-	internal static void ile()
+	internal static void Init_gGwFofsTestedPlSize()
 	{
 		gGwFofsTestedPlSize = 0;
 	}
 
-	internal static void ilf()
+	internal static void Init_gGwTxpowTestingPlSize()
 	{
 		gGwTxpowTestingPlSize = 0;
 	}
 
-	internal static void ilg()
+	internal static void Init_gGwRssiTestingPlSize()
 	{
 		gGwRssiTestingPlSize = 0;
 	}
 
-	internal static void ilh()
+	internal static void Init_gGwPERTestingPlSize()
 	{
 		gGwPERTestingPlSize = 0;
 	}
 
-	internal static void ili()
+	internal static void Init_gGwSENSTestingPlSize()
 	{
 		gGwSENSTestingPlSize = 0;
 	}
 
-	internal static void ilj()
+	internal static void Init_gGwCwTestingPlSize()
 	{
 		gGwCwTestingPlSize = 0;
 	}
 
-	internal static void ilk()
+	internal static void Init_gGwAdjTestingPlSize()
 	{
 		gGwAdjTestingPlSize = 0;
 	}
 
-	internal static void ill()
+	internal static void Init_gGwFofsTestingPlSize()
 	{
 		gGwFofsTestingPlSize = 0;
 	}
 
-	internal static void ilm()
+	internal static void Init_gRssiMinLin()
 	{
 		gRssiMinLin = 10000f;
 	}
 
-	internal static void iln()
+	internal static void Init_gRssiMaxLin()
 	{
 		gRssiMaxLin = -10000f;
 	}
 
-	internal static void ilo()
+	internal static void Init_gRssiAvgLin()
 	{
 		gRssiAvgLin = 0f;
 	}
 
-	internal static void ilp()
+	internal static void Init_gSnrMinLin()
 	{
 		gSnrMinLin = 10000f;
 	}
 
-	internal static void ilq()
+	internal static void Init_gSnrMaxLin()
 	{
 		gSnrMaxLin = -10000f;
 	}
 
-	internal static void ilr()
+	internal static void Init_gSnrAvgLin()
 	{
 		gSnrAvgLin = 0f;
 	}
 
-	internal static void ilt()
+	internal static void Init_gNum_cw_inf_fofs()
 	{
 		gNum_cw_inf_fofs = 33;
 	}
 
-	internal static void ima()
+	internal static void Init_gAllCertCheckChanging()
 	{
 		gAllCertCheckChanging = 0;
 	}
 
-	internal static void imc()
+	internal static void Init_gAllCerti_NodeLevel()
 	{
 		gAllCerti_NodeLevel = 0;
 	}
 
-	internal static void imd()
+	internal static void Init_gAllCerti_Title_idx()
 	{
 		gAllCerti_Title_idx = 0;
 	}
 
-	internal static void ime()
+	internal static void Init_gAllCerti_NodeIndex()
 	{
 		gAllCerti_NodeIndex = 0;
 	}
 
-	internal static void imf()
+	internal static void Init_gAllCerti_Sub_idx()
 	{
 		gAllCerti_Sub_idx = 0;
 	}
 
-	internal static void img()
+	internal static void Init_gAllCertiSelCnt()
 	{
 		gAllCertiSelCnt = 0;
 	}
 
-	internal static void imh()
+	internal static void Init_gAllCertiTestingCnt()
 	{
 		gAllCertiTestingCnt = 0;
 	}
 
-	internal static void imi()
+	internal static void Init_gAllTestDoneTime()
 	{
 		gAllTestDoneTime = 0;
 	}
 
-	internal static void imq()
+	internal static void Init_CK_ALL_CERTI_1_1()
 	{
 		CK_ALL_CERTI_1_1 = false;
 	}
 
-	internal static void imr()
+	internal static void Init_CK_ALL_CERTI_2_1_a()
 	{
 		CK_ALL_CERTI_2_1_a = false;
 	}
 
-	internal static void ims()
+	internal static void Init_CK_ALL_CERTI_2_1_b()
 	{
 		CK_ALL_CERTI_2_1_b = false;
 	}
 
-	internal static void imt()
+	internal static void Init_CK_ALL_CERTI_2_2()
 	{
 		CK_ALL_CERTI_2_2 = false;
 	}
 
-	internal static void imu()
+	internal static void Init_CK_ALL_CERTI_2_3()
 	{
 		CK_ALL_CERTI_2_3 = false;
 	}
 
-	internal static void imv()
+	internal static void Init_CK_ALL_CERTI_2_4_a()
 	{
 		CK_ALL_CERTI_2_4_a = false;
 	}
 
-	internal static void imw()
+	internal static void Init_CK_ALL_CERTI_2_4_b()
 	{
 		CK_ALL_CERTI_2_4_b = false;
 	}
 
-	internal static void imx()
+	internal static void Init_CK_ALL_CERTI_3_1_a()
 	{
 		CK_ALL_CERTI_3_1_a = false;
 	}
 
-	internal static void imy()
+	internal static void Init_CK_ALL_CERTI_3_1_b()
 	{
 		CK_ALL_CERTI_3_1_b = false;
 	}
 
-	internal static void imz()
+	internal static void Init_CK_ALL_CERTI_3_2_a()
 	{
 		CK_ALL_CERTI_3_2_a = false;
 	}
 
-	internal static void ina()
+	internal static void Init_CK_ALL_CERTI_3_2_b()
 	{
 		CK_ALL_CERTI_3_2_b = false;
 	}
 
-	internal static void inb()
+	internal static void Init_CK_ALL_CERTI_4_1_a_i()
 	{
 		CK_ALL_CERTI_4_1_a_i = false;
 	}
 
-	internal static void inc()
+	internal static void Init_CK_ALL_CERTI_4_1_a_ii()
 	{
 		CK_ALL_CERTI_4_1_a_ii = false;
 	}
 
-	internal static void ind()
+	internal static void Init_CK_ALL_CERTI_4_1_b()
 	{
 		CK_ALL_CERTI_4_1_b = false;
 	}
 
-	internal static void ine()
+	internal static void Init_CK_ALL_CERTI_4_2_a()
 	{
 		CK_ALL_CERTI_4_2_a = false;
 	}
 
-	internal static void inf()
+	internal static void Init_CK_ALL_CERTI_4_2_b()
 	{
 		CK_ALL_CERTI_4_2_b = false;
 	}
 
-	internal static void ing()
+	internal static void Init_CK_ALL_CERTI_5_1()
 	{
 		CK_ALL_CERTI_5_1 = false;
 	}
 
-	internal static void inh()
+	internal static void Init_CK_ALL_CERTI_5_2_a()
 	{
 		CK_ALL_CERTI_5_2_a = false;
 	}
 
-	internal static void ini()
+	internal static void Init_CK_ALL_CERTI_5_2_b()
 	{
 		CK_ALL_CERTI_5_2_b = false;
 	}
 
-	internal static void inj()
+	internal static void Init_CK_ALL_CERTI_5_3_a()
 	{
 		CK_ALL_CERTI_5_3_a = false;
 	}
 
-	internal static void ink()
+	internal static void Init_CK_ALL_CERTI_5_3_b()
 	{
 		CK_ALL_CERTI_5_3_b = false;
 	}
 
-	internal static void inl()
+	internal static void Init_CK_ALL_CERTI_5_4()
 	{
 		CK_ALL_CERTI_5_4 = false;
 	}
 
-	internal static void inm()
+	internal static void Init_CK_ALL_CERTI_5_5()
 	{
 		CK_ALL_CERTI_5_5 = false;
 	}
 
-	internal static void inn()
+	internal static void Init_CK_ALL_CERTI_5_6_a()
 	{
 		CK_ALL_CERTI_5_6_a = false;
 	}
 
-	internal static void ino()
+	internal static void Init_CK_ALL_CERTI_5_6_b()
 	{
 		CK_ALL_CERTI_5_6_b = false;
 	}
 
-	internal static void inp()
+	internal static void Init_CK_ALL_CERTI_5_7()
 	{
 		CK_ALL_CERTI_5_7 = false;
 	}
 
-	internal static void inq()
+	internal static void Init_CK_ALL_CERTI_5_8_a()
 	{
 		CK_ALL_CERTI_5_8_a = false;
 	}
 
-	internal static void inr()
+	internal static void Init_CK_ALL_CERTI_5_8_b_i_1()
 	{
 		CK_ALL_CERTI_5_8_b_i_1 = false;
 	}
 
-	internal static void ins()
+	internal static void Init_CK_ALL_CERTI_5_8_b_i_2()
 	{
 		CK_ALL_CERTI_5_8_b_i_2 = false;
 	}
 
-	internal static void inu()
+	internal static void Init_CK_ALL_CERTI_5_8_b_ii_1_1()
 	{
 		CK_ALL_CERTI_5_8_b_ii_1_1 = false;
 	}
 
-	internal static void inv()
+	internal static void Init_CK_ALL_CERTI_5_8_b_ii_1_2()
 	{
 		CK_ALL_CERTI_5_8_b_ii_1_2 = false;
 	}
 
-	internal static void inw()
+	internal static void Init_CK_ALL_CERTI_5_8_b_ii_1_3()
 	{
 		CK_ALL_CERTI_5_8_b_ii_1_3 = false;
 	}
 
-	internal static void inx()
+	internal static void Init_CK_ALL_CERTI_5_8_b_ii_2_1()
 	{
 		CK_ALL_CERTI_5_8_b_ii_2_1 = false;
 	}
 
-	internal static void iny()
+	internal static void Init_CK_ALL_CERTI_5_8_b_ii_2_2()
 	{
 		CK_ALL_CERTI_5_8_b_ii_2_2 = false;
 	}
 
-	internal static void inz()
+	internal static void Init_CK_ALL_CERTI_5_8_b_ii_3()
 	{
 		CK_ALL_CERTI_5_8_b_ii_3 = false;
 	}
 
-	internal static void ioa()
+	internal static void Init_CK_ALL_CERTI_5_8_c()
 	{
 		CK_ALL_CERTI_5_8_c = false;
 	}
 
-	internal static void iob()
+	internal static void Init_CK_ALL_CERTI_5_8_d_i()
 	{
 		CK_ALL_CERTI_5_8_d_i = false;
 	}
 
-	internal static void ioc()
+	internal static void Init_CK_ALL_CERTI_5_8_d_ii()
 	{
 		CK_ALL_CERTI_5_8_d_ii = false;
 	}
 
-	internal static void iod()
+	internal static void Init_CK_ALL_CERTI_5_8_e_i_1()
 	{
 		CK_ALL_CERTI_5_8_e_i_1 = false;
 	}
 
-	internal static void ioe()
+	internal static void Init_CK_ALL_CERTI_5_8_e_i_2()
 	{
 		CK_ALL_CERTI_5_8_e_i_2 = false;
 	}
 
-	internal static void iof()
+	internal static void Init_CK_ALL_CERTI_5_8_e_ii_1()
 	{
 		CK_ALL_CERTI_5_8_e_ii_1 = false;
 	}
 
-	internal static void iog()
+	internal static void Init_CK_ALL_CERTI_5_9()
 	{
 		CK_ALL_CERTI_5_9 = false;
 	}
 
-	internal static void ioh()
+	internal static void Init_CK_ALL_CERTI_5_10()
 	{
 		CK_ALL_CERTI_5_10 = false;
 	}
 
-	internal static void ioi()
+	internal static void Init_CK_ALL_CERTI_5_11_a()
 	{
 		CK_ALL_CERTI_5_11_a = false;
 	}
 
-	internal static void ioj()
+	internal static void Init_CK_ALL_CERTI_5_11_b()
 	{
 		CK_ALL_CERTI_5_11_b = false;
 	}
 
-	internal static void iok()
+	internal static void Init_CK_ALL_CERTI_5_11_c()
 	{
 		CK_ALL_CERTI_5_11_c = false;
 	}
 
-	internal static void iol()
+	internal static void Init_CK_ALL_CERTI_5_11_d()
 	{
 		CK_ALL_CERTI_5_11_d = false;
 	}
 
-	internal static void iom()
+	internal static void Init_CK_ALL_CERTI_5_11_e_i()
 	{
 		CK_ALL_CERTI_5_11_e_i = false;
 	}
 
-	internal static void ion()
+	internal static void Init_CK_ALL_CERTI_5_11_e_ii()
 	{
 		CK_ALL_CERTI_5_11_e_ii = false;
 	}
 
-	internal static void ioo()
+	internal static void Init_CK_ALL_CERTI_5_12_a()
 	{
 		CK_ALL_CERTI_5_12_a = false;
 	}
 
-	internal static void iop()
+	internal static void Init_CK_ALL_CERTI_5_12_b()
 	{
 		CK_ALL_CERTI_5_12_b = false;
 	}
 
-	internal static void ioq()
+	internal static void Init_CK_ALL_CERTI_5_12_c()
 	{
 		CK_ALL_CERTI_5_12_c = false;
 	}
 
-	internal static void ior()
+	internal static void Init_CK_ALL_CERTI_5_13()
 	{
 		CK_ALL_CERTI_5_13 = false;
 	}
 
-	internal static void ios()
+	internal static void Init_CK_ALL_CERTI_5_14()
 	{
 		CK_ALL_CERTI_5_14 = false;
 	}
 
-	internal static void iou()
+	internal static void Init_gFuotaCerti_NodeLevel()
 	{
 		gFuotaCerti_NodeLevel = 0;
 	}
 
-	internal static void iov()
+	internal static void Init_gFuotaCerti_Title_idx()
 	{
 		gFuotaCerti_Title_idx = 0;
 	}
 
-	internal static void iow()
+	internal static void Init_gFuotaCerti_NodeIndex()
 	{
 		gFuotaCerti_NodeIndex = 0;
 	}
 
-	internal static void iox()
+	internal static void Init_gFuotaCerti_Sub_idx()
 	{
 		gFuotaCerti_Sub_idx = 0;
 	}
 
-	internal static void ioy()
+	internal static void Init_gFuotaCertiSelCnt()
 	{
 		gFuotaCertiSelCnt = 0;
 	}
 
-	internal static void ioz()
+	internal static void Init_gFuotaCertiTestingCnt()
 	{
 		gFuotaCertiTestingCnt = 0;
 	}
 
-	internal static void ipa()
+	internal static void Init_gFuotaRwciTestingCnt()
 	{
 		gFuotaRwciTestingCnt = 0;
 	}
 
-	internal static void ipb()
+	internal static void Init_gFuotaTestDoneTime()
 	{
 		gFuotaTestDoneTime = 0;
 	}
 
-	internal static void ipc()
+	internal static void Init_CERTI_FUOTA_01_01_CK()
 	{
 		CERTI_FUOTA_01_01_CK = false;
 	}
 
-	internal static void ipd()
+	internal static void Init_CERTI_FUOTA_01_02_CK()
 	{
 		CERTI_FUOTA_01_02_CK = false;
 	}
 
-	internal static void ipe()
+	internal static void Init_CERTI_FUOTA_02_01_CK()
 	{
 		CERTI_FUOTA_02_01_CK = false;
 	}
 
-	internal static void ipf()
+	internal static void Init_CERTI_FUOTA_02_02_CK()
 	{
 		CERTI_FUOTA_02_02_CK = false;
 	}
 
-	internal static void ipg()
+	internal static void Init_CERTI_FUOTA_02_03_CK()
 	{
 		CERTI_FUOTA_02_03_CK = false;
 	}
 
-	internal static void iph()
+	internal static void Init_CERTI_FUOTA_03_01_CK()
 	{
 		CERTI_FUOTA_03_01_CK = false;
 	}
 
-	internal static void ipi()
+	internal static void Init_CERTI_FUOTA_03_02_CK()
 	{
 		CERTI_FUOTA_03_02_CK = false;
 	}
 
-	internal static void ipj()
+	internal static void Init_CERTI_FUOTA_04_01_CK()
 	{
 		CERTI_FUOTA_04_01_CK = false;
 	}
 
-	internal static void ipk()
+	internal static void Init_CERTI_FUOTA_05_01_CK()
 	{
 		CERTI_FUOTA_05_01_CK = false;
 	}
 
-	internal static void ipl()
+	internal static void Init_RWC_FUOTA_ITEM_TEST_TIME()
 	{
 		RWC_FUOTA_ITEM_TEST_TIME = 0;
 	}
 
-	internal static void ipm()
+	internal static void Init_RWC_FUOTA_ITEM_TESTED_TIME()
 	{
 		RWC_FUOTA_ITEM_TESTED_TIME = 0;
 	}
 
-	internal static void ipn()
+	internal static void Init_RWC_FUOTA_TEST_ITEM()
 	{
 		RWC_FUOTA_TEST_ITEM = 0;
 	}
 
-	internal static void ipo()
+	internal static void Init_RWC_FUOTA_TESTED_ITEM()
 	{
 		RWC_FUOTA_TESTED_ITEM = 0;
 	}
 
-	internal static void ipy()
+	internal static void Init_gFotc_FrgSs()
 	{
 		gFotc_FrgSs = 0;
 	}
 
-	internal static void ipz()
+	internal static void Init_gFotc_FwVer()
 	{
 		gFotc_FwVer = 0;
 	}
 
-	internal static void iqa()
+	internal static void Init_gFotc_FrgIdx()
 	{
 		gFotc_FrgIdx = 0;
 	}
 
-	internal static void iqb()
+	internal static void Init_gFotc_FrgSz()
 	{
 		gFotc_FrgSz = 16;
 	}
 
-	internal static void iqc()
+	internal static void Init_gFotc_FrgAlg()
 	{
 		gFotc_FrgAlg = 0;
 	}
 
-	internal static void iqd()
+	internal static void Init_gFotc_FrgNb()
 	{
 		gFotc_FrgNb = 16;
 	}
 
-	internal static void iqe()
+	internal static void Init_gFotc_FrgPad()
 	{
 		gFotc_FrgPad = 0;
 	}
 
-	internal static void iqf()
+	internal static void Init_gFotc_McGrp()
 	{
 		gFotc_McGrp = 1;
 	}
 
-	internal static void iqg()
+	internal static void Init_gFotc_McFrq()
 	{
 		gFotc_McFrq = 868.1;
 	}
 
-	internal static void iqh()
+	internal static void Init_gFotc_McDr()
 	{
 		gFotc_McDr = 0;
 	}
 
-	internal static void iqi()
+	internal static void Init_gFotc_McIntv()
 	{
 		gFotc_McIntv = 0.1;
 	}
 
-	internal static void iqj()
+	internal static void Init_gFotc_FrgDes()
 	{
 		gFotc_FrgDes = 4.2E+07;
 	}
 
-	internal static void iqk()
+	internal static void Init_gFotc_McAdr()
 	{
 		gFotc_McAdr = 4.2E+07;
 	}
 
-	internal static void iql()
+	internal static void Init_gFotr_FrgSs()
 	{
 		gFotr_FrgSs = 0;
 	}
 
-	internal static void iqm()
+	internal static void Init_gFotr_FwVer()
 	{
 		gFotr_FwVer = 0;
 	}
 
-	internal static void iqn()
+	internal static void Init_gFotr_FrgIdx()
 	{
 		gFotr_FrgIdx = 0;
 	}
 
-	internal static void iqo()
+	internal static void Init_gFotr_FrgSz()
 	{
 		gFotr_FrgSz = 16;
 	}
 
-	internal static void iqp()
+	internal static void Init_gFotr_FrgAlg()
 	{
 		gFotr_FrgAlg = 0;
 	}
 
-	internal static void iqq()
+	internal static void Init_gFotr_FrgNb()
 	{
 		gFotr_FrgNb = 16;
 	}
 
-	internal static void iqr()
+	internal static void Init_gFotr_FrgPad()
 	{
 		gFotr_FrgPad = 0;
 	}
 
-	internal static void iqs()
+	internal static void Init_gFotr_McGrp()
 	{
 		gFotr_McGrp = 1;
 	}
 
-	internal static void iqt()
+	internal static void Init_gFotr_McFrq()
 	{
 		gFotr_McFrq = 868.1;
 	}
 
-	internal static void iqu()
+	internal static void Init_gFotr_McDr()
 	{
 		gFotr_McDr = 0;
 	}
 
-	internal static void iqv()
+	internal static void Init_gFotr_McIntv()
 	{
 		gFotr_McIntv = 0.1;
 	}
 
-	internal static void iqw()
+	internal static void Init_gFotr_FrgDes()
 	{
 		gFotr_FrgDes = 4.2E+07;
 	}
 
-	internal static void iqx()
+	internal static void Init_gFotr_McAdr()
 	{
 		gFotr_McAdr = 4.2E+07;
 	}
 
-	internal static void iqy()
+	internal static void Init_gFotc_FrgSs_bk()
 	{
 		gFotc_FrgSs_bk = 0;
 	}
 
-	internal static void iqz()
+	internal static void Init_gFotc_FwVer_bk()
 	{
 		gFotc_FwVer_bk = 0;
 	}
 
-	internal static void ira()
+	internal static void Init_gFotc_FrgIdx_bk()
 	{
 		gFotc_FrgIdx_bk = 0;
 	}
 
-	internal static void irb()
+	internal static void Init_gFotc_FrgSz_bk()
 	{
 		gFotc_FrgSz_bk = 16;
 	}
 
-	internal static void irc()
+	internal static void Init_gFotc_FrgAlg_bk()
 	{
 		gFotc_FrgAlg_bk = 0;
 	}
 
-	internal static void ird()
+	internal static void Init_gFotc_FrgNb_bk()
 	{
 		gFotc_FrgNb_bk = 16;
 	}
 
-	internal static void ire()
+	internal static void Init_gFotc_FrgPad_bk()
 	{
 		gFotc_FrgPad_bk = 0;
 	}
 
-	internal static void irf()
+	internal static void Init_gFotc_McGrp_bk()
 	{
 		gFotc_McGrp_bk = 1.0;
 	}
 
-	internal static void irg()
+	internal static void Init_gFotc_McFrq_bk()
 	{
 		gFotc_McFrq_bk = 868.0;
 	}
 
-	internal static void irh()
+	internal static void Init_gFotc_McDr_bk()
 	{
 		gFotc_McDr_bk = 0.0;
 	}
 
-	internal static void iri()
+	internal static void Init_gFotc_McIntv_bk()
 	{
 		gFotc_McIntv_bk = 0.1;
 	}
 
-	internal static void irj()
+	internal static void Init_gFotc_FrgDes_bk()
 	{
 		gFotc_FrgDes_bk = 4.2E+07;
 	}
 
-	internal static void irk()
+	internal static void Init_gFotc_McAdr_bk()
 	{
 		gFotc_McAdr_bk = 4.2E+07;
 	}
 
-	internal static void jam()
+	internal static void Init_gRunStat()
 	{
-		gRunStat = (_run_mode_t)14;
+		gRunStat = _run_mode_t.RUN_IDLE;
 	}
 
-	internal static void jan()
+	internal static void Init_gConnectStat()
 	{
-		gConnectStat = (_rwc_con_stat_t)1;
+		gConnectStat = _rwc_con_stat_t.CONNECTING;
 	}
 
-	internal static unsafe void jao()
+	internal static unsafe void Init_hPort()
 	{
 		hPort = -1;
 	}
@@ -774,7 +774,7 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static double jaq(double _X, int _Y)
+	internal static double _Pow_int(double _X, int _Y)
 	{
 		uint num;
 		if (_Y < 0)
@@ -811,39 +811,39 @@ internal partial class Module1
 		}
 	}
 
-	internal static void jar()
+	internal static void Init_gVcNo()
 	{
-		gib = vc_attributes.YesNoMaybe.No;
+		gVcNo = vc_attributes.YesNoMaybe.No;
 	}
 
-	internal static void jas()
+	internal static void Init_gVcYes()
 	{
-		gii = vc_attributes.YesNoMaybe.Yes;
+		gVcYes = vc_attributes.YesNoMaybe.Yes;
 	}
 
-	internal static void jat()
+	internal static void Init_gVcMaybe()
 	{
-		gif = vc_attributes.YesNoMaybe.Maybe;
+		gVcMaybe = vc_attributes.YesNoMaybe.Maybe;
 	}
 
-	internal static void jau()
+	internal static void Init_gVcNoAccess()
 	{
-		ghx = vc_attributes.AccessType.NoAccess;
+		gVcNoAccess = vc_attributes.AccessType.NoAccess;
 	}
 
-	internal static void jav()
+	internal static void Init_gVcRead()
 	{
-		gih = vc_attributes.AccessType.Read;
+		gVcRead = vc_attributes.AccessType.Read;
 	}
 
-	internal static void jaw()
+	internal static void Init_gVcWrite()
 	{
-		ghu = vc_attributes.AccessType.Write;
+		gVcWrite = vc_attributes.AccessType.Write;
 	}
 
-	internal static void jax()
+	internal static void Init_gVcReadWrite()
 	{
-		ghz = vc_attributes.AccessType.ReadWrite;
+		gVcReadWrite = vc_attributes.AccessType.ReadWrite;
 	}
 
 	internal static unsafe int DeleteFile(sbyte* lpFileName)
@@ -852,14 +852,14 @@ internal partial class Module1
 		return result;
 	}
 
-	internal static void jay()
+	internal static void Init_gHuge()
 	{
-		ght = double.PositiveInfinity;
+		gHuge = double.PositiveInfinity;
 	}
 
-	internal static void jaz()
+	internal static void Init_gHugeVal()
 	{
-		ghw = ght;
+		gHugeVal = gHuge;
 	}
 
 	internal static unsafe void Create_pdf_doc(string FnameStr, int type)
