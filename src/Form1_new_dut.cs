@@ -630,11 +630,11 @@ namespace LoRa
 
                     if (CB_NEW_DUT_TYPE.SelectedIndex == 0)
                     {
-                        LB_CFG_DUT_TYPE.Text = (string)"END DEVICE";
+                        LB_CFG_DUT_TYPE.Text = "END DEVICE";
                     }
                     else
                     {
-                        LB_CFG_DUT_TYPE.Text = (string)"GATEWAY";
+                        LB_CFG_DUT_TYPE.Text = "GATEWAY";
                     }
 
                     LB_CFG_REGION.Text = CB_NEW_DUT_REGION.Text;

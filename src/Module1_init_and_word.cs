@@ -766,12 +766,10 @@ internal partial class Module1
 	internal static int main(string[] args)
 	{
 		Thread thread = null;
-		int result;
 		thread = new Thread(StartNewStaThread);
 		thread.ApartmentState = ApartmentState.STA;
 		thread.Start();
-		result = 0;
-		return result;
+		return 0;
 	}
 
 	internal static double _Pow_int(double _X, int _Y)
@@ -798,8 +796,7 @@ internal partial class Module1
 				double result;
 				if (_Y < 0)
 				{
-					double num3 = 1.0 / num2;
-					result = num3;
+					result = 1.0 / num2;
 				}
 				else
 				{
@@ -848,8 +845,7 @@ internal partial class Module1
 
 	internal static unsafe int DeleteFile(sbyte* lpFileName)
 	{
-		int result = DeleteFileA(lpFileName);
-		return result;
+		return DeleteFileA(lpFileName);
 	}
 
 	internal static void Init_gHuge()
@@ -1097,8 +1093,7 @@ internal partial class Module1
 	{
 		FileInfo fileInfo = null;
 		fileInfo = new FileInfo(fname);
-		int result = (int)(fileInfo.Length / 1024);
-		return result;
+		return (int)(fileInfo.Length / 1024);
 	}
 
 	internal static string find_fname_in_list(string @string)
@@ -1156,8 +1151,7 @@ internal partial class Module1
 		array = @string.Split(myStr2CharArr("\\/"));
 		text = array[array.Length - 1];
 		array2 = text.Split(myStr2CharArr("."));
-		string result = array2[array2.Length - 1];
-		return result;
+		return array2[array2.Length - 1];
 	}
 
 	internal static string get_only_filename(string full_path_file_name)
