@@ -98,7 +98,7 @@ namespace LoRa.Tests
             using (new Line(app, "dut", "COM3"))
             {
                 Assert.True(app.Connect());
-                Form1.PrjData.PrjName = "PRJ";    // an open project and DUT (made by use once issue D lands)
+                Form1.PrjData.PrjName = "PRJ";    // an open project and DUT
                 Form1.PrjData.DutName = "DUT";
                 app.Click("makeTempleteToolStripMenuItem");
                 Assert.True(app.WaitFor(() => app.Get<DataGridView>("DGRID_DUT_CMD").Rows.Count > 30));
