@@ -175,35 +175,6 @@ checked
 				{
 				short num = default(short);
 
-				decimal num9 = default(decimal);
-				decimal num10 = default(decimal);
-				decimal num11 = default(decimal);
-				decimal num12 = default(decimal);
-				decimal num13 = default(decimal);
-				decimal num14 = default(decimal);
-				decimal num15 = default(decimal);
-
-				decimal num17 = default(decimal);
-				decimal num18 = default(decimal);
-				decimal num19 = default(decimal);
-				decimal num20 = default(decimal);
-				decimal num21 = default(decimal);
-				decimal num22 = default(decimal);
-				decimal num23 = default(decimal);
-				decimal num24 = default(decimal);
-				decimal num25 = default(decimal);
-				decimal num26 = default(decimal);
-				decimal num27 = default(decimal);
-				decimal num28 = default(decimal);
-				decimal num29 = default(decimal);
-				decimal num30 = default(decimal);
-				decimal num31 = default(decimal);
-				decimal num32 = default(decimal);
-				decimal num33 = default(decimal);
-				decimal num34 = default(decimal);
-
-				decimal num36 = default(decimal);
-
 				decimal var;
 				string as_freq_ofs;
 				string tmp_CB_MFG_SIG_MODE_text_PROT = null;
@@ -314,30 +285,19 @@ checked
 				}
 				else if (LB_CFG_DUT_TYPE.Text.Contains("GATEWAY")) {
 								if (LB_CFG_REGION.Text.Contains("US") || LB_CFG_REGION.Text.Contains("AU")) {
-												num9 = NUM_RF_CH_MASK_0.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_0" + " " + num9, (ushort)num);
-												num10 = NUM_RF_CH_MASK_1.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_1" + " " + num10, (ushort)num);
-												num11 = NUM_RF_CH_MASK_2.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_2" + " " + num11, (ushort)num);
-												num12 = NUM_RF_CH_MASK_3.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_3" + " " + num12, (ushort)num);
-												num13 = NUM_RF_CH_MASK_4.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_4" + " " + num13, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_0" + " " + NUM_RF_CH_MASK_0.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_1" + " " + NUM_RF_CH_MASK_1.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_2" + " " + NUM_RF_CH_MASK_2.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_3" + " " + NUM_RF_CH_MASK_3.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_4" + " " + NUM_RF_CH_MASK_4.Value, (ushort)num);
 								}
 								else if (LB_CFG_REGION.Text.Contains("CN")) {
-												num14 = NUM_RF_CH_MASK_0.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_0" + " " + num14, (ushort)num);
-												num15 = NUM_RF_CH_MASK_1.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_1" + " " + num15, (ushort)num);
-												num17 = NUM_RF_CH_MASK_2.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_2" + " " + num17, (ushort)num);
-												num18 = NUM_RF_CH_MASK_3.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_3" + " " + num18, (ushort)num);
-												num19 = NUM_RF_CH_MASK_4.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_4" + " " + num19, (ushort)num);
-												num20 = NUM_RF_CH_MASK_5.Value;
-												query_remote_cmd("CONF:RF:CH_MASK_5" + " " + num20, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_0" + " " + NUM_RF_CH_MASK_0.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_1" + " " + NUM_RF_CH_MASK_1.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_2" + " " + NUM_RF_CH_MASK_2.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_3" + " " + NUM_RF_CH_MASK_3.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_4" + " " + NUM_RF_CH_MASK_4.Value, (ushort)num);
+												query_remote_cmd("CONF:RF:CH_MASK_5" + " " + NUM_RF_CH_MASK_5.Value, (ushort)num);
 												query_remote_cmd("CONF:PROTOCOL:OPERATOR" + " " + LB_CFG_LORA_OP.Text, (ushort)num);
 
 												if (LB_CFG_LORA_OP.Text.Contains("LoRaWAN")) {
@@ -430,70 +390,56 @@ checked
 
 				if (LB_CFG_CLASS.Text.Contains("Class B")) {
 								if (LB_CFG_DUT_TYPE.Text.Contains("GATEWAY")) {
-												num21 = NUM_PROT_BEACON_PING_PERI.Value;
-												query_remote_cmd("CONF:PROTOCOL:PING_PERIODICITY" + " " + num21, (ushort)num);
+												query_remote_cmd("CONF:PROTOCOL:PING_PERIODICITY" + " " + NUM_PROT_BEACON_PING_PERI.Value, (ushort)num);
 								}
 
 								if (LB_CFG_DUT_TYPE.Text.Contains("END")) {
-												num22 = NUM_PROT_BEACON_LAT.Value;
-												query_remote_cmd("CONF:PROTOCOL:LATITUDE" + " " + num22, (ushort)num);
+												query_remote_cmd("CONF:PROTOCOL:LATITUDE" + " " + NUM_PROT_BEACON_LAT.Value, (ushort)num);
 								}
 
 								if (LB_CFG_DUT_TYPE.Text.Contains("END")) {
-												num23 = NUM_PROT_BEACON_LON.Value;
-												query_remote_cmd("CONF:PROTOCOL:LONGITUDE" + " " + num23, (ushort)num);
+												query_remote_cmd("CONF:PROTOCOL:LONGITUDE" + " " + NUM_PROT_BEACON_LON.Value, (ushort)num);
 								}
 
 								if (LB_CFG_DUT_TYPE.Text.Contains("END")) {
-												num24 = NUM_PROT_BEACON_TOFFSET.Value;
-												query_remote_cmd("CONF:PROTOCOL:BEACON_TIME_OFFSET" + " " + num24, (ushort)num);
+												query_remote_cmd("CONF:PROTOCOL:BEACON_TIME_OFFSET" + " " + NUM_PROT_BEACON_TOFFSET.Value, (ushort)num);
 								}
 
 								if (LB_CFG_DUT_TYPE.Text.Contains("END")) {
-												num25 = NUM_PROT_PING_TOFFSET.Value;
-												query_remote_cmd("CONF:PROTOCOL:PING_TIME_OFFSET" + " " + num25, (ushort)num);
+												query_remote_cmd("CONF:PROTOCOL:PING_TIME_OFFSET" + " " + NUM_PROT_PING_TOFFSET.Value, (ushort)num);
 								}
 
-								num26 = NUM_PROT_BEACON_FREQ.Value;
-								query_remote_cmd("CONF:RF:BEACON_FREQ" + " " + num26, (ushort)num);
+								query_remote_cmd("CONF:RF:BEACON_FREQ" + " " + NUM_PROT_BEACON_FREQ.Value, (ushort)num);
 								query_remote_cmd("CONF:RF:BEACON_DR" + " " + CB_PROT_BEACON_DR.Text, (ushort)num);
 
 
-								num27 = NUM_CFG_PING_FREQ.Value;
-								query_remote_cmd("CONF:RF:PING_FREQ" + " " + num27, (ushort)num);
+								query_remote_cmd("CONF:RF:PING_FREQ" + " " + NUM_CFG_PING_FREQ.Value, (ushort)num);
 								query_remote_cmd("CONF:RF:PING_DR" + " " + CB_PROT_BEACON_PING_DR.Text, (ushort)num);
 				}
 
 
 				if (TAB_MAIN_MENU.SelectedTab == TAB_UTIL
 								&& (TAB_UTIL_SUB.SelectedTab == TAB_UTIL_MFG || TAB_UTIL_SUB.SelectedTab == TAB_UTIL_NST)) {
-								num28 = NUM_MFG_FREQ.Value;
-								query_remote_cmd("CONF:RF:FREQ" + " " + num28, (ushort)num);
+								query_remote_cmd("CONF:RF:FREQ" + " " + NUM_MFG_FREQ.Value, (ushort)num);
 				}
 
 
-				num29 = NUM_RF_TX_POW.Value;
-				query_remote_cmd("CONF:RF:TX_POW" + " " + num29, (ushort)num);
+				query_remote_cmd("CONF:RF:TX_POW" + " " + NUM_RF_TX_POW.Value, (ushort)num);
 				query_remote_cmd("CONF:RF:RX_GAIN" + " " + CB_RX_INIT_GAIN.Text, (ushort)num);
-				num30 = NUM_RX_GAIN_WARN_TO.Value;
-				query_remote_cmd("CONF:RF:RX_GAIN_WARNING_TO" + " " + num30, (ushort)num);
+				query_remote_cmd("CONF:RF:RX_GAIN_WARNING_TO" + " " + NUM_RX_GAIN_WARN_TO.Value, (ushort)num);
 
 				if (TAB_MAIN_MENU.SelectedTab != TAB_LORA_CERTI) {
 								if (PN_SYSCLK_OFS.Visible == true) {
-												num31 = NUM_RF_SYSCLK_OFFSET.Value;
-												query_remote_cmd("CONF:RF:SYSCLK_OFFSET" + " " + num31, (ushort)num);
+												query_remote_cmd("CONF:RF:SYSCLK_OFFSET" + " " + NUM_RF_SYSCLK_OFFSET.Value, (ushort)num);
 								}
 								if (PN_FREQ_OFS.Visible == true) {
-												num32 = NUM_RF_FREQ_OFFSET.Value;
-												query_remote_cmd("CONF:RF:FREQ_OFFSET" + " " + num32, (ushort)num);
+												query_remote_cmd("CONF:RF:FREQ_OFFSET" + " " + NUM_RF_FREQ_OFFSET.Value, (ushort)num);
 								}
 								if (PN_TIME_OFS.Visible == true) {
-												num33 = NUM_RF_TIME_OFFSET.Value;
-												query_remote_cmd("CONF:RF:TIME_OFFSET" + " " + num33, (ushort)num);
+												query_remote_cmd("CONF:RF:TIME_OFFSET" + " " + NUM_RF_TIME_OFFSET.Value, (ushort)num);
 								}
 				}
-				num34 = NUM_RF_PATHLOSS.Value;
-				query_remote_cmd("CONF:RF:PATH_LOSS" + " " + num34, (ushort)num);
+				query_remote_cmd("CONF:RF:PATH_LOSS" + " " + NUM_RF_PATHLOSS.Value, (ushort)num);
 
 				send_vari_freq_ch_cmd();
 
@@ -506,8 +452,7 @@ checked
 								system_sync_pc_time_to_equip();
 
 								if (CB_OTAA_ABP.Text.Contains("OTAA")) {
-												num36 = NUM_PROT_NET_ID.Value;
-												query_remote_cmd("CONF:PROTOCOL:NET_ID" + " " + num36, (ushort)num);
+												query_remote_cmd("CONF:PROTOCOL:NET_ID" + " " + NUM_PROT_NET_ID.Value, (ushort)num);
 												query_remote_cmd("CONF:PROTOCOL:DEV_ADDR 0x" + TB_KEY_VALUE_DEV_ADDR.Text, (ushort)num);
 
 
