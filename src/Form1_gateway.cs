@@ -210,6 +210,18 @@ namespace LoRa
             return PrjData.DutPath + "\\" + PrjData.DutName + "_GW_" + item[idx] + "_RESULT.ini";
         }
 
+        // a gateway item begins, on the UI thread: its log cleared, the begin time shown and kept in its result file, STOP enabled
+        private void show_gw_item_begin(string result_fname)
+        {
+            Invoke(new Action(() =>
+            {
+                RTB_GW_TESTING_LOG.Clear();
+                LB_GW_TEST_TIME.Text = DateTime.Now.ToString();
+                Module1.save_gw_autotest_test_begin_time(result_fname, LB_GW_TEST_TIME.Text);
+                BT_RUN_GW_AUTO_TEST.Enabled = true;
+            }));
+        }
+
         private float[] get_gw_test_freqs()
         {
             return new float[] { (float)NUM_GW_SENS_FREQ_0.Value, (float)NUM_GW_SENS_FREQ_1.Value, (float)NUM_GW_SENS_FREQ_2.Value };
@@ -221,13 +233,7 @@ namespace LoRa
             NumericUpDown[] pkt = { NUM_GW_TX_POW_TABLE_PKT, NUM_GW_RSSI_NUM_PKT, NUM_GW_SENS_NUM_PKT, NUM_GW_FOFS_NUM_PKT };
 
             begin_timer_Curr_item_test_time();
-            Invoke(new Action(() =>
-            {
-                RTB_GW_TESTING_LOG.Clear();
-                LB_GW_TEST_TIME.Text = DateTime.Now.ToString();
-                Module1.save_gw_autotest_test_begin_time(get_gw_result_fname(idx), LB_GW_TEST_TIME.Text);
-                BT_RUN_GW_AUTO_TEST.Enabled = true;
-            }));
+            show_gw_item_begin(get_gw_result_fname(idx));
 
             query_remote_cmd("CONF:NST:TX:PAYLOAD_SIZE 16", (UInt16)to);
             query_remote_cmd("CONF:NST:TX:REPEAT_NUM " + pkt[idx].Value, (UInt16)to);

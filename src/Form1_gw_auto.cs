@@ -26,16 +26,7 @@ namespace LoRa
 
             str = PrjData.DutPath + "\\" + PrjData.DutName + "_GW_IMD_RESULT.ini";
 
-            Invoke(new Action(() =>
-            {
-                RTB_GW_TESTING_LOG.Clear();
-
-                DateTime time = DateTime.Now;   /* to set test begin time */
-                LB_GW_TEST_TIME.Text = time.ToString();
-                Module1.save_gw_autotest_test_begin_time(str, LB_GW_TEST_TIME.Text);
-
-                BT_RUN_GW_AUTO_TEST.Enabled = true;
-            }));
+            show_gw_item_begin(str);
 
             pl_data = "";
             for (int i = 0; i < (int)NUM_GW_ADJ_PL_SIZE.Value * 2; i++)
@@ -127,16 +118,7 @@ namespace LoRa
 
             str = PrjData.DutPath + "\\" + PrjData.DutName + "_GW_CW_INF_RESULT.ini";
 
-            Invoke(new Action(() =>
-            {
-                RTB_GW_TESTING_LOG.Clear();
-
-                DateTime time = DateTime.Now;   /* to set test begin time */
-                LB_GW_TEST_TIME.Text = time.ToString();
-                Module1.save_gw_autotest_test_begin_time(str, LB_GW_TEST_TIME.Text);
-
-                BT_RUN_GW_AUTO_TEST.Enabled = true;
-            }));
+            show_gw_item_begin(str);
 
             query_remote_cmd("CONF:RWC2020:OP_MODE SINGLE_TONE", (UInt16)to);
             decimal ipls = NUM_CW_INF_PL_SIZE.Value;
