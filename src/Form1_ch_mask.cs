@@ -190,10 +190,10 @@ namespace LoRa
             {
                 if (CB_OTAA_ABP.Text.Contains("ABP"))
                 {
-                    NUM_PERF_CH_MASK.Value = Module1.gPERF_PER_GW_TARGET_MASK_VAL;
                     NUM_PERF_CH_MASK.Enabled = true;
                     NUM_PERF_CH_MASK.Maximum = (decimal)MAX_RANGE_CH_MASK;
                     NUM_PERF_CH_MASK.Minimum = (decimal)MIN_RANGE_CH_MASK;
+                    NUM_PERF_CH_MASK.Value = Module1.gPERF_PER_GW_TARGET_MASK_VAL;
                 }
                 else
                 {

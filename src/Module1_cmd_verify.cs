@@ -294,7 +294,7 @@ using System.Xml.Linq;
 
             string[] SNCMD = DUT_CMD.Split(myStr2CharArr("<"));
 
-            User_cmd = SNCMD[1];
+            User_cmd = (SNCMD.Length > 1) ? SNCMD[1] : DUT_CMD;
 
 
             Field = User_cmd.Split(myStr2CharArr(" "));
